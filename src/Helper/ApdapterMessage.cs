@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+using torneTec.Common.MessageHandler;
+using torneTec.Runtime.InterfaceDefinitions;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Models;
+
+namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
+{
+    /// <summary>
+    /// Message type for this adapter; it adds no members of its own to BaseMessage.
+    /// </summary>
+    public class ApdapterMessage : BaseMessage
+    {
+        public ApdapterMessage()
+        {
+        }
+    }
+}

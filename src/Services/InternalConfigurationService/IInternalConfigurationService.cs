@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService;
+using torneTec.BusNavigator.Automation.Internal;
+using torneTec.BusNavigator.Automation.CANoe;
+using torneTec.BusNavigator.Automation.IBus;
+using torneTec.BusNavigator.Automation.Inca;
+using torneTec.BusNavigator.Automation.AutoSar;
+using torneTec.BusNavigator.Automation.ADAS;
+using torneTec.BusNavigator.Automation.CAN;
+using torneTec.BusNavigator.Automation.CANBoard;
+using torneTec.BusNavigator.Automation.CAN2USB;
+using torneTec.BusNavigator.Automation.Board2INCA;
+using torneTec.BusNavigator.Automation.Jungo_DSPIN;
+using torneTec.BusNavigator.Automation.J1939;
+using torneTec.BusNavigator.Automation.FlexRay;
+using torneTec.BusNavigator.Automation.ARINC825;
+using torneTec.BusNavigator.Automation.TTCAN;
+using torneTec.BusNavigator.Automation.CommonBusProperties;
+using torneTec.BusNavigator.Automation.ARINC429;
+using torneTec.BusNavigator.Automation.LIN;
+using torneTec.BusNavigator.Automation.MultiBus;
+using torneTec.BusNavigator.Automation.BusTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.NotifyReceivers;
+
+namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService
+{
+    /// <summary>
+    /// Registry of bus configurations, each held through an UltimateBusManagerWrapper and exposed
+    /// as IBnBusConfiguration.
+    /// </summary>
+    public interface IInternalConfigurationService : IConfigurationService
+    {
+        // Methods
+        bool AddBusConfiguration(UltimateBusManagerWrapper ultimateBusManagerWrapper);
+        /// <summary>
+        /// Returns a bool rather than throwing, so callers must check the result to know whether
+        /// anything was removed.
+        /// </summary>
+        bool RemoveBusConfiguration(UltimateBusManagerWrapper ultimateBusManagerWrapper);
+        /// <summary>
+        /// Maps a public bus configuration back to the wrapper that holds it.
+        /// </summary>
+        UltimateBusManagerWrapper GetBusconfigurationBusConfiguration(IBnBusConfiguration busConfiguration);
+        System.Collections.IEnumerator GetEnumerator();
+        /// <summary>
+        /// Index range follows Count; lookup is by position, not by identity.
+        /// </summary>
+        IBnBusConfiguration Item(int index);
+
+        // Properties
+        int Count { get;}
+    }
+}

@@ -1,0 +1,14 @@
+namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
+{
+	/// <summary>
+	/// Kinds of variable-description operation.
+	/// </summary>
+	internal enum VdOperation
+	{
+		AddInitial,
+		Add,
+		Activate,
+		Reload,
+		Load
+	}
+}
