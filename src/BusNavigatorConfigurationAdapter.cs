@@ -1,15 +1,4 @@
-using torneTec.BusNavigator.Automation.Internal;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Exceptions;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Profiling;
-using torneTec.Common.MessageHandler;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation;
 using System;
-using torneTec.BusNavigator.BusConfigurationDocument.Network;
-using torneTec.BusNavigator.Automation;
-using torneTec.BusNavigator.BusNavigatorValueAccess;
-using PlatformManagement = torneTec.InterfaceDefinitions.PlatformManagement.Automation;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
 {
@@ -73,11 +62,4 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
     /// </summary>
     SingleProcessorSystem = 1,
   };
-
-
-  /// <summary>
-  /// A callback handler for OnDirty event.
-  /// </summary>
-  /// <param name="dirty">Status of configuration indicating whether dirty or not.</param>
-  public delegate void OnDirtyEventHandler(bool dirty);
 }
