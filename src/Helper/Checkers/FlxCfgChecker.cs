@@ -69,8 +69,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper.Checkers
         /// <returns></returns>
         bool initModel()
         {
-            // Returns true only when the whole file was read and processed; any exception yields
-            // false, though entries added before it stay in FibexFiles.
+            // Returns true only when the whole file was read and processed and holds a BUS-SYSTEM;
+            // any exception yields false, though entries added before it stay in FibexFiles.
             bool retVal = false;
 
             try
@@ -116,7 +116,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper.Checkers
                     }
                 }
 
-                retVal = true;
+                retVal = FibexBusNameElements.Any();
             }
             catch (Exception)
             {
