@@ -1,16 +1,8 @@
-using torneTec.BusNavigator.BusConfigurationManager.BusConfiguration.Tags;
-using torneTec.BusNavigator.BusConfigurationManager.BusConfiguration.Tags.Properties;
-using torneTec.BusNavigator.BusConfigurationManager.BusConfiguration.Tags.TagGroups;
-using torneTec.BusNavigator.BusConfigurationManager.BusConfiguration.Utility;
 using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
-using torneTec.InterfaceDefinitions.PlatformManagement;
 using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using ColorPair = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.ColorPair;
-using ColorSet = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.ColorSet;
-using ColumnInfo = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.ColumnInfo;
 using ColumnSet = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.ColumnSet;
 using ProtocolType = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.ProtocolType;
 

@@ -1,4 +1,3 @@
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
 using torneTec.BusNavigator.BusNavigatorLayoutGenerator;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 

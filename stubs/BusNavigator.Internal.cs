@@ -1,0 +1,153 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Internal: the monitoring view settings model.
+using System.Collections.Generic;
+using SomeIpSdPorts = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.SomeIpSdPorts;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+
+namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
+{
+    public enum ColumnSetSemantic
+    {
+        Named,
+        Unnamed,
+    }
+
+    public enum ColumnSortOrder
+    {
+        None,
+        Ascending,
+        Descending,
+    }
+
+    public partial interface IObservableList<T> : IEnumerable<T>
+    {
+        void Add(T item);
+
+        bool Remove(T item);
+
+        void Replace(T oldItem, T newItem);
+    }
+
+    public partial interface IColumn
+    {
+        int ID { get; }
+
+        bool IsConfigured { get; }
+
+        ColumnSortOrder SortOrder { get; }
+
+        int Width { get; }
+    }
+
+    public partial interface IColumnSet
+    {
+        string Guid { get; }
+
+        string Name { get; }
+
+        ColumnSetSemantic Semantic { get; }
+
+        IEnumerable<IColumn> Columns { get; }
+    }
+
+    public partial interface IMonitorDefaultSetting
+    {
+        ProtocolType ProtocolType { get; set; }
+
+        string GuidOfActiveColumnSet { get; set; }
+
+        int Version { get; set; }
+
+        int KernelViewMode { get; set; }
+
+        int KernelSubViewMode { get; set; }
+
+        int ScrollMode { get; set; }
+
+        int IdDisplayFormat { get; set; }
+
+        int DataDisplayFormat { get; set; }
+
+        bool BusStatisticsVisible { get; set; }
+
+        int BusStatisticsWindowSize { get; set; }
+
+        SomeIpSdPorts SomeIpSdPorts { get; set; }
+
+        IObservableList<IColumnSet> WorkingColumnSets { get; }
+    }
+
+    public partial interface IMonitorDefaultSettings
+    {
+        IObservableList<IMonitorDefaultSetting> MonitoringViewSettings { get; }
+    }
+
+    public partial class ObservableList<T> : List<T>, IObservableList<T>
+    {
+        public ObservableList()
+        {
+        }
+
+        public ObservableList(IEnumerable<T> items) : base(items)
+        {
+        }
+
+        public void Replace(T oldItem, T newItem)
+        {
+            this[IndexOf(oldItem)] = newItem;
+        }
+    }
+
+    public partial class BnColumn : IColumn
+    {
+        public int ID { get; set; }
+
+        public bool IsConfigured { get; set; }
+
+        public ColumnSortOrder SortOrder { get; set; }
+
+        public int Width { get; set; }
+    }
+
+    public partial class BnColumnSet : IColumnSet
+    {
+        public string Guid { get; set; }
+
+        public string Name { get; set; }
+
+        public ColumnSetSemantic Semantic { get; set; }
+
+        public IEnumerable<IColumn> Columns { get; set; }
+    }
+
+    public partial class BnMonitorDefaultSetting : IMonitorDefaultSetting
+    {
+        public ProtocolType ProtocolType { get; set; }
+
+        public string GuidOfActiveColumnSet { get; set; }
+
+        public int Version { get; set; }
+
+        public int KernelViewMode { get; set; }
+
+        public int KernelSubViewMode { get; set; }
+
+        public int ScrollMode { get; set; }
+
+        public int IdDisplayFormat { get; set; }
+
+        public int DataDisplayFormat { get; set; }
+
+        public bool BusStatisticsVisible { get; set; }
+
+        public int BusStatisticsWindowSize { get; set; }
+
+        public SomeIpSdPorts SomeIpSdPorts { get; set; }
+
+        public IObservableList<IColumnSet> WorkingColumnSets { get; set; } = new ObservableList<IColumnSet>();
+    }
+
+    public partial class BnMonitorDefaultSettings : IMonitorDefaultSettings
+    {
+        public IObservableList<IMonitorDefaultSetting> MonitoringViewSettings { get; } = new ObservableList<IMonitorDefaultSetting>();
+    }
+}

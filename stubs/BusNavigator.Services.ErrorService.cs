@@ -1,0 +1,30 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Services.ErrorService: the error service interface, its enums and error codes.
+using torneTec.BusNavigator.Business.Enums;
+
+namespace torneTec.BusNavigator.Services.ErrorService
+{
+    public enum CommonError
+    {
+        Success,
+        ColumnNameNotFound,
+        ColumnSetDeserializeError,
+        ColumnSetSerializingCurrentlyUnsupported,
+        WrongProtocolType,
+    }
+
+    public enum DialogFormat
+    {
+        Classic,
+    }
+
+    public enum Severity
+    {
+        Error,
+        Warning,
+    }
+
+    public partial interface IErrorMessageService
+    {
+        DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
+    }
+}

@@ -1,0 +1,86 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Services: the service interfaces the adapter implements.
+using System;
+using System.Collections.Generic;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+
+namespace torneTec.BusNavigator.Services.ConfigurationService
+{
+    public delegate void ConfigurationEventHandler(object sender, ConfigurationEventHandlerArgs args);
+
+    public partial class ConfigurationEventHandlerArgs : EventArgs
+    {
+        public ConfigurationEventHandlerArgs(IBusConfiguration configuration)
+        {
+            Configuration = configuration;
+        }
+
+        public IBusConfiguration Configuration { get; }
+    }
+
+    public partial interface IConfigurationService
+    {
+        IBusNavigator Root { get; }
+
+        bool AddBusConfiguration(IBusConfiguration busConfiguration);
+
+        bool RemoveBusConfiguration(IBusConfiguration busConfiguration);
+
+        IBusConfiguration GetBusConfigWrapperByBusConfiguration(IBusConfiguration busConfiguration);
+    }
+}
+
+namespace torneTec.BusNavigator.Services.GlobalSettingsService
+{
+    public partial class ColumnSetNameEventArgs : EventArgs
+    {
+        public ColumnSetNameEventArgs(string guid, string oldName, string newName)
+        {
+            Guid = guid;
+            OldName = oldName;
+            NewName = newName;
+        }
+
+        public string Guid { get; }
+
+        public string OldName { get; }
+
+        public string NewName { get; }
+    }
+
+    public partial interface IGlobalSettingsService
+    {
+        IMonitorDefaultSettings MonitorDefaultSettings { get; set; }
+
+        void SetMonitoringViewDefaultSettingsByXml(string value);
+    }
+}
+
+namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
+{
+    public delegate void UniqueObjectIdentifierEventHandler(object sender, UniqueObjectIdentifierEventHandlerArgs args);
+
+    public partial class UniqueObjectIdentifierEventHandlerArgs : EventArgs
+    {
+        public UniqueObjectIdentifierEventHandlerArgs(IBnUniqueIdentifier affectedObject)
+        {
+            AffectedObject = affectedObject;
+        }
+
+        public IBnUniqueIdentifier AffectedObject { get; }
+    }
+
+    public partial interface IUniqueObjectIdentifierService
+    {
+        event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierAdvised;
+
+        event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
+
+        Guid AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o);
+
+        void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
+    }
+}
