@@ -125,6 +125,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         private UniqueObjectIdentifierService uniqueObjectIdentifierService;
 
         /// <summary>
+        /// internal configuration service (the wrappers behind the automation bridge's configurations)
+        /// </summary>
+        private InternalConfigurationService internalConfigurationService;
+
+        /// <summary>
         /// Bus Navigator automation instance.
         /// </summary>
         private BnBusNavigator automationInstance;
@@ -398,6 +403,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             // The configuration service must exist before BusAccessManager and BnBusNavigator,
             // which both take its Root.
             this.configurationService = new ConfigurationService();
+            this.internalConfigurationService = new InternalConfigurationService();
             // automationInstance is still null at this point because it is created below.
             // BusAccessManager receives null for that argument, and its later use depends on code
             // not shown here.

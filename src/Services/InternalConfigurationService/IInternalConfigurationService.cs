@@ -21,7 +21,6 @@ using torneTec.BusNavigator.Automation.LIN;
 using torneTec.BusNavigator.Automation.MultiBus;
 using torneTec.BusNavigator.Automation.BusTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.NotifyReceivers;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService
 {

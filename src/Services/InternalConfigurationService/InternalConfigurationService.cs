@@ -45,7 +45,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Intern
             {
                 // Matches by reference equality on the configuration, giving the first wrapper
                 // found or null.
-                if (bmw.BusConfiguration == busConfiguration)
+                if ((object)bmw.BusConfiguration == busConfiguration)
                     return bmw;
             }
             return null;
@@ -53,7 +53,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Intern
 
         public System.Collections.IEnumerator GetEnumerator()
         {
-            var collection = ultimateBusManagerWrappers.Select(a => a.BusConfiguration);
+            var collection = ultimateBusManagerWrappers.Select(a => (torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration)a.BusConfiguration);
             // Enumerates a snapshot list, so adds or removes during iteration do not break the
             // enumerator.
             return new System.Collections.Generic.List<torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration>(collection).GetEnumerator();
@@ -62,7 +62,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Intern
         public torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration Item(int index)
         {
             // An index outside 0 to Count-1 throws ArgumentOutOfRangeException.
-            return ultimateBusManagerWrappers[index].BusConfiguration;
+            return (torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration)ultimateBusManagerWrappers[index].BusConfiguration;
         }
 
         // Class properties

@@ -1,0 +1,83 @@
+using System;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
+using Xunit;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    [Collection("Host")]
+    public class ConfigurationRegistryTests : IDisposable
+    {
+        public void Dispose()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IConfigurationService));
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IUniqueObjectIdentifierService));
+        }
+
+        [Fact]
+        public void AddedConfigurationIsFoundAndAnnouncedUntilRemoved()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IConfigurationService));
+            var service = new ConfigurationService();
+            IConfigurationService registry = BusNavigatorServiceProvider.GetService<IConfigurationService>();
+            Assert.Same(service, registry);
+            IBusConfiguration added = null, removed = null;
+            registry.Root.Configurations.ConfigurationAdded += (s, e) => added = e.Configuration;
+            registry.Root.Configurations.ConfigurationRemoved += (s, e) => removed = e.Configuration;
+            var configuration = new HostFake<IBusConfiguration>().Instance;
+
+            Assert.True(registry.AddBusConfiguration(configuration));
+
+            Assert.Same(configuration, added);
+            Assert.Same(configuration, registry.GetBusConfigWrapperByBusConfiguration(configuration));
+            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(new HostFake<IBusConfiguration>().Instance));
+            Assert.Equal(1, registry.Root.Configurations.Count);
+            Assert.Same(configuration, registry.Root.Configurations.Item(0));
+
+            Assert.True(registry.RemoveBusConfiguration(configuration));
+
+            Assert.Same(configuration, removed);
+            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(configuration));
+            Assert.Equal(0, registry.Root.Configurations.Count);
+        }
+
+        [Fact]
+        public void UniqueIdentifiersDifferPerObjectAndStayForOne()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IUniqueObjectIdentifierService));
+            new UniqueObjectIdentifierService();
+            var service = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
+            var first = new HostFake<IBnUniqueIdentifier>().Instance;
+            var second = new HostFake<IBnUniqueIdentifier>().Instance;
+
+            Guid a = service.AdviseUniqueObjectIdentifier(first);
+            Guid b = service.AdviseUniqueObjectIdentifier(second);
+
+            Assert.NotEqual(a, b);
+            Assert.Equal(a, service.AdviseUniqueObjectIdentifier(first));
+            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
+        }
+
+        [Fact]
+        public void UnadviseClearsOnlyAnAdvisedIdentifier()
+        {
+            var service = new UniqueObjectIdentifierService();
+            var unadvised = new System.Collections.Generic.List<IBnUniqueIdentifier>();
+            service.UniqueObjectIdentifierUnadvised += (s, e) => unadvised.Add(e.AffectedObject);
+            var item = new HostFake<IBnUniqueIdentifier>().Instance;
+            Guid id = service.AdviseUniqueObjectIdentifier(item);
+
+            service.UnadviseUniqueObjectIdentifier(item, Guid.NewGuid());
+            Assert.Empty(unadvised);
+            Assert.Equal(id.ToString(), item.UniqueObjectIdentifier);
+
+            service.UnadviseUniqueObjectIdentifier(item, id);
+            Assert.Same(item, Assert.Single(unadvised));
+            Assert.Null(item.UniqueObjectIdentifier);
+        }
+    }
+}
