@@ -18,14 +18,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
     public enum ColumnSetSemanticType
     {
         Named,
-        Unnamed,
     }
 
     public enum SortOrderType
     {
         None,
-        Ascending,
-        Descending,
     }
 
     public partial class Column

@@ -147,21 +147,7 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
     /// </summary>
     public partial interface ILayoutGenerationOptionsProvider
     {
-        string GatewayLayoutNameMacro { get; }
-
-        string InspectionLayoutNameMacro { get; }
-
-        string ManipulationLayoutNameMacro { get; }
-
-        string CompactLayoutNameMacro { get; }
-
         string RxLayoutNameMacro { get; }
-
-        string StatusLayoutNameMacro { get; }
-
-        string TxLayoutNameMacro { get; }
-
-        string CustomFolderPath { get; }
 
         bool EnableWidthAdjustment { get; }
 
@@ -170,7 +156,5 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
         int MinimumInstrumentHeight { get; }
 
         int MinimumInstrumentWidth { get; }
-
-        bool IncludeAllSignalsInRxLayouts { get; }
     }
 }

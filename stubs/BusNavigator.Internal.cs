@@ -8,14 +8,11 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     public enum ColumnSetSemantic
     {
         Named,
-        Unnamed,
     }
 
     public enum ColumnSortOrder
     {
         None,
-        Ascending,
-        Descending,
     }
 
     public partial interface IObservableList<T> : IEnumerable<T>
