@@ -41,3 +41,12 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions
+{
+    public static partial class EnumExtensions
+    {
+        /// <summary>Maps an enum value to the member of the same name in another enum.</summary>
+        public static T MapEnum<T>(this Enum value) where T : struct => (T)Enum.Parse(typeof(T), value.ToString());
+    }
+}

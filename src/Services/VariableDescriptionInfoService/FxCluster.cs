@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService.Enums;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
@@ -25,6 +26,42 @@ public class FxCluster : FxObject, IFxCluster
     private readonly Lazy<FxEProtocol> protocol;
     private readonly Lazy<long> speed;
     private readonly Lazy<long> canFdBaudRate;
+
+    #endregion
+
+    #region Constructor
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="FxCluster"/> class.
+    /// </summary>
+    /// <param name="parent">Parent object; null for the root cluster.</param>
+    /// <param name="blockGroup">Block group of the cluster.</param>
+    /// <param name="busCluster">Bus cluster. <see cref="IBusCluster"/></param>
+    public FxCluster(IFxObject parent, IGroup blockGroup, IBusCluster busCluster)
+        : base(parent, blockGroup.Name, busCluster.UniqueIdentifier)
+    {
+        this.clusterType = new Lazy<FxBusClusterTypeConstants>(() => GetClusterType(busCluster));
+        // Every sub-group holding an ECU reference is a network node, keyed by group name.
+        this.networkNodes = new Lazy<Dictionary<string, IFxNetworkNode>>(() => blockGroup.SubGroups
+            .Where(group => FxHelper.GetBusModelReferenceByType<IBusECU>(group) is not null)
+            .ToDictionary(group => group.Name, group => (IFxNetworkNode)new FxNetworkNode(this.ClusterType, this, group, FxHelper.GetBusModelReferenceByType<IBusECU>(group))));
+        this.protocolVersion = new Lazy<string>(() => busCluster.ProtocolVersion);
+        this.speed = new Lazy<long>(() => busCluster.Baudrate ?? 0);
+        if (busCluster is IBusCANCluster canCluster)
+        {
+            this.canFdBaudRate = new Lazy<long>(() => canCluster.CanFdBaudrate ?? 0);
+        }
+
+        // See BitCountingPolicy: MSBOneBased for CAN, LSBZeroBased for LIN and FlexRay, null otherwise.
+        if (busCluster is IBusCANCluster)
+        {
+            this.bitCountingPolicy = new Lazy<FxEBitCountingPolicy>(() => FxEBitCountingPolicy.MSBOneBased);
+        }
+        else if (busCluster is IBusLINCluster || busCluster is IBusFlexRayCluster)
+        {
+            this.bitCountingPolicy = new Lazy<FxEBitCountingPolicy>(() => FxEBitCountingPolicy.LSBZeroBased);
+        }
+    }
 
     #endregion
 
@@ -77,4 +114,21 @@ public class FxCluster : FxObject, IFxCluster
     public long? CanFdBaudrate => this.canFdBaudRate?.Value;
 
     #endregion
+
+    private static FxBusClusterTypeConstants GetClusterType(IBusCluster busCluster)
+    {
+        switch (busCluster)
+        {
+            case IBusCANCluster _:
+                return FxBusClusterTypeConstants.CAN;
+            case IBusLINCluster _:
+                return FxBusClusterTypeConstants.LIN;
+            case IBusFlexRayCluster _:
+                return FxBusClusterTypeConstants.Flexray;
+            case IBusEthernetCluster _:
+                return FxBusClusterTypeConstants.Ethernet;
+            default:
+                throw new ArgumentOutOfRangeException(nameof(busCluster));
+        }
+    }
 }

@@ -5,8 +5,8 @@ using torneTec.Common.VariableFramework.VariableDescriptionModel;
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableDescriptionInfoService
 {
     /// <summary>
-    /// FlexRay controller. The key slot properties keep their defaults (0 and false) because
-    /// Initialize sets nothing.
+    /// FlexRay controller. The key slot properties come from the FlexRay communication controller;
+    /// they keep their defaults (0 and false) where it gives none.
     /// </summary>
     public class FxFlexRayController : FxController, IFxFlexRayController
     {
@@ -28,7 +28,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
             : base(clusterType, parent, blockGroup, communicationController)
         {
             // Runs after the base constructor, so the base state is available here.
-            this.Initialize();
+            this.Initialize(communicationController);
         }
 
         #endregion
@@ -51,8 +51,14 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
         /// <summary>
         /// Initializes this instance.
         /// </summary>
-        private void Initialize()
+        private void Initialize(IBusCommunicationController communicationController)
         {
+            if (communicationController is IBusFlexRayCommunicationController flexRayController)
+            {
+                this.PKeySlotId = flexRayController.KeySlotId ?? 0;
+                this.PKeySlotUsedForStartup = flexRayController.KeySlotUsedForStartup ?? false;
+                this.PKeySlotUsedForSync = flexRayController.KeySlotUsedForSync ?? false;
+            }
         }
 
         #endregion

@@ -56,6 +56,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
                     case FxBusClusterTypeConstants.fxClusterType_Flexray:
                     case FxBusClusterTypeConstants.fxClusterType_CAN:
                     case FxBusClusterTypeConstants.fxClusterType_LIN:
+                    case FxBusClusterTypeConstants.Ethernet:
                         // Duplicate subgroup names make Add throw.
                         result.Add(@group.Name, new FxController(this.clusterType, this, @group, busCommunicationController));
                         break;

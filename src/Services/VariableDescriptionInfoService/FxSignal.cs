@@ -26,6 +26,23 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
 
         #region Construction
 
+        /// <summary>
+        /// Name from the variable, ID and trace path from its variable path; every other value is
+        /// read on first access.
+        /// </summary>
+        internal FxSignal(IFxObject parent, IScalarVariable variable)
+            : base(parent, variable.Name, variable.GetVariablePath())
+        {
+            this.variable = variable;
+            this.trcPath = new Lazy<string>(() => this.ID);
+            this.scaling = new Lazy<IFxScaling>(this.GetScaling);
+            this.startBitPosition = new Lazy<int>(this.GetStartBit);
+            this.bitLength = new Lazy<long>(this.GetBitLength);
+            this.byteOrder = new Lazy<FxByteOrderConstants>(() => GetByteOrder(variable));
+            this.baseDataType = new Lazy<FxVariableDataType>(() => GetDataType(variable));
+            this.unit = new Lazy<string>(() => GetUnit(variable));
+        }
+
         private static string GetUnit(IScalarVariable scalarVariable)
         {
             return scalarVariable.Unit ?? String.Empty;
@@ -89,10 +106,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
             // global byte order apply. A value outside the two known orders maps to Unknown.
             switch (scalarVariable.ByteOrder ?? scalarVariable.ParentContainerPart.GlobalProperties.ByteOrder)
             {
-                case ByteOrder.BigEndian:
+                case torneTec.Common.VariableFramework.VariableDescriptionModel.ByteOrder.BigEndian:
                     return FxByteOrderConstants.BigEndian;
 
-                case ByteOrder.LittleEndian:
+                case torneTec.Common.VariableFramework.VariableDescriptionModel.ByteOrder.LittleEndian:
                     return FxByteOrderConstants.LittleEndian;
 
                 default:

@@ -197,13 +197,13 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
             {
                 switch (ipAddress.AddressFamily)
                 {
-                    case System.Net.Sockets.AddressFamily.InterNetwork:
+                    case global::System.Net.Sockets.AddressFamily.InterNetwork:
                         if (IsIPv4MulticastIpAddress(ipAddress))
                         {
                             return FxAddressingType.Multicast;
                         }
                         break;
-                    case System.Net.Sockets.AddressFamily.InterNetworkV6:
+                    case global::System.Net.Sockets.AddressFamily.InterNetworkV6:
                         if (ipAddress.IsIPv6Multicast)
                         {
                             return FxAddressingType.Multicast;

@@ -27,7 +27,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
         internal FxSwitchedIPdu(FxMultiplexedIPdu parent, IGroup blockGroup, IBusStaticIPDUInstance staticIpduInstance)
             : base(parent, blockGroup, staticIpduInstance)
         {
-            switchCode = null;
+            // A static part carries no switch code; it reads as 0 like a missing one.
+            switchCode = new Lazy<long>(() => default);
         }
 
         /// <inheritdoc />

@@ -24,9 +24,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
             // factor 5 and offset 2, that is value = 2 + 5 * raw.
             if (Scaling is IPolynomialScaling linearScaling)
             {
-                // Numerator must hold at least two entries, or reading Factor throws.
-                factor = new Lazy<double>(() => (double)linearScaling.Numerator[1]);
-                offset = new Lazy<double>(() => (double)linearScaling.Numerator[0]);
+                // A missing coefficient reads as 0, so a constant numerator [2] gives factor 0 and offset 2.
+                factor = new Lazy<double>(() => linearScaling.Numerator.Count > 1 ? (double)linearScaling.Numerator[1] : 0d);
+                offset = new Lazy<double>(() => linearScaling.Numerator.Count > 0 ? (double)linearScaling.Numerator[0] : 0d);
             }
         }
 
