@@ -1,8 +1,8 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorCommonTypes: the bus navigator's common types and service provider.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using System;
 
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes
 {

@@ -52,3 +52,24 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     {
     }
 }
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Enums
+{
+    /// <summary>The src spells the directions Rx/Tx and Receive/Transmit; they mean the same.</summary>
+    public enum Direction
+    {
+        None,
+        Rx,
+        Tx,
+        RxTx,
+        Receive = Rx,
+        Transmit = Tx,
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
+{
+    public partial interface IProcessor
+    {
+    }
+}
