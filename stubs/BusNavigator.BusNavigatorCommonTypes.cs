@@ -41,3 +41,381 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
+{
+    public enum BusType
+    {
+        Undefined,
+        CAN,
+        LIN,
+        FlexRay,
+        Ethernet,
+        ETHERNET = Ethernet,
+    }
+
+    public enum Direction
+    {
+        RX,
+        TX,
+        RXTX,
+        RXALONE,
+        TXALONE,
+    }
+
+    public enum CANFrameType
+    {
+        DataFrame,
+        StatusFrame,
+        ErrorFrame,
+    }
+
+    public enum LINFrameType
+    {
+        Frame,
+        StatusPdu,
+    }
+
+    public enum LINType
+    {
+        TYPE_UNCONDITIONAL,
+        TYPE_EVENTTRIGGERED,
+        TYPE_SPORADIC,
+        TYPE_DIAGNOSTIC,
+    }
+
+    public enum FrameStatus
+    {
+        OK,
+        ERR1,
+        ERR2,
+        ERR3,
+        ERR4,
+    }
+
+    public enum EventID
+    {
+        EventID_TransmissionCompleted,
+        EventID_ReceptionCompleted,
+        EventID_Aborted,
+        EventID_ChecksumError,
+        EventID_TimingError,
+        EventID_NotOk,
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Ethernet
+{
+    using System.IO;
+
+    /// <summary>
+    /// Reads an IP routing file into a MAC to IP dictionary. Each non-empty line holds a MAC and an
+    /// IP separated by ';', ',' or tab; any other line is reported as an error.
+    /// </summary>
+    public partial class MacIpNameResolver
+    {
+        public event Action<string> OnErrorOccurred;
+
+        public Dictionary<string, string> NameResolutionDictionary { get; } = new Dictionary<string, string>();
+
+        public void ReadFile(string file)
+        {
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.Trim().Length == 0)
+                {
+                    continue;
+                }
+                string[] parts = line.Split(';', ',', '\t');
+                if (parts.Length == 2)
+                {
+                    NameResolutionDictionary[parts[0].Trim()] = parts[1].Trim();
+                }
+                else
+                {
+                    OnErrorOccurred?.Invoke(line);
+                }
+            }
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    using System.Xml.Serialization;
+
+    public partial class XMLSerializerCache
+    {
+        private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
+
+        public static XMLSerializerCache Instance { get; } = new XMLSerializerCache();
+
+        public XmlSerializer GetSerializer(Type type)
+        {
+            lock (serializers)
+            {
+                if (!serializers.TryGetValue(type, out var serializer))
+                {
+                    serializer = new XmlSerializer(type);
+                    serializers.Add(type, serializer);
+                }
+                return serializer;
+            }
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
+{
+    public delegate void TimeCursorStateChangedEventHandler(object sender, bool enabled);
+
+    public partial interface IApplicationAccessProvider
+    {
+        bool LayoutFileExistsInActiveExperiment(string name);
+
+        object GetAutomationDocument(object document);
+
+        IBnvLayoutManagement LayoutManagement { get; set; }
+
+        string ApplicationVersionIdentifier { get; }
+    }
+
+    public partial interface IBnvLayoutManagement
+    {
+        torneTec.Visualization.Layouter.ILayoutDocument AddLayout(string layoutName);
+
+        IList<torneTec.Visualization.Layouter.ILayoutDocument> GetLayoutsByAccessor(torneTec.BusNavigator.Accessor.ISerializationInfo accessor);
+
+        torneTec.Visualization.Automation.Internal.ITabbedArrayInstrumentInternal CreateInstrument(object instrumentContainer, string instrumentType, string name, System.Drawing.Rectangle rect);
+    }
+
+    public partial interface INameResolutionProviderService
+    {
+        Dictionary<string, string> GetMappings(string file);
+
+        IEnumerable<string> Warnings { get; }
+    }
+
+    public partial interface IPlatformInfoService
+    {
+        bool IsCanFdEnabled(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject context);
+
+        string GetMemberApplicationNameByPlatformDisplayName(string platformDisplayName);
+    }
+
+    public partial interface ITimeCursorService
+    {
+        event torneTec.Common.Visualization.SyncCursorPosEventHandler TimeCursorPositionChanged;
+
+        event TimeCursorStateChangedEventHandler TimeCursorStateChanged;
+
+        bool IsTimeCursorEnabled { get; }
+
+        bool IsTimeCursorPosValid(double measurementTime);
+
+        double TimeCursorPosition { get; set; }
+
+        void Disconnect();
+    }
+
+    public partial interface IVisualizationInfoService
+    {
+        torneTec.BusNavigator.Internal.MonitoringViewSettings.VisualType DataByteFormat { get; set; }
+
+        torneTec.BusNavigator.Internal.MonitoringViewSettings.VisualType IdFormat { get; set; }
+
+        System.Drawing.Color RowColorAlternate { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService
+{
+    public partial interface IProgress : IDisposable
+    {
+        string Description { set; }
+
+        string Title { get; set; }
+
+        void Finished();
+
+        void Step(int incrementBy);
+    }
+
+    public partial interface IProgressBarService
+    {
+        torneTec.ControlDesk.ProgressBar.IProgressContext ProgressContext { get; set; }
+
+        IProgress Start(int numberOfSteps, string description = null);
+
+        void Stop(IProgress progress);
+    }
+
+    public partial interface IProgressBarWindow
+    {
+        bool IsIndeterminate { get; set; }
+
+        string StatusText { get; set; }
+
+        string Title { get; set; }
+
+        double Minimum { get; }
+
+        double Maximum { get; }
+
+        double Value { get; set; }
+    }
+
+    public partial interface IProgressWindowFactory
+    {
+        IProgressBarWindow CreateAndShow(double minimum = 0, double maximum = 100, bool isAutomated = false);
+
+        IProgressBarWindow CreateAndShowIndeterminate(bool isAutomated = false);
+
+        IProgressBarWindow WrapExistingContext(torneTec.ControlDesk.ProgressBar.IProgressContext existingContext);
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService
+{
+    using torneTec.BusNavigator.BusNavigatorCommonTypes.Data;
+
+    [Flags]
+    public enum MessageType
+    {
+        None = 0,
+        Multiplexed = 1,
+        Normal = 2,
+        Simple = 4,
+        MultiplexedInstances = 8,
+        MultiplexedStatic = 16,
+    }
+
+    public partial interface IResourceService
+    {
+        System.Drawing.Image GetIconByName(string resourceName);
+
+        System.Drawing.Image GetMessageIcon(MessageIconParams messageIconParams);
+
+        System.Drawing.Image GetSignalIcon(SignalIconParams signalIconParams);
+
+        string GetMessageIconName(MessageIconParams messageIconParams);
+
+        string GetSignalIconName(SignalIconParams signalIconParams);
+    }
+
+    public partial class MessageIconParams
+    {
+        public BusType BusType { get; set; }
+
+        public CANMessageIconParams CANMessageIconParams { get; set; }
+
+        public LINMessageIconParams LINMessageIconParams { get; set; }
+
+        public ETHMessageIconParams ETHMessageIconParams { get; set; }
+    }
+
+    public partial class CANMessageIconParams
+    {
+        public MessageType MessageType { get; set; }
+
+        public Direction Direction { get; set; }
+
+        public CANFrameType FrameType { get; set; }
+    }
+
+    public partial class LINMessageIconParams
+    {
+        public LINFrameType LinFrameType { get; set; }
+
+        public LINType LinType { get; set; }
+
+        public Direction Direction { get; set; }
+
+        public FrameStatus FrameStatus { get; set; }
+
+        public EventID EventId { get; set; }
+    }
+
+    public partial class ETHMessageIconParams
+    {
+    }
+
+    public partial class SignalIconParams
+    {
+        public bool IsModeManager { get; set; }
+
+        public bool IsModeDependent { get; set; }
+
+        public Direction Direction { get; set; }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoardService
+{
+    using System.Windows.Forms;
+
+    public partial interface IVariableClipBoardService
+    {
+        IDataObject FillClipBoardWithSignals(Dictionary<torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.IBmPhysicalSignal, List<torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable>> signalAndVariables);
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableDescriptionInfoService
+{
+    public partial interface IVariableDescriptionInfoService
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoService
+{
+    using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+
+    public partial interface IVariableInfoService
+    {
+        List<KeyValuePair<double, string>> GetValueNamePairs(IVariable variable);
+
+        torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework.IVariableFrameworkAccess CreateVariableFrameworkAccess(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject busNavigatorObject);
+
+        bool HasTrcUnit(IVariable variable);
+
+        bool IsMeasurement(IVariable variable);
+
+        IEthernetSocketConnectionDetails GetEthernetSocketConnectionDetails(torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet.IEthernetMessage ethernetMessage);
+    }
+
+    public partial interface IEthernetSocketConnectionDetails
+    {
+        string HeaderId { get; }
+
+        string VLanId { get; }
+
+        string TransportLayer { get; }
+
+        NetworkMember Server { get; }
+
+        NetworkMember Client { get; }
+    }
+
+    public partial class EthernetSocketConnectionDetails : IEthernetSocketConnectionDetails
+    {
+        public string HeaderId { get; set; }
+
+        public string VLanId { get; set; }
+
+        public string TransportLayer { get; set; }
+
+        public NetworkMember Server { get; set; }
+
+        public NetworkMember Client { get; set; }
+    }
+
+    public partial class NetworkMember
+    {
+        public string IpAddress { get; set; }
+
+        public string IpVersion { get; set; }
+
+        public string Port { get; set; }
+    }
+}

@@ -5,3 +5,94 @@ namespace torneTec.ProjectExperimentInternalLib5
     {
     }
 }
+
+namespace torneTec.ProjectExperimentInternalLib5
+{
+    using System.Collections;
+
+    public partial interface IDSProjectManager
+    {
+        IDSProject GetActiveProject();
+
+        IDSNavigatorItem NewItem();
+    }
+
+    public partial interface IDSProject
+    {
+        IDSExperiment GetActiveExperiment();
+    }
+
+    public partial interface IDSProject5 : IDSProject
+    {
+        int ExperimentCount { get; }
+
+        object GetExperiment(int index);
+    }
+
+    public partial interface IDSExperiment
+    {
+        IDSNavigatorItem GetRootItem(string componentName, string rootName);
+
+        void AddItem(IDSNavigatorItem item, IDSNavigatorItem parent);
+
+        IDSNavigatorItem GetItem(IDSNavigatorItem filter, int searchMode, int options);
+    }
+
+    public partial interface IDSNavigatorItem
+    {
+        int Type { get; set; }
+
+        string Name { get; set; }
+
+        string DisplayName { get; set; }
+
+        string StoragePath { get; set; }
+
+        string ComponentName { get; set; }
+
+        int Flags { get; set; }
+
+        int Scope { get; set; }
+
+        int Icon { get; set; }
+
+        string Targets { get; set; }
+
+        int Modified { get; set; }
+
+        int ExtendedFlags { get; set; }
+
+        IDSNavigatorItem Parent { get; }
+
+        NavigatorItems GetItems(IDSNavigatorItem filter, int searchMode, int options);
+
+        NavigatorItems GetChildren();
+    }
+
+    public partial interface IDSNavigatorItem4 : IDSNavigatorItem
+    {
+    }
+
+    public partial interface IDSNavigatorItem5 : IDSNavigatorItem4
+    {
+    }
+
+    public partial interface IDSNavigatorItem6 : IDSNavigatorItem5
+    {
+    }
+
+    public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
+    {
+    }
+
+    public partial interface IDSNavigatorItems : IEnumerable
+    {
+        int Count { get; }
+
+        IDSNavigatorItem Item(int index);
+    }
+
+    public partial interface NavigatorItems : IDSNavigatorItems
+    {
+    }
+}

@@ -16,7 +16,7 @@ using PlatformCalibrationState = torneTec.PlatformManagement.Automation.Platform
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 
-internal class PlatformManagementHelper
+internal static class PlatformManagementHelper
 {
     /// <summary>
     /// Finds the ID of the one platform in the active experiment that holds a variable description
@@ -34,7 +34,7 @@ internal class PlatformManagementHelper
             .SingleOrDefault();
     }
 
-    public static string GetPlatformDisplayName(string platformName)
+    public static string GetPlatformDisplayName(this string platformName)
     {
         return ServiceProviderHelper.GetService<IPlatformNameProvider>().GetPlatformDisplayName(platformName);
     }
@@ -219,7 +219,7 @@ internal class PlatformManagementHelper
     /// <summary>
     /// Returns Unsupported when no platform has this name.
     /// </summary>
-    public static PfmPlatformType GetPlatformTypeByName(string deviceName)
+    public static PfmPlatformType GetPlatformTypeByName(this string deviceName)
     {
         // get the provided platform type
         var platformObject = ServiceProviderHelper.GetService<IExperimentPlatformAccess>().GetPlatform(deviceName);

@@ -392,6 +392,25 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
         }
 
         /// <summary>
+        /// Copies a user-defined database file into the backup folder of the variable description
+        /// (&lt;bus folder&gt;\&lt;variableDescriptionName&gt;) and registers that folder with the
+        /// experiment. Returns false when no experiment is active.
+        /// </summary>
+        public static bool AddUDDBDataBase(string variableDescriptionName, string originalPath)
+        {
+            string storagePath;
+            if (GetBackupStoragePath(variableDescriptionName, out storagePath))
+            {
+                Directory.CreateDirectory(storagePath);
+                string targetPath = Path.Combine(storagePath, Path.GetFileName(originalPath));
+                File.Copy(originalPath, targetPath, true);
+                AddBackupFileToExperiment(storagePath, targetPath, variableDescriptionName);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Marks the "&lt;platform&gt;GenericVarDescBn" backup for removal, e.g.
         /// "Platform1GenericVarDescBn".
         /// </summary>

@@ -26,15 +26,15 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Applic
 
         public ApplicationAccessService()
         {
-            BusNavigatorServiceProvider busNavigatorServiceProvider = new BusNavigatorServiceProvider();
-            busNavigatorServiceProvider.TryAddService(this, typeof(IApplicationAccessProvider));
-
             // The constructor fails when no IApplication service is registered, so create it only
-            // after the host is up.
+            // after the host is up. It registers only once the check has passed.
             if (!TryGetApplicationVersionIdentifier(out applicationVersionIdentifier))
             {
                 throw new Exception("Application version identifier could not be retrieved.");
             }
+
+            BusNavigatorServiceProvider busNavigatorServiceProvider = new BusNavigatorServiceProvider();
+            busNavigatorServiceProvider.TryAddService(this, typeof(IApplicationAccessProvider));
         }
 
         public bool LayoutFileExistsInActiveExperiment(string name)

@@ -1,7 +1,6 @@
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Extensions;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;

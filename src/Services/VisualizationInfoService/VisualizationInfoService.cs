@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using System.Windows.Media;
+using Color = System.Drawing.Color;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VisualizationInfoService
 {

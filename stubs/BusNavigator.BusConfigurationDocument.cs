@@ -1,0 +1,16 @@
+// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationDocument: configuration helpers.
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+
+    public static partial class ConfigurationHelper
+    {
+        /// <summary>
+        /// Returns the TRC path of a bus object; the stand-in takes the path as it stands.
+        /// </summary>
+        public static string AdjustTRCPath(string path, IBnObject bnObject)
+        {
+            return path;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the host application's library torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib: device properties.
+namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
+{
+    public partial interface IDeviceProperties
+    {
+        T GetPropertyValue<T>(string propertyName);
+    }
+}
