@@ -109,7 +109,7 @@ namespace torneTec.Common.VariableAccessLib
             return text.Split('\n').Select(path => (IVaVariableInfo)new VariableInfo(variables[path], null)).ToList();
         }
 
-        private partial class Variable : IVaValue
+        internal partial class Variable : IVaValue
         {
             private object currentValue;
 
@@ -130,7 +130,7 @@ namespace torneTec.Common.VariableAccessLib
             }
         }
 
-        private partial class VariableInfo : IVaVariableInfo
+        public partial class VariableInfo : IVaVariableInfo
         {
             internal VariableInfo(object variable, string rasterName)
             {

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using torneTec.BusNavigator.BusConfigurationManager.Helper;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueAccessService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableInfoService;
+using torneTec.BusNavigator.Internal;
+using torneTec.Common.ServiceProvider;
+using torneTec.Common.VariableAccessLib;
+using torneTec.Common.VariableFramework.VariableDescriptionModel;
+using torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Ethernet;
+using torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Ethernet.SomeIp;
+using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP;
+using Xunit;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    /// <summary>
+    /// A host object for tests: implements one interface; a getter returns the value given under
+    /// its name, a method calls the delegate given under its name, anything else gives a default.
+    /// </summary>
+    internal class HostObject : RealProxy
+    {
+        private readonly Dictionary<string, object> members;
+
+        private HostObject(Type type, Dictionary<string, object> members) : base(type)
+        {
+            this.members = members;
+        }
+
+        public static T Of<T>(object members = null)
+        {
+            var values = members?.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(members)) ?? new Dictionary<string, object>();
+            return (T)new HostObject(typeof(T), values).GetTransparentProxy();
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
+            members.TryGetValue(name, out var result);
+            if (result is Delegate method && !call.MethodName.StartsWith("get_"))
+            {
+                result = method.DynamicInvoke(call.Args);
+            }
+            var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+            if (result == null && returnType.IsValueType && returnType != typeof(void))
+            {
+                result = Activator.CreateInstance(returnType);
+            }
+            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+        }
+    }
+
+    [Collection("Host")]
+    public class VariableValueTests : IDisposable
+    {
+        private const string Path = "Platform1()//Model Root/Speed";
+        private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
+        private readonly ValueAccessService service;
+
+        public VariableValueTests()
+        {
+            variables.AddVariable("Platform1", "Model Root/Speed", 0.0);
+            new ServiceProvider().AddService(typeof(IVaVariableAccessManager), variables);
+            service = new ValueAccessService();
+        }
+
+        public void Dispose()
+        {
+            new ServiceProvider().RemoveService(typeof(IVaVariableAccessManager));
+            new torneTec.BusNavigator.BusNavigatorCommonTypes.BusNavigatorServiceProvider().TryRemoveService(typeof(IValueAccess));
+        }
+
+        private class Receiver : IValueChangedReceiver
+        {
+            public List<Tuple<object, string>> Changes { get; } = new List<Tuple<object, string>>();
+
+            public void OnValueChanged(object value, string variablePath) => Changes.Add(Tuple.Create(value, variablePath));
+        }
+
+        [Fact]
+        public void ValueWrittenByTracePathIsReadBack()
+        {
+            Assert.True(service.WriteValue(42, Path));
+
+            Assert.True(service.ReadValue(out object value, Path));
+            Assert.Equal(42.0, value);
+        }
+
+        [Fact]
+        public void UnknownVariableIsNeitherReadNorWritten()
+        {
+            Assert.False(service.WriteValue(1, "Platform1()//Nothing"));
+            Assert.False(service.ReadValue(out object value, "Platform1()//Nothing"));
+            Assert.Null(value);
+        }
+
+        [Fact]
+        public void WatchRaisesChangeOnWriteUntilRemoved()
+        {
+            var receiver = new Receiver();
+            service.AddVariableWatcher(receiver, Path);
+
+            service.WriteValue(7, Path);
+            service.RemoveVariableWatcher(receiver, Path);
+            service.WriteValue(8, Path);
+
+            var change = Assert.Single(receiver.Changes);
+            Assert.Equal(7.0, change.Item1);
+            Assert.Equal(Path, change.Item2);
+        }
+
+        [Theory]
+        [InlineData("S:Platform1(10ms)://Model Root/Speed", "S", "Platform1", "10ms", "Model Root/Speed")]
+        [InlineData("Platform1(10ms)://Model Root/Speed", null, "Platform1", "10ms", "Model Root/Speed")]
+        public void IdentifierSplitsIntoStoragePlatformRasterAndVariable(string identifier, string storage, string platform, string raster, string variable)
+        {
+            Assert.True(VariableDescriptionHelper.TrySplitVariableIdentifierIntoElements(identifier, out var elements));
+            Assert.Equal(storage, elements.Storage);
+            Assert.Equal(platform, elements.Platform);
+            Assert.Equal(raster, elements.Raster);
+            Assert.Equal(variable, elements.Variable);
+        }
+
+        [Theory]
+        [InlineData("Platform1://Var")]
+        [InlineData("P(r)://a)://b")]
+        public void IdentifierWithoutRasterOrWithTwoSeparatorsIsRejected(string identifier)
+        {
+            Assert.False(VariableDescriptionHelper.TrySplitVariableIdentifierIntoElements(identifier, out var elements));
+            Assert.Null(elements);
+        }
+
+        /// <summary>
+        /// One Ethernet channel with one UDP socket on 192.168.0.10 offering service 0x1234 as "SpeedService".
+        /// </summary>
+        private static VariableFrameworkAccess SomeIpDescription()
+        {
+            var service = HostObject.Of<IBusProvidedSomeipServiceInstance>(new
+            {
+                SomeipServiceInterface = HostObject.Of<IBusSomeipServiceInterface>(new { ServiceInterfaceId = (uint?)0x1234 }),
+                ShortName = "SpeedService",
+                ServiceInstanceId = (uint?)1,
+            });
+            var address = HostObject.Of<IBusIpv4Configuration>(new
+            {
+                EType = EEntityType.BUSIPV4CONFIGURATION,
+                Ipv4Address = "192.168.0.10",
+                Ipv4AddressSource = (EIpv4AddressSource?)EIpv4AddressSource.CONFIGURABLE,
+                IsAnyIpv4Address = (bool?)false,
+            });
+            var endpoint = HostObject.Of<IBusApplicationEndpoint>(new
+            {
+                NetworkEndpoint = HostObject.Of<IBusNetworkEndpoint>(new { NetworkEndpointAddresses = new List<IBusNetworkEndpointAddress> { address } }),
+                TransportProtocolConfiguration = HostObject.Of<IBusUdpTp>(),
+                LocalServiceInstances = new List<IBusServiceInstance> { service },
+            });
+            var socket = HostObject.Of<IBusStaticSocketConnection>(new { LocalAddress = endpoint });
+            var channel = HostObject.Of<IBusEthernetChannel>(new { StaticSocketConnections = new List<IBusStaticSocketConnection> { socket } });
+            var cluster = HostObject.Of<IBusEthernetCluster>(new { Channels = new List<IBusChannel> { channel } });
+            var busData = HostObject.Of<IBusData>(new { BusModelReferences = new List<IBusModelReference> { HostObject.Of<IBusModelReference>(new { Reference = cluster }) } });
+            var root = HostObject.Of<IGroup>(new
+            {
+                FormatSpecificData = HostObject.Of<IGroupFormatSpecificData>(new { BusData = HostObject.Of<IBusGroupData>(new { BusData = busData }) }),
+            });
+            return new VariableFrameworkAccess(HostObject.Of<IVariableDescriptionContainerPart>(new { RootGroup = root }));
+        }
+
+        private static IEthernetFrameIdentifier Frame(string sourceIp, TransportLayer transportLayer)
+        {
+            return HostObject.Of<IEthernetFrameIdentifier>(new
+            {
+                SomeIpIdentifier = HostObject.Of<ISomeIpIdentifier>(new { ServiceId = (ushort)0x1234, SomeIpMessageType = MessageType.Notification }),
+                SourceIpAddress = new IpAddress(sourceIp),
+                TransportLayer = transportLayer,
+            });
+        }
+
+        [Fact]
+        public void KnownSomeIpServiceResolvesToItsName()
+        {
+            Assert.Equal("SpeedService", SomeIpDescription().GetSomeIpServiceName(0x1234, Frame("192.168.0.10", TransportLayer.Udp)));
+        }
+
+        [Fact]
+        public void SomeIpServiceOfAnotherIdSenderOrTransportGivesPlaceholder()
+        {
+            var access = SomeIpDescription();
+
+            Assert.Equal("---", access.GetSomeIpServiceName(0x4321, Frame("192.168.0.10", TransportLayer.Udp)));
+            Assert.Equal("---", access.GetSomeIpServiceName(0x1234, Frame("192.168.0.11", TransportLayer.Udp)));
+            Assert.Equal("---", access.GetSomeIpServiceName(0x1234, Frame("192.168.0.10", TransportLayer.Tcp)));
+        }
+    }
+}
