@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Data;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ApplicationAccessService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ProgressbarService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VisualizationInfoService;
+using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.ServiceProvider;
+using torneTec.ControlDesk.ProgressBar;
+using Xunit;
+using HostProgressWindowFactory = torneTec.ControlDesk.ProgressBar.ProgressWindowFactory;
+using IProgressWindowFactory = torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService.IProgressWindowFactory;
+using MessageType = torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService.MessageType;
+using ResourceService = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ResourceService.ResourceService;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    [Collection("Host")]
+    public class HostServicesTests
+    {
+        private static readonly BusNavigatorServiceProvider Services = new BusNavigatorServiceProvider();
+
+        /// <summary>
+        /// Runs the progress bar service over the host's progress windows, registered as Adapter.Init does.
+        /// </summary>
+        private static void WithProgressBarService(Action<ProgressBarService, HostProgressWindowFactory> action)
+        {
+            var hostFactory = new HostProgressWindowFactory();
+            Services.TryRemoveService(typeof(IProgressWindowFactory));
+            Services.TryAddService(new torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ProgressbarService.ProgressWindowFactory(hostFactory), typeof(IProgressWindowFactory));
+            try
+            {
+                action(new ProgressBarService(), hostFactory);
+            }
+            finally
+            {
+                Services.TryRemoveService(typeof(IProgressWindowFactory));
+                Services.TryRemoveService(typeof(IProgressBarService));
+            }
+        }
+
+        [Fact]
+        public void ProgressStartedAdvancedAndStoppedReachesTheHostWindowInOrder()
+        {
+            WithProgressBarService((service, hostFactory) =>
+            {
+                IProgress progress = service.Start(4, "Loading bus configuration");
+                progress.Step(25);
+                service.Stop(progress);
+
+                var log = Assert.Single(hostFactory.Windows).Log;
+                int shown = log.IndexOf("Shown");
+                int title = log.IndexOf("Title=Loading bus configuration");
+                int step = log.IndexOf("ValueText=25 %");
+                int full = log.IndexOf("ValueText=100 %");
+                int closed = log.IndexOf("Closed");
+                Assert.True(shown < title && title < step && step < full && full < closed, string.Join(" | ", log));
+            });
+        }
+
+        [Fact]
+        public void BorrowedProgressContextShowsStatusAndIsRestoredOnStop()
+        {
+            WithProgressBarService((service, hostFactory) =>
+            {
+                var context = new ProgressContext { Title = "Loading experiment", Minimum = 0, Maximum = 100, Value = 10 };
+                service.ProgressContext = context;
+
+                IProgress progress = service.Start(4, "Bus configuration");
+                Assert.Equal("Bus configuration", context.Status);
+                Assert.Equal("Loading experiment", context.Title);
+                service.Stop(progress);
+
+                Assert.Empty(hostFactory.Windows);
+                Assert.Null(context.Status);
+                Assert.Equal(10, context.Value);
+            });
+        }
+
+        [Fact]
+        public void IdFormatSetThroughTheServiceReadsBackAndRaisesOneChange()
+        {
+            var service = new VisualizationInfoService();
+            try
+            {
+                var changes = new List<string>();
+                service.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+                service.IdFormat = VisualType.Hex;
+                service.IdFormat = VisualType.Hex;
+
+                Assert.Equal(VisualType.Hex, BusNavigatorServiceProvider.GetService<IVisualizationInfoService>().IdFormat);
+                Assert.Equal(new[] { "IdFormat" }, changes);
+            }
+            finally
+            {
+                Services.TryRemoveService(typeof(IVisualizationInfoService));
+            }
+        }
+
+        [Fact]
+        public void IconNamesAreBuiltForEachKindOfObject()
+        {
+            var service = new ResourceService();
+            Services.TryRemoveService(typeof(IResourceService));
+
+            Assert.Equal("CANMultiplexedStaticTXFrameInstance", service.GetMessageIconName(new MessageIconParams
+            {
+                BusType = BusType.CAN,
+                CANMessageIconParams = new CANMessageIconParams { MessageType = MessageType.Multiplexed | MessageType.Simple, Direction = Direction.TX },
+            }));
+            Assert.Equal("LINSporadicRXFrame", service.GetMessageIconName(new MessageIconParams
+            {
+                BusType = BusType.LIN,
+                LINMessageIconParams = new LINMessageIconParams { LinFrameType = LINFrameType.Frame, LinType = LINType.TYPE_SPORADIC, Direction = Direction.RX },
+            }));
+            Assert.Equal("Ethernet", service.GetMessageIconName(new MessageIconParams { BusType = BusType.Ethernet }));
+            Assert.Equal("ModeManagerRXSignalInstance", service.GetSignalIconName(new SignalIconParams { IsModeManager = true, Direction = Direction.RX }));
+        }
+
+        [Fact]
+        public void IconNameRulesForErrorsAndUnsupportedBuses()
+        {
+            var service = new ResourceService();
+            Services.TryRemoveService(typeof(IResourceService));
+
+            Assert.Equal("LINError", service.GetMessageIconName(new MessageIconParams
+            {
+                BusType = BusType.LIN,
+                LINMessageIconParams = new LINMessageIconParams { LinFrameType = LINFrameType.Frame, FrameStatus = FrameStatus.ERR2 },
+            }));
+            Assert.Equal("CANStaticRXStatusFrameInstance", service.GetMessageIconName(new MessageIconParams
+            {
+                BusType = BusType.CAN,
+                CANMessageIconParams = new CANMessageIconParams { MessageType = MessageType.Simple, Direction = Direction.RX, FrameType = CANFrameType.StatusFrame },
+            }));
+            Assert.Throws<ArgumentOutOfRangeException>(() => service.GetMessageIconName(new MessageIconParams { BusType = BusType.FlexRay }));
+        }
+
+        [Fact]
+        public void ApplicationAccessRegistersOnlyWithTheApplicationVersion()
+        {
+            Assert.Throws<Exception>(() => new ApplicationAccessService());
+            Assert.Null(BusNavigatorServiceProvider.GetService<IApplicationAccessProvider>());
+
+            new ServiceProvider().AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
+            try
+            {
+                new ApplicationAccessService();
+
+                Assert.Equal("Tool 2.1", BusNavigatorServiceProvider.GetService<IApplicationAccessProvider>().ApplicationVersionIdentifier);
+            }
+            finally
+            {
+                new ServiceProvider().RemoveService(typeof(IApplication));
+                Services.TryRemoveService(typeof(IApplicationAccessProvider));
+            }
+        }
+    }
+}
