@@ -4,6 +4,5 @@ namespace torneTec.Common.DataTypes
     public enum BaseType
     {
         Unknown,
-        Float64,
     }
 }

@@ -10,12 +10,10 @@ namespace torneTec.Common.VariableAccessLib
     public enum VaPageIDConstants
     {
         VA_CURRPAGE,
-        VA_PREVPAGE,
     }
 
     public enum VaVariableAccessType
     {
-        VA_READ_ACCESS,
         VA_READ_WRITE_ACCESS,
     }
 

@@ -21,13 +21,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public enum EIpv4AddressSource
     {
         CONFIGURABLE,
-        DHCPV4,
     }
 
     public enum EIpv6AddressSource
     {
         SELF_ASSIGNED,
-        DHCPV6,
     }
 
     public partial interface IReadOnlyOrderedCollection<T> : IEnumerable<T>

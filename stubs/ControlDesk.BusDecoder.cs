@@ -38,10 +38,7 @@ namespace torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Etherne
     public enum MessageType
     {
         Request,
-        RequestNoReturn,
         Notification,
-        Response,
-        Error,
     }
 
     public partial interface ISomeIpIdentifier
