@@ -12,3 +12,19 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+
+    public static partial class ConfigurationHelper
+    {
+        /// <summary>
+        /// Returns the TRC path of a bus object; the stand-in takes the path as it stands.
+        /// </summary>
+        public static string AdjustTRCPath(string path, IBnObject bnObject)
+        {
+            return path;
+        }
+    }
+}

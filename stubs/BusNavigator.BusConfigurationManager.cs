@@ -523,3 +523,25 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         TimeTriggered,
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager.Helper
+{
+    public partial interface IValueChangedReceiver
+    {
+        void OnValueChanged(object value, string variablePath);
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+{
+    public partial class BNVSerialization
+    {
+        [System.Xml.Serialization.XmlElement("Monitor")]
+        public List<Monitor> Monitor { get; set; } = new List<Monitor>();
+    }
+
+    public partial class Monitor
+    {
+        public string UniqueObjectIdentifier { get; set; }
+    }
+}

@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Internal: the monitoring view settings model.
-using System.Collections.Generic;
 using SomeIpSdPorts = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.SomeIpSdPorts;
+using System.Collections.Generic;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 
 namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
@@ -146,5 +146,30 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     public partial class BnMonitorDefaultSettings : IMonitorDefaultSettings
     {
         public IObservableList<IMonitorDefaultSetting> MonitoringViewSettings { get; } = new ObservableList<IMonitorDefaultSetting>();
+    }
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    using torneTec.BusNavigator.BusConfigurationManager.Helper;
+
+    public partial interface IValueAccess
+    {
+        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
+        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
+        bool ReadValue(out object value, string variablePath);
+
+        bool WriteValue(object value, string variablePath);
+    }
+}
+
+namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
+{
+    public enum VisualType
+    {
+        Decimal,
+        Hex,
     }
 }

@@ -48,16 +48,16 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IGroupFormatSpecificData
     {
-        IGroupBusData BusData { get; }
+        IBusGroupData BusData { get; }
     }
 
-    public partial interface IGroupBusData
+    public partial interface IBusGroupData
     {
         GroupSemantic Semantic { get; }
-        IBusEntityData BusData { get; }
+        IBusData BusData { get; }
     }
 
-    public partial interface IBusEntityData
+    public partial interface IBusData
     {
         IList<IBusModelReference> BusModelReferences { get; }
         EEntityType EntityType { get; }
@@ -89,7 +89,7 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IVariableBusData
     {
-        IBusEntityData BusData { get; }
+        IBusData BusData { get; }
     }
 
     public partial interface IScalarVariable : IVariable
@@ -373,11 +373,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IBusStaticSocketConnection
     {
-        IBusSocketAddress LocalAddress { get; }
-        IBusSocketAddress RemoteAddress { get; }
+        IBusApplicationEndpoint LocalAddress { get; }
+        IBusApplicationEndpoint RemoteAddress { get; }
     }
 
-    public partial interface IBusSocketAddress
+    public partial interface IBusApplicationEndpoint
     {
         IBusTransportProtocolConfiguration TransportProtocolConfiguration { get; }
         IBusNetworkEndpoint NetworkEndpoint { get; }
@@ -444,6 +444,8 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         ELEM_TYPE_IPDU_MUX = MultiplexedIpdu,
         Bus_Multiplexed_IPDU = MultiplexedIpdu,
         EntityTypeBusMultiplexedIPdu = MultiplexedIpdu,
+        BUSIPV4CONFIGURATION,
+        BUSIPV6CONFIGURATION,
     }
 
     public enum GroupSemantic
@@ -462,6 +464,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         SocketServer,
         UdpIpdu,
         TcpIpdu,
+        GROUPSEMANTIC_NONE,
+        GROUPSEMANTIC_ETHERNET_SOMEIP_METHOD_OUT,
+        GROUPSEMANTIC_ETHERNET_SOMEIP_EVENT_OUT,
+        GROUPSEMANTIC_SOCKET_CONNECTION_SERVER,
+        GROUPSEMANTIC_SOCKET_CONNECTION_CLIENT,
     }
 
     public enum VariableKind
@@ -505,12 +512,14 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     {
         Fixed,
         Dhcp,
+        CONFIGURABLE,
     }
 
     public enum EIpv6AddressSource
     {
         Fixed,
         Dhcp,
+        SELF_ASSIGNED,
     }
 }
 
@@ -543,5 +552,197 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel.Identifier
     public partial class IdentifierFormatter
     {
         public string ToVariablePath(VariableIdentifier identifier) => string.Join("/", identifier.Names);
+    }
+}
+
+namespace torneTec.Common.VariableFramework.VariableDescriptionModel
+{
+    public partial interface IReadOnlyOrderedCollection<T> : IEnumerable<T>
+    {
+    }
+
+    public partial interface IVariableDescriptionContainerPart
+    {
+
+        IContainerPartFormatSpecificData FormatSpecificData { get; }
+    }
+
+    public partial interface IContainerPartFormatSpecificData
+    {
+        ISdfVariableDescriptionContainerPartData SdfData { get; }
+    }
+
+    public partial interface ISdfVariableDescriptionContainerPartData
+    {
+        IEnumerable<ISamplingPeriod> SamplingPeriods { get; }
+    }
+
+    public partial interface ISamplingPeriod
+    {
+        double Period { get; }
+    }
+
+    public partial interface IGroup
+    {
+
+
+    }
+
+    public partial interface IGroupFormatSpecificData
+    {
+    }
+
+    public partial interface IBusGroupData
+    {
+
+    }
+
+    public partial interface IBusData
+    {
+    }
+
+    public partial interface IBusModelReference
+    {
+    }
+
+    public partial interface IBusSocketConnectionIpduIdentifier
+    {
+        uint? HeaderId { get; }
+    }
+
+    public partial interface IBusEthernetCluster
+    {
+        IEnumerable<IBusChannel> Channels { get; }
+    }
+
+    public partial interface IBusChannel
+    {
+    }
+
+    public partial interface IBusEthernetChannel : IBusChannel
+    {
+
+        IEnumerable<IBusStaticSocketConnection> StaticSocketConnections { get; }
+    }
+
+    public partial interface IBusVlan
+    {
+    }
+
+    public partial interface IBusStaticSocketConnection
+    {
+
+
+        IBusEthernetChannel EthernetChannel { get; }
+    }
+
+    public partial interface IBusApplicationEndpoint
+    {
+
+
+        IEnumerable<IBusServiceInstance> LocalServiceInstances { get; }
+
+        IEnumerable<IBusServiceInstance> RemoteServiceInstances { get; }
+    }
+
+    public partial interface IBusNetworkEndpoint
+    {
+    }
+
+    public partial interface IBusNetworkEndpointAddress
+    {
+        EEntityType EType { get; }
+    }
+
+    public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
+    {
+
+
+        bool? IsAnyIpv4Address { get; }
+    }
+
+    public partial interface IBusIpv6Configuration : IBusNetworkEndpointAddress
+    {
+
+
+        bool? IsAnyIpv6Address { get; }
+    }
+
+    public partial interface IBusTransportProtocolConfiguration
+    {
+    }
+
+    public partial interface IBusTpPort
+    {
+    }
+
+    public partial interface IBusTcpTp : IBusTransportProtocolConfiguration
+    {
+        IBusTpPort TpPort { get; }
+    }
+
+    public partial interface IBusUdpTp : IBusTransportProtocolConfiguration
+    {
+        IBusTpPort TpPort { get; }
+    }
+
+    public partial interface IBusServiceInstance
+    {
+        uint? MajorVersion { get; }
+    }
+
+    public partial interface IBusSomeipServiceInterface
+    {
+        uint? ServiceInterfaceId { get; }
+    }
+
+    public partial interface IBusRequiredSomeipServiceInstance : IBusServiceInstance
+    {
+        IBusSomeipServiceInterface SomeipServiceInterface { get; }
+
+        string ShortName { get; }
+
+        uint? ServiceInstanceId { get; }
+    }
+
+    public partial interface IBusProvidedSomeipServiceInstance : IBusServiceInstance
+    {
+        IBusSomeipServiceInterface SomeipServiceInterface { get; }
+
+        string ShortName { get; }
+
+        uint? ServiceInstanceId { get; }
+
+        IReadOnlyOrderedCollection<IBusProvidedSomeipEventGroup> ProvidedEventGroups { get; }
+
+        IReadOnlyOrderedCollection<IBusSomeipMethod> SomeipMethods { get; }
+    }
+
+    public partial interface IBusProvidedSomeipEventGroup
+    {
+        uint EventGroupId { get; }
+
+        string ShortName { get; }
+
+        IEnumerable<IBusSomeipEvent> Events { get; }
+    }
+
+    public partial interface IBusSomeipEvent
+    {
+        uint EventId { get; }
+
+        string ShortName { get; }
+    }
+
+    public partial interface IBusSomeipMethod
+    {
+        uint MethodId { get; }
+
+        IBusMethod Method { get; }
+    }
+
+    public partial interface IBusMethod
+    {
+        string ShortName { get; }
     }
 }

@@ -158,7 +158,7 @@ namespace Tests
             public bool TryGetValue(string name, out IGroup group) => (group = Find(g => g.Name == name)) != null;
         }
 
-        private class Group : IGroup, IGroupFormatSpecificData, IGroupBusData, IBusEntityData
+        private class Group : IGroup, IGroupFormatSpecificData, IBusGroupData, IBusData
         {
             public string Name { get; set; }
             public IGroup ParentGroup { get; set; }
@@ -170,9 +170,9 @@ namespace Tests
             public IGroupCollection SubGroups => Groups;
             public IEnumerable<IVariable> Variables => VariableList;
             public IGroupFormatSpecificData FormatSpecificData => this;
-            IGroupBusData IGroupFormatSpecificData.BusData => this;
-            IBusEntityData IGroupBusData.BusData => this;
-            IList<IBusModelReference> IBusEntityData.BusModelReferences => References;
+            IBusGroupData IGroupFormatSpecificData.BusData => this;
+            IBusData IBusGroupData.BusData => this;
+            IList<IBusModelReference> IBusData.BusModelReferences => References;
         }
 
         private class Ref : IBusModelReference
@@ -181,9 +181,10 @@ namespace Tests
             public IBusModelObject Reference { get; }
         }
 
-        private class Var : IScalarVariable, IScalarTypeInformation, IVariableFormatSpecificData, IVariableBusData, IBusEntityData,
+        private class Var : IScalarVariable, IScalarTypeInformation, IVariableFormatSpecificData, IVariableBusData, IBusData,
                             IVariableDescriptionContainerPart, IContainerGlobalProperties
         {
+            IContainerPartFormatSpecificData IVariableDescriptionContainerPart.FormatSpecificData => null;
             public Var(string name, NumberFormat format, ulong size, ByteOrder? byteOrder, IScaling scaling) =>
                 (Name, NumberFormat, SizeInBytes, ByteOrder, Scaling) = (name, format, size, byteOrder, scaling);
             public string Name { get; }
@@ -198,10 +199,10 @@ namespace Tests
             public ulong? SizeInBytes { get; }
             public NumberFormat NumberFormat { get; }
             public SigInst Inst { get; set; }
-            IBusEntityData IVariableBusData.BusData => this;
+            IBusData IVariableBusData.BusData => this;
             IVariableBusData IVariableFormatSpecificData.BusData => this;
-            IList<IBusModelReference> IBusEntityData.BusModelReferences => Inst == null ? new List<IBusModelReference>() : new List<IBusModelReference> { new Ref(Inst) };
-            EEntityType IBusEntityData.EntityType => EEntityType.Ipdu;
+            IList<IBusModelReference> IBusData.BusModelReferences => Inst == null ? new List<IBusModelReference>() : new List<IBusModelReference> { new Ref(Inst) };
+            EEntityType IBusData.EntityType => EEntityType.Ipdu;
             IGroup IVariableDescriptionContainerPart.RootGroup => null;
             IContainerGlobalProperties IVariableDescriptionContainerPart.GlobalProperties => this;
             IVariableDescriptionContainer IVariableDescriptionContainerPart.Container => null;
@@ -249,6 +250,7 @@ namespace Tests
 
         private class EthCluster : Obj, IBusEthernetCluster
         {
+            public IEnumerable<IBusChannel> Channels => null;
             public string ProtocolVersion => null;
             public long? Baudrate => null;
         }
@@ -260,6 +262,7 @@ namespace Tests
         private class EthChannel : Obj, IBusEthernetChannel
         {
             public IBusVlan Vlan => null;
+            public IEnumerable<IBusStaticSocketConnection> StaticSocketConnections => null;
         }
 
         private class Frame : IBusFrame
@@ -302,12 +305,12 @@ namespace Tests
             public uint? UpdateIndicationBitPosition => null;
         }
 
-        private class SocketConnection : Obj, IBusStaticSocketConnection, IBusSocketAddress, IBusNetworkEndpoint, IBusIpv4Configuration,
+        private class SocketConnection : Obj, IBusStaticSocketConnection, IBusApplicationEndpoint, IBusNetworkEndpoint, IBusIpv4Configuration,
                                          IBusUdpTp, IBusTcpUdpConfiguration, IBusTpPort
         {
             public SocketConnection(string address) => Ipv4Address = address;
-            public IBusSocketAddress LocalAddress => this;
-            public IBusSocketAddress RemoteAddress => null;
+            public IBusApplicationEndpoint LocalAddress => this;
+            public IBusApplicationEndpoint RemoteAddress => null;
             public IBusTransportProtocolConfiguration TransportProtocolConfiguration => this;
             public IBusNetworkEndpoint NetworkEndpoint => this;
             public IList<IBusNetworkEndpointAddress> NetworkEndpointAddresses => new List<IBusNetworkEndpointAddress> { this };
@@ -318,6 +321,11 @@ namespace Tests
             public IBusTpPort TpPort => this;
             public uint? PortNumber => 30490;
             public bool? DynamicallyAssigned => false;
+            public bool? IsAnyIpv4Address => false;
+            public EEntityType EType => EEntityType.BUSIPV4CONFIGURATION;
+            public IBusEthernetChannel EthernetChannel => null;
+            public IEnumerable<IBusServiceInstance> LocalServiceInstances => null;
+            public IEnumerable<IBusServiceInstance> RemoteServiceInstances => null;
         }
     }
 }

@@ -8,6 +8,7 @@ using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
 using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
+using IVariable = torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable;
 using System.Collections.Generic;
 using System.Linq;
 
