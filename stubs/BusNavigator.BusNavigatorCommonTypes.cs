@@ -41,3 +41,37 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
+{
+    public partial interface IExperimentalMessagesService
+    {
+        bool WriteValueToVariable(object valueToWrite, string trcPath);
+
+        bool ReadValueFromVariable(string trcPath, out object readValue);
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    /// <summary>One XmlSerializer per type, made on first request.</summary>
+    public partial class XMLSerializerCache
+    {
+        private readonly Dictionary<Type, System.Xml.Serialization.XmlSerializer> serializers = new Dictionary<Type, System.Xml.Serialization.XmlSerializer>();
+
+        public static XMLSerializerCache Instance { get; } = new XMLSerializerCache();
+
+        public System.Xml.Serialization.XmlSerializer GetSerializer(Type type)
+        {
+            lock (serializers)
+            {
+                if (!serializers.TryGetValue(type, out var serializer))
+                {
+                    serializer = new System.Xml.Serialization.XmlSerializer(type);
+                    serializers[type] = serializer;
+                }
+                return serializer;
+            }
+        }
+    }
+}

@@ -269,6 +269,20 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
         }
 
         /// <summary>
+        /// Copies a user-defined database file into the experiment's folder of the variable
+        /// description; nothing is copied when no experiment is active.
+        /// </summary>
+        public static void AddUDDBDataBase(string variableDescriptionName, string originalPath)
+        {
+            string storagePath;
+            if (GetBackupStoragePath(variableDescriptionName, out storagePath))
+            {
+                Directory.CreateDirectory(storagePath);
+                File.Copy(originalPath, Path.Combine(storagePath, Path.GetFileName(originalPath)), true);
+            }
+        }
+
+        /// <summary>
         /// Sets extended flag 8 on the file item and its parent folder; always returns true, even
         /// when no item is found.
         /// </summary>

@@ -10,6 +10,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
+    using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ExperimentalMessagesService;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.FeatureInfoService;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.GlobalSettingsService;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
@@ -93,6 +94,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         /// ErrorMessage Service Instance;
         /// </summary>
         private ErrorMessageService errorMessageService;
+
+        private ExperimentalMessagesService experimentalMessagesService;
 
         /// <summary>
         /// BusAccessManagerInstance;
@@ -384,6 +387,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             this.monitorLoggerReplayService = new MonitorLoggerReplayService(monitorAccessService, loggerAccessService, replayAccessService);
 
             this.variableDescriptionInfoService = new VariableDescriptionInfoService();
+            this.experimentalMessagesService = new ExperimentalMessagesService();
             this.progressBarService = new ProgressBarService();
             this.propertyGridService = new PropertyGridService();
             // The factory wraps the host application's progress window factory and is registered
@@ -470,6 +474,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             monitorLoggerReplayService = null;
             configurationService = null;
             variableDescriptionInfoService = null;
+            experimentalMessagesService.DeInit();
+            experimentalMessagesService = null;
             uniqueObjectIdentifierService = null;
             // visualizationService and the time cursor facade are disconnected before their
             // references are dropped, so each gets to release its own connections.

@@ -105,6 +105,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
 			return cvTransTest;
 		}
 
+		public static IVDVirtualVariable CreateRxSignalVariable(IVDBlockGroup blockGroup, IBnPhysicalSignal physicalSignal, PhysicalSignalInfo dataSignal)
+		{
+			return CreateRxSignalVariable(blockGroup, physicalSignal, dataSignal, null);
+		}
+
 		/// <summary>
 		/// creates a VariableBlock of type datagroup or real observer
 		/// </summary>

@@ -180,7 +180,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteKickout()
         {
             String freeRawMessagePath = GetFreeRawMessagePath(Direction.TX);
-            String instrumentName = TXFreeRawInstruments.VP_Kout.ToString();
+            String instrumentName = txGeneratedVariableNames.VP_Kickout.ToString();
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
 
             m_Message.TXVariableInfo.Kout.TrcPath = freeRawMessagePath;
@@ -239,7 +239,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteDynamicMsgEnable(ActivateAction action)
         {
             string freeRawMessagePath = GetFreeRawMessagePath(Direction.TX);
-            string instrumentName = TXFreeRawInstruments.VP_En.ToString();
+            string instrumentName = txGeneratedVariableNames.VP_Enable.ToString();
 
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
 
@@ -265,14 +265,14 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
 
             if (direction == Direction.TX)
             {
-                string instrumentName = TXFreeRawInstruments.VP_MsgLen.ToString();
+                string instrumentName = txGeneratedVariableNames.VP_Length.ToString();
                 freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
 
                 m_Message.TXVariableInfo.MsgLen.TrcPath = freeRawMessagePath;
             }
             else if (direction == Direction.RX)
             {
-                string instrumentName = RXFreeRawInstruments.CV_MsgLen.ToString();
+                string instrumentName = rxGeneratedVariableNames.CV_Length.ToString();
 
                 freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
                 m_Message.RXVariableInfo.MsgLen.TrcPath = freeRawMessagePath;
@@ -330,7 +330,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteDelayTime(ActivateAction action)
         {
             String freeRawMessagePath = GetFreeRawMessagePath(Direction.TX);
-            String instrumentName = TXFreeRawInstruments.CV_Delay.ToString();
+            String instrumentName = txGeneratedVariableNames.CV_DelayTime.ToString();
 
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
             m_Message.TXVariableInfo.Delay.TrcPath = freeRawMessagePath;
@@ -342,7 +342,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteCycleTime(ActivateAction action)
         {
             String freeRawMessagePath = GetFreeRawMessagePath(Direction.TX);
-            String instrumentName = TXFreeRawInstruments.VP_Cycle.ToString();
+            String instrumentName = txGeneratedVariableNames.VP_CycleTime.ToString();
 
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
             m_Message.TXVariableInfo.CycleTime.TrcPath = freeRawMessagePath;
@@ -352,7 +352,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteRXTime(ActivateAction action)
         {
             String freeRawMessagePath = GetFreeRawMessagePath(Direction.RX);
-            String instrumentName = TXFreeRawInstruments.CV_Time.ToString();
+            String instrumentName = rxGeneratedVariableNames.CV_RXTime.ToString();
 
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
             m_Message.RXVariableInfo.Time.TrcPath = freeRawMessagePath;
@@ -362,7 +362,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         private void WriteRXDeltaTime(ActivateAction action)
         {
             String freeRawMessagePath = GetFreeRawMessagePath(Direction.RX);
-            String instrumentName = RXFreeRawInstruments.CV_DTime.ToString();
+            String instrumentName = rxGeneratedVariableNames.CV_DeltaTime.ToString();
 
             freeRawMessagePath = freeRawMessagePath + Globals.TRCPathSeparator + instrumentName;
             m_Message.RXVariableInfo.DeltaTime.TrcPath = freeRawMessagePath;

@@ -7,11 +7,9 @@ using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.LinFramesExperimentalMessages;
 using torneTec.Common.BasicVarDesc;
-using torneTec.Common.ManagedResources;
 using torneTec.Common.VariableAccessLib;
-using torneTec.Common.VariableAccessLib.Helper.VariableAccessLibNamespaceHelper;
+using torneTec.BusNavigator.Services.ErrorService;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ExperimentalMessagesService
 {
@@ -572,8 +570,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             else
             {
                 BusNavigatorServiceProvider.GetService<IErrorMessageService>().Show(Convert.ToInt32(CommonError.NoFreeRawAvailable),
-                    Internal.Severity.Error,
-                    Internal.DialogFormat.Common);
+                    Severity.Error,
+                    DialogFormat.Common, null);
 
                 BusNavigatorServiceProvider.GetService<IErrorMessageService>().SetStackTraceMessage("Message could not be activated, because all freeraw messages in use.");
             }

@@ -1,16 +1,9 @@
 using System.Collections.Generic;
-using torneTec.BusNavigator.BusConfigurationDocument.Network;
 using torneTec.BusNavigator.Automation;
-using torneTec.BusNavigator.BusNavigatorValueAccess;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Exceptions;
-using PlatformManagement = torneTec.InterfaceDefinitions.PlatformManagement.Automation;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
 using torneTec.Common.MessageHandler;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
-using torneTec.BusNavigator.BusConfigurationDocument.Network.Message;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ExperimentalMessagesService
 {

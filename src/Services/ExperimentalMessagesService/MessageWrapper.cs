@@ -37,51 +37,51 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             var messageRawSwitch = new WrappedVariable("VP_RawSwitch", _trcRootPath, ((IBnCANMessage)_message).MessageRawSwitch);
             _wrappedVariables.Add(messageRawSwitch);
 
-            var messageDataByte0 = new WrappedVariable(TXFreeRawInstruments.DataByte0.ToString(), _trcRootPath, msgStartData[0]);
+            var messageDataByte0 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_1.ToString(), _trcRootPath, msgStartData[0]);
             _wrappedVariables.Add(messageDataByte0);
 
-            var messageDataByte1 = new WrappedVariable(TXFreeRawInstruments.DataByte1.ToString(), _trcRootPath, msgStartData[1]);
+            var messageDataByte1 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_2.ToString(), _trcRootPath, msgStartData[1]);
             _wrappedVariables.Add(messageDataByte1);
 
-            var messageDataByte2 = new WrappedVariable(TXFreeRawInstruments.DataByte2.ToString(), _trcRootPath, msgStartData[2]);
+            var messageDataByte2 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_3.ToString(), _trcRootPath, msgStartData[2]);
             _wrappedVariables.Add(messageDataByte2);
 
-            var messageDataByte3 = new WrappedVariable(TXFreeRawInstruments.DataByte3.ToString(), _trcRootPath, msgStartData[3]);
+            var messageDataByte3 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_4.ToString(), _trcRootPath, msgStartData[3]);
             _wrappedVariables.Add(messageDataByte3);
 
-            var messageDataByte4 = new WrappedVariable(TXFreeRawInstruments.DataByte4.ToString(), _trcRootPath, msgStartData[4]);
+            var messageDataByte4 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_5.ToString(), _trcRootPath, msgStartData[4]);
             _wrappedVariables.Add(messageDataByte4);
 
-            var messageDataByte5 = new WrappedVariable(TXFreeRawInstruments.DataByte5.ToString(), _trcRootPath, msgStartData[5]);
+            var messageDataByte5 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_6.ToString(), _trcRootPath, msgStartData[5]);
             _wrappedVariables.Add(messageDataByte5);
 
-            var messageDataByte6 = new WrappedVariable(TXFreeRawInstruments.DataByte6.ToString(), _trcRootPath, msgStartData[6]);
+            var messageDataByte6 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_7.ToString(), _trcRootPath, msgStartData[6]);
             _wrappedVariables.Add(messageDataByte6);
 
-            var messageDataByte7 = new WrappedVariable(TXFreeRawInstruments.DataByte7.ToString(), _trcRootPath, msgStartData[7]);
+            var messageDataByte7 = new WrappedVariable(txGeneratedVariableNames.VP_RAW_Byte_8.ToString(), _trcRootPath, msgStartData[7]);
             _wrappedVariables.Add(messageDataByte7);
 
-            var messageID = new WrappedVariable(TXFreeRawInstruments.MessageID.ToString(), _trcRootPath, _message.ID);
+            var messageID = new WrappedVariable(txGeneratedVariableNames.VP_ID.ToString(), _trcRootPath, _message.ID);
             _wrappedVariables.Add(messageID);
 
             // Standard maps to 0 and extended to 1; any other format is also sent as 0.
             // OnValueChanged reads any nonzero value back as extended.
-            var messageFormat = new WrappedVariable(TXFreeRawInstruments.MessageFormat.ToString(), _trcRootPath, ((IBnCANMessage)_message).MessageFormat == MessageFormat.MessageFormatStandard ? 0 :
+            var messageFormat = new WrappedVariable(txGeneratedVariableNames.VP_IDFormat.ToString(), _trcRootPath, ((IBnCANMessage)_message).MessageFormat == MessageFormat.MessageFormatStandard ? 0 :
                                                                                               ((IBnCANMessage)_message).MessageFormat == MessageFormat.MessageFormatExtended ? 1 : 0);
             _wrappedVariables.Add(messageFormat);
 
-            var messageDLC = new WrappedVariable(TXFreeRawInstruments.MessageDLC.ToString(), _trcRootPath, _message.Length);
+            var messageDLC = new WrappedVariable(txGeneratedVariableNames.VP_Length.ToString(), _trcRootPath, _message.Length);
             _wrappedVariables.Add(messageDLC);
 
-            var messageEnable = new WrappedVariable(TXFreeRawInstruments.MessageEnable.ToString(), _trcRootPath, ((IBnCANMessage)_message).MessageEnable);
+            var messageEnable = new WrappedVariable(txGeneratedVariableNames.VP_Enable.ToString(), _trcRootPath, ((IBnCANMessage)_message).MessageEnable);
             _wrappedVariables.Add(messageEnable);
 
-            var messageCyclic = new WrappedVariable(TXFreeRawInstruments.Cyclic.ToString(), _trcRootPath, ((IBnCANMessage)_message).Cyclic);
+            var messageCyclic = new WrappedVariable(txGeneratedVariableNames.VP_Cyclic.ToString(), _trcRootPath, ((IBnCANMessage)_message).Cyclic);
             _wrappedVariables.Add(messageCyclic);
 
             // CycleT is divided by 1000 for the variable and multiplied by 1000 when written back,
             // e.g. 100 becomes 0.1 and 0.1 becomes 100 again.
-            var messageCycleTime = new WrappedVariable(TXFreeRawInstruments.CycleTime.ToString(), _trcRootPath, ((IBnCANMessage)_message).CycleT/1000.0);
+            var messageCycleTime = new WrappedVariable(txGeneratedVariableNames.VP_CycleTime.ToString(), _trcRootPath, ((IBnCANMessage)_message).CycleT/1000.0);
             _wrappedVariables.Add(messageCycleTime);
 
             // Each signal variable is named "VP_" plus the signal name, and the else branch of
@@ -143,7 +143,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             {
                 ((IBnCANMessage)_message).MessageRawSwitch = System.Convert.ToBoolean(args.Value);
             }
-            else if (TXFreeRawInstruments.DataByte0.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_1.ToString().Equals(args.Name))
             {
                 // Each byte change re-reads the current start value, so a change to one byte keeps
                 // the other seven as they are.
@@ -151,75 +151,75 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                 msgStartData[0] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte1.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_2.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[1] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte2.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_3.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[2] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte3.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_4.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[3] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte4.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_5.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[4] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte5.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_6.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[5] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte6.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_7.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[6] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.DataByte7.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_RAW_Byte_8.ToString().Equals(args.Name))
             {
                 var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
                 msgStartData[7] = System.Convert.ToByte(args.Value);
                 ((IBnCANMessage)_message).MsgStartValue = ByteArrayToString(msgStartData);
             }
-            else if (TXFreeRawInstruments.MessageID.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_ID.ToString().Equals(args.Name))
             {
                 // Convert.ToInt32 rounds the double to the nearest integer, with ties going to the
                 // even value.
                 _message.ID = System.Convert.ToInt32(args.Value);
             }
-            else if (TXFreeRawInstruments.MessageFormat.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_IDFormat.ToString().Equals(args.Name))
             {
                 ((IBnCANMessage)_message).MessageFormat = System.Convert.ToBoolean(args.Value) ? MessageFormat.MessageFormatExtended
                                                                                 : MessageFormat.MessageFormatStandard;
             }
-            else if (TXFreeRawInstruments.MessageDLC.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_Length.ToString().Equals(args.Name))
             {
                 _message.Length = System.Convert.ToInt32(args.Value);
             }
-            else if (TXFreeRawInstruments.MessageEnable.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_Enable.ToString().Equals(args.Name))
             {
                 ((IBnCANMessage)_message).MessageEnable = System.Convert.ToBoolean(args.Value);
             }
-            else if (TXFreeRawInstruments.Cyclic.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_Cyclic.ToString().Equals(args.Name))
             {
                 ((IBnCANMessage)_message).Cyclic = System.Convert.ToBoolean(args.Value);
             }
             else if (TXFreeRawInstruments.OneMessage.ToString().Equals(args.Name))
             {
             }
-            else if (TXFreeRawInstruments.CycleTime.ToString().Equals(args.Name))
+            else if (txGeneratedVariableNames.VP_CycleTime.ToString().Equals(args.Name))
             {
                 ((IBnCANMessage)_message).CycleT = args.Value * 1000.0;
             }

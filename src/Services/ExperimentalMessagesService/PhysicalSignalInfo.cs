@@ -28,6 +28,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             _isModeManager = isModeManager;
         }
 
+        public PhysicalSignalInfo(IVDVariable vpPhysicalSignal) : this(vpPhysicalSignal, null, false)
+        {
+        }
+
         public bool IsModeManager
         {
             get

@@ -13,7 +13,7 @@ using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
-using torneTec.Diagnostics;
+using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 
 

@@ -1,0 +1,9 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Business: the business enums.
+namespace torneTec.BusNavigator.Business.Enums
+{
+    public enum DialogResultCode
+    {
+        None,
+        OK,
+    }
+}
