@@ -275,6 +275,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             }
             catch (System.Exception)
             {
+                bRet = false;
             }
             return bRet;
         }

@@ -382,8 +382,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     sig64Part = sig64Part + "long(" + para.Name + ")|";
                 }
 
-                // Removes the trailing "|". An empty list makes this throw.
-                sig64Part = sig64Part.Remove(sig64Part.Length - 1, 1);
+                // Removes the trailing "|"; a message whose only signal is the mode signal has none.
+                if (sig64Part.Length > 0) sig64Part = sig64Part.Remove(sig64Part.Length - 1, 1);
 
                 if (physicalSignalInfoModeSignal != null)
                 {
@@ -394,7 +394,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     formula.FormulaParameters.Add(para);
 
                     // The mode signal is ORed last, after the value signals.
-                    sigModePart =  sigModePart + "|long(" + physicalSignalInfoModeSignal.Cv64BitSignal.Name + ")";
+                    sigModePart =  sigModePart + (sig64Part.Length > 0 ? "|" : "") + "long(" + physicalSignalInfoModeSignal.Cv64BitSignal.Name + ")";
                 }
 
                 formula.Formula = formula.Formula + sig64Part + sigModePart;
@@ -474,15 +474,14 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                         }
                         break;
                     case 2: // Floating point
-                        // The value is converted with long() before it is turned into float bytes.
-                        formula.Formula = "long((BytesToUInt32(FP32ToBytes(long(value)))[0] << " + signalStartBit + ") if (long(mode) == " + modeindex + ") else 0)";
+                        formula.Formula = "long((BytesToUInt32(FP32ToBytes(value))[0] << " + signalStartBit + ") if (long(mode) == " + modeindex + ") else 0)";
                         if (byteLayout == 2) // Motorola Format
                         {
                             formula.Formula = "long(BytesToUInt64(BEUInt64ToBytes(" + formula.Formula + ")) [0])";
                         }
                         break;
                     case 3: // Floating point
-                        formula.Formula = "long((BytesToUInt64(FP64ToBytes(long(value)))[0] << " + signalStartBit + ") if (long(mode) == " + modeindex + ") else 0)";
+                        formula.Formula = "long((BytesToUInt64(FP64ToBytes(value))[0] << " + signalStartBit + ") if (long(mode) == " + modeindex + ") else 0)";
                         if (byteLayout == 2) // Motorola Format
                         {
                             formula.Formula = "long(BytesToUInt64(BEUInt64ToBytes(" + formula.Formula + ")) [0])";
@@ -551,14 +550,14 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                         }
                         break;
                     case 2: // Floating point
-                        formula.Formula = "(long(BytesToUInt32(FP32ToBytes(long(value)))[0] << " + signalStartBit + "))";
+                        formula.Formula = "(long(BytesToUInt32(FP32ToBytes(value))[0] << " + signalStartBit + "))";
                         if (byteLayout == 2) // Motorola Format
                         {
                             formula.Formula = "long(BytesToUInt64(BEUInt64ToBytes" + formula.Formula + ") [0])";
                         }
                         break;
                     case 3: // Floating point
-                        formula.Formula = "(long(BytesToUInt64(FP64ToBytes(long(value)))[0] << " + signalStartBit + "))";
+                        formula.Formula = "(long(BytesToUInt64(FP64ToBytes(value))[0] << " + signalStartBit + "))";
                         if (byteLayout == 2) // Motorola Format
                         {
                             formula.Formula = "long(BytesToUInt64(BEUInt64ToBytes" + formula.Formula + ") [0])";

@@ -857,7 +857,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             {
                 Variable variable = new Variable(string.Empty, bnObject);
                 variable.TrcPath = s;
-                result = result | BusNavigatorServiceProvider.GetService<IExperimentalMessagesService>().WriteValueToVariable(0, variable.TrcPath);
+                result = result & BusNavigatorServiceProvider.GetService<IExperimentalMessagesService>().WriteValueToVariable(0, variable.TrcPath);
             }
             
             return result;
