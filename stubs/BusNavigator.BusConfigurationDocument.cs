@@ -18,12 +18,8 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
     {
         public Variable(string name, object bnObject)
         {
-            Name = name;
-            BnObject = bnObject;
         }
 
-        public string Name { get; }
-        public object BnObject { get; }
         public string TrcPath { get; set; }
     }
 

@@ -42,16 +42,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
     }
 }
 
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    public partial interface IExperimentalMessagesService
-    {
-        bool WriteValueToVariable(object valueToWrite, string trcPath);
-
-        bool ReadValueFromVariable(string trcPath, out object readValue);
-    }
-}
-
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
 {
     /// <summary>One XmlSerializer per type, made on first request.</summary>
@@ -73,5 +63,15 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
                 return serializer;
             }
         }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
+{
+    public partial interface IExperimentalMessagesService
+    {
+        bool WriteValueToVariable(object valueToWrite, string trcPath);
+
+        bool ReadValueFromVariable(string trcPath, out object readValue);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.Common.ServiceProvider (and ServiceProviderInterfaces): the application's service registry.
+// Stand-in for the host application's library torneTec.Common.ServiceProvider: the application's service registry.
 using System;
 using System.Collections.Generic;
 
@@ -58,13 +58,5 @@ namespace torneTec.Common.ServiceProvider
 
             public object Service { get; }
         }
-    }
-}
-
-namespace torneTec.Common.ServiceProviderInterfaces
-{
-    public partial interface ISpService
-    {
-        object Service { get; }
     }
 }

@@ -1,13 +1,5 @@
-// Stand-in for the host application's library torneTec.InterfaceDefinitions and torneTec.Common.InterfaceDefinitions: platform objects, platform access and devices.
+// Stand-in for the host application's library torneTec.InterfaceDefinitions: platform objects and platform access.
 using System.Collections.Generic;
-
-namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
-{
-    public partial interface _Device
-    {
-        object VariableDescription { get; }
-    }
-}
 
 namespace torneTec.InterfaceDefinitions.PlatformManagement
 {
