@@ -545,3 +545,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         public string UniqueObjectIdentifier { get; set; }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+{
+    public partial class BNVSerialization
+    {
+    }
+
+    public partial class Monitor
+    {
+    }
+}

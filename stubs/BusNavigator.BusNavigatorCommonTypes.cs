@@ -532,3 +532,23 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoSer
         public string Port { get; set; }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    /// <summary>One XmlSerializer per type, made on first request.</summary>
+    public partial class XMLSerializerCache
+    {
+
+
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
+{
+    public partial interface IExperimentalMessagesService
+    {
+        bool WriteValueToVariable(object valueToWrite, string trcPath);
+
+        bool ReadValueFromVariable(string trcPath, out object readValue);
+    }
+}

@@ -2,10 +2,6 @@
 
 namespace torneTec.BusNavigator.Business.Enums
 {
-    public enum DialogResultCode
-    {
-        None,
-    }
 }
 
 namespace torneTec.BusNavigator.Business.Enums

@@ -173,3 +173,32 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         string RasterName { get; }
     }
 }
+
+namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
+{
+    public partial interface IBnObject
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Enums
+{
+}
+
+namespace torneTec.BusNavigator.Data.Model.Extensions
+{
+    public static partial class BnObjectExtensions
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    public partial interface IBusConfiguration
+    {
+    }
+
+    public partial interface IMonitoringConfigurationProvider
+    {
+    }
+}

@@ -173,3 +173,7 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
         Hex,
     }
 }
+
+namespace torneTec.BusNavigator.Internal
+{
+}

@@ -10,11 +10,7 @@ namespace torneTec.BusNavigator.Services.ErrorService
         ColumnSetDeserializeError,
         ColumnSetSerializingCurrentlyUnsupported,
         WrongProtocolType,
-    }
-
-    public enum DialogFormat
-    {
-        Classic,
+        NoFreeRawAvailable,
     }
 
     public enum Severity
@@ -25,6 +21,5 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessageService
     {
-        DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
     }
 }

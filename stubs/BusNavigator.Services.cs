@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Services: the service interfaces the adapter implements.
-using System;
 using System.Collections.Generic;
+using System;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
@@ -82,5 +82,21 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
         Guid AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o);
 
         void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
+    }
+}
+
+namespace torneTec.BusNavigator.Services.ErrorService
+{
+    public enum DialogFormat
+    {
+        Common,
+        Classic,
+    }
+
+    public partial interface IErrorMessageService
+    {
+        void SetStackTraceMessage(string stackTraceMessage);
+
+        torneTec.BusNavigator.Business.Enums.DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
     }
 }

@@ -1,8 +1,16 @@
 // Stand-in for the host application's library torneTec.Common.PlatformServices: platform names.
+
 namespace torneTec.Common.PlatformServices
 {
     public partial interface IPlatformNameProvider
     {
         string GetPlatformDisplayName(string platformName);
+    }
+}
+
+namespace torneTec.Common.PlatformServices
+{
+    public partial interface IPlatformNameProvider
+    {
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the host application's library torneTec.Common.ServiceProvider: the application-wide service provider.
-using System;
 using System.Collections.Generic;
 using System.Linq;
+using System;
 using torneTec.Common.ServiceProviderInterfaces;
 
 namespace torneTec.Common.ServiceProvider

@@ -1,8 +1,16 @@
 // Stand-in for the host application's library torneTec.Common.ServiceProviderInterfaces: a service provider's entry.
+
 namespace torneTec.Common.ServiceProviderInterfaces
 {
     public partial interface ISpService
     {
         object Service { get; }
+    }
+}
+
+namespace torneTec.Common.ServiceProviderInterfaces
+{
+    public partial interface ISpService
+    {
     }
 }

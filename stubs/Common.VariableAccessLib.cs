@@ -1,23 +1,19 @@
 // Stand-in for the host application's library torneTec.Common.VariableAccessLib: variable access, held in memory.
-using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
+using System;
 
 namespace torneTec.Common.VariableAccessLib
 {
     public enum VaPageIDConstants
     {
         VA_CURRPAGE,
+        VA_PAGEID_USE = VA_CURRPAGE,
     }
 
-    public enum VaVariableAccessType
-    {
-        VA_READ_WRITE_ACCESS,
-    }
-
-    public delegate void VaValueChangedEventHandler(VaPageIDConstants pageID);
+    public delegate void IVaVariableAccessorEvents_OnValueChanged_EventHandler(VaPageIDConstants pageID);
 
     public partial interface IVaVariableAccessManager
     {
@@ -56,7 +52,7 @@ namespace torneTec.Common.VariableAccessLib
 
     public partial interface IVaVariableAccessorEvents
     {
-        event VaValueChangedEventHandler OnValueChanged;
+        event IVaVariableAccessorEvents_OnValueChanged_EventHandler OnValueChanged;
     }
 
     /// <summary>
@@ -152,7 +148,7 @@ namespace torneTec.Common.VariableAccessLib
         private partial class Accessor : IVaVariableAccessor, IVaVariableAccessorEvents
         {
             private readonly Variable variable;
-            private VaValueChangedEventHandler onValueChanged;
+            private IVaVariableAccessorEvents_OnValueChanged_EventHandler onValueChanged;
 
             public Accessor(Variable variable)
             {
@@ -161,7 +157,7 @@ namespace torneTec.Common.VariableAccessLib
 
             public IVaValue VariableConvertedValue => variable;
 
-            public event VaValueChangedEventHandler OnValueChanged
+            public event IVaVariableAccessorEvents_OnValueChanged_EventHandler OnValueChanged
             {
                 add
                 {
@@ -186,5 +182,49 @@ namespace torneTec.Common.VariableAccessLib
                 onValueChanged?.Invoke(VaPageIDConstants.VA_CURRPAGE);
             }
         }
+    }
+}
+
+namespace torneTec.Common.VariableAccessLib
+{
+    public enum VaVariableAccessType
+    {
+        VA_STREAM_IN,
+        VaBufferedReadWriteAccess,
+        VA_READ_WRITE_ACCESS,
+    }
+
+    public partial interface IVaVariableAccessManager
+    {
+        IVaVariableInfo GetVariableInfo(string trcPath);
+    }
+
+    /// <summary>
+    /// The running experiment's variables by trace path: only paths the host's part declared
+    /// (SetValue) exist; writes through an accessor change the stored value.
+    /// </summary>
+    public partial class VaVariableAccessManager
+    {
+        /// <summary>The host's part: declares a trace-path variable or changes its value.</summary>
+        public void SetValue(string trcPath, object value)
+        {
+            if (variables.TryGetValue(trcPath, out var variable))
+            {
+                variable.CurrentValue = value;
+            }
+            else
+            {
+                variables[trcPath] = new Variable { VariableName = trcPath, CurrentValue = value };
+            }
+        }
+
+        /// <summary>The host's part: the value a trace-path variable holds.</summary>
+        public object GetValue(string trcPath) => variables[trcPath].CurrentValue;
+
+        /// <summary>The host's part: takes a trace-path variable away.</summary>
+        public bool RemoveVariable(string trcPath) => variables.Remove(trcPath);
+
+        public IVaVariableInfo GetVariableInfo(string trcPath) =>
+            variables.TryGetValue(trcPath, out var variable) ? new VariableInfo(variable, null) : null;
     }
 }

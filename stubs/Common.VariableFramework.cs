@@ -746,3 +746,27 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         string ShortName { get; }
     }
 }
+
+namespace torneTec.Common.VariableFramework.VariableDescriptionModel
+{
+    public partial interface IGroup
+    {
+    }
+
+    public partial interface ISamplingPeriod
+    {
+    }
+
+    public partial interface ISdfVariableDescriptionContainerPartData
+    {
+    }
+
+    public partial interface IFormatSpecificData
+    {
+        ISdfVariableDescriptionContainerPartData SdfData { get; }
+    }
+
+    public partial interface IVariableDescriptionContainerPart
+    {
+    }
+}

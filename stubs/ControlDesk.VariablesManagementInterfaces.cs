@@ -29,7 +29,7 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
     {
         string Id { get; }
 
-        IDictionary<string, IVariableDescription> VariableDescriptions { get; }
+        IDictionary<string, Model.IVariableDescription> VariableDescriptions { get; }
     }
 
     public partial interface IVarDescWrapperConverter

@@ -5,6 +5,8 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
 {
     public enum ExperimentPlatformAccessScope
     {
+        Local,
+        Experiment,
         AvailableSupported,
     }
 
@@ -45,9 +47,11 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         TORNETEC,
     }
 
-    public enum PfmInterfaceConnectionType
+    public partial interface IExperimentPlatformAccess
     {
-        NetConnection,
+        IPlatformObject GetPlatform(string platformName);
+
+        IEnumerable<IPlatformObject> GetPlatforms(ExperimentPlatformAccessScope scope);
     }
 
     public enum PlatformInformation
@@ -57,19 +61,15 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         NetworkAddress,
     }
 
-    public partial interface IExperimentPlatformAccess
+    public enum PfmInterfaceConnectionType
     {
-        IPlatformObject GetPlatform(string platformName);
-
-        IEnumerable<IPlatformObject> GetPlatforms(ExperimentPlatformAccessScope scope);
+        NetConnection,
     }
 
     public partial interface IPlatformObject
     {
         string PoExperimentName { get; }
-
         PfmPlatformType ProvidedPlatformType { get; }
-
         object PoInternalInterfaces { get; }
     }
 

@@ -3,17 +3,7 @@ namespace torneTec.ProjectExperimentInternalLib5
 {
     public partial interface IDSProjectManager
     {
-    }
-}
-
-namespace torneTec.ProjectExperimentInternalLib5
-{
-    using System.Collections;
-
-    public partial interface IDSProjectManager
-    {
         IDSProject GetActiveProject();
-
         IDSNavigatorItem NewItem();
     }
 
@@ -25,36 +15,93 @@ namespace torneTec.ProjectExperimentInternalLib5
     public partial interface IDSProject5 : IDSProject
     {
         int ExperimentCount { get; }
-
-        object GetExperiment(int index);
+        IDSExperiment GetExperiment(int index);
     }
 
     public partial interface IDSExperiment
     {
-        IDSNavigatorItem GetRootItem(string componentName, string rootName);
-
+        IDSNavigatorItem GetRootItem(string componentName, string name);
         void AddItem(IDSNavigatorItem item, IDSNavigatorItem parent);
-
-        IDSNavigatorItem GetItem(IDSNavigatorItem filter, int searchMode, int options);
+        IDSNavigatorItem GetItem(IDSNavigatorItem filter, int flags, int depth);
     }
 
     public partial interface IDSNavigatorItem
     {
         int Type { get; set; }
-
         string Name { get; set; }
-
         string DisplayName { get; set; }
-
         string StoragePath { get; set; }
-
         string ComponentName { get; set; }
-
         int Flags { get; set; }
-
         int Scope { get; set; }
-
         int Icon { get; set; }
+    }
+
+    public partial interface IDSNavigatorItems : System.Collections.IEnumerable
+    {
+        IDSNavigatorItem Item(int index);
+    }
+
+    public partial interface NavigatorItems : IDSNavigatorItems
+    {
+    }
+
+    public partial interface IDSNavigatorItem4 : IDSNavigatorItem
+    {
+        IDSNavigatorItem Parent { get; }
+        int Modified { get; set; }
+        int ExtendedFlags { get; set; }
+        NavigatorItems GetItems(IDSNavigatorItem filter, int flags, int depth);
+    }
+
+    public partial interface IDSNavigatorItem5 : IDSNavigatorItem4
+    {
+        string Targets { get; set; }
+    }
+
+    public partial interface IDSNavigatorItem6 : IDSNavigatorItem5
+    {
+        NavigatorItems GetChildren();
+    }
+
+    public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
+    {
+    }
+}
+
+namespace torneTec.ProjectExperimentInternalLib5
+{
+    using System.Collections;
+
+    public partial interface IDSProjectManager
+    {
+
+    }
+
+    public partial interface IDSProject
+    {
+    }
+
+    public partial interface IDSProject5 : IDSProject
+    {
+
+    }
+
+    public partial interface IDSExperiment
+    {
+
+
+    }
+
+    public partial interface IDSNavigatorItem
+    {
+
+
+
+
+
+
+
 
         string Targets { get; set; }
 
@@ -89,7 +136,6 @@ namespace torneTec.ProjectExperimentInternalLib5
     {
         int Count { get; }
 
-        IDSNavigatorItem Item(int index);
     }
 
     public partial interface NavigatorItems : IDSNavigatorItems

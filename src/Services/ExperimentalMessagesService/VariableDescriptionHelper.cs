@@ -13,7 +13,7 @@ using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
-using torneTec.Diagnostics;
+using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 
 
@@ -857,7 +857,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             {
                 Variable variable = new Variable(string.Empty, bnObject);
                 variable.TrcPath = s;
-                result = result | BusNavigatorServiceProvider.GetService<IExperimentalMessagesService>().WriteValueToVariable(0, variable.TrcPath);
+                result = result & BusNavigatorServiceProvider.GetService<IExperimentalMessagesService>().WriteValueToVariable(0, variable.TrcPath);
             }
             
             return result;
