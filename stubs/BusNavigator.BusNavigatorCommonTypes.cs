@@ -41,3 +41,18 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
+{
+    public partial interface IBusNavigatorFeatureAvailability
+    {
+        bool CheckFeaturePlatformLayout(object platformObject, torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType);
+    }
+
+    public partial interface IOperationRequestService
+    {
+        bool RequestOperation(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject obj, torneTec.BusNavigator.Data.Model.UserObjects.Feature feature,
+            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType, torneTec.BusNavigator.Data.Model.UserObjects.UserObjectOperation userObjectOperation,
+            bool suppressErrors = false);
+    }
+}

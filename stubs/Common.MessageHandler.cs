@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.MessageHandler: the message base class and its enums.
+using System;
 using System.Collections.Generic;
 
 namespace torneTec.Common.MessageHandler
@@ -7,6 +8,12 @@ namespace torneTec.Common.MessageHandler
     {
         Error,
         Warning,
+        Info,
+        Panic,
+        Stop,
+        Yes,
+        No,
+        Question,
     }
 
     public enum DialogFormat
@@ -16,6 +23,31 @@ namespace torneTec.Common.MessageHandler
         MessageBox,
         Old,
         MessageLink,
+        None,
+        CancelOK,
+        RetryCancel,
+        YesNo,
+        YesNoCancel,
+        AbortRetryIgnore,
+        AbortContinueIgnoreSkipRetryCancel,
+        AbortContinueIgnoreSkipRetryCancel_ForCurrentExecutedScript,
+        AddToLogViewerOnly,
+        AddToLogFileAndViewer,
+        Ok = OK,
+        OkCancel = CancelOK,
+    }
+
+    public enum DialogResultCode
+    {
+        None,
+        OK,
+        Yes,
+        No,
+        Cancel,
+        Abort,
+        Retry,
+        Ignore,
+        Help,
     }
 
     public partial class BaseMessage
@@ -42,6 +74,80 @@ namespace torneTec.Common.MessageHandler
         public void AddParameter(object parameter)
         {
             Parameters.Add(parameter);
+        }
+    }
+
+    /// <summary>
+    /// The message text is the host's catalogue's; the stand-in gives back what the message holds.
+    /// </summary>
+    public partial class BaseMessage
+    {
+        public string GetMessageText()
+        {
+            return string.Format("{0} {1}/{2} #{3}: {4}", ModuleName, MainModuleNumber, SubModuleNumber, MessageCode, string.Join(", ", Parameters));
+        }
+    }
+
+    public partial interface IMessageHandler
+    {
+        BaseMessage SubmitChildMessage(int messageCode, Severity severity, DialogFormat dialogFormat, List<object> parameters);
+
+        DialogResultCode DisplayMessages(IntPtr ownerWindow, BaseMessage message);
+    }
+
+    public static partial class MessageHandlerFactory
+    {
+        public static IMessageHandler CreateMessageHandler(int mainModuleNumber, int subModuleNumber, string moduleName)
+        {
+            return new RecordingMessageHandler(mainModuleNumber, subModuleNumber, moduleName);
+        }
+    }
+
+    /// <summary>
+    /// The host's message handler as a plain recorder: every submitted message (with its module, code, severity,
+    /// format and parameters) and every message shown in a dialog, so a test can read them back. A dialog is
+    /// answered with <see cref="Answer"/>, which the host's part sets.
+    /// </summary>
+    public partial class RecordingMessageHandler : IMessageHandler
+    {
+        public RecordingMessageHandler(int mainModuleNumber, int subModuleNumber, string moduleName)
+        {
+            MainModuleNumber = mainModuleNumber;
+            SubModuleNumber = subModuleNumber;
+            ModuleName = moduleName;
+        }
+
+        public int MainModuleNumber { get; }
+
+        public int SubModuleNumber { get; }
+
+        public string ModuleName { get; }
+
+        public DialogResultCode Answer { get; set; }
+
+        public List<BaseMessage> Submitted { get; } = new List<BaseMessage>();
+
+        public List<BaseMessage> Displayed { get; } = new List<BaseMessage>();
+
+        public BaseMessage SubmitChildMessage(int messageCode, Severity severity, DialogFormat dialogFormat, List<object> parameters)
+        {
+            var message = new BaseMessage(severity)
+            {
+                ModuleName = ModuleName,
+                MainModuleNumber = MainModuleNumber,
+                SubModuleNumber = SubModuleNumber,
+                MessageCode = messageCode,
+                DialogFormat = dialogFormat,
+            };
+            message.Parameters.AddRange(parameters);
+            Submitted.Add(message);
+            return message;
+        }
+
+        public DialogResultCode DisplayMessages(IntPtr ownerWindow, BaseMessage message)
+        {
+            Displayed.Add(message);
+            return Answer;
         }
     }
 }

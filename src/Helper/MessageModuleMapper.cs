@@ -3,6 +3,8 @@ using torneTec.Common.MessageHandler;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
 {
+    using Services = global::torneTec.BusNavigator.Services;
+
     public class MessageModuleMapper
     {
         /// <summary>
@@ -74,6 +76,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
                     return DialogFormat.YesNo;
                 case Services.ErrorService.DialogFormat.YesNoCancel:
                     return DialogFormat.YesNoCancel;
+                case Services.ErrorService.DialogFormat.AddToLogViewerOnly:
+                    return DialogFormat.AddToLogViewerOnly;
+                case Services.ErrorService.DialogFormat.AddToLogFileAndViewer:
+                    return DialogFormat.AddToLogFileAndViewer;
                 default:
                     throw new ArgumentOutOfRangeException("dialogFormat", dialogFormat, null);
             }
@@ -101,6 +107,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
                     return Severity.Yes;
                 case Services.ErrorService.Severity.No:
                     return Severity.No;
+                case Services.ErrorService.Severity.Question:
+                    return Severity.Question;
                 default:
                     throw new ArgumentOutOfRangeException("severity", severity, null);
             }

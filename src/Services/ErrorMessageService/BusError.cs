@@ -1,6 +1,7 @@
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService
 {
 	using torneTec.BusNavigator.Internal;
+	using torneTec.BusNavigator.Services.ErrorService;
 
 	public class BusError : IBnError
 	{

@@ -1,7 +1,7 @@
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Messages;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ExperimentService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using System;

@@ -1,0 +1,9 @@
+// Stand-in for the host application's library torneTec.Common.ServiceProviderInterfaces: the service provider's entry interface.
+
+namespace torneTec.Common.ServiceProviderInterfaces
+{
+    public partial interface ISpService
+    {
+        object Service { get; }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
+using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.Common.Help;
+using torneTec.Common.MessageHandler;
+using Xunit;
+using DialogFormat = torneTec.BusNavigator.Services.ErrorService.DialogFormat;
+using DialogResultCode = torneTec.BusNavigator.Business.Enums.DialogResultCode;
+using Severity = torneTec.BusNavigator.Services.ErrorService.Severity;
+using CommonFormat = torneTec.Common.MessageHandler.DialogFormat;
+using CommonSeverity = torneTec.Common.MessageHandler.Severity;
+
+namespace Tests
+{
+    /// <summary>J11: error reporting through ErrorMessageService to the host's message handler.</summary>
+    [Collection("Host")]
+    public class ErrorMessageTests : IDisposable
+    {
+        private readonly RecordingMessageHandler handler;
+        private readonly ErrorMessageService service;
+        private bool automated;
+
+        public ErrorMessageTests()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
+            // Created as Adapter.Init does.
+            handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
+            service = new ErrorMessageService(handler, new HelpDesk(), () => automated);
+        }
+
+        public void Dispose()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
+        }
+
+        [Fact]
+        public void ShownErrorReachesTheHandlerAndTheUsersAnswerComesBack()
+        {
+            handler.Answer = torneTec.Common.MessageHandler.DialogResultCode.Yes;
+            var errors = BusNavigatorServiceProvider.GetService<IErrorMessageService>();
+
+            var result = errors.ShowError(2073, DialogFormat.YesNo, new[] { "Monitor 1" });
+
+            var message = Assert.Single(handler.Submitted);
+            Assert.Equal((71, 510, 2073), (message.MainModuleNumber, message.SubModuleNumber, message.MessageCode));
+            Assert.Equal(CommonSeverity.Error, message.Severity);
+            Assert.Equal(CommonFormat.YesNo, message.DialogFormat);
+            // One parameter is padded to three.
+            Assert.Equal(new object[] { "Monitor 1", "", "" }, message.Parameters);
+            Assert.Same(message, Assert.Single(handler.Displayed));
+            Assert.Equal(DialogResultCode.Yes, result);
+        }
+
+        [Fact]
+        public void QuestionsAndInformationAreMappedInsteadOfThrowing()
+        {
+            service.ShowQuestion(1124, DialogFormat.YesNo, new[] { "a", "b" });
+            service.ShowInformation(1001, DialogFormat.Ok, null);
+
+            Assert.Equal(new List<CommonSeverity> { CommonSeverity.Question, CommonSeverity.Info }, handler.Submitted.ConvertAll(m => m.Severity));
+            Assert.Equal(CommonFormat.OK, handler.Submitted[1].DialogFormat);
+            Assert.Equal(2, handler.Displayed.Count);
+        }
+
+        [Fact]
+        public void LogOnlyCallsAreLoggedAndNotShown()
+        {
+            var result = service.AddToLogView(1002, Severity.Warning, new[] { "x" });
+            service.AddToLogFile(1003, Severity.Error, new[] { "y" });
+
+            Assert.Equal(DialogResultCode.None, result);
+            Assert.Equal(new List<CommonFormat> { CommonFormat.AddToLogViewerOnly, CommonFormat.AddToLogFileAndViewer },
+                handler.Submitted.ConvertAll(m => m.DialogFormat));
+            // Only the file-and-viewer entry is handed to the handler's display, which writes the log file.
+            Assert.Equal(1003, Assert.Single(handler.Displayed).MessageCode);
+        }
+
+        [Fact]
+        public void AutomationLogsToTheViewerAndAnswersDialogsWithoutShowingThem()
+        {
+            automated = true;
+
+            var result = service.ShowWarning(1004, DialogFormat.CancelOK, new[] { "p" });
+
+            var message = Assert.Single(handler.Submitted);
+            Assert.Equal(CommonFormat.AddToLogViewerOnly, message.DialogFormat);
+            Assert.Equal(CommonSeverity.Warning, message.Severity);
+            Assert.Empty(handler.Displayed);
+            Assert.Equal(DialogResultCode.OK, result);
+        }
+
+        [Fact]
+        public void AutomationThrowsForANonDialogFormatUnlessSuppressed()
+        {
+            automated = true;
+
+            var thrown = Assert.Throws<ErrorMessageServiceException>(
+                () => service.Show(1005, Severity.Error, DialogFormat.AbortRetryIgnore, new[] { "disk full" }));
+            Assert.Contains("disk full", thrown.Message);
+
+            Assert.Equal(DialogResultCode.Retry, service.Show(1005, Severity.Error, DialogFormat.AbortRetryIgnore, null, true));
+            // Log-only calls never throw.
+            service.AddToLogView(1006, Severity.Error, null);
+            Assert.Equal(3, handler.Submitted.Count);
+            Assert.Empty(handler.Displayed);
+        }
+    }
+}
