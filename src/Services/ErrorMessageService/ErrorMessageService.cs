@@ -11,6 +11,8 @@ using DialogResultCode = torneTec.BusNavigator.Business.Enums.DialogResultCode;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService
 {
+    using Common = global::torneTec.Common;
+
     /// <summary>
     /// Routes messages either to GUI dialogs and logs or, when the automation flag is set, to the
     /// log view plus an exception.
