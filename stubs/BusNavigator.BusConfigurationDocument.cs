@@ -2,6 +2,7 @@
 using System.Reflection;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 
 namespace torneTec.BusNavigator.BusConfigurationDocument
@@ -67,5 +68,26 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
 
         private static object ParentOf(object bnObject) =>
             bnObject?.GetType().GetProperty("Parent", BindingFlags.Public | BindingFlags.Instance)?.GetValue(bnObject);
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    public static partial class ConfigurationHelper
+    {
+        /// <summary>
+        /// The nearest ancestor of <paramref name="obj"/> that is a <typeparamref name="T"/>, or null.
+        /// </summary>
+        public static T GetFirstParent<T>(IBnObject obj) where T : class
+        {
+            for (IBnObject parent = obj?.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent is T found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
     }
 }

@@ -22,3 +22,19 @@ namespace torneTec.BusNavigator.Business.Enums
         MicroAutoBox,
     }
 }
+
+namespace torneTec.BusNavigator.Business.Enums
+{
+    public enum DialogResultCode
+    {
+        None,
+        OK,
+        Yes,
+        No,
+        Cancel,
+        Abort,
+        Retry,
+        Ignore,
+        Help,
+    }
+}

@@ -1,9 +1,4 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Business: the business enums.
 namespace torneTec.BusNavigator.Business.Enums
 {
-    public enum DialogResultCode
-    {
-        None,
-        OK,
-    }
 }

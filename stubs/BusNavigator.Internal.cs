@@ -2,6 +2,7 @@
 using SomeIpSdPorts = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.SomeIpSdPorts;
 using System.Collections.Generic;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Services.ErrorService;
 
 namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
 {
@@ -176,4 +177,26 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
 
 namespace torneTec.BusNavigator.Internal
 {
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    public partial interface IBnError
+    {
+        int MessageCode { get; set; }
+
+        Severity Severity { get; set; }
+
+        DialogFormat DialogInfo { get; set; }
+
+        string[] MessageParameter { get; set; }
+
+        IBnError Parent { get; set; }
+
+        string ModulName { get; set; }
+
+        int MainModulNumber { get; set; }
+
+        int SubModulNumber { get; set; }
+    }
 }

@@ -87,12 +87,6 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
 
 namespace torneTec.BusNavigator.Services.ErrorService
 {
-    public enum DialogFormat
-    {
-        Common,
-        Classic,
-    }
-
     public partial interface IErrorMessageService
     {
         void SetStackTraceMessage(string stackTraceMessage);

@@ -68,3 +68,28 @@ namespace torneTec.Common.ServiceProvider
         }
     }
 }
+
+namespace torneTec.Common.ServiceProvider
+{
+    /// <summary>
+    /// The application's service registry: one process-wide dictionary from service type to service. The host
+    /// registers its services with <see cref="AddService"/>.
+    /// </summary>
+    public partial class ServiceProvider
+    {
+
+
+
+
+    }
+
+    public partial class SpService : ISpService
+    {
+        public SpService(object service)
+        {
+            Service = service;
+        }
+
+        public object Service { get; }
+    }
+}

@@ -14,3 +14,10 @@ namespace torneTec.Common.ServiceProviderInterfaces
     {
     }
 }
+
+namespace torneTec.Common.ServiceProviderInterfaces
+{
+    public partial interface ISpService
+    {
+    }
+}

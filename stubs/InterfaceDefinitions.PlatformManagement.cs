@@ -10,41 +10,45 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         AvailableSupported,
     }
 
+    /// <summary>
+    /// Values follow the adapter's numeric casts (FeatureInfoService: 10 and 32 are the CAN and Ethernet PC bus
+    /// interfaces, 19 the LIN one, 0/22/26/30/33/35 the platforms that create layouts per bus type).
+    /// </summary>
     public enum PfmPlatformType
     {
-        Unsupported,
-        AutoBox,
-        BusTools4dbcEsy,
-        BusTools4ethernetEthEsy,
-        BusTools4fiberopticLinEsy,
-        DS1103,
-        Ds1005Pci,
-        Ds1006,
-        Ds58XOE,
-        ES3,
-        Fiu,
-        LabBox,
-        MicroAutoBox,
-        MicroAutoBox2,
-        MicroAutoBox3,
-        MicroLabBox,
-        Minicar,
-        PCBusInterface,
-        PCBusInterface3,
-        PaperR5PCI,
-        PlugInUnit,
-        RtiCan,
-        Scalexio,
+        Unsupported = 40,
+        AutoBox = 0,
+        BusTools4dbcEsy = 41,
+        BusTools4ethernetEthEsy = 42,
+        BusTools4fiberopticLinEsy = 43,
+        DS1103 = 44,
+        Ds1005Pci = 45,
+        Ds1006 = 46,
+        Ds58XOE = 47,
+        ES3 = 36,
+        Fiu = 48,
+        LabBox = 49,
+        MicroAutoBox = 50,
+        MicroAutoBox2 = 19,
+        MicroAutoBox3 = 30,
+        MicroLabBox = 35,
+        Minicar = 26,
+        PCBusInterface = 10,
+        PCBusInterface3 = 32,
+        PaperR5PCI = 11,
+        PlugInUnit = 51,
+        RtiCan = 52,
+        Scalexio = 33,
+        ScalexioLabBox = 53,
+        ScalexioMioNano = 54,
+        ScalexioSimulator = 55,
+        ScalexioVirtualCockpit = 56,
+        ScalexioVirtualECU = 57,
+        ScalexioVirtualECUOnPC = 58,
+        Simulator = 22,
+        SimulatorPro = 59,
+        TORNETEC = 60,
         SCALEXIO = Scalexio,
-        ScalexioLabBox,
-        ScalexioMioNano,
-        ScalexioSimulator,
-        ScalexioVirtualCockpit,
-        ScalexioVirtualECU,
-        ScalexioVirtualECUOnPC,
-        Simulator,
-        SimulatorPro,
-        TORNETEC,
     }
 
     public partial interface IExperimentPlatformAccess
@@ -102,5 +106,12 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement.Internal
     public partial interface IBasePlatform
     {
         object GetPlatformState(PlatformStates state);
+    }
+}
+
+namespace torneTec.InterfaceDefinitions.PlatformManagement
+{
+    public partial interface IPlatformObject
+    {
     }
 }
