@@ -90,9 +90,9 @@ internal class SerialInfo : ISerializationInfo
         doc.LoadXml(ss);
         var root = doc.ChildNodes.Cast<XmlNode>().Single(n => n.Name.Equals("Accessor"));
         InitFromXML(root);
-        // A GlobalId record is raised to the current version on load whatever version it was saved
+        // A Global record is raised to the current version on load whatever version it was saved
         // with, so re-serializing writes 5.
-        if (IdentifierType == BusAccessManager.IdentifierType.GlobalId)
+        if (IdentifierType == BusAccessManager.IdentifierType.Global)
         {
             version = CurrentGlobalVersion;
         }
@@ -100,8 +100,8 @@ internal class SerialInfo : ISerializationInfo
 
     public SerialInfo(string identifier, BusAccessManager.IdentifierType identifierType, SerialInfo nestedInfo = null)
     {
-        // Path and GlobalId records start at version 5; every other identifier type starts at 0.
-        if (identifierType == BusAccessManager.IdentifierType.Path || identifierType == BusAccessManager.IdentifierType.GlobalId)
+        // Path and Global records start at version 5; every other identifier type starts at 0.
+        if (identifierType == BusAccessManager.IdentifierType.Path || identifierType == BusAccessManager.IdentifierType.Global)
         {
             version = CurrentPathVersion;
         }

@@ -2,7 +2,6 @@ using System;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.FlexRay;
-using torneTec.BusNavigator.Helper;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor.Properties;
 

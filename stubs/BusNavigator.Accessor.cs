@@ -1,0 +1,208 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Accessor: the bus access contracts (nodes, accessors, object types, columns).
+using System;
+using System.Collections.Generic;
+
+namespace torneTec.BusNavigator.Accessor
+{
+    public enum ObjectType
+    {
+        Unknown,
+        AliasEthernetMessage,
+        BmEthernetEvent,
+        BmEthernetEventGroup,
+        BmEthernetEventGroups,
+        BmEthernetEvents,
+        BmEthernetGlobalTimeDomain,
+        BmEthernetGlobalTimeDomains,
+        BmEthernetMethod,
+        BmEthernetMethods,
+        BmEthernetParameter,
+        BmEthernetParameters,
+        BmEthernetService,
+        BmEthernetServices,
+        BmFrameGateway,
+        BmFrameGatewayFilter,
+        BmFrameGatewayFilters,
+        BmFrameGateways,
+        BmGateways,
+        BmGeneralPurposeMessage,
+        BmGlobalTimeDomain,
+        BmGlobalTimeDomains,
+        BmGlobalTimeOffsets,
+        BmMessages,
+        BmProcessingUnit,
+        BmSignalGroup,
+        BmSignalGroupSignals,
+        BmSignalGroups,
+        BusConfiguration,
+        BusConfigurations,
+        BusNavigator,
+        BusNavigatorProject,
+        Channel,
+        Channels,
+        CommunicationMatrices,
+        CommunicationMatrix,
+        Configurations,
+        Controller,
+        Controllers,
+        EthernetGlobalTimeDomain,
+        EthernetMessage,
+        EthernetParameter,
+        EthernetPdu,
+        EventGroup,
+        EventID,
+        FeatureMessage,
+        Filter,
+        FlexRayCycle,
+        FlexRayFramePdu,
+        FlexRayMessages,
+        Frame,
+        FrameGateway,
+        FrameGatewayFilter,
+        FrameMessage,
+        Frames,
+        Gateway,
+        Gateways,
+        GlobalTimeDomain,
+        Hardware,
+        Hardwares,
+        HostLoggingOptions,
+        HostMonitoringOptions,
+        IOReferences,
+        Logging,
+        LoggingOptions,
+        Loggings,
+        Message,
+        MessageReferences,
+        Messages,
+        MethodID,
+        Monitor,
+        MonitoringFilter,
+        MonitoringFilters,
+        Monitors,
+        MultiplexedEthernetPdu,
+        Network,
+        NetworkNode,
+        NetworkNodes,
+        Node,
+        Nodes,
+        Pdu,
+        PhysicalSignal,
+        PhysicalSignals,
+        Processor,
+        Processors,
+        Replay,
+        Replays,
+        Rtdb,
+        SecureEthernetPdu,
+        Service,
+        Signal,
+        SignalGroup,
+        Signals,
+        Socket,
+        Sockets,
+    }
+
+    public enum Property
+    {
+        ShortName,
+        Identifier,
+        CanMessageFormat,
+        Unit,
+        Direction,
+        FlexRayChannel,
+        FlexRayBaseCycle,
+        FlexRayCycleRepetition,
+        FlexRaySlotId,
+        IconName,
+    }
+
+    public delegate void ObjectModelEventHandler(object sender, ObjectModelEventHandlerArgs args);
+
+    public partial class ObjectModelEventHandlerArgs : EventArgs
+    {
+    }
+
+    public partial interface IBnNode
+    {
+        object Object { get; }
+
+        string Key { get; }
+
+        ObjectType ObjectType { get; }
+
+        IBnNode Parent { get; }
+
+        IEnumerable<IBnNode> Children { get; }
+
+        string GetDisplayString(string macro = null);
+    }
+
+    public partial interface IBnVersionedNode
+    {
+        string GetKey(int version);
+
+        IEnumerable<IBnVersionedNode> GetChildren(int version);
+    }
+
+    public partial interface IBusAccessManager
+    {
+        IBnNode GetNode(object o);
+    }
+
+    public partial interface IItemAccessor
+    {
+        object Item { get; }
+    }
+
+    public partial interface IItemAccessors<I> : IEnumerable<I>
+    {
+    }
+
+    public partial interface ISerializationInfo
+    {
+    }
+
+    public partial interface IObjectModelEventSupport
+    {
+        event ObjectModelEventHandler ObjectAdded;
+
+        event ObjectModelEventHandler ObjectDeleted;
+
+        event ObjectModelEventHandler ObjectStructureChanged;
+
+        event ObjectModelEventHandler ObjectPropertyChanged;
+    }
+
+    public partial interface ICommunicationMatrixAccessor
+    {
+    }
+
+    public partial interface ICommunicationMatrixAccessors
+    {
+    }
+
+    public partial interface IGatewayAccessor
+    {
+    }
+
+    public partial interface IGatewayAccessors
+    {
+    }
+
+    public partial interface IMessageAccessor
+    {
+    }
+
+    public partial interface IMessageAccessors
+    {
+    }
+
+    public partial interface IPhysicalSignalAccessor
+    {
+    }
+
+    public partial interface IPhysicalSignalAccessors
+    {
+    }
+}

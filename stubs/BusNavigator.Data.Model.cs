@@ -1,0 +1,693 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Data.Model: the bus data model's interfaces, enums and extensions.
+using System;
+using System.Collections.Generic;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.FlexRay;
+using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.Common.VariableAccessLib;
+
+namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
+{
+    public partial interface IBnObject
+    {
+        object Parent { get; }
+    }
+
+    public partial interface IBnNamedObject
+    {
+        string Name { get; }
+    }
+
+    public partial interface IBnUniqueIdentifier
+    {
+        string UniqueObjectIdentifier { get; }
+    }
+
+    public partial interface IBusConfigurationBase
+    {
+        string ID { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus
+{
+    public partial class AliasEthernetMessage
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Enums
+{
+    public enum BusType
+    {
+        Undefined,
+        CAN,
+        Can = CAN,
+        Lin,
+        FlexRay,
+        Ethernet,
+    }
+
+    public enum Direction
+    {
+        Unknown,
+        None = Unknown,
+        Rx,
+        Tx,
+        RxTx,
+    }
+
+    [Flags]
+    public enum MessageType
+    {
+        None = 0,
+        Multiplexed = 1,
+        Secured = 2,
+        Dynamic = 4,
+        Static = 8,
+        Sub = 16,
+        Container = 32,
+        Monitored = 64,
+        GTGeneralPurpose = 128,
+        GTSync = 256,
+    }
+
+    public enum MessageTypeBmCan
+    {
+        ErrorFrame = 512,
+        OverLoadFrame = 1024,
+    }
+
+    public enum MessageFormat
+    {
+        Unknown,
+        CAN11,
+        CAN29,
+        CanFd11,
+        CanFd29,
+        CanXlFd,
+        CanXlFd_2,
+    }
+
+    public enum ProtocolType
+    {
+        Unknown,
+        CAN,
+        FlexRay,
+        ETHERNET,
+        Ethernet = ETHERNET,
+    }
+
+    public enum ParameterType
+    {
+        In,
+        Out,
+        InOut,
+    }
+
+    public enum ServiceInstanceType
+    {
+        Provided,
+        Required,
+    }
+
+    public enum GlobalTimeDomainRole
+    {
+        Master,
+        Slave,
+    }
+
+    public enum LinFrameType
+    {
+        Unconditional,
+        EventTriggered,
+        Sporadic,
+        Diagnostic,
+        Master,
+    }
+
+    public enum SocketType
+    {
+        Client,
+        Server,
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
+{
+    public partial interface IController : IBnObject, IBnNamedObject
+    {
+        string Identifier { get; }
+
+        ICommunicationMatrices CommunicationMatrices { get; }
+
+        IMonitoringFilters Filters { get; }
+
+        ILoggings Loggings { get; }
+
+        IMonitors Monitors { get; }
+
+        IReplays Replays { get; }
+    }
+
+    public partial interface IControllers : IBnObject, IEnumerable<IController>
+    {
+    }
+
+    public partial interface ICommunicationMatrix : IBnObject, IBnNamedObject
+    {
+        bool Active { get; }
+
+        IMessages BusMessages { get; }
+
+        INetworkNodes NetworkNodes { get; }
+
+        string SourceDBCFile { get; }
+    }
+
+    public partial interface ICommunicationMatrices : IBnObject, IEnumerable<ICommunicationMatrix>
+    {
+    }
+
+    public partial interface INetworkNode : IBnObject, IBnNamedObject
+    {
+        IChannels Channels { get; }
+    }
+
+    public partial interface INetworkNodes : IBnObject, IEnumerable<INetworkNode>
+    {
+    }
+
+    public partial interface IChannel : IBnObject, IBnNamedObject
+    {
+        string ID { get; }
+
+        IMessages BusMessages { get; }
+
+        IFrames Frames { get; }
+    }
+
+    public partial interface IChannels : IBnObject, IEnumerable<IChannel>
+    {
+    }
+
+    public partial interface IMessage : IBnObject, IBnNamedObject
+    {
+        int ID { get; }
+
+        bool Configured { get; }
+
+        Direction Direction { get; }
+
+        MessageType MessageType { get; }
+
+        ProtocolType ProtocolType { get; }
+
+        IPhysicalSignals PhysicalSignals { get; }
+
+        IMessages SubPDUs { get; }
+    }
+
+    public partial interface IMessages : IBnObject, IEnumerable<IMessage>
+    {
+    }
+
+    public partial interface IFrame : IBnObject, IBnNamedObject
+    {
+        int ID { get; }
+
+        Direction Direction { get; }
+
+        MessageFormat CanMessageFormat { get; }
+
+        IMessages PDUs { get; }
+
+        bool IsDynamic { get; }
+
+        bool IsStatic { get; }
+    }
+
+    public partial interface IFrames : IBnObject, IEnumerable<IFrame>
+    {
+    }
+
+    public partial interface IPdu : IBnObject, IBnNamedObject
+    {
+        IPhysicalSignals PhysicalSignals { get; }
+
+        IMessages SubPDUs { get; }
+    }
+
+    public partial interface IPhysicalSignal : IBnObject, IBnNamedObject
+    {
+        IDecodingInfo DecodingInfo { get; }
+
+        bool ModeDependent { get; }
+
+        IRxVariableInfo RxVariableInfo { get; }
+    }
+
+    public partial interface IPhysicalSignals : IBnObject, IEnumerable<IPhysicalSignal>
+    {
+    }
+
+    public partial interface IDecodingInfo
+    {
+        string Unit { get; }
+
+        bool IsModeManager { get; }
+    }
+
+    public partial interface IRxVariableInfo
+    {
+        IVariable Constant { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
+{
+    public partial interface IBmIdentifier
+    {
+        string BmIdentifier { get; }
+    }
+
+    public partial interface IBmMessage : IMessage
+    {
+        IBmSignalGroups SignalGroups { get; }
+    }
+
+    public partial interface IBmFrame : IFrame
+    {
+    }
+
+    public partial interface IBmGeneralPurposeMessage : IMessage
+    {
+        IBmGlobalTimeDomains GlobalTimeDomains { get; }
+    }
+
+    public partial interface IBmGlobalTimeDomains : IBnObject, IEnumerable<IBmGlobalTimeDomain>
+    {
+    }
+
+    public partial interface IBmGlobalTimeDomain : IBnObject, IBnNamedObject
+    {
+        int? DomainId { get; }
+    }
+
+    public partial interface IBmSignalGroups : IBnObject, IEnumerable<IBmSignalGroup>
+    {
+    }
+
+    public partial interface IBmSignalGroup : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        IPhysicalSignals PhysicalSignals { get; }
+    }
+
+    public partial interface IBmChannel : IBnObject, IBnNamedObject
+    {
+        string ID { get; }
+
+        IMessages BusMessages { get; }
+
+        IFrames Frames { get; }
+
+        IBmEthernetServices EthernetServices { get; }
+
+        IBmEthernetGlobalTimeDomains EthernetGlobalTimeDomains { get; }
+    }
+
+    public partial interface IBmFrameGateway : IBaseGateway, IBmIdentifier
+    {
+        IBmFrameGatewayFilters FrameGatewayFilters { get; }
+    }
+
+    public partial interface IBmFrameGateways : IBaseGateways
+    {
+    }
+
+    public partial interface IBmPhysicalSignal : IPhysicalSignal
+    {
+    }
+
+    public partial interface IBmFrameGatewayFilters : IBnObject, IEnumerable<IBmFrameGatewayFilter>
+    {
+    }
+
+    public partial interface IBmFrameGatewayFilter : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
+{
+    public partial interface IBmEthernetServices : IBnObject, IEnumerable<IBmEthernetService>
+    {
+    }
+
+    public partial interface IBmEthernetService : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        ServiceInstanceType ServiceInstanceType { get; }
+
+        IBmEthernetEventGroups EthernetEventGroups { get; }
+
+        IBmEthernetMethods EthernetMethods { get; }
+    }
+
+    public partial interface IBmEthernetEventGroups : IBnObject, IEnumerable<IBmEthernetEventGroup>
+    {
+    }
+
+    public partial interface IBmEthernetEventGroup : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        IBmEthernetEvents EthernetEvents { get; }
+    }
+
+    public partial interface IBmEthernetEvents : IBnObject, IEnumerable<IBmEthernetEvent>
+    {
+    }
+
+    public partial interface IBmEthernetEvent : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        IBmEthernetParameters EthernetParameters { get; }
+    }
+
+    public partial interface IBmEthernetMethods : IBnObject, IEnumerable<IBmEthernetMethod>
+    {
+    }
+
+    public partial interface IBmEthernetMethod : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        IBmEthernetParameters EthernetParameters { get; }
+    }
+
+    public partial interface IBmEthernetParameters : IBnObject, IEnumerable<IBmEthernetParameter>
+    {
+    }
+
+    public partial interface IBmEthernetParameter : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        ParameterType ParameterType { get; }
+
+        IBmEthernetParameters Parameters { get; }
+    }
+
+    public partial interface IBmEthernetGlobalTimeDomains : IBnObject, IEnumerable<IBmEthernetGlobalTimeDomain>
+    {
+    }
+
+    public partial interface IBmEthernetGlobalTimeDomain : IBnObject, IBnNamedObject, IBmIdentifier
+    {
+        GlobalTimeDomainRole Role { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can
+{
+    public partial interface ICanMessage
+    {
+        MessageFormat MessageFormat { get; }
+    }
+
+    public partial interface ICanPhysicalSignal
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet
+{
+    public partial interface IEthernetNetworkNode : IBnObject, IBnNamedObject
+    {
+        IChannels Channels { get; }
+    }
+
+    public partial interface IEthernetChannel : IBnObject, IBnNamedObject
+    {
+        IMessages BusMessages { get; }
+
+        IFrames Frames { get; }
+
+        ISockets Sockets { get; }
+    }
+
+    public partial interface IEthernetPhysicalSignal : IPhysicalSignal
+    {
+    }
+
+    public partial interface ISockets : IBnObject, IEnumerable<ISocket>
+    {
+    }
+
+    public partial interface ISocket : IBnObject, IBnNamedObject
+    {
+        SocketType SocketType { get; }
+
+        IMessages BusMessages { get; }
+
+        ISockets Sockets { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.FlexRay
+{
+    public partial interface IFlexRayChannel : IBnObject, IBnNamedObject
+    {
+        string ID { get; }
+
+        bool IsChannelA { get; }
+
+        IFlexRayFrames Frames { get; }
+    }
+
+    public partial interface IFlexRayFrame : IBnObject, IBnNamedObject
+    {
+        Direction Direction { get; }
+
+        bool IsMonitor { get; }
+
+        bool IsStartUpSync { get; }
+
+        bool IsSub { get; }
+
+        bool IsSync { get; }
+
+        IMessages PDUs { get; }
+
+        IFlexRayFrameTiming Timing { get; }
+    }
+
+    public partial interface IFlexRayFrames : IBnObject, IEnumerable<IFlexRayFrame>
+    {
+    }
+
+    public partial interface IFlexRayMessage : IBnObject, IBnNamedObject
+    {
+        Direction Direction { get; }
+
+        IFlexRayFrameTiming AbsolutelyScheduledTiming { get; }
+
+        IFlexRayFrameTiming FlexRayTiming { get; }
+
+        bool IsStartUpSyncPdu { get; }
+
+        bool IsSyncPdu { get; }
+
+        IPhysicalSignals PhysicalSignals { get; }
+
+        IMessages SubPDUs { get; }
+    }
+
+    public partial interface IFlexRayPhysicalSignal : IBnObject, IBnNamedObject
+    {
+        IPhysicalSignals SubSignals { get; }
+    }
+
+    public partial interface IFlexRayFrameTiming
+    {
+        string ID { get; }
+
+        int SlotId { get; }
+
+        int BaseCycle { get; }
+
+        int CycleRepetition { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin
+{
+    public partial interface ILinMessage
+    {
+        LinFrameType FrameType { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
+{
+    public partial interface IBusNavigator : IBnObject, IBnNamedObject
+    {
+        IBusConfigurations Configurations { get; }
+    }
+
+    public partial interface IBusConfigurations : IBnObject, IEnumerable<IBusConfiguration>
+    {
+        int Count { get; }
+
+        IBusConfiguration Item(int index);
+
+        event ConfigurationEventHandler ConfigurationAdded;
+
+        event ConfigurationEventHandler ConfigurationRemoved;
+    }
+
+    public partial interface IProcessor : IBnObject, IBnNamedObject
+    {
+        string ID { get; }
+
+        IHardwares Hardwares { get; }
+    }
+
+    public partial interface IProcessors : IBnObject, IEnumerable<IProcessor>
+    {
+    }
+
+    public partial interface IHardware : IBnObject, IBnNamedObject
+    {
+        BusType BusType { get; }
+
+        IControllers Controllers { get; }
+
+        IMonitoringFilters Filters { get; }
+
+        IMonitors Monitors { get; }
+
+        ILoggings Loggings { get; }
+
+        IBaseGateways Gateways { get; }
+    }
+
+    public partial interface IHardwares : IBnObject, IEnumerable<IHardware>
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Extensions
+{
+    public static partial class BnObjectExtensions
+    {
+        /// <summary>The nearest ancestor of type T (not the object itself), or null.</summary>
+        public static T GetParent<T>(this IBnObject obj) where T : class
+        {
+            for (object p = obj?.Parent; p != null; p = (p as IBnObject)?.Parent)
+            {
+                if (p is T t)
+                {
+                    return t;
+                }
+            }
+            return null;
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    public partial interface IBusConfiguration : IBnObject, IBnNamedObject
+    {
+        IMonitoringFilters Filters { get; }
+
+        ILoggings Loggings { get; }
+
+        IMonitors Monitors { get; }
+
+        IProcessors Processors { get; }
+    }
+
+    public partial interface IMonitoringFilter : IBnObject, IBnNamedObject
+    {
+        ILoggings Loggings { get; }
+
+        IMonitors Monitors { get; }
+
+        IReplays Replays { get; }
+    }
+
+    public partial interface IMonitoringFilters : IBnObject, IEnumerable<IMonitoringFilter>
+    {
+    }
+
+    public partial interface IMonitor : IBnObject, IBnNamedObject
+    {
+        ProtocolType ProtocolType { get; }
+
+        bool IsMonitoring { get; }
+
+        IHostMonitoringOptions HostMonitoringOptions { get; }
+    }
+
+    public partial interface IMonitors : IBnObject, IEnumerable<IMonitor>
+    {
+    }
+
+    public partial interface IHostMonitoringOptions : IBnObject
+    {
+    }
+
+    public partial interface ILogging : IBnObject, IBnNamedObject
+    {
+        ProtocolType ProtocolType { get; }
+
+        bool Enabled { get; }
+
+        bool IsLoggingRunning { get; }
+
+        IHostLoggingOptions HostLoggingOptions { get; }
+    }
+
+    public partial interface ILoggings : IBnObject, IEnumerable<ILogging>
+    {
+    }
+
+    public partial interface IHostLoggingOptions : IBnObject
+    {
+    }
+
+    public partial interface IReplay : IBnObject, IBnNamedObject
+    {
+        ProtocolType ProtocolType { get; }
+
+        bool Active { get; }
+
+        bool IsReplayRunning { get; }
+    }
+
+    public partial interface IReplays : IBnObject, IEnumerable<IReplay>
+    {
+    }
+
+    public partial interface IBaseGateway : IBnObject, IBnNamedObject
+    {
+    }
+
+    public partial interface IBaseGateways : IBnObject, IEnumerable<IBaseGateway>
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
+{
+    public partial interface IGateway : IBaseGateway
+    {
+        bool Enable { get; }
+    }
+
+    public partial interface IGateways : IBaseGateways
+    {
+    }
+}
