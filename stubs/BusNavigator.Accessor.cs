@@ -42,7 +42,6 @@ namespace torneTec.BusNavigator.Accessor
         Channels,
         CommunicationMatrices,
         CommunicationMatrix,
-        Configurations,
         Controller,
         Controllers,
         EthernetGlobalTimeDomain,
@@ -70,7 +69,6 @@ namespace torneTec.BusNavigator.Accessor
         HostMonitoringOptions,
         IOReferences,
         Logging,
-        LoggingOptions,
         Loggings,
         Message,
         MessageReferences,
@@ -96,11 +94,12 @@ namespace torneTec.BusNavigator.Accessor
         Rtdb,
         SecureEthernetPdu,
         Service,
-        Signal,
         SignalGroup,
-        Signals,
         Socket,
         Sockets,
+        Configurations = BusConfigurations,
+        Signal = PhysicalSignal,
+        Signals = PhysicalSignals,
     }
 
     public enum Property

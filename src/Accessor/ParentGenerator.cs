@@ -73,7 +73,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
             // Filters, monitors, loggings, replays and matrices are located through the parent's
             // child nodes by ObjectType rather than a typed property; each lookup expects exactly
             // one matching node and throws otherwise.
-            return new BnNode(f.Parent, manager).Children.Single((x) => (x.ObjectType == ObjectType.MonitoringFilter)).Object;
+            return new BnNode(f.Parent, manager).Children.Single((x) => (x.ObjectType == ObjectType.MonitoringFilters)).Object;
         }
 
         public object Visit(IMonitoringFilters fs, int version)
@@ -100,7 +100,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 
         public object Visit(ILogging l, int version)
         {
-            return new BnNode(l.Parent, manager).Children.Single((x) => x.ObjectType == ObjectType.LoggingOptions).Object;
+            return new BnNode(l.Parent, manager).Children.Single((x) => x.ObjectType == ObjectType.Loggings).Object;
         }
 
         public object Visit(ILoggings ls, int version)

@@ -1,0 +1,214 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using torneTec.BusNavigator.Accessor;
+using torneTec.BusNavigator.BusConfigurationDocument;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can;
+using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
+
+namespace Tests.BusModel
+{
+    // A small hand-made bus data model: navigator / configuration / processor / CAN hardware /
+    // controller / matrix / message / signal, as the host's model would hand it to the adapter.
+    public class Obj : IBnObject, IBnNamedObject
+    {
+        public object Parent { get; set; }
+        public string Name { get; set; }
+    }
+
+    public class Coll<T> : Obj, IEnumerable<T>
+    {
+        public List<T> Items { get; } = new List<T>();
+        public Coll(object parent) { Parent = parent; }
+        public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => Items.GetEnumerator();
+    }
+
+    public class Filters : Coll<IMonitoringFilter>, IMonitoringFilters { public Filters(object p) : base(p) { } }
+    public class Loggings : Coll<ILogging>, ILoggings { public Loggings(object p) : base(p) { } }
+    public class Monitors : Coll<IMonitor>, IMonitors { public Monitors(object p) : base(p) { } }
+    public class Replays : Coll<IReplay>, IReplays { public Replays(object p) : base(p) { } }
+    public class Processors : Coll<IProcessor>, IProcessors { public Processors(object p) : base(p) { } }
+    public class Hardwares : Coll<IHardware>, IHardwares { public Hardwares(object p) : base(p) { } }
+    public class Controllers : Coll<IController>, IControllers { public Controllers(object p) : base(p) { } }
+    public class Gateways : Coll<IBaseGateway>, torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IGateways { public Gateways(object p) : base(p) { } }
+    public class Matrices : Coll<ICommunicationMatrix>, ICommunicationMatrices { public Matrices(object p) : base(p) { } }
+    public class Nodes : Coll<INetworkNode>, INetworkNodes { public Nodes(object p) : base(p) { } }
+    public class Messages : Coll<IMessage>, IMessages { public Messages(object p) : base(p) { } }
+    public class Signals : Coll<IPhysicalSignal>, IPhysicalSignals { public Signals(object p) : base(p) { } }
+
+    public class Configurations : Coll<IBusConfiguration>, IBusConfigurations
+    {
+        public Configurations(object p) : base(p) { }
+        public int Count => Items.Count;
+        public IBusConfiguration Item(int index) => Items[index];
+        public event ConfigurationEventHandler ConfigurationAdded;
+        public event ConfigurationEventHandler ConfigurationRemoved;
+        public void RaiseAdded(IBusConfiguration c) => ConfigurationAdded?.Invoke(this, new ConfigurationEventHandlerArgs(c));
+        public void RaiseRemoved(IBusConfiguration c) => ConfigurationRemoved?.Invoke(this, new ConfigurationEventHandlerArgs(c));
+    }
+
+    public class Navigator : Obj, IBusNavigator, IConfigurationService
+    {
+        public Navigator() { Configurations = new Configurations(this); }
+        public Configurations Configurations { get; }
+        IBusConfigurations IBusNavigator.Configurations => Configurations;
+        public IBusNavigator Root => this;
+    }
+
+    public class Configuration : Obj, IBusConfiguration, IBusConfigurationBase, IBusConfigurationInternal
+    {
+        public Configuration() { Filters = new Filters(this); Loggings = new Loggings(this); Monitors = new Monitors(this); Processors = new Processors(this); }
+        public string ID { get; set; }
+        public IMonitoringFilters Filters { get; }
+        public ILoggings Loggings { get; }
+        public IMonitors Monitors { get; }
+        public IProcessors Processors { get; }
+        public IObjectModelEventSupport ObjectModelEvents { get; } = new ObjectModelEventSupport();
+    }
+
+    public class Processor : Obj, IProcessor
+    {
+        public Processor() { Hardwares = new Hardwares(this); }
+        public string ID { get; set; }
+        public IHardwares Hardwares { get; }
+    }
+
+    public class Hardware : Obj, IHardware
+    {
+        public Hardware() { Controllers = new Controllers(this); Filters = new Filters(this); Monitors = new Monitors(this); Loggings = new Loggings(this); Gateways = new Gateways(this); }
+        public BusType BusType { get; set; }
+        public IControllers Controllers { get; }
+        public IMonitoringFilters Filters { get; }
+        public IMonitors Monitors { get; }
+        public ILoggings Loggings { get; }
+        public IBaseGateways Gateways { get; }
+    }
+
+    public class Controller : Obj, IController
+    {
+        public Controller() { CommunicationMatrices = new Matrices(this); Filters = new Filters(this); Loggings = new Loggings(this); Monitors = new Monitors(this); Replays = new Replays(this); }
+        public string Identifier { get; set; }
+        public ICommunicationMatrices CommunicationMatrices { get; }
+        public IMonitoringFilters Filters { get; }
+        public ILoggings Loggings { get; }
+        public IMonitors Monitors { get; }
+        public IReplays Replays { get; }
+    }
+
+    public class Matrix : Obj, ICommunicationMatrix, ICommunicationMatrixInternal
+    {
+        public Matrix() { BusMessages = new Messages(this); NetworkNodes = new Nodes(this); }
+        public int DatabaseID { get; set; }
+        public bool Active { get; set; }
+        public IMessages BusMessages { get; }
+        public INetworkNodes NetworkNodes { get; }
+        public string SourceDBCFile { get; set; }
+    }
+
+    public class CanMessage : Obj, IMessage, ICanMessage
+    {
+        public CanMessage() { PhysicalSignals = new Signals(this); SubPDUs = new Messages(this); }
+        public int ID { get; set; }
+        public bool Configured { get; set; } = true;
+        public Direction Direction { get; set; }
+        public MessageType MessageType { get; set; }
+        public ProtocolType ProtocolType { get; set; } = ProtocolType.CAN;
+        public MessageFormat MessageFormat { get; set; }
+        public IPhysicalSignals PhysicalSignals { get; }
+        public IMessages SubPDUs { get; }
+    }
+
+    public class Signal : Obj, IPhysicalSignal
+    {
+        public IDecodingInfo DecodingInfo { get; set; }
+        public bool ModeDependent { get; set; }
+        public IRxVariableInfo RxVariableInfo { get; set; }
+    }
+
+    public class Filter : Obj, IMonitoringFilter
+    {
+        public Filter() { Loggings = new Loggings(this); Monitors = new Monitors(this); Replays = new Replays(this); }
+        public ILoggings Loggings { get; }
+        public IMonitors Monitors { get; }
+        public IReplays Replays { get; }
+    }
+
+    public class Logging : Obj, ILogging
+    {
+        public ProtocolType ProtocolType { get; set; }
+        public bool Enabled { get; set; }
+        public bool IsLoggingRunning { get; set; }
+        public IHostLoggingOptions HostLoggingOptions { get; set; }
+    }
+
+    public class NoIdentifiers : IUniqueObjectIdentifierService
+    {
+        public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierAdvised;
+        public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
+    }
+
+    /// <summary>
+    /// The model built once per test: one CAN configuration "Cfg1" with a message "Msg1" (0x123)
+    /// carrying a signal "Sig1", registered with the bus navigator's service provider as the host does.
+    /// </summary>
+    public sealed class Model : IDisposable
+    {
+        public Navigator Root = new Navigator();
+        public Configuration Config;
+        public Hardware Hardware;
+        public Controller Controller;
+        public Matrix Matrix;
+        public CanMessage Message;
+        public Signal Signal;
+        public BusAccessManager Manager;
+        private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
+
+        public Model()
+        {
+            Config = new Configuration { ID = "Cfg1", Name = "Cfg1", Parent = Root.Configurations };
+            Root.Configurations.Items.Add(Config);
+            var processor = new Processor { ID = "P1", Name = "P1", Parent = Config };
+            ((Processors)Config.Processors).Items.Add(processor);
+            Hardware = new Hardware { BusType = BusType.CAN, Name = "HW", Parent = processor };
+            ((Hardwares)processor.Hardwares).Items.Add(Hardware);
+            Controller = new Controller { Identifier = "Ctrl1", Name = "Ctrl1", Parent = Hardware };
+            ((Controllers)Hardware.Controllers).Items.Add(Controller);
+            Matrix = new Matrix { DatabaseID = 7, Name = "Body", SourceDBCFile = "body.dbc", Parent = Controller };
+            ((Matrices)Controller.CommunicationMatrices).Items.Add(Matrix);
+            Message = new CanMessage { ID = 0x123, Name = "Msg1", MessageFormat = MessageFormat.CAN11, Parent = Matrix };
+            ((Messages)Matrix.BusMessages).Items.Add(Message);
+            Signal = AddSignal("Sig1");
+
+            provider.TryRemoveService(typeof(IConfigurationService));
+            provider.TryRemoveService(typeof(IUniqueObjectIdentifierService));
+            provider.TryRemoveService(typeof(IBusAccessManager));
+            provider.TryAddService(Root, typeof(IConfigurationService));
+            provider.TryAddService(new NoIdentifiers(), typeof(IUniqueObjectIdentifierService));
+            Manager = new BusAccessManager(Root, null);
+            Root.Configurations.RaiseAdded(Config);
+        }
+
+        public Signal AddSignal(string name)
+        {
+            var signal = new Signal { Name = name, Parent = Message };
+            ((Signals)Message.PhysicalSignals).Items.Add(signal);
+            return signal;
+        }
+
+        public void Dispose()
+        {
+            provider.TryRemoveService(typeof(IConfigurationService));
+            provider.TryRemoveService(typeof(IUniqueObjectIdentifierService));
+            provider.TryRemoveService(typeof(IBusAccessManager));
+        }
+    }
+}
