@@ -109,8 +109,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.ContextMenu
             {
                 // A value of any other type sets the database to null.
                 database = value as IBnCommunicationMatrix;
-                // Runs InitializeComponent again on every assignment, which builds a new menu item
-                // and adds it to the items once more.
+                // Clears the items before InitializeComponent builds them again, so the menu
+                // holds exactly one entry bound to the new database.
+                this.Items.Clear();
                 this.InitializeComponent();
             }
         }

@@ -86,8 +86,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.ContextMenu
 			set
 			{
 				gateway = value as IBnGateway;
-				// Each call creates a new menu item and adds it, so Items grows by one entry every
-				// time Tag is set.
+				// Clears the items before a new menu item is created, so the menu holds exactly
+				// one entry bound to the new gateway.
+				this.Items.Clear();
 				InitializeComponent();
 			}
 		}	
