@@ -535,7 +535,7 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
         IBusConfigurations Configurations { get; }
     }
 
-    public partial interface IBusConfigurations : IBnObject, IEnumerable<IBusConfiguration>
+    public partial interface IBusConfigurations : System.Collections.IEnumerable
     {
         int Count { get; }
 

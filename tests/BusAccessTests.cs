@@ -37,16 +37,21 @@ namespace Tests
             }
         }
 
-        // Global references: the Type written by the writer must be read back by the reader.
+        // Below an object with a unique identifier the reference is that identifier plus a nested
+        // path; the Type the writer puts in the string must be the one the reader parses.
         [Fact]
-        public void GlobalReferenceKeepsItsTypeThroughTheRoundTrip()
+        public void ReferenceBelowAUniquelyIdentifiedObjectResolves()
         {
             using (var m = new Model())
             {
-                string reference = "<Accessor Version=\"3\" Identifier=\"G1\" Type=\"Global\" />";
-                // Unknown global identifier: no object, but the string parses (no exception escapes).
-                Assert.Null(m.Manager.GetItem(reference));
-                Assert.NotNull(m.Manager.GetAccessor(reference));
+                m.Matrix.UniqueObjectIdentifier = "G-1";
+                m.Identifiers.RaiseAdvised(m.Matrix);
+
+                string reference = m.Manager.GetSerializationInfo(m.Signal);
+
+                Assert.StartsWith("<Accessor Version=\"5\" Identifier=\"G-1\" Type=\"Global\"><Accessor", reference);
+                Assert.Same(m.Signal, m.Manager.GetItem(reference));
+                Assert.Same(m.Matrix, m.Manager.GetItem("<Accessor Version=\"3\" Identifier=\"G-1\" Type=\"Global\" />"));
                 Assert.Null(m.Manager.GetAccessor("not xml"));
             }
         }

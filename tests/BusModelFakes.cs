@@ -104,8 +104,9 @@ namespace Tests.BusModel
         public IReplays Replays { get; }
     }
 
-    public class Matrix : Obj, ICommunicationMatrix, ICommunicationMatrixInternal
+    public class Matrix : Obj, ICommunicationMatrix, ICommunicationMatrixInternal, IBnUniqueIdentifier
     {
+        public string UniqueObjectIdentifier { get; set; }
         public Matrix() { BusMessages = new Messages(this); NetworkNodes = new Nodes(this); }
         public int DatabaseID { get; set; }
         public bool Active { get; set; }
@@ -150,10 +151,11 @@ namespace Tests.BusModel
         public IHostLoggingOptions HostLoggingOptions { get; set; }
     }
 
-    public class NoIdentifiers : IUniqueObjectIdentifierService
+    public class Identifiers : IUniqueObjectIdentifierService
     {
         public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierAdvised;
         public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
+        public void RaiseAdvised(object o) => UniqueObjectIdentifierAdvised?.Invoke(this, new UniqueObjectIdentifierEventHandlerArgs(o));
     }
 
     /// <summary>
@@ -170,6 +172,7 @@ namespace Tests.BusModel
         public CanMessage Message;
         public Signal Signal;
         public BusAccessManager Manager;
+        public Identifiers Identifiers = new Identifiers();
         private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
 
         public Model()
@@ -192,7 +195,7 @@ namespace Tests.BusModel
             provider.TryRemoveService(typeof(IUniqueObjectIdentifierService));
             provider.TryRemoveService(typeof(IBusAccessManager));
             provider.TryAddService(Root, typeof(IConfigurationService));
-            provider.TryAddService(new NoIdentifiers(), typeof(IUniqueObjectIdentifierService));
+            provider.TryAddService(Identifiers, typeof(IUniqueObjectIdentifierService));
             Manager = new BusAccessManager(Root, null);
             Root.Configurations.RaiseAdded(Config);
         }
