@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Automation: the bus navigator's automation object model (messages, signals, matrices).
+
 namespace torneTec.BusNavigator.Automation
 {
     public enum MessageFormat
@@ -10,12 +11,6 @@ namespace torneTec.BusNavigator.Automation
 
 namespace torneTec.BusNavigator.Automation.Internal
 {
-    public enum DataBaseType
-    {
-        ASC,
-        DBC,
-    }
-
     public enum SignalDataTypes
     {
         UNSIGN,
@@ -121,11 +116,6 @@ namespace torneTec.BusNavigator.Automation.Internal
         DataBaseType DataBaseType { get; }
     }
 
-    public partial interface ICommunicationMatrixInternal
-    {
-        string TRCPrefixGlobalPath { get; }
-    }
-
     public partial interface IBnBusConfiguration
     {
         string PlatformName { get; }
@@ -134,5 +124,54 @@ namespace torneTec.BusNavigator.Automation.Internal
     public partial interface IBnProcessor
     {
         string PlatformName { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Automation
+{
+    public enum BusType
+    {
+        CAN,
+        LIN,
+        FlexRay,
+        Ethernet,
+    }
+
+    public enum DataBaseType
+    {
+        none,
+        AdditionalDataBase,
+        ASC,
+        DBC,
+    }
+}
+
+namespace torneTec.BusNavigator.Automation.Internal
+{
+    public partial interface IBnBusConfiguration
+    {
+        torneTec.BusNavigator.Internal.SystemType SystemType { get; }
+    }
+
+    public partial interface IBnCommunicationMatrix
+    {
+    }
+
+    public partial interface IBnGateway
+    {
+    }
+
+    public partial interface IBnHardware
+    {
+        torneTec.BusNavigator.Automation.BusType BusType { get; }
+    }
+
+    public partial interface IBnMessage
+    {
+        torneTec.BusNavigator.BusMessageType MessageType { get; }
+    }
+
+    public partial interface IBnMonitor
+    {
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationDocument: the bus configuration helpers.
 using System.Reflection;
+using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
@@ -39,8 +40,9 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
     {
         public string Name { get; set; }
         public object Parent { get; set; }
-        public DataBaseType DataBaseType { get; set; }
+        public torneTec.BusNavigator.Automation.DataBaseType DataBaseType { get; set; }
         public string TRCPrefixGlobalPath { get; set; }
+        public int DatabaseID { get; set; }
     }
 
     /// <summary>A variable of a bus object, addressed by its trace path.</summary>
@@ -80,7 +82,7 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         /// </summary>
         public static T GetFirstParent<T>(IBnObject obj) where T : class
         {
-            for (IBnObject parent = obj?.Parent; parent != null; parent = parent.Parent)
+            for (IBnObject parent = obj?.Parent as IBnObject; parent != null; parent = parent.Parent as IBnObject)
             {
                 if (parent is T found)
                 {
@@ -88,6 +90,43 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
                 }
             }
             return null;
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    public partial interface IContextMenuStrip
+    {
+        object Tag { get; set; }
+    }
+
+    public partial interface IMonitorInternal
+    {
+        void HighlightMonitoringView();
+    }
+
+    public partial interface ICommunicationMatrixInternal
+    {
+        int DatabaseID { get; }
+
+        string TRCPrefixGlobalPath { get; }
+    }
+
+    public partial interface IBusConfigurationInternal
+    {
+        IObjectModelEventSupport ObjectModelEvents { get; }
+    }
+
+    /// <summary>
+    /// Parent lookups over the data model: walks the Parent links of IBnObject upward.
+    /// </summary>
+    public static partial class ConfigurationHelper
+    {
+
+        public static T GetFirstParent<T>(this object o) where T : class
+        {
+            return GetParent<T>(o);
         }
     }
 }

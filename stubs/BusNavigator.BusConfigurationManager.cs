@@ -12,13 +12,6 @@ using torneTec.Common.VariableFramework.VariableDescriptionModel;
 
 namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
 {
-    public enum ProtocolType
-    {
-        Standard,
-        Can,
-        SomeIp,
-    }
-
     public enum ColumnSetSemanticType
     {
         Named,
@@ -204,7 +197,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxSocket : IFxObject
     {
         Dictionary<string, IFxSocket> Sockets { get; }
-        SocketType SocketType { get; }
+        Enums.SocketType SocketType { get; }
         Dictionary<string, IFxIPdu> Pdus { get; }
         IFxSocketSettings SocketSettings { get; }
     }
@@ -554,5 +547,18 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
 
     public partial class Monitor
     {
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+{
+    public enum ProtocolType
+    {
+        Can,
+        Lin,
+        FlexRay,
+        Eth,
+        Standard,
+        SomeIp,
     }
 }

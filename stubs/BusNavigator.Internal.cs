@@ -172,6 +172,7 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     {
         Decimal,
         Hex,
+        Dec,
     }
 }
 
@@ -199,4 +200,17 @@ namespace torneTec.BusNavigator.Internal
 
         int SubModulNumber { get; set; }
     }
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    public enum SystemType
+    {
+        Unknown,
+        PRODDSK,
+    }
+}
+
+namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
+{
 }

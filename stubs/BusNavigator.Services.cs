@@ -94,3 +94,26 @@ namespace torneTec.BusNavigator.Services.ErrorService
         torneTec.BusNavigator.Business.Enums.DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
     }
 }
+
+namespace torneTec.BusNavigator.Services.ConfigurationService
+{
+    public partial interface IConfigurationService
+    {
+    }
+
+    public partial class ConfigurationEventHandlerArgs : EventArgs
+    {
+
+    }
+
+}
+
+namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
+{
+    public partial interface IUniqueObjectIdentifierService
+    {
+
+    }
+
+
+}

@@ -786,3 +786,10 @@ namespace torneTec.Common.BasicVarDesc
         }
     }
 }
+
+namespace torneTec.Common.BasicVarDesc
+{
+    public partial interface IVDVariableDescription
+    {
+    }
+}

@@ -93,3 +93,16 @@ namespace torneTec.Common.ServiceProvider
         public object Service { get; }
     }
 }
+
+namespace torneTec.Common.ServiceProvider
+{
+    /// <summary>
+    /// The host's service provider: one process-wide dictionary from service type to service.
+    /// </summary>
+    public partial class ServiceProvider
+    {
+        private static readonly Dictionary<Type, ISpService> registered = new Dictionary<Type, ISpService>();
+
+
+    }
+}

@@ -21,3 +21,10 @@ namespace torneTec.Common.ServiceProviderInterfaces
     {
     }
 }
+
+namespace torneTec.Common.ServiceProviderInterfaces
+{
+    public partial interface ISpService
+    {
+    }
+}

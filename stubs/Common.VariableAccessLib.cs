@@ -228,3 +228,23 @@ namespace torneTec.Common.VariableAccessLib
             variables.TryGetValue(trcPath, out var variable) ? new VariableInfo(variable, null) : null;
     }
 }
+
+namespace torneTec.Common.VariableAccessLib
+{
+    public partial interface IVaVariableAccessManager
+    {
+
+    }
+
+    public partial interface IVaDeviceVariableInfoCreation
+    {
+    }
+
+    public partial interface IVaVariableInfo
+    {
+    }
+
+    public partial interface IVaVariableInfos
+    {
+    }
+}

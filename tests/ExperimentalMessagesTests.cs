@@ -210,6 +210,7 @@ namespace Tests
 
         private sealed class FakePlatform : IBnBusConfiguration, IBnProcessor, IExperimentPlatformAccess, IPlatformObject, _Device
         {
+            torneTec.BusNavigator.Internal.SystemType IBnBusConfiguration.SystemType => default;
             public string PlatformName { get; set; }
             public object Parent => null;
             public IVDVariableDescription Device { get; set; }
@@ -287,6 +288,7 @@ namespace Tests
 
         private sealed class FakeMessage : IBnCANMessage
         {
+            torneTec.BusNavigator.BusMessageType IBnMessage.MessageType => default;
             public string Name { get; set; }
             public object Parent { get; set; }
             public int ID { get; set; }

@@ -127,16 +127,20 @@ namespace Tests
         {
             public Node(IBnObject parent) => Parent = parent;
 
-            public IBnObject Parent { get; }
+            public object Parent { get; }
         }
 
         private class BusConfiguration : Node, IBusConfiguration
         {
+            ILoggings IBusConfiguration.Loggings => default;
+            IMonitoringFilters IBusConfiguration.Filters => default;
+            IMonitors IBusConfiguration.Monitors => default;
+            string IBnNamedObject.Name => default;
             public BusConfiguration(PfmPlatformType type) : base(null) => Platform = new Platform(type);
 
             public object Platform { get; }
 
-            public IEnumerable<IProcessor> Processors => null;
+            public IProcessors Processors => null;
 
             public torneTec.BusNavigator.Business.Enums.SystemType SystemType => default;
 

@@ -107,7 +107,7 @@ namespace Tests
             var ethernet = Assert.IsAssignableFrom<IFxEthernetChannel>(cluster.NetworkNodes["ECU1"].Controllers["CC1"].Channels["EthChan"]);
             Assert.Equal(Direction.Tx, ethernet.Sending.Direction);
             var socket = ethernet.Sending.Sockets["Sock1"];
-            Assert.Equal(SocketType.Server, socket.SocketType);
+            Assert.Equal(torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService.Enums.SocketType.Server, socket.SocketType);
             var settings = socket.SocketSettings;
             Assert.Equal((FxAddressingType.Multicast, FxAddressFamily.IPv4, FxTransportProtocolType.UDP, "239.1.2.3", 30490u),
                          (settings.AddressingType.Value, settings.AddressFamily, settings.TransportProtocolType.Value, settings.IpAddress, settings.PortNumber.Value));

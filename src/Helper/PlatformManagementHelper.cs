@@ -13,6 +13,7 @@ using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.Common;
 using MeasurementState = torneTec.PlatformManagement.Automation.MeasurementState;
 using PlatformCalibrationState = torneTec.PlatformManagement.Automation.PlatformCalibrationState;
+using SystemType = torneTec.BusNavigator.Business.Enums.SystemType;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 
