@@ -2,7 +2,6 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Internal;
-using torneTec.BusNavigator.Instrumentation;
 using System.Linq;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Properties;
 using torneTec.BusNavigator.Services.ErrorService;

@@ -1,6 +1,5 @@
 using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions;
-using torneTec.BusNavigator.Data.Model.Bus.Controllers;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;

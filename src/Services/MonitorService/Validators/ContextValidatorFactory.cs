@@ -3,7 +3,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
 using System;
 using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
 using Data.Model.UserObjects.Interfaces;
-using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService.Access;
 
 /// <summary>
 /// The available context validators for the communication monitor.

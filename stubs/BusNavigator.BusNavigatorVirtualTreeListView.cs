@@ -1,0 +1,22 @@
+// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorVirtualTreeListView: the monitor's tree list view enums.
+namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView
+{
+    public partial class VirtualTreeListView
+    {
+        public enum ScrollMode
+        {
+            Auto,
+            Manual,
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel
+{
+    public enum SortOrder
+    {
+        None,
+        Ascending,
+        Descending,
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the host application's library torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib: device properties.
+namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
+{
+    public partial interface IDeviceProperties
+    {
+        void GetProperty(string name, out object value);
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host application's library torneTec.PlatformObjects.Common: platform groups.
+using System.Collections.Generic;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+
+namespace torneTec.PlatformObjects.Common
+{
+    public partial interface IPlatformGroup : IPlatformObject
+    {
+        IEnumerable<IPlatformObject> GetChildren();
+    }
+}
