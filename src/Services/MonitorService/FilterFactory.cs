@@ -156,9 +156,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
                 {
                     frameIdPredicate = deltaTimedFrame =>
                     {
-                        // Every bus type other than Can, CanFd included, reads its id from the LIN
-                        // header.
-                        var id = (deltaTimedFrame.Frame.MetaFrame.BusType == DataFlow.Data.Common.BusType.Can) ? 
+                        // CAN and CAN FD frames read their id from the CAN header, every other bus
+                        // type from the LIN header.
+                        var id = (deltaTimedFrame.Frame.MetaFrame.BusType == DataFlow.Data.Common.BusType.Can || deltaTimedFrame.Frame.MetaFrame.BusType == DataFlow.Data.Common.BusType.CanFd) ? 
                           deltaTimedFrame.Frame.MetaFrame.RawFrame.Header.CanHeader.Id : deltaTimedFrame.Frame.MetaFrame.RawFrame.Header.LinHeader.Id;
                         return ((long)id <= localInfo.MaxId && ((long)id >= localInfo.MinId));
                     };

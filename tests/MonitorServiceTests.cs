@@ -1,0 +1,378 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Ethernet;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Validators;
+using torneTec.BusNavigator.Business.Enums;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.DataFlow.BusInterface;
+using torneTec.BusNavigator.DataFlow.Data;
+using torneTec.BusNavigator.DataFlow.Data.CAN;
+using torneTec.BusNavigator.DataFlow.Data.Common;
+using torneTec.BusNavigator.DataFlow.Data.LIN;
+using torneTec.BusNavigator.DataFlow.Synchronization;
+using torneTec.BusNavigator.Internal;
+using torneTec.BusNavigator.MonitoringControl;
+using torneTec.BusNavigator.MonitoringControl.Logger;
+using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
+using torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
+using Xunit;
+using FlowBus = torneTec.BusNavigator.DataFlow.Data.Common.BusType;
+using FlowDirection = torneTec.BusNavigator.DataFlow.Data.Common.Direction;
+using HwProtocol = torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface.ProtocolType;
+using ModelBus = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
+using ModelDirection = torneTec.BusNavigator.Data.Model.Bus.Enums.Direction;
+using ModelProtocol = torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType;
+
+namespace Tests
+{
+    public class MonitorServiceTests
+    {
+        // ---- filters built from the monitoring filters (J15) ----
+
+        [Fact]
+        public void MonitorFilterPassesOnlyFramesOfItsPassRulesAndNotBlocked()
+        {
+            var monitor = new Monitor();
+            monitor.Config.MonitoringPassInfos.Add(new Info { UniqueId = 3, MinId = 0x100, MaxId = 0x1FF, MsgDirection = ModelDirection.Rx });
+            monitor.Config.MonitoringBlockInfos.Add(new Info { UniqueId = 3, MinId = 0x180, MaxId = 0x18F });
+
+            var pass = FilterFactory.CreateFilter(monitor).FilterPredicate;
+
+            Assert.True(pass(Frame(FlowBus.Can, 3, 0x120)));
+            Assert.False(pass(Frame(FlowBus.Can, 3, 0x300)));             // outside the pass range
+            Assert.False(pass(Frame(FlowBus.Can, 4, 0x120)));             // other controller
+            Assert.False(pass(Frame(FlowBus.Can, 3, 0x120, dir: FlowDirection.Tx)));
+            Assert.False(pass(Frame(FlowBus.Can, 3, 0x185)));             // blocked
+        }
+
+        [Fact]
+        public void FilterWithoutRulesPassesAllAndMissingListsAreRefused()
+        {
+            Assert.True(FilterFactory.CreateFilter(new Monitor()).FilterPredicate(Frame(FlowBus.Lin, 9, 1)));
+
+            var broken = new Monitor();
+            broken.Config.MonitoringPassInfos = null;
+            Assert.Throws<InvalidOperationException>(() => FilterFactory.CreateFilter(broken));
+        }
+
+        [Fact]
+        public void CanFdFrameTakesItsIdFromTheCanHeader()
+        {
+            var monitor = new Monitor();
+            monitor.Config.MonitoringPassInfos.Add(new Info { UniqueId = 1, MinId = 0x200, MaxId = 0x2FF });
+
+            var pass = FilterFactory.CreateFilter(monitor).FilterPredicate;
+
+            Assert.True(pass(Frame(FlowBus.CanFd, 1, 0x210, linId: 0)));
+            Assert.False(pass(Frame(FlowBus.CanFd, 1, 0x400, linId: 0x210)));
+        }
+
+        [Fact]
+        public void MessageFormatRuleMatchesIdFormatAndBitRateSwitch()
+        {
+            var monitor = new Monitor();
+            monitor.Config.MonitoringPassInfos.Add(new Info { UniqueId = 1, MsgFormat = MessageFormat.CAN_Extended_FD_BRS });
+
+            var pass = FilterFactory.CreateFilter(monitor).FilterPredicate;
+
+            Assert.True(pass(Frame(FlowBus.CanFd, 1, 5, flags: CanFlags.Extended | CanFlags.Fd | CanFlags.Brs)));
+            Assert.False(pass(Frame(FlowBus.CanFd, 1, 5, flags: CanFlags.Extended | CanFlags.Fd)));
+        }
+
+        [Fact]
+        public void LinStatusFramesOfAListedControllerPassDespiteABlockRule()
+        {
+            var monitor = new Monitor();
+            monitor.Config.MonitoringPassInfos.Add(new Info { UniqueId = 7, MinId = 1, MaxId = 1 });
+            monitor.Config.MonitoringBlockInfos.Add(new Info { UniqueId = 7 });
+            var status = Frame(FlowBus.Lin, 7, 0x30);
+            status.Frame.MetaFrame.RawFrame.Header.LinHeader = new LinHeader { Id = 0x30, LinFrameType = LinFrameType.ControllerStatus, EventId = EventId.OverrunError };
+
+            var pass = FilterFactory.CreateFilter(monitor).FilterPredicate;
+
+            Assert.True(pass(status));
+            status.Frame.MetaFrame.ControllerId = 8;
+            Assert.False(pass(status));
+        }
+
+        // ---- validators ----
+
+        [Fact]
+        public void BusStatisticValidatorReportsTheFirstFailingCheck()
+        {
+            var factory = ContextValidatorFactory.Instance;
+
+            var lin = new Monitor { ProtocolType = ModelProtocol.PDU };
+            Assert.False(factory.GetBusStatisticValidator(lin).IsBusStatisticFeatureAvailable(out var message));
+            Assert.Equal(2060, message.MessageCode);
+            Assert.Single(message.MessageParameter);
+
+            var noController = new Monitor { Parent = new BusConfig { SystemType = SystemType.Platform } };
+            Assert.False(factory.GetBusStatisticValidator(noController).IsBusStatisticFeatureAvailable(out message));
+            Assert.Equal(2061, message.MessageCode);
+
+            var adapter = new BusConfig { SystemType = SystemType.Adapter };
+            var onAdapter = new Monitor { Parent = new Controller { BusType = ModelBus.CAN, Parent = adapter } };
+            Assert.False(factory.GetBusStatisticValidator(onAdapter).IsBusStatisticFeatureAvailable(out message));
+            Assert.Equal(2062, message.MessageCode);
+
+            var onBusManager = new Monitor { Parent = new BmController { BusType = ModelBus.CAN, Parent = adapter } };
+            Assert.True(factory.GetBusStatisticValidator(onBusManager).IsBusStatisticFeatureAvailable(out message));
+            Assert.Null(message);
+        }
+
+        [Fact]
+        public void CanFdOfADeviceIsReadFromTheConnectStatePropertyWhenConnected()
+        {
+            var device = new Device();
+            device.Properties["CANSettings_FD__ForConnect"] = true;
+            device.Properties["CANSettings_FD"] = false;
+            var monitor = new Monitor { Parent = new BusConfig { SystemType = SystemType.Device, Platform = device } };
+            var validator = ContextValidatorFactory.Instance.GetCanFdValidator(monitor);
+
+            device.Connection = PfmConnectionState.Connected;
+            Assert.True(validator.IsCanFdConfigured());
+            device.Connection = PfmConnectionState.Disconnected;
+            Assert.False(validator.IsCanFdConfigured());
+
+            var underFdController = new Monitor { Parent = new Controller { BusType = ModelBus.CanFd, Parent = new BusConfig { SystemType = SystemType.Platform } } };
+            Assert.True(ContextValidatorFactory.Instance.GetCanFdValidator(underFdController).IsCanFdConfigured());
+        }
+
+        [Fact]
+        public void EthernetAdapterFrameTypeNeedsExactlyOneSelectedInterfaceWithOneLinkLayer()
+        {
+            var provider = new HardwareProvider();
+            provider.SelectedInterfaces.Add(new EthInterface { SupportedDataLinkLayerTypes = { DataLinkLayerType.VLAN } });
+            var monitor = new Monitor { Parent = new BusConfig { SystemType = SystemType.Simulator, Platform = provider } };
+            var validator = ContextValidatorFactory.Instance.GetEthernetAdapterFeatureInfo(monitor);
+
+            Assert.Equal(EthernetApiFrameType.UnSwitchedEthernetVlan, validator.GetAdapterCapabilities(false).SupportedFrameTypes);
+
+            provider.SelectedInterfaces.Add(new EthInterface { SupportedDataLinkLayerTypes = { DataLinkLayerType.Ethernet } });
+            Assert.Equal(EthernetApiFrameType.UnSwitchedEthernetVlan, validator.GetAdapterCapabilities(false).SupportedFrameTypes); // cached
+            Assert.Equal(EthernetApiFrameType.None, validator.GetAdapterCapabilities(true).SupportedFrameTypes);
+        }
+
+        // ---- logger (J15) ----
+
+        [Fact]
+        public void LoggingClientConfiguresTheLoggerWithPathDurationAndOverwrite()
+        {
+            var logging = new Logging { Name = "Log1", Options = { Duration = 30, OverwriteEnabled = true, LogFileFullPath = @"C:\logs\log1.asc", TimeAxis = TimeAxis.Absolut } };
+            var start = Tuple.Create(new DateTime(2026, 1, 2), 42L);
+
+            var client = new LoggingClient(logging, start);
+            var logger = Logger.Created.Last(l => l.Logging == logging);
+
+            Assert.Equal("Log1", logger.Name);
+            Assert.Equal(TimeSpan.FromSeconds(30), logger.Duration);
+            Assert.False(logger.AppendToFile);
+            Assert.Equal(@"C:\logs\log1.asc", logger.LogFilePath);
+            Assert.True(logger.AbsoluteTime);
+            Assert.Same(start, logger.SyncTimeStart);
+            Assert.True(client.Start());
+            Assert.True(logger.Started);
+
+            logging.IsLoggingRunning = true;
+            logger.RaiseFinished();
+            Assert.False(logging.IsLoggingRunning);
+
+            client.Stop();
+            client.Deinitialize();
+            Assert.True(logger.Stopped && logger.Disposed);
+        }
+
+        [Fact]
+        public void ContinuousLoggingRunsWithoutEnd()
+        {
+            var logging = new Logging { Options = { ContinuousLogging = true, Duration = 30 } };
+            new LoggingClient(logging, Tuple.Create(DateTime.Now, 0L));
+            Assert.Equal(TimeSpan.MaxValue, Logger.Created.Last(l => l.Logging == logging).Duration);
+        }
+
+        // ---- time synchronisation (J15) ----
+
+        [Fact]
+        public void TimeStampsAreRescaledToTheConverterFrequencyAndUnadvisedOnce()
+        {
+            var converter = new Converter { TargetFrequency = 1e9 };
+            var facade = new ExternalSynchronizationFacade(converter, "dev", new HwInterface { HardwareTimeResolution = 1e6 });
+            var stamps = new long[] { 5, 7, 9 };
+
+            facade.ConvertTargetTimeStamps(ref stamps, 2);
+
+            Assert.Equal(new long[] { 5000, 7000, 9 }, stamps);
+            Assert.Equal(new uint[] { 7 }, converter.ConvertedWith);
+            facade.Dispose();
+            facade.Dispose();
+            Assert.Equal(new uint[] { 7 }, converter.Unadvised);
+        }
+
+        // ---- monitoring default settings as XML (J3) ----
+
+        [Fact]
+        public void DefaultSettingsSurviveTheXmlRoundTripPerBusType()
+        {
+            var settings = new MonitoringViewDefaultSettings();
+            var can = settings.CanMonitoringDefaultSettings.DefaultSettings;
+            can.Version = "4";
+            can.ViewMode = KernelViewMode.Fixed;
+            can.ConfiguredColumns.Add(new ExternalColumnSettings { ID = "Identifier", Width = 80, SortOrder = torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel.SortOrder.Descending, IsConfigured = true });
+
+            var xml = settings.Serialize;
+            var read = new MonitoringViewDefaultSettings();
+            read.Deserialize(xml);
+
+            Assert.Contains("utf-8", xml);
+            var column = Assert.Single(read.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
+            Assert.Equal(("Identifier", 80, true), (column.ID, column.Width, column.IsConfigured));
+            Assert.Equal(torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel.SortOrder.Descending, column.SortOrder);
+            Assert.Equal(KernelViewMode.Fixed, read.CanMonitoringDefaultSettings.DefaultSettings.ViewMode);
+            Assert.Equal("4", read.CanMonitoringDefaultSettings.DefaultSettings.Version);
+            Assert.Empty(read.LinMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
+        }
+
+        [Fact]
+        public void UnreadableSettingsXmlResetsEveryBusTypeToItsInitialDefaults()
+        {
+            var settings = new MonitoringViewDefaultSettings();
+            settings.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns.Add(new ExternalColumnSettings { ID = "Identifier" });
+
+            settings.Deserialize("<MonitoringViewDefaultSetting");
+
+            Assert.Empty(settings.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
+            Assert.NotNull(settings.FlexRayMonitoringDefaultSettings.DefaultSettings);
+        }
+
+        // ---- fakes: the host's data model as the tests build it ----
+
+        private static DeltaTimedFrame Frame(FlowBus bus, long controller, uint canId, uint linId = 0, FlowDirection dir = FlowDirection.Rx, CanFlags flags = CanFlags.None)
+        {
+            return new DeltaTimedFrame
+            {
+                Frame = new Frame
+                {
+                    MetaFrame = new MetaFrame
+                    {
+                        FrameType = MetaFrameType.CanLin, BusType = bus, ControllerId = controller, Direction = dir,
+                        RawFrame = new RawFrame { Header = new FrameHeader { CanHeader = new CanHeader { Id = canId, Flags = flags }, LinHeader = new LinHeader { Id = bus == FlowBus.Lin ? canId : linId } } },
+                    },
+                },
+            };
+        }
+
+        private class Node : IBnObject
+        {
+            public IBnObject Parent { get; set; }
+        }
+
+        private class BusConfig : Node, IBusConfiguration
+        {
+            public string PlatformName { get; set; }
+            public SystemType SystemType { get; set; }
+            public object Platform { get; set; }
+            public bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+            public bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+        }
+
+        private class Controller : Node, IController
+        {
+            public ModelBus BusType { get; set; }
+        }
+
+        private class BmController : Controller, IBmIdentifier
+        {
+        }
+
+        private class Config : IMonitoringConfiguration
+        {
+            public IList<IBnMonitoringInfo> MonitoringBlockInfos { get; set; } = new List<IBnMonitoringInfo>();
+            public IList<IBnMonitoringInfo> MonitoringPassInfos { get; set; } = new List<IBnMonitoringInfo>();
+            public IEnumerable<IMonitoringConfig> MonitoringConfigs { get; set; } = new List<IMonitoringConfig>();
+        }
+
+        private class Info : IBnMonitoringInfo
+        {
+            public int UniqueId { get; set; }
+            public ModelDirection MsgDirection { get; set; } = ModelDirection.DontCare;
+            public long MinId { get; set; } = int.MaxValue;
+            public long MaxId { get; set; } = int.MaxValue;
+            public MessageFormat MsgFormat { get; set; } = MessageFormat.DontCare;
+        }
+
+        private class Monitor : Node, IMonitor, IMonitoringConfigurationProvider
+        {
+            public Config Config { get; } = new Config();
+            public IMonitoringConfiguration MonitoringConfig => Config;
+            public ModelProtocol ProtocolType { get; set; } = ModelProtocol.CAN;
+        }
+
+        private class Options : ILoggingOptions
+        {
+            public bool ContinuousLogging { get; set; }
+            public double Duration { get; set; }
+            public bool OverwriteEnabled { get; set; }
+            public string LogFileFullPath { get; set; }
+            public TimeAxis TimeAxis { get; set; }
+            public bool EnableBusStatistics { get; set; }
+        }
+
+        private class Logging : Node, ILogging, IMonitoringConfigurationProvider
+        {
+            public Options Options { get; } = new Options();
+            public string Name { get; set; }
+            public ILoggingOptions HostLoggingOptions => Options;
+            public bool IsLoggingRunning { get; set; }
+            public ModelProtocol ProtocolType { get; set; } = ModelProtocol.CAN;
+            public IMonitoringConfiguration MonitoringConfig { get; } = new Config();
+        }
+
+        private class Device : IPlatformObject, IBasePlatform, IDeviceProperties
+        {
+            public Dictionary<string, object> Properties { get; } = new Dictionary<string, object>();
+            public PfmConnectionState Connection { get; set; }
+            public PfmPlatformType ProvidedPlatformType => PfmPlatformType.Unsupported;
+            public string PoExperimentName => "Device";
+            public object PoInternalInterfaces => this;
+            public object GetPlatformState(PlatformStates state) => Connection;
+            public void GetProperty(string name, out object value) => Properties.TryGetValue(name, out value);
+        }
+
+        private class HardwareProvider : IHardwareInterfaceProvider
+        {
+            public IList<IHardwareInterface> SelectedInterfaces { get; } = new List<IHardwareInterface>();
+        }
+
+        private class EthInterface : IEthernetHardwareInterface
+        {
+            public HwProtocol Protocol => HwProtocol.Ethernet;
+            public IList<DataLinkLayerType> SupportedDataLinkLayerTypes { get; } = new List<DataLinkLayerType>();
+        }
+
+        private class HwInterface : IHardwareTimeResolutionInterface
+        {
+            public double HardwareTimeResolution { get; set; }
+        }
+
+        private class Converter : ITimeStampConverter, IReferenceClock
+        {
+            public double TargetFrequency { get; set; }
+            public List<uint> ConvertedWith { get; } = new List<uint>();
+            public List<uint> Unadvised { get; } = new List<uint>();
+            public void AdviseToTimeStampConverter(ITimeStampConverterConfiguration configuration, ref uint cookie) => cookie = 7;
+            public int ConvertTargetTimeStampsWithoutOffset(ref long[] timestamps, int count, uint cookie) { ConvertedWith.Add(cookie); return count; }
+            public void UnadviseFromTimeStampConverter(uint cookie) => Unadvised.Add(cookie);
+        }
+    }
+}
