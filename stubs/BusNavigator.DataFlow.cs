@@ -153,6 +153,24 @@ namespace torneTec.BusNavigator.DataFlow.Data.Common
         CanLin,
         Event,
     }
+
+    /// <summary>
+    /// How the data acquisition reaches a platform. src/ sets Device/Platform/BusManager (Platform.cs)
+    /// and reads the same kinds as SimulatorLocal (bus interface APIs), FormiloRemote (bus manager
+    /// APIs), HardwareIO (DTA capture variables), torneTec and Real (a real-time platform with enable
+    /// and time-stamp variables): one value per kind.
+    /// </summary>
+    public enum PlatformType
+    {
+        Device,
+        SimulatorLocal = Device,
+        Platform,
+        HardwareIO = Platform,
+        torneTec = Platform,
+        Real = Platform,
+        BusManager,
+        FormiloRemote = BusManager,
+    }
 }
 
 namespace torneTec.BusNavigator.DataFlow.Data.LIN

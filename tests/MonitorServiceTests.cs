@@ -376,3 +376,43 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    using System.Windows.Forms;
+    using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
+
+    public class MonitoringContainerTests
+    {
+        private class Provider : IBnMonitoringConfigurationProvider { }
+
+        private class Client : IBnMonitoringClient { }
+
+        private class Window : IWin32Window
+        {
+            public IntPtr Handle { get; set; }
+        }
+
+        [Fact]
+        public void EntitiesAreFoundByProviderClientHandleOrObject()
+        {
+            var container = new MonitoringContainer();
+            var provider = new Provider();
+            var client = new Client();
+            var window = new Window { Handle = new IntPtr(42) };
+            var plain = new object();
+            container.Add(new MonitoringEntity(new Provider(), new Client(), plain));
+            container.Add(new MonitoringEntity(provider, client, window));
+
+            Assert.Same(window, container[provider].Object);
+            Assert.Same(window, container[client].Object);
+            Assert.Same(window, container[new IntPtr(42)].Object);
+            Assert.Same(plain, container[plain].Object);
+            Assert.Null(container[new IntPtr(43)]);
+
+            Assert.Same(window, container.Remove(new IntPtr(42)).Object);
+            Assert.False(container.Contains(client));
+            Assert.Null(container.Remove(client));
+        }
+    }
+}
