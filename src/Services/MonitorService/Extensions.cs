@@ -145,7 +145,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
         /// Applyable Parent : IBusConfiguration
         /// The user object has to reside in the above parent, otherwise it fails and returns null.
         /// </summary>
-        public static IPlatformObject GetPlatformObjectForUserObject(IBnObject userobject)
+        public static IPlatformObject GetPlatformObjectForUserObject(this IBnObject userobject)
         {
             IBusConfiguration busconfigParent = userobject.GetParent<IBusConfiguration>();
             if (busconfigParent != null)
@@ -160,7 +160,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
         /// IBusConfigurationInternal parent throws NullReferenceException instead of returning
         /// null.
         /// </summary>
-        internal static string RetrievePlatformName(IBnObject context)
+        internal static string RetrievePlatformName(this IBnObject context)
         {
             string systemUniqueName = null;
             var processor = context.GetFirstParent<IProcessor>();
@@ -176,7 +176,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
         /// Applyable Parents : IProcessor, IBusConfiguration
         /// The user object has to reside in either of the above parents, otherwise it fails and returns an empty string.
         /// </summary>
-        public static string GetUniquePlatformKeyForUserObject(IBnObject userobject)
+        public static string GetUniquePlatformKeyForUserObject(this IBnObject userobject)
         {
             // The processor parent is checked first, so an object under both parents gets the
             // processor's platform name.
