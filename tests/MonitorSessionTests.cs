@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Validators;
+using torneTec.BusNavigator.Business.Enums;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.Internal;
+using torneTec.BusNavigator.Services.ErrorService;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Time synchronisation, enable counters and user-object routing of monitor/logger/replay sessions (J15).</summary>
+    [Collection("Host")]
+    public class MonitorSessionTests : IDisposable
+    {
+        private readonly Values values = new Values();
+        private readonly Errors errors = new Errors();
+        private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
+
+        public MonitorSessionTests()
+        {
+            provider.TryRemoveService(typeof(IValueAccess));
+            provider.TryRemoveService(typeof(IErrorMessageService));
+            provider.TryAddService(values, typeof(IValueAccess));
+            provider.TryAddService(errors, typeof(IErrorMessageService));
+        }
+
+        public void Dispose()
+        {
+            provider.TryRemoveService(typeof(IValueAccess));
+            provider.TryRemoveService(typeof(IErrorMessageService));
+            provider.TryRemoveService(typeof(ILoggerMonitorReplayService));
+        }
+
+        [Fact]
+        public void TimeStampSwitchIsWrittenOnFirstAdviseAndResetOnLastUnadvise()
+        {
+            var sync = new TimeSynchronizationProvider { EnableTimeSyncMonitoring = true };
+            var first = new Session("Dev()://Ts");
+            var second = new Session("Dev()://Ts");
+
+            sync.AdviseTimeSynchronization(first);
+            sync.AdviseTimeSynchronization(second);
+            sync.UnadviseTimeSynchronization(first);
+            Assert.Equal(new[] { "Dev()://Ts=1" }, values.Writes);
+
+            sync.UnadviseTimeSynchronization(second);
+            sync.UnadviseTimeSynchronization(second);
+            Assert.Equal(new[] { "Dev()://Ts=1", "Dev()://Ts=0" }, values.Writes);
+        }
+
+        [Fact]
+        public void EnableCountersCountUpAndNeverBelowZero()
+        {
+            var session = new Session(null, ("Dev()://En1", true), ("Dev()://Off", false), ("Dev()://En2", true));
+            values.Stored["Dev()://En1"] = 2;
+            values.Stored["Dev()://En2"] = 0;
+
+            Assert.True(MonitoringVariableHelper.IncrementEnableVariables(session));
+            Assert.Equal(new[] { "Dev()://En1=3", "Dev()://En2=1" }, values.Writes);
+
+            values.Writes.Clear();
+            values.Stored["Dev()://En2"] = 0;
+            MonitoringVariableHelper.DecrementEnableVariables(session);
+            Assert.Equal(new[] { "Dev()://En1=2" }, values.Writes);
+        }
+
+        [Fact]
+        public void UnreadableEnableCounterIsReportedAndTheOthersStillCount()
+        {
+            var session = new Session(null, ("Dev()://Missing", true), ("Dev()://En", true));
+            values.Stored["Dev()://En"] = 0;
+
+            Assert.False(MonitoringVariableHelper.IncrementEnableVariables(session));
+
+            Assert.Equal(new[] { "Dev()://En=1" }, values.Writes);
+            var shown = Assert.Single(errors.Shown);
+            Assert.Equal((int)CommonError.FunctionFailed, shown.Code);
+            Assert.Contains("Dev()://Missing", shown.Text);
+        }
+
+        [Fact]
+        public void UserObjectsAreRoutedToTheirAccessService()
+        {
+            var monitors = new Monitors();
+            var service = new MonitorLoggerReplayService(monitors, null, new ReplayAccessService());
+            var monitor = new Monitor();
+
+            service.UserObjectAdded(monitor, UserObject.Monitor);
+            service.UserObjectRemoved(monitor, UserObject.Monitor);
+            service.UserObjectAdded(new Replay(), UserObject.Replay);
+
+            Assert.Equal(new[] { "added", "removed" }, monitors.Calls);
+            Assert.Same(service, BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>());
+            Assert.Same(ContextValidatorFactory.Instance, service.GetFeatureValidatorFactory());
+            Assert.False(service.ReplayAccessService.ReplayAdded(new Replay()));
+        }
+
+        private class Values : IValueAccess
+        {
+            public Dictionary<string, object> Stored { get; } = new Dictionary<string, object>();
+            public List<string> Writes { get; } = new List<string>();
+            public bool ReadValue(out object value, string path) => Stored.TryGetValue(path, out value);
+            public bool WriteValue(object value, string path) { Writes.Add($"{path}={value}"); Stored[path] = value; return true; }
+        }
+
+        private class Errors : IErrorMessageService
+        {
+            public List<(int Code, string Text)> Shown { get; } = new List<(int, string)>();
+            public DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParameter, bool suppressException)
+            {
+                Shown.Add((messageCode, string.Join(" ", messageParameter)));
+                return DialogResultCode.Ok;
+            }
+        }
+
+        private class ControllerInfo : IMonitoringControllerInfo
+        {
+            public bool EnableIt { get; set; }
+            public string ControllerEnablePath { get; set; }
+        }
+
+        private class Group : IMonitoringConfig
+        {
+            public string TimeStampEnablePath { get; set; }
+            public IEnumerable<IMonitoringControllerInfo> ControllerInfos { get; set; }
+        }
+
+        private class Config : IMonitoringConfiguration
+        {
+            public IList<IBnMonitoringInfo> MonitoringBlockInfos { get; } = new List<IBnMonitoringInfo>();
+            public IList<IBnMonitoringInfo> MonitoringPassInfos { get; } = new List<IBnMonitoringInfo>();
+            public IEnumerable<IMonitoringConfig> MonitoringConfigs { get; set; }
+        }
+
+        private class Session : IMonitoringConfigurationProvider
+        {
+            public Session(string timeStampPath, params (string Path, bool Enable)[] controllers)
+            {
+                var infos = new List<IMonitoringControllerInfo>();
+                foreach (var c in controllers)
+                {
+                    infos.Add(new ControllerInfo { ControllerEnablePath = c.Path, EnableIt = c.Enable });
+                }
+                MonitoringConfig = new Config { MonitoringConfigs = new[] { new Group { TimeStampEnablePath = timeStampPath, ControllerInfos = infos } } };
+            }
+
+            public IMonitoringConfiguration MonitoringConfig { get; }
+        }
+
+        private class Monitor : IMonitor
+        {
+            public IBnObject Parent => null;
+            public ProtocolType ProtocolType => ProtocolType.CAN;
+        }
+
+        private class Replay : IReplay
+        {
+            public IBnObject Parent => null;
+            public ProtocolType ProtocolType => ProtocolType.CAN;
+        }
+
+        private class Monitors : IMonitorAccessService
+        {
+            public List<string> Calls { get; } = new List<string>();
+            public bool MonitorAdded(IMonitor monitor) { Calls.Add("added"); return true; }
+            public bool MonitorRemoved(IMonitor monitor) { Calls.Add("removed"); return true; }
+        }
+    }
+}
