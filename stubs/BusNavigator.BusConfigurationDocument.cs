@@ -1,5 +1,10 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationDocument: the bus configuration helpers.
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text;
+using System.Xml.Serialization;
+using System;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions;
@@ -113,9 +118,11 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         string TRCPrefixGlobalPath { get; }
     }
 
-    public partial interface IBusConfigurationInternal
+    public partial interface IBusConfigurationInternal : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
     {
         IObjectModelEventSupport ObjectModelEvents { get; }
+
+        string SystemName { get; }
     }
 
     /// <summary>
@@ -128,5 +135,41 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         {
             return GetParent<T>(o);
         }
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    public partial class XMLSerializerCache
+    {
+        private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
+
+        public static XMLSerializerCache Instance { get; } = new XMLSerializerCache();
+
+        public XmlSerializer GetSerializer(Type type)
+        {
+            lock (serializers)
+            {
+                if (!serializers.TryGetValue(type, out var serializer))
+                {
+                    serializer = new XmlSerializer(type);
+                    serializers.Add(type, serializer);
+                }
+                return serializer;
+            }
+        }
+    }
+
+    /// <summary>A string writer that reports the encoding it was given.</summary>
+    public partial class StringWriterWithEncoding : StringWriter
+    {
+        private readonly Encoding encoding;
+
+        public StringWriterWithEncoding(Encoding encoding)
+        {
+            this.encoding = encoding;
+        }
+
+        public override Encoding Encoding => encoding;
     }
 }

@@ -6,21 +6,6 @@ namespace torneTec.BusNavigator.Business.Enums
 
 namespace torneTec.BusNavigator.Business.Enums
 {
-    public enum SystemType
-    {
-        Undefined,
-        Unknown = Undefined,
-        DBC,
-        CAN = DBC,
-        LIN,
-        LDF = LIN,
-        Ethernet,
-        Scalexio,
-        SimulatorPro,
-        SP = SimulatorPro,
-        SyncAndPlay = SimulatorPro,
-        MicroAutoBox,
-    }
 }
 
 namespace torneTec.BusNavigator.Business.Enums
@@ -36,5 +21,39 @@ namespace torneTec.BusNavigator.Business.Enums
         Retry,
         Ignore,
         Help,
+        Ok = OK,
     }
+}
+
+namespace torneTec.BusNavigator.Business.Enums
+{
+    public enum SystemType
+    {
+        Undefined,
+        Platform,
+        Device,
+        Adapter,
+        Simulator,
+        DBC,
+        LIN,
+        Ethernet,
+        Scalexio,
+        SimulatorPro,
+        MicroAutoBox,
+        Unknown = Undefined,
+        CAN = DBC,
+        LDF = LIN,
+        SP = SimulatorPro,
+        SyncAndPlay = SimulatorPro,
+    }
+
+    public enum TimeAxis
+    {
+        Relative,
+        Absolut,
+    }
+}
+
+namespace torneTec.BusNavigator.Business.Enums
+{
 }

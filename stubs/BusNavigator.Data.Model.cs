@@ -1,6 +1,7 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Data.Model: the bus data model's enums and interfaces.
 using System.Collections.Generic;
 using System;
+using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet;
@@ -8,9 +9,11 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.FlexRay;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.Common.VariableAccessLib;
 
@@ -65,6 +68,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Rx,
         Tx,
         RxTx,
+        DontCare,
         Receive = Rx,
         Transmit = Tx,
         Unknown = None,
@@ -91,14 +95,14 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
     public enum BusType
     {
         Can,
-        CAN = Can,
         CanFd,
         FlexRay,
         Lin,
-        LIN = Lin,
         Ethernet,
-        Eth = Ethernet,
         Undefined,
+        CAN = Can,
+        LIN = Lin,
+        Eth = Ethernet,
     }
 }
 
@@ -166,11 +170,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build);
     }
 
-    public partial interface IMonitoringConfigurationProvider
-    {
-        IBnObject GetBusObject();
-    }
-
     public partial interface IVariable
     {
         string TrcPath { get; }
@@ -206,10 +205,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     public partial interface IBusConfiguration
     {
     }
-
-    public partial interface IMonitoringConfigurationProvider
-    {
-    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
@@ -230,6 +225,11 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Standard,
         SomeIp,
         Unknown,
+        ProtocolPackageFlexRay,
+        K2DPackageCAN,
+        PDU,
+        Asc,
+        Csv,
         CAN = Can,
         ETHERNET = Ethernet,
     }
@@ -395,17 +395,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         OverLoadFrame = 1024,
     }
 
-    public enum MessageFormat
-    {
-        Unknown,
-        CAN11,
-        CAN29,
-        CanFd11,
-        CanFd29,
-        CanXlFd,
-        CanXlFd_2,
-    }
-
     public enum ParameterType
     {
         In,
@@ -423,15 +412,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
     {
         Master,
         Slave,
-    }
-
-    public enum LinFrameType
-    {
-        Unconditional,
-        EventTriggered,
-        Sporadic,
-        Diagnostic,
-        Master,
     }
 
     public enum SocketType
@@ -903,15 +883,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     {
     }
 
-    public partial interface IMonitor : IBnObject, IBnNamedObject
-    {
-        ProtocolType ProtocolType { get; }
-
-        bool IsMonitoring { get; }
-
-        IHostMonitoringOptions HostMonitoringOptions { get; }
-    }
-
     public partial interface IMonitors : IBnObject, IEnumerable<IMonitor>
     {
     }
@@ -920,32 +891,8 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     {
     }
 
-    public partial interface ILogging : IBnObject, IBnNamedObject
-    {
-        ProtocolType ProtocolType { get; }
-
-        bool Enabled { get; }
-
-        bool IsLoggingRunning { get; }
-
-        IHostLoggingOptions HostLoggingOptions { get; }
-    }
-
     public partial interface ILoggings : IBnObject, IEnumerable<ILogging>
     {
-    }
-
-    public partial interface IHostLoggingOptions : IBnObject
-    {
-    }
-
-    public partial interface IReplay : IBnObject, IBnNamedObject
-    {
-        ProtocolType ProtocolType { get; }
-
-        bool Active { get; }
-
-        bool IsReplayRunning { get; }
     }
 
     public partial interface IReplays : IBnObject, IEnumerable<IReplay>
@@ -970,5 +917,154 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
 
     public partial interface IGateways : IBaseGateways
     {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
+{
+    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
+    public partial interface IBnObject
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Enums
+{
+    public enum MessageFormat
+    {
+        DontCare,
+        Unknown,
+        CAN_Standard,
+        CAN_Extended,
+        CAN_Standard_FD,
+        CAN_Standard_FD_BRS,
+        CAN_Extended_FD,
+        CAN_Extended_FD_BRS,
+        CAN11,
+        CAN29,
+        CanFd11,
+        CanFd29,
+        CanXlFd,
+        CanXlFd_2,
+    }
+
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
+{
+    public partial interface IController : IBnObject
+    {
+        BusType BusType { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
+{
+    /// <summary>Marks a controller that belongs to a bus manager.</summary>
+    public partial interface IBmIdentifier
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
+{
+    public partial interface IProcessor : IBnObject
+    {
+        string PlatformDisplayName { get; }
+
+    }
+
+}
+
+namespace torneTec.BusNavigator.Data.Model.Extensions
+{
+    public static partial class BnObjectExtensions
+    {
+
+        public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
+        {
+            return bnObject.GetParent<T>();
+        }
+
+        /// <summary>True when a parent controller runs CAN FD.</summary>
+        public static bool IsBelowCanFdController(this IBnObject bnObject)
+        {
+            return bnObject.GetParent<IController>()?.BusType == BusType.CanFd;
+        }
+
+        public static IBnObject GetBusObject(this IMonitoringConfigurationProvider provider)
+        {
+            return provider as IBnObject;
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    public partial interface IBusConfiguration : IBnObject
+    {
+        string PlatformName { get; }
+
+
+
+
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
+{
+    public partial interface IUserObject : IBnObject
+    {
+        ProtocolType ProtocolType { get; }
+    }
+
+    public partial interface IMonitor : IUserObject, IBnNamedObject
+    {
+        bool IsMonitoring { get; }
+
+        IHostMonitoringOptions HostMonitoringOptions { get; }
+    }
+
+    public partial interface ILogging : IUserObject, IBnNamedObject
+    {
+        bool Enabled { get; }
+
+        IHostLoggingOptions HostLoggingOptions { get; }
+
+        bool IsLoggingRunning { get; set; }
+    }
+
+    public partial interface IHostLoggingOptions : IBnObject
+    {
+        bool ContinuousLogging { get; }
+
+        double Duration { get; }
+
+        bool OverwriteEnabled { get; }
+
+        string LogFileFullPath { get; }
+
+        TimeAxis TimeAxis { get; }
+
+        bool EnableBusStatistics { get; }
+    }
+
+    public partial interface IReplay : IUserObject, IBnNamedObject
+    {
+        bool Active { get; }
+
+        bool IsReplayRunning { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin
+{
+    public enum LinFrameType
+    {
+        Unconditional,
+        EventTriggered,
+        Sporadic,
+        Diagnostic,
+        Master,
     }
 }

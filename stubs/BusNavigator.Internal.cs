@@ -214,3 +214,65 @@ namespace torneTec.BusNavigator.Internal
 namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
 {
 }
+
+namespace torneTec.BusNavigator.Internal
+{
+    public partial interface IBnMonitoringConfigurationProvider
+    {
+    }
+
+    public partial interface IBnMonitoringClient
+    {
+    }
+
+    /// <summary>A monitor or logger that carries its monitoring configuration.</summary>
+    public partial interface IMonitoringConfigurationProvider
+    {
+        torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject GetBusObject();
+
+        IMonitoringConfiguration MonitoringConfig { get; }
+    }
+
+    public partial interface IMonitoringConfiguration
+    {
+        IList<IBnMonitoringInfo> MonitoringBlockInfos { get; }
+
+        IList<IBnMonitoringInfo> MonitoringPassInfos { get; }
+
+        IEnumerable<IMonitoringConfig> MonitoringConfigs { get; }
+    }
+
+    /// <summary>One pass or block rule of a monitoring filter.</summary>
+    public partial interface IBnMonitoringInfo
+    {
+        int UniqueId { get; }
+
+        Direction MsgDirection { get; }
+
+        long MinId { get; }
+
+        long MaxId { get; }
+
+        MessageFormat MsgFormat { get; }
+    }
+
+    /// <summary>The monitoring set-up of one controller group.</summary>
+    public partial interface IMonitoringConfig
+    {
+        string TimeStampEnablePath { get; }
+
+        IEnumerable<IMonitoringControllerInfo> ControllerInfos { get; }
+    }
+
+    public partial interface IMonitoringControllerInfo
+    {
+        bool EnableIt { get; }
+
+        string ControllerEnablePath { get; }
+    }
+
+    public partial interface IValueAccess
+    {
+
+    }
+}

@@ -14,6 +14,8 @@ namespace torneTec.BusNavigator.Services.ErrorService
         ColumnSetSerializingCurrentlyUnsupported,
         WrongProtocolType,
         NoFreeRawAvailable,
+        InternalError,
+        FunctionFailed,
     }
 
     public partial interface IErrorMessageService
@@ -49,10 +51,15 @@ namespace torneTec.BusNavigator.Services.ErrorService
         AbortContinueIgnoreSkipRetryCancel_ForCurrentExecutedScript,
         AddToLogViewerOnly,
         AddToLogFileAndViewer,
-        Ok = OK,
-        DialogFormatOk = OK,
         Common,
         Classic,
+        OkOnly,
+        Text,
+        Unknown,
+        Extended,
+        Message,
+        Ok = OK,
+        DialogFormatOk = OK,
     }
 
     public partial interface IErrorMessage
@@ -101,5 +108,21 @@ namespace torneTec.BusNavigator.Services.ErrorService
             : base(message)
         {
         }
+    }
+}
+
+namespace torneTec.BusNavigator.Services.ErrorService
+{
+    public partial interface IErrorMessage
+    {
+
+
+
+
+        IErrorMessage Parent { get; set; }
+    }
+
+    public partial interface IErrorMessageService
+    {
     }
 }

@@ -208,6 +208,8 @@ namespace torneTec.Common.BasicVarDesc
         VDAddressMode_Linear = 1,
         VVDAddressMode1 = 1,
         vdAddressModeAbsolute,
+        vdSymbolic,
+        vdRaw,
     }
 
     public enum VDAlignmentConstants
@@ -791,5 +793,62 @@ namespace torneTec.Common.BasicVarDesc
 {
     public partial interface IVDVariableDescription
     {
+    }
+}
+
+namespace torneTec.Common.BasicVarDesc
+{
+    public partial interface IVDVariableDescription
+    {
+
+
+
+
+    }
+
+    public partial interface IVDVariableDescriptionGroup
+    {
+    }
+
+    public partial interface IVDInformation
+    {
+    }
+
+    public partial interface IVDRelatedFile
+    {
+
+    }
+
+    public partial interface IVDVariables
+    {
+    }
+
+    public partial interface IVDBlockGroups
+    {
+    }
+
+    public partial interface IVDBlockGroup
+    {
+    }
+
+    public partial interface IVDVariable
+    {
+
+
+
+    }
+
+    public partial interface IVDTypedef
+    {
+    }
+
+    public partial interface IVDVariableAddressInfo
+    {
+
+    }
+
+    public partial interface IVDDeviceInfo
+    {
+
     }
 }

@@ -14,3 +14,10 @@ namespace torneTec.Common.PlatformServices
     {
     }
 }
+
+namespace torneTec.Common.PlatformServices
+{
+    public partial interface IPlatformNameProvider
+    {
+    }
+}

@@ -438,14 +438,14 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         MultiplexedIpdu,
         Bus_Switched_IPDU,
         Bus_Static_IPDU,
+        BUSIPV4CONFIGURATION,
+        BUSIPV6CONFIGURATION,
         ELEM_TYPE_IPDU = Ipdu,
         Bus_IPDU = Ipdu,
         EntityTypeBusStandardIPdu = Ipdu,
         ELEM_TYPE_IPDU_MUX = MultiplexedIpdu,
         Bus_Multiplexed_IPDU = MultiplexedIpdu,
         EntityTypeBusMultiplexedIPdu = MultiplexedIpdu,
-        BUSIPV4CONFIGURATION,
-        BUSIPV6CONFIGURATION,
     }
 
     public enum GroupSemantic
@@ -767,6 +767,30 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     }
 
     public partial interface IVariableDescriptionContainerPart
+    {
+    }
+}
+
+namespace torneTec.Common.VariableFramework.VariableDescriptionModel
+{
+    public partial interface IGroup
+    {
+    }
+
+    public partial interface IVariableDescriptionContainerPart
+    {
+
+    }
+
+    public partial interface IFormatSpecificData
+    {
+    }
+
+    public partial interface ISdfVariableDescriptionContainerPartData
+    {
+    }
+
+    public partial interface ISamplingPeriod
     {
     }
 }

@@ -54,3 +54,41 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
         IVDVariableDescription VarDescWrapper { get; }
     }
 }
+
+namespace torneTec.ControlDesk.VariablesManagementInterfaces
+{
+    public partial interface IVariablesManagement
+    {
+
+    }
+
+    public partial interface IExperiment
+    {
+        IDictionary<string, IPlatform> Platforms { get; }
+
+        string GetPlatformIdOfVariableDescription(IVDVariableDescription variableDescription);
+
+        IVDVariableDescription GetActiveLegacyVariableDescriptionOfPlatform(string platformId);
+    }
+
+    public partial interface IVarDescWrapperConverter
+    {
+    }
+}
+
+namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
+{
+    using torneTec.Common.BasicVarDesc;
+
+    public partial interface IPlatform
+    {
+        string Id { get; }
+
+        IDictionary<string, IVariableDescription> VariableDescriptions { get; }
+    }
+
+    public partial interface IVariableDescription
+    {
+
+    }
+}

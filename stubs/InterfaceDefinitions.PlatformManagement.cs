@@ -67,19 +67,17 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
 
     public enum PfmInterfaceConnectionType
     {
+        Local,
         NetConnection,
     }
 
     public partial interface IPlatformObject
     {
         string PoExperimentName { get; }
-        PfmPlatformType ProvidedPlatformType { get; }
-        object PoInternalInterfaces { get; }
-    }
 
-    public partial interface IPlatformGroup
-    {
-        IEnumerable<IPlatformObject> GetChildren();
+        PfmPlatformType ProvidedPlatformType { get; }
+
+        object PoInternalInterfaces { get; }
     }
 
     public partial interface IPlatformInformation
@@ -106,12 +104,5 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement.Internal
     public partial interface IBasePlatform
     {
         object GetPlatformState(PlatformStates state);
-    }
-}
-
-namespace torneTec.InterfaceDefinitions.PlatformManagement
-{
-    public partial interface IPlatformObject
-    {
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.PlatformManagement.Automation: platform state enums.
+
 namespace torneTec.PlatformManagement.Automation
 {
     public enum MeasurementState
@@ -12,4 +13,8 @@ namespace torneTec.PlatformManagement.Automation
         Offline,
         Online,
     }
+}
+
+namespace torneTec.PlatformManagement.Automation
+{
 }

@@ -11,6 +11,7 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
 
@@ -71,6 +72,8 @@ namespace Tests.BusModel
 
     public class Configuration : Obj, IBusConfiguration, IBusConfigurationBase, IBusConfigurationInternal
     {
+        string IBusConfiguration.PlatformName => default;
+        string IBusConfigurationInternal.SystemName => default;
         bool IBusConfiguration.GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = default; minor = default; patch = default; build = default; throw new System.NotSupportedException(); }
         bool IBusConfiguration.GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = default; minor = default; patch = default; build = default; throw new System.NotSupportedException(); }
         object IBusConfiguration.Platform => default;
@@ -86,6 +89,7 @@ namespace Tests.BusModel
 
     public class Processor : Obj, IProcessor
     {
+        string IProcessor.PlatformDisplayName => default;
         string IProcessor.PlatformName => default;
         public Processor() { Hardwares = new Hardwares(this); }
         public string ID { get; set; }
@@ -106,6 +110,7 @@ namespace Tests.BusModel
 
     public class Controller : Obj, IController
     {
+        BusType IController.BusType => default;
         public Controller() { CommunicationMatrices = new Matrices(this); Filters = new Filters(this); Loggings = new Loggings(this); Monitors = new Monitors(this); Replays = new Replays(this); }
         public string Identifier { get; set; }
         public ICommunicationMatrices CommunicationMatrices { get; }

@@ -132,6 +132,7 @@ namespace Tests
 
         private class BusConfiguration : Node, IBusConfiguration
         {
+            string IBusConfiguration.PlatformName => default;
             ILoggings IBusConfiguration.Loggings => default;
             IMonitoringFilters IBusConfiguration.Filters => default;
             IMonitors IBusConfiguration.Monitors => default;
