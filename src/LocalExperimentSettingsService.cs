@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services;
 using torneTec.BusNavigator.Services.LocalExperimentSettingsService;
 using torneTec.Common.InterfaceDefinitions;
 using torneTec.Common.Serialization;

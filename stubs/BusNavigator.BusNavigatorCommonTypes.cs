@@ -41,3 +41,53 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    /// <summary>
+    /// One XmlSerializer per type, made on first request.
+    /// </summary>
+    public partial class XMLSerializerCache
+    {
+        private readonly Dictionary<Type, System.Xml.Serialization.XmlSerializer> serializers = new Dictionary<Type, System.Xml.Serialization.XmlSerializer>();
+
+        public static XMLSerializerCache Instance { get; } = new XMLSerializerCache();
+
+        public System.Xml.Serialization.XmlSerializer GetSerializer(Type type)
+        {
+            lock (serializers)
+            {
+                if (!serializers.TryGetValue(type, out var serializer))
+                {
+                    serializer = new System.Xml.Serialization.XmlSerializer(type);
+                    serializers.Add(type, serializer);
+                }
+                return serializer;
+            }
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
+{
+    public partial interface ILoggerMonitorReplayService
+    {
+        IMonitorAccessService MonitorAccessService { get; }
+    }
+
+    public partial interface IMonitorAccessService
+    {
+        void SaveWindowPositions();
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
+{
+    public enum BusType
+    {
+        Undefined,
+        CAN,
+        LIN,
+        FlexRay,
+    }
+}

@@ -1,13 +1,12 @@
+using System;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Messages;
-using torneTec.BusNavigator.BusNavigatorLayoutGenerator;
 using torneTec.ControlDeskSequenceController;
 using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.ControlDeskSequenceController.Interfaces;
 using torneTec.Common.Serialization;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.ProjectExperimentNXInternalLib;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 
@@ -314,7 +313,7 @@ public class CscSequenceHandler : ICSCClientIdentity
         {
             RaiseOnExperimentSaving(EventArgs.Empty);
         }
-        catch (Services.ErrorService.ErrorMessageServiceException)
+        catch (global::torneTec.BusNavigator.Services.ErrorService.ErrorMessageServiceException)
         {
             // An error-message exception from a saving subscriber is swallowed here, and the host
             // save sequence is told to continue. Local settings are written before subscribers
@@ -367,7 +366,7 @@ public class CscSequenceHandler : ICSCClientIdentity
             context.ContinueSequence = false;
             IDS_CONTROLDESK_BNV_ONLY_EXPERIMENT_CANNOT_BE_ACTIVATED_IN_OPERATOR exceptionMessage =
                 new((loadExperimentContext.Experiment as IDSExperiment)?.Name);
-            BusNavigatorServiceProvider.GetService<Services.ErrorService.IErrorMessageService>().CommitMessage(exceptionMessage);
+            BusNavigatorServiceProvider.GetService<global::torneTec.BusNavigator.Services.ErrorService.IErrorMessageService>().CommitMessage(exceptionMessage);
         }
         else
         {

@@ -5,11 +5,9 @@ using System.Runtime.InteropServices.ComTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-using torneTec.Common.DataTypes;
 using torneTec.Common.Serialization;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.Common.OsUtilities;
 using ArtifactHandlingType = torneTec.ProjectExperimentInternalLib5.ArtifactHandlingType;
 using WizardType = torneTec.ProjectExperimentInternalLib5.WizardType;
 

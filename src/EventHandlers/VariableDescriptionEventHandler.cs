@@ -1,6 +1,4 @@
 using torneTec.Common.BasicVarDesc;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation;
-using PlatformManagement = torneTec.InterfaceDefinitions.PlatformManagement.Automation;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
 {
@@ -9,7 +7,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
   /// <summary>
   /// A variable description event handler.
   /// </summary>
-  public delegate void VariableDescriptionEventHandler(object sender, IVDVariableDescription variableDescription, string deviceName, bool succeeded);
+  public delegate void VariableDescrEventHandler(object sender, IVDVariableDescription variableDescription, string deviceName, bool succeeded);
 
   #endregion
 }

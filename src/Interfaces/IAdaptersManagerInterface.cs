@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-using ControlDesk = torneTec.ToolAutomation.ControlDeskNG;
 using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces
 {
+    using ControlDesk = torneTec.ToolAutomation.ControlDeskNG;
+
     /// <summary>
     /// These delegates receive only the event args and no sender.
     /// </summary>

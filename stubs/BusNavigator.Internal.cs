@@ -1,0 +1,7 @@
+// Stand-in for the host application's library torneTec.BusNavigator.Internal: the bus navigator's internal interfaces.
+namespace torneTec.BusNavigator.Internal.Options
+{
+    public partial interface IBusNavigatorOptionsUpdater
+    {
+    }
+}
