@@ -4,6 +4,12 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDVariableDescription
     {
         IVDInformation Information { get; }
+
+        object Parent { get; }
+    }
+
+    public partial interface IVDVariableDescriptionGroup
+    {
     }
 
     public partial interface IVDInformation

@@ -1,5 +1,6 @@
 // Stand-in for the host application's library torneTec.InterfaceDefinitions.PlatformManagement: platform objects and access.
 using System;
+using System.Collections.Generic;
 
 namespace torneTec.InterfaceDefinitions.PlatformManagement
 {
@@ -15,6 +16,18 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         event EventHandler<ExperimentPlatformAccessEventArgs> PlatformAdded;
 
         event EventHandler<ExperimentPlatformAccessEventArgs> PlatformRemoving;
+    }
+
+    public partial interface IExperimentPlatformAccess
+    {
+        IEnumerable<IPlatformObject> GetPlatforms(ExperimentPlatformAccessScope scope);
+    }
+
+    public partial interface IPlatformObject
+    {
+        string PoExperimentName { get; }
+
+        object PoInternalInterfaces { get; }
     }
 
     public partial class ExperimentPlatformAccessEventArgs : EventArgs
@@ -38,6 +51,14 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         public event EventHandler<ExperimentPlatformAccessEventArgs> PlatformAdded;
 
         public event EventHandler<ExperimentPlatformAccessEventArgs> PlatformRemoving;
+
+        /// <summary>The platforms of the experiment; the host's part fills it.</summary>
+        public List<IPlatformObject> Platforms { get; } = new List<IPlatformObject>();
+
+        public IEnumerable<IPlatformObject> GetPlatforms(ExperimentPlatformAccessScope scope)
+        {
+            return Platforms;
+        }
 
         public void RaisePlatformAdded(string platformName, ExperimentPlatformAccessScope scope)
         {

@@ -1,27 +1,6 @@
 using System.Windows.Forms;
 
-using torneTec.BusNavigator.Helpers;
-using torneTec.BusNavigator.BusNavigatorManager;
-using BusNavigatorInterfaces = torneTec.BusNavigator.Interfaces;
-
-using torneTec.BusNavigator.Automation.Internal;
-using torneTec.BusNavigator.Automation;
-
-using torneTec.Runtime.InterfaceDefinitions;
-using torneTec.Runtime.InterfaceDefinitions.ConfigurationAutomation;
-using CmnDSBaseInterfaces = torneTec.Runtime.InterfaceDefinitions;
-using CmnDSTypeDefinitions = torneTec.Runtime.InterfaceDefinitions;
-
-using torneTec.Diagnostics.PerfLog;
-
-using torneTec.Runtime.Utility.ServiceProvider;
-
-using torneTec.GlobalStateManager5;
 using torneTec.GlobalStateManagerInternalLib5;
-using torneTec.Platform.Internal;
-using torneTec.Platform.Automation5;
-using torneTec.Platform.Automation.MAPortAutomation5;
-using torneTec.Platform.Automation.PortAutomation5;
 
 using torneTec.Common.BasicVarDesc;
 

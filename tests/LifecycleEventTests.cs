@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
+using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.BusNavigator.Services.LocalExperimentSettingsService;
+using torneTec.Common.InterfaceDefinitions;
+using torneTec.Common.Serialization;
+using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
+using torneTec.ControlDeskSequenceController;
+using torneTec.ControlDeskSequenceController.Enums;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+using Xunit;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    /// <summary>
+    /// The host's sequences and platform access reach the adapter through EventSourceBase.
+    /// </summary>
+    [Collection("Host")]
+    public class LifecycleEventTests : IDisposable
+    {
+        private readonly SequenceController controller = new SequenceController();
+        private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
+        private readonly SettingsStream stream = new SettingsStream();
+        private readonly EventSourceBase source = new EventSourceBase();
+
+        public LifecycleEventTests()
+        {
+            var host = new HostServices();
+            host.AddService(typeof(ISequenceController), controller);
+            host.AddService(typeof(IExperimentPlatformAccess), platformAccess);
+            host.AddService(typeof(IDSLocalExperimentSettings), new LocalSettings { Stream = stream });
+            source.Connect();
+        }
+
+        public void Dispose()
+        {
+            source.Disconnect();
+            var host = new HostServices();
+            host.RemoveService(typeof(ISequenceController));
+            host.RemoveService(typeof(IExperimentPlatformAccess));
+            host.RemoveService(typeof(IDSLocalExperimentSettings));
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILocalExperimentSettingsService));
+        }
+
+        [Fact]
+        public void MeasurementStartAndStopAreRelayedOncePerGlobalStartAndStop()
+        {
+            var seen = new List<string>();
+            source.MeasurementStarted += (s, e) => seen.Add("started");
+            source.MeasurementStopped += (s, e) => seen.Add("stopped");
+
+            controller.RaiseStep(SequenceTypes.StartGlobalMeasurement, "FinalizeGlobalMeasurementStart", new CSCContext());
+            controller.RaiseStep(SequenceTypes.StopGlobalMeasurement, "FinalizeGlobalMeasurementStop", new CSCContext());
+
+            Assert.Equal(new[] { "started", "stopped" }, seen);
+        }
+
+        [Fact]
+        public void OnlyLocalPlatformsOfThePlatformAccessReachTheExperiment()
+        {
+            var added = new List<string>();
+            var removed = new List<string>();
+            source.PlatformAddedToExperiment += (s, e) => added.Add(e.PlatformName);
+            source.PlatformRemovedFromExperiment += (s, e) => removed.Add(e.PlatformName);
+
+            platformAccess.RaisePlatformAdded("Local1", ExperimentPlatformAccessScope.Local | ExperimentPlatformAccessScope.Experiment);
+            platformAccess.RaisePlatformAdded("Remote", ExperimentPlatformAccessScope.Experiment);
+            platformAccess.RaisePlatformRemoving("Local1", ExperimentPlatformAccessScope.Local);
+            platformAccess.RaisePlatformRemoving("Remote", ExperimentPlatformAccessScope.Experiment);
+
+            Assert.Equal(new[] { "Local1" }, added);
+            Assert.Equal(new[] { "Local1" }, removed);
+        }
+
+        [Fact]
+        public void ReplacingReloadDeletesTheOldDescriptionOnlyWhenItsSourceFileChanged()
+        {
+            var seen = new List<string>();
+            source.VariableDescrReloaded += (s, c) => seen.Add("reloaded " + c.VariableDescription.SourceFilePath);
+            source.VariableDescrToBeDeleted += (s, c) => seen.Add("deleted " + c.VariableDescription.SourceFilePath);
+
+            Reload(replacing: true, oldPath: "a.sdf", newPath: "b.sdf");
+            Reload(replacing: true, oldPath: "c.sdf", newPath: "c.sdf");
+            Reload(replacing: false, oldPath: "d.sdf", newPath: "e.sdf");
+
+            Assert.Equal(new[] { "reloaded b.sdf", "deleted a.sdf", "reloaded c.sdf", "reloaded e.sdf" }, seen);
+        }
+
+        [Fact]
+        public void ALoadedDescriptionIsPassedOnOnlyWhenItNeedsActivation()
+        {
+            var seen = new List<string>();
+            source.VariableDescriptionLoaded += (s, c) => seen.Add(c.DeviceName);
+
+            foreach (var needed in new[] { false, true })
+            {
+                controller.RaiseStep(SequenceTypes.LoadVariableDescription, "VariableDescriptionLoaded",
+                    new CSCContext { PlatformId = "P" + needed, IsVariableDescriptionActivationNeeded = needed, NewVariableDescription = Description("x.sdf") });
+            }
+
+            Assert.Equal(new[] { "PTrue" }, seen);
+        }
+
+        [Fact]
+        public void WindowPlacementsSavedWithTheExperimentAreReadBackOnTheNextLoad()
+        {
+            var loading = new List<bool>();
+            source.OnExperimentToBeLoaded += (s, e) => loading.Add(true);
+            var settings = BusNavigatorServiceProvider.GetService<ILocalExperimentSettingsService>();
+            settings.SetWindowPlacement("monitor-1", "10,20,300,200");
+            settings.SetWindowPlacement("monitor-2", "0,0,50,50");
+
+            controller.RaiseStep(SequenceTypes.SaveExperiment, "SaveExperiment", new CSCContext());
+            settings.SetWindowPlacement("stale", "1,1,1,1");
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
+
+            var placements = (Dictionary<string, string>)settings.GetType().GetProperty("WindowPlacements").GetValue(settings);
+            Assert.Equal(new[] { "monitor-1=10,20,300,200", "monitor-2=0,0,50,50" }, placements.Select(p => p.Key + "=" + p.Value).OrderBy(p => p));
+            Assert.Single(loading);
+        }
+
+        [Fact]
+        public void AnErrorReportedWhileSavingLetsTheHostSequenceContinue()
+        {
+            EventHandler reportsError = (s, e) => throw new ErrorMessageServiceException();
+            source.ExperimentSaving += reportsError;
+            var context = new CSCContext { ContinueSequence = false };
+
+            controller.RaiseStep(SequenceTypes.SaveExperiment, "SaveExperiment", context);
+
+            Assert.True(context.ContinueSequence);
+            source.ExperimentSaving -= reportsError;
+            source.ExperimentSaving += (s, e) => throw new InvalidOperationException();
+            Assert.Throws<InvalidOperationException>(() => controller.RaiseStep(SequenceTypes.SaveExperiment, "SaveExperiment", new CSCContext()));
+        }
+
+        private void Reload(bool replacing, string oldPath, string newPath)
+        {
+            controller.RaiseStep(SequenceTypes.ReloadVariableDescription, "VariableDescriptionReloaded", new CSCContext
+            {
+                PlatformId = "DS1", Replacing = replacing,
+                OldVariableDescription = Description(oldPath), NewVariableDescription = Description(newPath),
+            });
+        }
+
+        /// <summary>A host variable description that only knows its source file.</summary>
+        private static IVariableDescription Description(string sourceFilePath)
+        {
+            return (IVariableDescription)new Fake(typeof(IVariableDescription), sourceFilePath).GetTransparentProxy();
+        }
+
+        private class Fake : RealProxy
+        {
+            private readonly string sourceFilePath;
+
+            public Fake(Type type, string sourceFilePath) : base(type)
+            {
+                this.sourceFilePath = sourceFilePath;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = call.MethodName == "get_SourceFilePath" ? sourceFilePath : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private class LocalSettings : IDSLocalExperimentSettings
+        {
+            public object Stream { get; set; }
+        }
+
+        /// <summary>The host's settings stream: nested named sections holding values and a version.</summary>
+        private class SettingsStream : IDSSerialize, IDSSerializeExt, IDSStreamInfo
+        {
+            private class Section
+            {
+                public Section Parent;
+                public readonly List<KeyValuePair<string, Section>> Children = new List<KeyValuePair<string, Section>>();
+                public readonly Dictionary<string, object> Data = new Dictionary<string, object>();
+                public long Version = -1;
+            }
+
+            private Section current = new Section();
+
+            public long CurrentSectionVersion { get => current.Version; set => current.Version = value; }
+
+            public int OpenSection(ref string sectionName)
+            {
+                string name = sectionName;
+                var child = current.Children.FirstOrDefault(c => c.Key == name).Value;
+                if (child == null)
+                {
+                    child = new Section { Parent = current };
+                    current.Children.Add(new KeyValuePair<string, Section>(name, child));
+                }
+                current = child;
+                return 0;
+            }
+
+            public void CloseSection() => current = current.Parent;
+
+            public void DeleteSection(string sectionName) => current.Children.RemoveAll(c => c.Key == sectionName);
+
+            public int GetSubsection(ref string sectionName)
+            {
+                string name = sectionName;
+                int next = name == string.Empty ? 0 : current.Children.FindIndex(c => c.Key == name) + 1;
+                if (next <= 0 && name != string.Empty || next >= current.Children.Count)
+                {
+                    return 1;
+                }
+                sectionName = current.Children[next].Key;
+                return 0;
+            }
+
+            public int ReadData(ref string key, out object value) => current.Data.TryGetValue(key, out value) ? 0 : 1;
+
+            public void WriteData(string key, object value) => current.Data[key] = value;
+        }
+    }
+}
