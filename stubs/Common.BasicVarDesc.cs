@@ -4,12 +4,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDVariableDescription
     {
         IVDInformation Information { get; }
-
-        object Parent { get; }
-    }
-
-    public partial interface IVDVariableDescriptionGroup
-    {
     }
 
     public partial interface IVDInformation

@@ -33,43 +33,43 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces
     /// <summary>
     /// Occurs when a platform variable description is newly created for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionNewlyCreatedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionNewlyCreatedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is to be reloaded for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionToBeReloadedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionToBeReloadedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is reloading for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionReloadingForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionReloadingForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is successfully reloaded for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionReloadedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionReloadedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is to be added for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionToBeAddedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionToBeAddedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is currently being added for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionAddingForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionAddingForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is successfully added for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionAddedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionAddedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is to be activated for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionToBeActivatedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionToBeActivatedForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is currently being activated for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionActivatingForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionActivatingForGlobalPlatform;
     /// <summary>
     /// Occurs when a platform variable description is successfully activated for this platform.
     /// </summary>
-    event VariableDescriptionEventHandler VariableDescriptionActivatedForGlobalPlatform;
+    event VariableDescrEventHandler VariableDescriptionActivatedForGlobalPlatform;
 
     /// <summary>
     /// Occurs after the platform is going to go offline successfully.
