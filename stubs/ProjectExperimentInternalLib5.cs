@@ -1,5 +1,9 @@
 // Stand-in for the host application's library torneTec.ProjectExperimentInternalLib5: the project manager's interfaces.
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices.ComTypes;
 using torneTec.Common.Serialization;
 
 namespace torneTec.ProjectExperimentInternalLib5
@@ -190,5 +194,242 @@ namespace torneTec.ProjectExperimentInternalLib5
     {
         int ItemVisibilityChanging(IDSNavigatorItem item, int visible);
         int ItemChanging(IDSNavigatorItem item, string property);
+    }
+
+    /// <summary>
+    /// The connection points of a host object: sinks advised per event interface, called by the host's part through Raise.
+    /// </summary>
+    public partial class ConnectionPointContainer : IConnectionPointContainer
+    {
+        private readonly Dictionary<Guid, ConnectionPoint> points = new Dictionary<Guid, ConnectionPoint>();
+
+        public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)
+        {
+            if (!points.TryGetValue(riid, out ConnectionPoint point))
+            {
+                point = new ConnectionPoint(this, riid);
+                points.Add(riid, point);
+            }
+            ppCP = point;
+        }
+
+        public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
+        {
+            ppEnum = null;
+        }
+
+        /// <summary>The host's part: calls every sink advised for the event interface T.</summary>
+        public void Raise<T>(Action<T> call) where T : class
+        {
+            if (points.TryGetValue(typeof(T).GUID, out ConnectionPoint point))
+            {
+                foreach (object sink in point.Sinks.ToList())
+                {
+                    call((T)sink);
+                }
+            }
+        }
+
+        /// <summary>How many sinks are advised for the event interface T.</summary>
+        public int SinkCount<T>()
+        {
+            return points.TryGetValue(typeof(T).GUID, out ConnectionPoint point) ? point.Sinks.Count() : 0;
+        }
+    }
+
+    public partial class ConnectionPoint : IConnectionPoint
+    {
+        private readonly Dictionary<int, object> sinks = new Dictionary<int, object>();
+        private readonly IConnectionPointContainer container;
+        private readonly Guid interfaceId;
+        private int nextCookie = 1;
+
+        public ConnectionPoint(IConnectionPointContainer container, Guid interfaceId)
+        {
+            this.container = container;
+            this.interfaceId = interfaceId;
+        }
+
+        public IEnumerable<object> Sinks => sinks.Values;
+
+        public void Advise(object pUnkSink, out int pdwCookie)
+        {
+            pdwCookie = nextCookie++;
+            sinks.Add(pdwCookie, pUnkSink);
+        }
+
+        public void Unadvise(int dwCookie)
+        {
+            sinks.Remove(dwCookie);
+        }
+
+        public void GetConnectionInterface(out Guid pIID)
+        {
+            pIID = interfaceId;
+        }
+
+        public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC)
+        {
+            ppCPC = container;
+        }
+
+        public void EnumConnections(out IEnumConnections ppEnum)
+        {
+            ppEnum = null;
+        }
+    }
+
+    /// <summary>
+    /// The host's project manager: holds the registered components and the active project, and makes new navigator items.
+    /// </summary>
+    public partial class ProjectManager : ConnectionPointContainer, IDSProjectManager, IDSComponentSupport
+    {
+        public Dictionary<string, object> Components { get; } = new Dictionary<string, object>();
+
+        public Project ActiveProject { get; set; }
+
+        public void AddComponent(string componentName, object component)
+        {
+            Components[componentName] = component;
+        }
+
+        public IDSProject GetActiveProject()
+        {
+            return ActiveProject;
+        }
+
+        public IDSNavigatorItem NewItem()
+        {
+            return new NavigatorItem();
+        }
+    }
+
+    public partial class Project : IDSProject5
+    {
+        public List<Experiment> Experiments { get; } = new List<Experiment>();
+
+        public Experiment ActiveExperiment { get; set; }
+
+        public int ExperimentCount => Experiments.Count;
+
+        public IDSExperiment GetActiveExperiment()
+        {
+            return ActiveExperiment;
+        }
+
+        public IDSExperiment GetExperiment(int index)
+        {
+            return Experiments[index];
+        }
+    }
+
+    /// <summary>
+    /// A host navigator item and its children. A filter item matches the items whose properties equal every
+    /// property set on the filter (Type other than 0, strings other than null).
+    /// </summary>
+    public partial class NavigatorItem : ConnectionPointContainer, IDSNavigatorItem7
+    {
+        public List<NavigatorItem> Children { get; } = new List<NavigatorItem>();
+
+        public string Name { get; set; }
+
+        public string DisplayName { get; set; }
+
+        public string ComponentName { get; set; }
+
+        public string StoragePath { get; set; }
+
+        public string Targets { get; set; }
+
+        public int Type { get; set; }
+
+        public int Flags { get; set; }
+
+        public int Scope { get; set; }
+
+        public int Icon { get; set; }
+
+        public int Modified { get; set; }
+
+        public int ExtendedFlags { get; set; }
+
+        public IDSNavigatorItem Parent { get; set; }
+
+        public IDSNavigatorItem LinkedItem { get; set; }
+
+        public NavigatorItem Add(NavigatorItem child)
+        {
+            child.Parent = this;
+            Children.Add(child);
+            return child;
+        }
+
+        public IEnumerable<NavigatorItem> Descendants()
+        {
+            return Children.SelectMany(child => new[] { child }.Concat(child.Descendants()));
+        }
+
+        public bool Matches(IDSNavigatorItem filter)
+        {
+            return (filter.Type == 0 || filter.Type == Type)
+                && (filter.Name == null || filter.Name == Name)
+                && (filter.DisplayName == null || filter.DisplayName == DisplayName)
+                && (filter.ComponentName == null || filter.ComponentName == ComponentName)
+                && (filter.StoragePath == null || filter.StoragePath == StoragePath);
+        }
+
+        public NavigatorItems GetItems(IDSNavigatorItem filter, int flags, int reserved)
+        {
+            return new NavigatorItemList(Descendants().Where(item => item.Matches(filter)));
+        }
+
+        public NavigatorItems GetChildren()
+        {
+            return new NavigatorItemList(Children);
+        }
+    }
+
+    /// <summary>
+    /// A host experiment: a navigator item (its storage folder) with a settings stream.
+    /// </summary>
+    public partial class Experiment : NavigatorItem, IDSExperiment
+    {
+        public object Stream { get; set; }
+
+        /// <summary>"experiment" gives the experiment's own item; any other name the item below it with that display name.</summary>
+        public IDSNavigatorItem GetRootItem(string componentName, string name)
+        {
+            return componentName == "experiment" ? this : Descendants().FirstOrDefault(item => item.DisplayName == componentName);
+        }
+
+        public IDSNavigatorItem GetItem(IDSNavigatorItem filter, int flags, int reserved)
+        {
+            return Descendants().FirstOrDefault(item => item.Matches(filter));
+        }
+
+        public void AddItem(IDSNavigatorItem item, IDSNavigatorItem parentItem)
+        {
+            ((NavigatorItem)parentItem).Add((NavigatorItem)item);
+        }
+    }
+
+    public partial class NavigatorItemList : NavigatorItems
+    {
+        private readonly List<IDSNavigatorItem> items;
+
+        public NavigatorItemList(IEnumerable<IDSNavigatorItem> items)
+        {
+            this.items = items.ToList();
+        }
+
+        public IDSNavigatorItem Item(int index)
+        {
+            return items[index];
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -13,8 +14,10 @@ using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
 using torneTec.ControlDeskSequenceController;
 using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
+using torneTec.ProjectExperimentInternalLib5;
 using Xunit;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
+using SerializationV4 = torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
@@ -28,6 +31,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
         private readonly SettingsStream stream = new SettingsStream();
         private readonly EventSourceBase source = new EventSourceBase();
+        private readonly ProjectManager projectManager = new ProjectManager();
+        private readonly Experiment experiment = new Experiment { DisplayName = "Exp1", Type = 2 };
 
         public LifecycleEventTests()
         {
@@ -35,6 +40,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.AddService(typeof(ISequenceController), controller);
             host.AddService(typeof(IExperimentPlatformAccess), platformAccess);
             host.AddService(typeof(IDSLocalExperimentSettings), new LocalSettings { Stream = stream });
+            host.AddService(typeof(IDSProjectManager), projectManager);
+            projectManager.ActiveProject = new Project { ActiveExperiment = experiment };
+            projectManager.ActiveProject.Experiments.Add(experiment);
             source.Connect();
         }
 
@@ -45,6 +53,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.RemoveService(typeof(ISequenceController));
             host.RemoveService(typeof(IExperimentPlatformAccess));
             host.RemoveService(typeof(IDSLocalExperimentSettings));
+            host.RemoveService(typeof(IDSProjectManager));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILocalExperimentSettingsService));
         }
 
@@ -138,6 +147,56 @@ namespace BusNavigatorConfigurationAdapter.Tests
             source.ExperimentSaving -= reportsError;
             source.ExperimentSaving += (s, e) => throw new InvalidOperationException();
             Assert.Throws<InvalidOperationException>(() => controller.RaiseStep(SequenceTypes.SaveExperiment, "SaveExperiment", new CSCContext()));
+        }
+
+        [Fact]
+        public void LoadingAnExperimentReportsItsDevicesExceptTemporaryAndGroupedOnes()
+        {
+            var added = new List<string>();
+            source.PlatformAddedToExperiment += (s, e) => added.Add(e.PlatformName);
+            experiment.Add(new NavigatorItem { Type = 6, Name = "DS1" });
+            experiment.Add(new NavigatorItem { Type = 6, Name = "Temporary", Flags = 32 });
+            experiment.Add(new NavigatorItem { Type = 59, Name = "Group" }).Add(new NavigatorItem { Type = 6, Name = "Member" });
+
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperiment", new CSCContext());
+
+            Assert.Equal(new[] { "DS1" }, added);
+        }
+
+        [Fact]
+        public void AnImportedExperimentGetsRenamedConfigurationFoldersAndNewMonitorIds()
+        {
+            string experimentPath = Path.Combine(Path.GetTempPath(), "bn-import-" + Guid.NewGuid());
+            string oldFolder = Path.Combine(experimentPath, "BusNavigator", "VD_old");
+            Directory.CreateDirectory(oldFolder);
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(SerializationV4.BNVSerialization));
+            using (var writer = new StreamWriter(Path.Combine(oldFolder, "BusConfiguration.xml")))
+            {
+                serializer.Serialize(writer, new SerializationV4.BNVSerialization { Monitor = new[] { new SerializationV4.Monitor { UniqueObjectIdentifier = "old-id" } } });
+            }
+            experiment.StoragePath = experimentPath;
+            var folder = experiment.Add(new NavigatorItem { Type = 3, Name = "VD_old", DisplayName = "VD_old" });
+            var file = folder.Add(new NavigatorItem { Type = 4, ComponentName = "BusNavigator", Name = "BusConfiguration.xml", StoragePath = oldFolder });
+            var exportRoot = new NavigatorItem();
+            var variableDescription = exportRoot.Add(new NavigatorItem { Type = 7, ComponentName = "VariablesManagement", Targets = "a:b:c", DisplayName = "VD_old" });
+
+            // The host reads the export, then the user renames the variable description before the import finishes.
+            projectManager.Raise<IDSExportImportEvents>(sink => sink.ReadExportInformation(exportRoot, null));
+            variableDescription.Raise<IDSNavigatorItemEvents>(sink => ((IDSNavigatorItemEvents3)sink).ItemChanging(variableDescription, "DisplayName"));
+            variableDescription.DisplayName = "VD_new";
+            variableDescription.Raise<IDSNavigatorItemEvents>(sink => sink.ItemChanged(variableDescription, "DisplayName"));
+            controller.RaiseStep(SequenceTypes.ImportExperiment, "PostImportExperiment", new CSCContext { Experiment = experiment });
+
+            string newFolder = Path.Combine(experimentPath, "BusNavigator", "VD_new");
+            Assert.False(Directory.Exists(oldFolder));
+            Assert.Equal(new[] { "VD_new", "VD_new", newFolder }, new[] { folder.Name, folder.DisplayName, file.StoragePath });
+            Assert.Equal(0, variableDescription.SinkCount<IDSNavigatorItemEvents>());
+            using (var reader = new StreamReader(Path.Combine(newFolder, "BusConfiguration.xml")))
+            {
+                string id = ((SerializationV4.BNVSerialization)serializer.Deserialize(reader)).Monitor.Single().UniqueObjectIdentifier;
+                Assert.True(Guid.TryParse(id, out _), id);
+            }
+            Directory.Delete(experimentPath, true);
         }
 
         private void Reload(bool replacing, string oldPath, string newPath)
