@@ -15,5 +15,14 @@ namespace torneTec.BusNavigator.Business.Enums
         SP = SimulatorPro,
         SyncAndPlay = SimulatorPro,
         MicroAutoBox,
+        VEOS,
+        VSM,
+        VCOM,
+        VESC,
+    }
+
+    public enum DialogResultCode
+    {
+        None,
     }
 }

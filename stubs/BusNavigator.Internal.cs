@@ -5,3 +5,10 @@ namespace torneTec.BusNavigator.Internal.Options
     {
     }
 }
+
+namespace torneTec.BusNavigator.Internal
+{
+    public partial interface ILayoutGenerator
+    {
+    }
+}
