@@ -638,3 +638,18 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV2
         public bool IsConfigured { get; set; }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+{
+    public partial class BNVSerialization
+    {
+    }
+
+    public partial class Monitor
+    {
+    }
+
+    public partial class MonitoringViewSettings
+    {
+    }
+}

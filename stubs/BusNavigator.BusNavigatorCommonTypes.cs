@@ -748,20 +748,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
         Replay,
     }
 
-    public partial interface ILoggerMonitorReplayService
-    {
-        IMonitorAccessService MonitorAccessService { get; }
-
-        ILoggerAccessService LoggerAccessService { get; }
-
-        IReplayAccessService ReplayAccessService { get; }
-
-        IContextValidatorFactory GetFeatureValidatorFactory();
-
-        void UserObjectAdded(IUserObject userObject, UserObject type);
-
-        void UserObjectRemoved(IUserObject userObject, UserObject type);
-    }
 }
 
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
@@ -798,4 +784,43 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
 
         bool EnableTimeSyncMonitoring { get; set; }
     }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    /// <summary>
+    /// One XmlSerializer per type, made on first request.
+    /// </summary>
+    public partial class XMLSerializerCache
+    {
+
+
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
+{
+    public partial interface ILoggerMonitorReplayService
+    {
+        IMonitorAccessService MonitorAccessService { get; }
+
+        ILoggerAccessService LoggerAccessService { get; }
+
+        IReplayAccessService ReplayAccessService { get; }
+
+        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
+
+        void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
+
+        void UserObjectRemoved(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
+    }
+
+    public partial interface IMonitorAccessService
+    {
+        void SaveWindowPositions();
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
+{
 }

@@ -40,6 +40,10 @@ namespace torneTec.BusNavigator.Business.Enums
         Scalexio,
         SimulatorPro,
         MicroAutoBox,
+        VEOS,
+        VSM,
+        VCOM,
+        VESC,
         Unknown = Undefined,
         CAN = DBC,
         LDF = LIN,
@@ -52,6 +56,10 @@ namespace torneTec.BusNavigator.Business.Enums
         Relative,
         Absolut,
     }
+}
+
+namespace torneTec.BusNavigator.Business.Enums
+{
 }
 
 namespace torneTec.BusNavigator.Business.Enums

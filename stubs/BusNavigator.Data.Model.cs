@@ -8,8 +8,8 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.FlexRay;
-using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
@@ -69,6 +69,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Tx,
         RxTx,
         DontCare,
+        Send = Tx,
         Receive = Rx,
         Transmit = Tx,
         Unknown = None,
@@ -92,18 +93,6 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Enums
 {
-    public enum BusType
-    {
-        Can,
-        CanFd,
-        FlexRay,
-        Lin,
-        Ethernet,
-        Undefined,
-        CAN = Can,
-        LIN = Lin,
-        Eth = Ethernet,
-    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
@@ -230,6 +219,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         PDU,
         Asc,
         Csv,
+        Undefined,
         CAN = Can,
         ETHERNET = Ethernet,
     }
@@ -387,6 +377,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Monitored = 64,
         GTGeneralPurpose = 128,
         GTSync = 256,
+        BusManager = 2048,
     }
 
     public enum MessageTypeBmCan
@@ -910,11 +901,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
 
 namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
 {
-    public partial interface IGateway : IBaseGateway
-    {
-        bool Enable { get; }
-    }
-
     public partial interface IGateways : IBaseGateways
     {
     }
@@ -1066,5 +1052,146 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin
         Sporadic,
         Diagnostic,
         Master,
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
+{
+    public partial interface IBnObject
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Enums
+{
+    public enum BusType
+    {
+        Undefined,
+        Can,
+        CanFd,
+        FlexRay,
+        Lin,
+        Ethernet,
+        EthernetSomeIp,
+        CAN = Can,
+        LIN = Lin,
+        Eth = Ethernet,
+    }
+
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
+{
+    public partial interface IController : IBnObject
+    {
+    }
+
+    public partial interface IGatewayController
+    {
+        IController Controller { get; }
+    }
+
+    public partial interface IGateway : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBaseGateway
+    {
+        bool Enable { get; }
+
+        IGatewayController GatewayController1 { get; }
+
+        IGatewayController GatewayController2 { get; }
+    }
+
+    public partial interface IMessage
+    {
+
+
+    }
+
+    public partial interface IMessages : IEnumerable<IMessage>
+    {
+    }
+
+    public partial interface ICommunicationMatrix
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
+{
+    public partial interface IBmMessage
+    {
+    }
+
+    public partial interface IBmCommunicationMatrix
+    {
+    }
+
+    public partial interface IBmFrameGateway
+    {
+    }
+
+    public partial interface IBmFrameGatewayFilter
+    {
+    }
+
+    public partial interface IBmNetworkNode
+    {
+    }
+
+    public partial interface IBmPhysicalSignal
+    {
+    }
+
+    public partial interface IBmSignalGroup
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
+{
+    public partial interface IBmEthernetService
+    {
+    }
+
+    public partial interface IBmEthernetEvent
+    {
+    }
+
+    public partial interface IBmEthernetMethod
+    {
+    }
+
+    public partial interface IBmEthernetParameter
+    {
+    }
+
+    public partial interface IBmEthernetGlobalTimeDomain
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
+{
+    public partial interface IProcessor
+    {
+    }
+
+    public partial interface IHardware
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    public partial interface IBusConfiguration
+    {
+
+    }
+
+}
+
+namespace torneTec.BusNavigator.Data.Model.Extensions
+{
+    public static partial class BnObjectExtensions
+    {
     }
 }

@@ -276,3 +276,17 @@ namespace torneTec.BusNavigator.Internal
 
     }
 }
+
+namespace torneTec.BusNavigator.Internal.Options
+{
+    public partial interface IBusNavigatorOptionsUpdater
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    public partial interface ILayoutGenerator
+    {
+    }
+}

@@ -16,6 +16,8 @@ namespace torneTec.BusNavigator.Services.ErrorService
         NoFreeRawAvailable,
         InternalError,
         FunctionFailed,
+        NotSupported,
+        MessageNotConfigured,
     }
 
     public partial interface IErrorMessageService
@@ -58,6 +60,7 @@ namespace torneTec.BusNavigator.Services.ErrorService
         Unknown,
         Extended,
         Message,
+        Standard,
         Ok = OK,
         DialogFormatOk = OK,
     }
@@ -123,6 +126,18 @@ namespace torneTec.BusNavigator.Services.ErrorService
     }
 
     public partial interface IErrorMessageService
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Services.ErrorService
+{
+    public partial interface IErrorMessageService
+    {
+
+    }
+
+    public partial class ErrorMessageServiceException : Exception
     {
     }
 }

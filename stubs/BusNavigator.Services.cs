@@ -117,3 +117,11 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
 
 
 }
+
+namespace torneTec.BusNavigator.Services.LocalExperimentSettingsService
+{
+    public partial interface ILocalExperimentSettingsService
+    {
+        void SetWindowPlacement(string key, string placement);
+    }
+}

@@ -852,3 +852,14 @@ namespace torneTec.Common.BasicVarDesc
 
     }
 }
+
+namespace torneTec.Common.BasicVarDesc
+{
+    public partial interface IVDVariableDescription
+    {
+    }
+
+    public partial interface IVDInformation
+    {
+    }
+}

@@ -23,3 +23,10 @@ namespace torneTec.Common.FeatureManager
         }
     }
 }
+
+namespace torneTec.Common.FeatureManager
+{
+    public partial interface IDSFeatureManager
+    {
+    }
+}

@@ -15,3 +15,11 @@ namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
         void GetProperty(string name, out object value);
     }
 }
+
+namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
+{
+    public partial interface IDeviceState2
+    {
+        void GetState(int stateId, out object state);
+    }
+}

@@ -106,3 +106,31 @@ namespace torneTec.Common.ServiceProvider
 
     }
 }
+
+namespace torneTec.Common.ServiceProvider
+{
+    /// <summary>
+    /// The application's service registry: one process-wide dictionary from service type to service.
+    /// </summary>
+    public partial class ServiceProvider
+    {
+
+
+
+
+
+
+        private partial class SpService : ISpService
+        {
+
+        }
+    }
+}
+
+namespace torneTec.Common.ServiceProviderInterfaces
+{
+    public partial interface ISpService
+    {
+        object Service { get; }
+    }
+}

@@ -4,7 +4,6 @@ namespace torneTec.Common.ServiceProviderInterfaces
 {
     public partial interface ISpService
     {
-        object Service { get; }
     }
 }
 

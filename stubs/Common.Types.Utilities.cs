@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Types.Utilities: service access.
+
 namespace torneTec.Common.Types.Utilities
 {
     /// <summary>
@@ -10,5 +11,15 @@ namespace torneTec.Common.Types.Utilities
         {
             return new torneTec.Common.ServiceProvider.ServiceProvider().GetService<T>();
         }
+    }
+}
+
+namespace torneTec.Common.Types.Utilities
+{
+    /// <summary>
+    /// Static access to the application's service provider.
+    /// </summary>
+    public static partial class ServiceAccess
+    {
     }
 }

@@ -140,3 +140,10 @@ namespace torneTec.ControlDesk.ProgressBar
         }
     }
 }
+
+namespace torneTec.ControlDesk.ProgressBar
+{
+    public partial interface IProgressContext
+    {
+    }
+}

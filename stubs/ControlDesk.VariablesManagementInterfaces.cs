@@ -92,3 +92,11 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
 
     }
 }
+
+namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
+{
+    public partial interface IVariableDescription
+    {
+        string SourceFilePath { get; }
+    }
+}

@@ -374,3 +374,10 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         }
     }
 }
+
+namespace torneTec.ToolAutomation.ControlDeskNG
+{
+    public partial interface IBnBusNavigator
+    {
+    }
+}

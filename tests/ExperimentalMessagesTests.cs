@@ -210,6 +210,8 @@ namespace Tests
 
         private sealed class FakePlatform : IBnBusConfiguration, IBnProcessor, IExperimentPlatformAccess, IPlatformObject, _Device
         {
+            event EventHandler<ExperimentPlatformAccessEventArgs> IExperimentPlatformAccess.PlatformAdded { add { } remove { } }
+            event EventHandler<ExperimentPlatformAccessEventArgs> IExperimentPlatformAccess.PlatformRemoving { add { } remove { } }
             torneTec.BusNavigator.Internal.SystemType IBnBusConfiguration.SystemType => default;
             public string PlatformName { get; set; }
             public object Parent => null;

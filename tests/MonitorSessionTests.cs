@@ -173,6 +173,7 @@ namespace Tests
 
         private class Monitors : IMonitorAccessService
         {
+            void IMonitorAccessService.SaveWindowPositions() { throw new System.NotSupportedException(); }
             public List<string> Calls { get; } = new List<string>();
             public bool MonitorAdded(IMonitor monitor) { Calls.Add("added"); return true; }
             public bool MonitorRemoved(IMonitor monitor) { Calls.Add("removed"); return true; }

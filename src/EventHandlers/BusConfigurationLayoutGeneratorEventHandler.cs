@@ -17,6 +17,7 @@ using torneTec.BusNavigator.Data.Model.Extensions;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ErrorService;
+using SystemType = torneTec.BusNavigator.Business.Enums.SystemType;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
 {
