@@ -11,7 +11,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
     using torneTec.BusNavigator.Data.Model.Base.Interfaces;
     using torneTec.BusNavigator.Internal.MonitoringViewSettings;
     using torneTec.BusNavigator.Internal.Options;
-    using torneTec.BusNavigator.Internal.StatusInfo;
     using torneTec.BusNavigator.Services.GlobalSettingsService;
     using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;

@@ -24,6 +24,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
         public IErrorMessageDisplayer ErrorMessageDisplayer { get; private set; }
 
         /// <summary>
+        /// The experiment's name, by which BnExperiments finds it.
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
         /// Every supported bus type gets an empty registry up front, so handlers can index by
         /// system type without checking for missing keys first.
         /// </summary>

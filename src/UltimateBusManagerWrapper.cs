@@ -13,6 +13,7 @@ using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces;
 using torneTec.Common.Performance;
+using SystemType = torneTec.BusNavigator.Business.Enums.SystemType;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
 {
@@ -187,7 +188,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
         {
             // The progress bar is stopped in the finally block, so it is released even if a load
             // throws.
-            IProgress progress = BusNavigatorServiceProvider.GetService<IProgressBarService>().Start();
+            IProgress progress = BusNavigatorServiceProvider.GetService<IProgressBarService>().Start(100);
             progress.Description = Resources.LoadBusConfiguration;
 
             Logging.WriteMessage("BusNavigator", "CreateBaseConfiguration", "Begin");
@@ -287,7 +288,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
 
         public bool UpdateBaseConfiguration(SystemType systemType, string baseConfig, IErrorMessageDisplayer errorMessageDisplayer)
         {
-            IProgress progress = BusNavigatorServiceProvider.GetService<IProgressBarService>().Start();
+            IProgress progress = BusNavigatorServiceProvider.GetService<IProgressBarService>().Start(100);
             progress.Description = Resources.LoadBusConfiguration;
 
             bool res = false;

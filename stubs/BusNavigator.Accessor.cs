@@ -228,3 +228,19 @@ namespace torneTec.BusNavigator.Accessor
     {
     }
 }
+
+namespace torneTec.BusNavigator.Accessor
+{
+    public partial class ObjectModelEventHandlerArgs
+    {
+        public ObjectModelEventHandlerArgs(object parent, object changedObject)
+        {
+            this.Parent = parent;
+            this.ChangedObject = changedObject;
+        }
+
+        public object Parent { get; }
+
+        public object ChangedObject { get; }
+    }
+}

@@ -173,3 +173,136 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         public override Encoding Encoding => encoding;
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    using System.Collections.Generic;
+    using System.Xml.Serialization;
+
+    public enum ConfigurationBusType
+    {
+        CAN,
+        LIN,
+        FlexRay,
+        ETH,
+        ExpSw,
+    }
+
+    /// <summary>The base configuration document handed to the bus configuration manager.</summary>
+    public partial class BNVBaseConfig
+    {
+        public string MainPlatformName { get; set; }
+
+        public string MainPlatformDisplayName { get; set; }
+
+        public string DestinationFileName { get; set; }
+
+        public string DestinationPath { get; set; }
+
+        [XmlElement("Processor")]
+        public ProcessorCollection Processor { get; set; }
+    }
+
+    public partial class ProcessorCollection : List<Processor>
+    {
+    }
+
+    public partial class Processor
+    {
+        public string ID { get; set; }
+
+        public string PlatformName { get; set; }
+
+        public string PlatformDisplayName { get; set; }
+
+        public int ServiceId { get; set; }
+
+        public bool IsMaster { get; set; }
+
+        public string ModelName { get; set; }
+
+        public string ApplicationProcessName { get; set; }
+
+        [XmlElement("Configuration")]
+        public ConfigurationCollection Configuration { get; set; }
+    }
+
+    public partial class ConfigurationCollection : List<Configuration>
+    {
+    }
+
+    public partial class Configuration
+    {
+        public ConfigurationBusType BusType { get; set; }
+
+        public string SourcePath { get; set; }
+
+        public string SourceFileName { get; set; }
+
+        public string ValidationFilePath { get; set; }
+
+        [XmlElement("VarDescInfo")]
+        public VarDescInfoCollection VarDescInfo { get; set; }
+    }
+
+    public partial class VarDescInfoCollection : List<VarDescInfo>
+    {
+    }
+
+    public partial class VarDescInfo
+    {
+        public string ClusterID { get; set; }
+
+        public string VarDescID { get; set; }
+
+        public string ImportedBy { get; set; }
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationDocument
+{
+    using System;
+
+    public partial interface IMonitorInternal
+    {
+        event EventHandler MonitorNameChanged;
+
+        event EventHandler HostMonitoringOptionsChanged;
+    }
+
+    public partial interface IBusConfigurationInternal
+    {
+        bool IsOnline { get; }
+    }
+
+    public static partial class ConfigurationHelper
+    {
+        /// <summary>The processor below the object's bus configuration that runs the service id (null when none).</summary>
+        public static torneTec.BusNavigator.Data.Model.Configuration.Interfaces.IProcessor GetProcessorByServiceId(int serviceId, torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject objectModelEntrance)
+        {
+            var configuration = GetParent<torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration>(objectModelEntrance);
+            if (configuration?.Processors == null)
+            {
+                return null;
+            }
+
+            foreach (var processor in configuration.Processors)
+            {
+                if (processor is torneTec.BusNavigator.Data.Model.Configuration.Interfaces.IProcessor p && p.ServiceId == serviceId)
+                {
+                    return p;
+                }
+            }
+
+            return null;
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationDocument.BusManager.Common
+{
+    public partial class BmController
+    {
+        public bool WasUpdatedFromMappingFile { get; set; }
+    }
+}

@@ -16,11 +16,13 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
     public enum ColumnSetSemanticType
     {
         Named,
+        SymbolicSignals,
     }
 
     public enum SortOrderType
     {
         None,
+        Unsorted,
     }
 
     public partial class Column
@@ -91,7 +93,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         public SomeIpSdPorts SomeIpSdPorts { get; set; }
 
         [XmlElement("ColumnSet")]
-        public List<ColumnSet> ColumnSets { get; set; } = new List<ColumnSet>();
+        public List<ColumnSet> ColumnSet { get; set; } = new List<ColumnSet>();
     }
 
     public partial class MonitoringViewDefaultSetting
@@ -120,7 +122,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
                     ProtocolType = protocolType,
                     GuidOfActiveColumnSet = settings.GuidOfActiveColumnSet,
                     SomeIpSdPorts = settings.SomeIpSdPorts,
-                    WorkingColumnSets = new ObservableList<IColumnSet>(settings.ColumnSets.Select(c => c.GetBnInstance(protocolType.ConvertToBusType()))),
+                    WorkingColumnSets = new ObservableList<IColumnSet>(settings.ColumnSet.Select(c => c.GetBnInstance(protocolType.ConvertToBusType()))),
                 });
             }
 
@@ -651,5 +653,191 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
 
     public partial class MonitoringViewSettings
     {
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationManager
+{
+    using torneTec.BusNavigator.Accessor;
+    using torneTec.BusNavigator.BusConfigurationManager.Interfaces;
+    using torneTec.BusNavigator.Internal;
+
+    /// <summary>
+    /// The host's bus configuration manager: keeps the configuration XML it was given (per load or
+    /// update call) and the state the adapter set, so a test can read them back.
+    /// </summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration
+    {
+        public List<KeyValuePair<string, string>> ConfigurationCalls { get; } = new List<KeyValuePair<string, string>>();
+
+        public string Name { get; set; }
+
+        public object Parent { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitoringFilters Filters { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.ILoggings Loggings { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitors Monitors { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Configuration.Interfaces.IProcessors Processors { get; set; }
+
+        public bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+
+        public bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+
+        public IBusConfigurationEvents BusConfigurationEvents { get; private set; }
+
+        public IValueAccess ValueAccess { get; private set; }
+
+        public ILayoutGenerator LayoutGenerator { get; private set; }
+
+        public object Platform { get; set; }
+
+        public string PlatformName { get; set; }
+
+        public torneTec.BusNavigator.Business.Enums.SystemType SystemType { get; set; }
+
+        public bool IsOnline { get; set; }
+
+        /// <summary>The configuration XML currently loaded, null when none is open.</summary>
+        public string BaseConfiguration { get; private set; }
+
+        public bool HasSerialization { get; set; }
+
+        public BusConfigurationManagerObjectModelEvents ObjectModelEvents { get; } = new BusConfigurationManagerObjectModelEvents();
+
+        public void SetBusConfigurationEvents(IBusConfigurationEvents events) { this.BusConfigurationEvents = events; }
+
+        public void SetValueAccess(IValueAccess valueAccess) { this.ValueAccess = valueAccess; }
+
+        public void SetLayoutGenerator(ILayoutGenerator layoutGenerator) { this.LayoutGenerator = layoutGenerator; }
+
+        public void BackupSettings() { this.Record("BackupSettings", null); }
+
+        public void CloseUserObjects() { this.Record("CloseUserObjects", null); }
+
+        public void RestoreUserSettings() { this.Record("RestoreUserSettings", null); }
+
+        public void GoingOffline() { this.Record("GoingOffline", null); }
+
+        public void CheckForUserData() { this.Record("CheckForUserData", null); }
+
+        public bool SerializationExist() { return this.HasSerialization; }
+
+        public bool SaveBaseConfiguration() { this.Record("SaveBaseConfiguration", this.BaseConfiguration); return this.BaseConfiguration != null; }
+
+        public void CloseBaseConfiguration() { this.Record("CloseBaseConfiguration", this.BaseConfiguration); this.BaseConfiguration = null; }
+
+        public void SetPlatformDisplayName(string id, string oldDisplayName, string newDisplayName) { this.Record("SetPlatformDisplayName", id + "|" + oldDisplayName + "|" + newDisplayName); }
+
+        public bool LoadBaseConfiguration(string baseConfig, bool doNotValidatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("LoadBaseConfiguration", baseConfig); }
+
+        public bool LoadBaseDBCConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseDBCConfiguration", baseConfig); }
+
+        public bool LoadBaseLINConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseLINConfiguration", baseConfig); }
+
+        public bool LoadBaseEthernetConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseEthernetConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseDBCConfiguration(string baseConfig) { return this.Load("LoadGenericBaseDBCConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseLINConfiguration(string baseConfig) { return this.Load("LoadGenericBaseLINConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseEthernetConfiguration(string baseConfig) { return this.Load("LoadGenericBaseEthernetConfiguration", baseConfig); }
+
+        public bool UpdateBaseConfiguration(string baseConfig, bool validatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("UpdateBaseConfiguration", baseConfig); }
+
+        public bool UpdateBaseDBCConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseDBCConfiguration", baseConfig); }
+
+        public bool UpdateBaseLINConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseLINConfiguration", baseConfig); }
+
+        public bool UpdateBaseEthernetConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseEthernetConfiguration", baseConfig); }
+
+        private bool Load(string call, string baseConfig)
+        {
+            this.Record(call, baseConfig);
+            if (string.IsNullOrEmpty(baseConfig))
+            {
+                return false;
+            }
+
+            this.BaseConfiguration = baseConfig;
+            return true;
+        }
+
+        private void Record(string call, string value)
+        {
+            this.ConfigurationCalls.Add(new KeyValuePair<string, string>(call, value));
+        }
+    }
+
+    /// <summary>The manager's object model events; the adapter raises them through the On... methods.</summary>
+    public partial class BusConfigurationManagerObjectModelEvents : IObjectModelEventSupport
+    {
+        public event ObjectModelEventHandler ObjectAdded;
+
+        public event ObjectModelEventHandler ObjectDeleted;
+
+        public event ObjectModelEventHandler ObjectStructureChanged;
+
+        public event ObjectModelEventHandler ObjectPropertyChanged;
+
+        public void OnObjectAdded(ObjectModelEventHandlerArgs args) { this.ObjectAdded?.Invoke(this, args); }
+
+        public void OnObjectDeleted(ObjectModelEventHandlerArgs args) { this.ObjectDeleted?.Invoke(this, args); }
+
+        public void OnObjectStructureChanged(ObjectModelEventHandlerArgs args) { this.ObjectStructureChanged?.Invoke(this, args); }
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces
+{
+    public partial interface IErrorMessageDisplayer
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+{
+    using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+
+    public partial class MonitoringViewDefaultSetting
+    {
+        public MonitoringViewDefaultSetting()
+        {
+        }
+
+        /// <summary>The serialisable form of the model's default settings (the reverse of GetBnInstance).</summary>
+        public MonitoringViewDefaultSetting(IMonitorDefaultSettings settings)
+        {
+            if (settings == null)
+            {
+                return;
+            }
+
+            foreach (var setting in settings.MonitoringViewSettings)
+            {
+                var busType = setting.ProtocolType.ConvertToBusType();
+                this.MonitoringViewSettings.Add(new MonitoringViewSettings
+                {
+                    ProtocolType = setting.ProtocolType == Data.Model.Bus.Enums.ProtocolType.Ethernet ? ProtocolType.Eth : setting.ProtocolType.MapEnum<ProtocolType>(),
+                    GuidOfActiveColumnSet = setting.GuidOfActiveColumnSet,
+                    SomeIpSdPorts = setting.SomeIpSdPorts,
+                    ColumnSet = setting.WorkingColumnSets.Select(c => new ColumnSet
+                    {
+                        Guid = c.Guid,
+                        Name = c.Name,
+                        Semantic = c.Semantic.MapEnum<ColumnSetSemanticType>(),
+                        ColumnSetting = c.Columns.Select(col => new Column
+                        {
+                            ID = PropertyHelper.TryGetEnumNameByPropertyId(busType, col.ID, out var name) ? name : col.ID.ToString(),
+                            IsConfigured = col.IsConfigured,
+                            SortOrder = col.SortOrder.MapEnum<SortOrderType>(),
+                            Width = col.Width,
+                        }).ToList(),
+                    }).ToList(),
+                });
+            }
+        }
     }
 }

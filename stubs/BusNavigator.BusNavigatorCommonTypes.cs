@@ -824,3 +824,36 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
 {
 }
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService
+{
+    using torneTec.BusNavigator.Services.ConfigurationService;
+
+    /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
+    public partial interface IConfigurationService
+    {
+        event ConfigurationEventHandler ConfigurationAdded;
+
+        event ConfigurationEventHandler ConfigurationRemoved;
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
+{
+    public static partial class PropertyHelper
+    {
+        /// <summary>The column names a monitor of the bus type can show.</summary>
+        public static System.Collections.Generic.IEnumerable<string> GetValidPropertyNamesForBusType(Data.BusType busType)
+        {
+            return Enum.GetNames(typeof(MonitorColumnProperty));
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
+{
+    public partial interface IMonitorAccessService
+    {
+        bool CloseMonitor(string deviceName, System.IntPtr handle);
+    }
+}

@@ -44,6 +44,8 @@ namespace torneTec.BusNavigator.Business.Enums
         VSM,
         VCOM,
         VESC,
+        FlexRay,
+        Autosar,
         Unknown = Undefined,
         CAN = DBC,
         LDF = LIN,

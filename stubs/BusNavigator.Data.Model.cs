@@ -220,6 +220,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Asc,
         Csv,
         Undefined,
+        CANFD,
         CAN = Can,
         ETHERNET = Ethernet,
     }
@@ -1006,7 +1007,7 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
 
     public partial interface IMonitor : IUserObject, IBnNamedObject
     {
-        bool IsMonitoring { get; }
+        bool IsMonitoring { get; set; }
 
         IHostMonitoringOptions HostMonitoringOptions { get; }
     }
@@ -1193,5 +1194,72 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 {
     public static partial class BnObjectExtensions
     {
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
+{
+    using System.Collections.Generic;
+
+    public enum RingBufferMode
+    {
+        Cyclic,
+        Linear,
+    }
+
+    /// <summary>The monitor window's own serialised settings.</summary>
+    public partial interface IMonitorSetting
+    {
+    }
+
+    public partial interface IMonitor
+    {
+        IMonitorSetting MonitorSetting { get; set; }
+    }
+
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+
+    public partial interface IHostMonitoringOptions
+    {
+        Dictionary<string, string> NameResolutionMap { get; }
+
+        long RingBufferSize { get; }
+
+        RingBufferMode RingBufferMode { get; }
+
+        bool UseJ1939PGNResolving { get; }
+
+        int UpdateRate { get; }
+    }
+
+    public partial interface IMonitorSupport
+    {
+        IMonitors Monitors { get; }
+    }
+
+    public partial interface IMonitors
+    {
+        bool Remove(IMonitor monitor);
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
+{
+    public partial interface IBusConfigurationBase
+    {
+        bool Modified { get; set; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
+{
+    public partial interface IProcessor
+    {
+        int ServiceId { get; }
     }
 }

@@ -246,3 +246,401 @@ namespace torneTec.BusNavigator.DataFlow.Synchronization
         void Unadvise();
     }
 }
+
+namespace torneTec.BusNavigator.DataFlow.PlatformManagement
+{
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.DataFlow.Data.Common;
+
+    public partial interface IConnectionIdentifier
+    {
+    }
+
+    public partial interface IConnectionIdentifierExtended : IConnectionIdentifier
+    {
+        string InterfaceName { get; }
+
+        string ChannelIdentifier { get; }
+    }
+
+    /// <summary>What the adapter hands data acquisition to reach a bus: the identifier and its parameters.</summary>
+    public partial class ConnectionIdentifier
+    {
+        public ConnectionIdentifier(IConnectionIdentifier identifier, ConnectionIdentifierParams parameters)
+        {
+            this.Identifier = identifier;
+            this.Parameters = parameters;
+        }
+
+        public IConnectionIdentifier Identifier { get; }
+
+        public ConnectionIdentifierParams Parameters { get; }
+    }
+
+    public partial class ConnectionIdentifierParams
+    {
+        public ConnectionIdentifierParams(Func<int> updateRate) { this.UpdateRate = updateRate; }
+
+        public Func<int> UpdateRate { get; }
+    }
+
+    public partial class CANAPIConnectionIdentifier : IConnectionIdentifierExtended
+    {
+        public CANAPIConnectionIdentifier(string vendorName, string interfaceName, string channelIdentifier, string interfaceSerialNumber, bool isCanFd)
+        {
+            this.VendorName = vendorName;
+            this.InterfaceName = interfaceName;
+            this.ChannelIdentifier = channelIdentifier;
+            this.InterfaceSerialNumber = interfaceSerialNumber;
+            this.IsCanFd = isCanFd;
+        }
+
+        public string VendorName { get; }
+
+        public string InterfaceName { get; }
+
+        public string ChannelIdentifier { get; }
+
+        public string InterfaceSerialNumber { get; }
+
+        public bool IsCanFd { get; }
+
+        public string IpAddress { get; set; }
+    }
+
+    public partial class LINAPIConnectionIdentifier : IConnectionIdentifierExtended
+    {
+        public LINAPIConnectionIdentifier(string interfaceSerialNumber, string channelIdentifier, string vendorName, string interfaceName)
+        {
+            this.InterfaceSerialNumber = interfaceSerialNumber;
+            this.ChannelIdentifier = channelIdentifier;
+            this.VendorName = vendorName;
+            this.InterfaceName = interfaceName;
+        }
+
+        public string VendorName { get; }
+
+        public string InterfaceName { get; }
+
+        public string ChannelIdentifier { get; }
+
+        public string InterfaceSerialNumber { get; }
+
+        public string IpAddress { get; set; }
+    }
+
+    public partial class ETHAPIConnectionIdentifier : IConnectionIdentifierExtended
+    {
+        public ETHAPIConnectionIdentifier(string serialNumber, string channelIdentifier, string vendorName, string interfaceName)
+        {
+            this.SerialNumber = serialNumber;
+            this.ChannelIdentifier = channelIdentifier;
+            this.VendorName = vendorName;
+            this.InterfaceName = interfaceName;
+        }
+
+        public string SerialNumber { get; }
+
+        public string VendorName { get; }
+
+        public string InterfaceName { get; }
+
+        public string ChannelIdentifier { get; }
+    }
+
+    public partial class DTAConnectionIdentifier : IConnectionIdentifier
+    {
+        public DTAConnectionIdentifier(PlatformInfo platformInfo, string storageFolder, int taskId, double offset, List<CaptureVariablesUnit> units, BusType busType, Func<bool> timeSyncEnabled)
+        {
+            this.Info = platformInfo;
+            this.StorageFolder = storageFolder;
+            this.TaskId = taskId;
+            this.Offset = offset;
+            this.Units = units;
+            this.BusType = busType;
+            this.TimeSyncEnabled = timeSyncEnabled;
+        }
+
+        public PlatformInfo Info { get; }
+
+        public string StorageFolder { get; }
+
+        public int TaskId { get; }
+
+        public double Offset { get; }
+
+        public List<CaptureVariablesUnit> Units { get; }
+
+        public BusType BusType { get; }
+
+        public Func<bool> TimeSyncEnabled { get; }
+
+        public enum PlatformType
+        {
+            SCALEXIO,
+            VEOS,
+        }
+
+        public partial class CaptureVariable
+        {
+            public CaptureVariable(object address, object offset, object dataType, string path)
+            {
+                this.Address = address;
+                this.Offset = offset;
+                this.DataType = dataType;
+                this.Path = path;
+            }
+
+            public object Address { get; }
+
+            public object Offset { get; }
+
+            public object DataType { get; }
+
+            public string Path { get; }
+        }
+
+        public partial class CaptureVariablesUnit
+        {
+            public CaptureVariablesUnit(CaptureVariable id, CaptureVariable service, IEnumerable<CaptureVariable> data, ProcessorInfo processorInfo, CaptureVariable timeStamp)
+            {
+                this.Id = id;
+                this.Service = service;
+                this.Data = data;
+                this.ProcessorInfo = processorInfo;
+                this.TimeStamp = timeStamp;
+            }
+
+            public CaptureVariable Id { get; }
+
+            public CaptureVariable Service { get; }
+
+            public IEnumerable<CaptureVariable> Data { get; }
+
+            public ProcessorInfo ProcessorInfo { get; }
+
+            public CaptureVariable TimeStamp { get; }
+        }
+
+        public partial class PlatformInfo
+        {
+            public PlatformInfo(PlatformType platformType, bool isEcuSyncGroupMember, string ecuId, bool hardwareTimeAvailable)
+            {
+                this.Type = platformType;
+                this.IsEcuSyncGroupMember = isEcuSyncGroupMember;
+                this.EcuId = ecuId;
+                this.HardwareTimeAvailable = hardwareTimeAvailable;
+            }
+
+            public PlatformType Type { get; }
+
+            public bool IsEcuSyncGroupMember { get; }
+
+            public string EcuId { get; }
+
+            public bool HardwareTimeAvailable { get; }
+        }
+    }
+
+    public partial class ControllerInfo
+    {
+        public ControllerInfo(int controllerId, string controllerEnablePath, DTAConnectionIdentifier.CaptureVariable timeCapture)
+        {
+            this.ControllerId = controllerId;
+            this.ControllerEnablePath = controllerEnablePath;
+            this.TimeCapture = timeCapture;
+        }
+
+        public int ControllerId { get; }
+
+        public string ControllerEnablePath { get; }
+
+        public DTAConnectionIdentifier.CaptureVariable TimeCapture { get; }
+    }
+
+    public partial class ProcessorInfo
+    {
+        public ProcessorInfo(int processorIndex, string applicationName, IEnumerable<ControllerInfo> controllerInfos, DTAConnectionIdentifier.CaptureVariable currentTime, DTAConnectionIdentifier.CaptureVariable sumOfResetTime, bool isMaster, double factor)
+        {
+            this.ProcessorIndex = processorIndex;
+            this.ApplicationName = applicationName;
+            this.ControllerInfos = controllerInfos;
+            this.CurrentTime = currentTime;
+            this.SumOfResetTime = sumOfResetTime;
+            this.IsMaster = isMaster;
+            this.Factor = factor;
+        }
+
+        public int ProcessorIndex { get; }
+
+        public string ApplicationName { get; }
+
+        public IEnumerable<ControllerInfo> ControllerInfos { get; }
+
+        public DTAConnectionIdentifier.CaptureVariable CurrentTime { get; }
+
+        public DTAConnectionIdentifier.CaptureVariable SumOfResetTime { get; }
+
+        public bool IsMaster { get; }
+
+        public double Factor { get; }
+    }
+
+    public partial interface IDataAquisitionSupport
+    {
+        ConnectionIdentifier ConnectionIdentifer { get; }
+
+        long MeasurementStartHostTime { get; }
+
+        long MeasurementStartTargetTime { get; }
+
+        string PlatformDisplayName { get; }
+
+        PlatformType PlatformType { get; }
+
+        ISynchronizationSupport SyncSupport { get; }
+    }
+
+    public partial interface ISynchronizationSupport
+    {
+        torneTec.BusNavigator.DataFlow.Synchronization.IExternalSynchronizationFacade GetSynchronizationClock(int serviceId, string controllerPath, torneTec.BusNavigator.DataFlow.BusInterface.IInterface myInterface);
+
+        int AdviseForEarlySynchronization();
+
+        int UnadviseForEarlySynchronization();
+
+        bool SynchronizationSupported { get; }
+
+        void Unadvise();
+    }
+
+    public partial interface IPlatform
+    {
+        BusType BusType { get; }
+
+        IDataAquisitionSupport DataAquisitionSupport { get; }
+
+        PlatformType PlatformType { get; }
+
+        event EventHandler PlatformConnected;
+
+        event EventHandler PlatformDisconnected;
+
+        event EventHandler PlatformUnplugged;
+
+        event EventHandler PlatformPlugged;
+
+        event EventHandler PlatformOnlineCalibrationStarted;
+
+        event EventHandler PlatformOnlineCalibrationStopped;
+
+        event EventHandler ToolMeasurementStarted;
+
+        event EventHandler ToolMeasurementStoped;
+    }
+}
+
+namespace torneTec.BusNavigator.DataFlow
+{
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.DataFlow.PlatformManagement;
+
+    /// <summary>A raw performance counter value.</summary>
+    public partial struct IntegerTimeStamp
+    {
+        public IntegerTimeStamp(long value) { this.Value = value; }
+
+        public long Value { get; }
+
+        public static explicit operator long(IntegerTimeStamp timeStamp) { return timeStamp.Value; }
+    }
+
+    /// <summary>The host's data acquisition clock reference.</summary>
+    public static partial class DataAquisition
+    {
+        public static Tuple<DateTime, IntegerTimeStamp> DatePerformanceCounterSynchronizationPoint { get; set; } = new Tuple<DateTime, IntegerTimeStamp>(new DateTime(2026, 1, 1), new IntegerTimeStamp(0));
+    }
+
+    /// <summary>
+    /// The host's data acquisition: records the clients, filters and start/stop requests the adapter
+    /// made, so a test can read them.
+    /// </summary>
+    public partial class DataAquisitionService
+    {
+        private static readonly DataAquisitionService instance = new DataAquisitionService();
+
+        public static DataAquisitionService GetInstance() { return instance; }
+
+        public List<string> Calls { get; } = new List<string>();
+
+        public Dictionary<IMonitoringClient, IFilterRules> StartedClients { get; } = new Dictionary<IMonitoringClient, IFilterRules>();
+
+        public Dictionary<IMonitoringClient, string> CaptureFilters { get; } = new Dictionary<IMonitoringClient, string>();
+
+        public Dictionary<IMonitoringClient, IPlatform> Clients { get; } = new Dictionary<IMonitoringClient, IPlatform>();
+
+        public bool AddMonitoringClient(IPlatform platform, IMonitoringClient client, string uniquePlatformKey, object userObject)
+        {
+            this.Calls.Add("Add:" + uniquePlatformKey);
+            this.Clients[client] = platform;
+            return true;
+        }
+
+        public bool RemoveMonitoringClient(IMonitoringClient client)
+        {
+            this.Calls.Add("Remove");
+            return this.Clients.Remove(client);
+        }
+
+        public void StartMonitor(IMonitoringClient client, IFilterRules filter)
+        {
+            this.Calls.Add("Start");
+            this.StartedClients[client] = filter;
+        }
+
+        public void StopMonitor(IMonitoringClient client)
+        {
+            this.Calls.Add("Stop");
+            this.StartedClients.Remove(client);
+        }
+
+        public void SetCaptureFilter(IMonitoringClient client, string expression)
+        {
+            this.CaptureFilters[client] = expression;
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+{
+    using System.Collections.Generic;
+
+    public partial interface IEthernetFilterCondition
+    {
+        string Expression { get; }
+    }
+
+    public partial interface IMonitoringFilter
+    {
+        IEnumerable<IEthernetFilterCondition> EthernetFilterConditions { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.DataFlow.Synchronization
+{
+    public partial interface ITimeStampConverter
+    {
+        int AdviseForEarlySynchronization();
+
+        int UnadviseForEarlySynchronization();
+    }
+
+    public partial interface IReferenceClock
+    {
+        long MeasurementOffsetPCTime { get; }
+
+        long MeasurementOffsetTargetTime { get; }
+
+        double MicroTickMeaning { get; }
+    }
+}

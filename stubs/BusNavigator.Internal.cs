@@ -9,11 +9,13 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     public enum ColumnSetSemantic
     {
         Named,
+        SymbolicSignals,
     }
 
     public enum ColumnSortOrder
     {
         None,
+        Unsorted,
     }
 
     public partial interface IObservableList<T> : IEnumerable<T>
@@ -288,5 +290,117 @@ namespace torneTec.BusNavigator.Internal
 {
     public partial interface ILayoutGenerator
     {
+    }
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+
+    public partial interface IMultiPlatformHelper
+    {
+        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
+
+        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
+
+        string GetMemberApplicationName(string variablePathWithPlatform);
+    }
+
+    public partial interface IBusConfigurationEvents
+    {
+        void ModifiedStateChanged();
+
+        bool IsPlatformOnline(object thePlatform);
+
+        void OnItemSelected(object item);
+    }
+
+    public partial interface IBusConfigurationReplayEvents
+    {
+        bool AddReplay(IReplay item);
+
+        bool IsReplayRunning(IReplay item);
+
+        bool RemoveReplay(IReplay item);
+
+        void ReplayConfigurationChanged(IReplay item);
+
+        void ReplayConfigurationChanging(IReplay item);
+
+        bool ReplayDisabled(IReplay item);
+
+        bool ReplayEnabled(IReplay item);
+    }
+}
+
+namespace torneTec.BusNavigator.Internal.Options
+{
+    public partial interface IBusNavigatorOptionsUpdater
+    {
+        IGeneralOptionsUpdater GeneralOptionsUpdater { get; }
+
+        ILayoutGenerationOptionsUpdater LayoutGenerationOptionsUpdater { get; }
+
+        ICanOptionsUpdater CanOptionsUpdater { get; }
+
+        ILinOptionsUpdater LinOptionsUpdater { get; }
+
+        IEthernetOptionsUpdater EthernetOptionsUpdater { get; }
+    }
+
+    public partial interface IGeneralOptionsUpdater
+    {
+    }
+
+    public partial interface ILayoutGenerationOptionsUpdater
+    {
+    }
+
+    public partial interface ICanOptionsUpdater
+    {
+    }
+
+    public partial interface ILinOptionsUpdater
+    {
+    }
+
+    public partial interface IEthernetOptionsUpdater
+    {
+    }
+}
+
+namespace torneTec.BusNavigator.Internal
+{
+    using System;
+    using System.Collections.Generic;
+
+    public partial interface IMonitoringConfigurationProvider
+    {
+        torneTec.BusNavigator.Data.Model.Bus.Enums.BusType BusType { get; }
+
+        Func<(string, string)> DataSourceInfo { get; set; }
+    }
+
+    public partial interface IMonitoringConfiguration
+    {
+        int UpdateRate { get; }
+    }
+
+    public partial interface IMonitoringConfig
+    {
+        string IdDescriptor { get; }
+
+        string ServiceDescriptor { get; }
+
+        IEnumerable<string> PayloadDescriptors { get; }
+
+        string TimeStampDescriptor { get; }
+
+        int TaskId { get; }
+    }
+
+    public partial interface IMonitoringControllerInfo
+    {
+        int ControllerId { get; }
     }
 }

@@ -28,7 +28,7 @@ namespace torneTec.Common.BasicVarDesc
     {
         IVDInformation Information { get; }
 
-        IVDRelatedFiles RelatedFiles { get; }
+        RelatedFiles RelatedFiles { get; }
 
         IVDVariables Variables { get; }
 
@@ -59,9 +59,9 @@ namespace torneTec.Common.BasicVarDesc
 
     public partial interface IVDRelatedFile
     {
-        string FileType { get; }
+        string FileType { get; set; }
 
-        string FilePathName { get; }
+        string FilePathName { get; set; }
     }
 
     public partial interface IVDVariables
@@ -481,11 +481,11 @@ namespace torneTec.Common.BasicVarDesc
         public IVDFormulas Formulas { get; } = new FormulasClass();
         public RelatedFilesClass RelatedFiles { get; } = new RelatedFilesClass();
         public DeviceInfosClass DeviceInfos { get; } = new DeviceInfosClass();
-        IVDRelatedFiles IVDVariableDescription.RelatedFiles => RelatedFiles;
+        RelatedFiles IVDVariableDescription.RelatedFiles => RelatedFiles;
         IVDDeviceInfos IVDVariableDescription.DeviceInfos => DeviceInfos;
     }
 
-    public partial class RelatedFilesClass : List<IVDRelatedFile>, IVDRelatedFiles
+    public partial class RelatedFilesClass : List<IVDRelatedFile>, RelatedFiles
     {
     }
 
@@ -497,6 +497,7 @@ namespace torneTec.Common.BasicVarDesc
     {
         public string Name { get; set; }
         public VDVariableDescriptionTypeConstants Type { get; set; }
+        public string CreatorName { get; set; }
     }
 
     /// <summary>The description's variables, found by their unique name (group path plus name).</summary>
@@ -861,5 +862,124 @@ namespace torneTec.Common.BasicVarDesc
 
     public partial interface IVDInformation
     {
+    }
+}
+
+namespace torneTec.Common.BasicVarDesc
+{
+    using System.Runtime.InteropServices;
+
+    public enum VDOperationEventsConstants
+    {
+        VD_OPERATION_IMPORT,
+        VD_OPERATION_EXPORT,
+    }
+
+    public enum VDDatabaseTypeConstants
+    {
+        VDDatabaseTypeDeviceVariables,
+    }
+
+    public partial interface IVDInformation
+    {
+        string CreatorName { get; }
+    }
+
+    public partial interface IVDRelatedFiles
+    {
+        void Add(IVDRelatedFile file);
+    }
+
+    public partial interface RelatedFiles : IVDRelatedFiles
+    {
+    }
+
+    public partial interface IVDRelatedFile
+    {
+        string CreatedBy { get; set; }
+
+        string Description { get; set; }
+
+        DateTime FileDate { get; set; }
+
+        IVDVariableDescription VariableDescription { get; }
+    }
+
+    /// <summary>A related file as the host creates it: holds what it is given.</summary>
+    public partial class RelatedFileClass : IVDRelatedFile
+    {
+        public string FileType { get; set; }
+
+        public string FilePathName { get; set; }
+
+        public string CreatedBy { get; set; }
+
+        public string Description { get; set; }
+
+        public DateTime FileDate { get; set; }
+
+        public IVDVariableDescription VariableDescription { get; set; }
+    }
+
+    public partial interface VariableDescription : IVDVariableDescription
+    {
+    }
+
+    public partial interface IVDDatabaseInformation
+    {
+        VDDatabaseTypeConstants Type { get; }
+    }
+
+    public partial interface Database
+    {
+        IVDDatabaseInformation Information { get; }
+    }
+
+    public partial interface DatabaseManager
+    {
+    }
+
+    /// <summary>The host's database manager; the stand-in offers no connection points.</summary>
+    public partial class DatabaseManagerClass : DatabaseManager
+    {
+    }
+
+    [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A01")]
+    public partial interface _IVDDatabaseManagerEvents
+    {
+        void OnNewDatabase(Database pDatabase);
+
+        void OnOpenDatabase(Database pDatabase);
+    }
+
+    [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A02")]
+    public partial interface _IVDDatabaseEvents
+    {
+        void OnClose();
+
+        void OnOpen();
+
+        void OnSave();
+    }
+
+    [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A03")]
+    public partial interface _IVDDatabaseConversionEvents
+    {
+        void OnBeginConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
+
+        void OnEndConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
+    }
+}
+
+namespace torneTec.Common.BasicVarDesc
+{
+    public partial interface IVDVariableDescription
+    {
+        object Parent { get; }
+    }
+
+    public partial class VariableDescriptionClass
+    {
+        public object Parent { get; set; }
     }
 }

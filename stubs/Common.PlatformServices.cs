@@ -21,3 +21,13 @@ namespace torneTec.Common.PlatformServices
     {
     }
 }
+
+namespace torneTec.Common.PlatformServices
+{
+    public delegate void PlatformRenamedEventHandler(string id, string oldDisplayName, string newDisplayName);
+
+    public partial interface IPlatformNameProviderEvents
+    {
+        event PlatformRenamedEventHandler PlatformRenamed;
+    }
+}

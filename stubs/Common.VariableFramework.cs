@@ -794,3 +794,37 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     {
     }
 }
+
+namespace torneTec.Common.VariableFramework.VariableDescriptionModel
+{
+    public partial interface IVariableDescriptionContainer
+    {
+        IEnumerable<IVariableDescriptionContainerPart> VariableDescriptions { get; }
+    }
+
+    public partial interface IVariableDescriptionContainerPart
+    {
+        string Name { get; }
+    }
+
+    public partial interface IGroup
+    {
+        IVariableDescriptionContainerPart ParentContainerPart { get; }
+    }
+
+    public partial interface IGroupCollection
+    {
+        bool Contains(string name);
+    }
+
+    public partial interface ISdfVariableDescriptionContainerPartData
+    {
+        string CanFileName { get; }
+
+        string LinFileName { get; }
+
+        string FlexRayFileName { get; }
+
+        string AutosarFileName { get; }
+    }
+}

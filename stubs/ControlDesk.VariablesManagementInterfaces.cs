@@ -100,3 +100,11 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
         string SourceFilePath { get; }
     }
 }
+
+namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
+{
+    public partial interface IVariableDescription
+    {
+        IVariableDescriptionContainer Container { get; }
+    }
+}

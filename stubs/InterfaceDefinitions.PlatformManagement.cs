@@ -51,6 +51,7 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         Simulator = 22,
         SimulatorPro = 59,
         TORNETEC = 60,
+        TORNETEC_PLATFORMTYPE_VEOS_LE = 61,
         SCALEXIO = Scalexio,
     }
 
@@ -66,6 +67,8 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         InterfaceConnectionType,
         AssignedBoardName,
         NetworkAddress,
+        SerialNumber,
+        ECUID,
     }
 
     public enum PfmInterfaceConnectionType
@@ -172,5 +175,92 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         {
             PlatformRemoving?.Invoke(this, new ExperimentPlatformAccessEventArgs(platformName, scope));
         }
+    }
+}
+
+namespace torneTec.InterfaceDefinitions.PlatformManagement
+{
+    using System;
+
+    public partial interface IConnectionEvents
+    {
+        event EventHandler PlatformConnected;
+
+        event EventHandler PlatformDisconnected;
+
+        event EventHandler PlatformUnplugged;
+
+        event EventHandler PlatformPlugged;
+    }
+
+    public partial interface ICalibrationEvents
+    {
+        event EventHandler PlatformOnlineCalibrationStarted;
+
+        event EventHandler PlatformOnlineCalibrationStopped;
+    }
+}
+
+namespace torneTec.InterfaceDefinitions.PlatformManagement
+{
+    using System.Collections.Generic;
+
+    public partial interface IPlatformObject
+    {
+        string PoDisplayName { get; }
+    }
+
+    public partial interface IPlatformInformation
+    {
+        bool HasPlatformInformation(PlatformInformation information);
+    }
+
+    public partial interface IPlatformSyncGroupMember
+    {
+        bool SyncGroupMember { get; }
+
+        bool SyncGroupMaster { get; }
+
+        object getReferenceClock();
+    }
+
+    public partial interface IProcessingUnitOwningPlatform
+    {
+        IEnumerable<IProcessingUnit> ProcessingUnits { get; }
+    }
+
+    public partial interface IProcessingUnit
+    {
+        string IPAddress { get; }
+
+        IRegisterInfo RegisterInfo { get; }
+
+        IEnumerable<IApplicationPart> ApplicationParts { get; }
+    }
+
+    public partial interface IRegisterInfo
+    {
+        string PlatformType { get; }
+    }
+
+    public partial interface IApplicationPart
+    {
+        string Name { get; }
+    }
+
+    /// <summary>Raised by a platform that fails to go online.</summary>
+    public partial class InterfaceException : System.Exception
+    {
+        public InterfaceException(string message) : base(message)
+        {
+        }
+    }
+}
+
+namespace torneTec.InterfaceDefinitions.PlatformManagement.Assignment
+{
+    public partial interface IPlatformAssignment2
+    {
+        object AssignedPlatform { get; }
     }
 }

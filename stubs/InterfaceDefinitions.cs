@@ -32,3 +32,17 @@ namespace torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface
         IList<IHardwareInterface> SelectedInterfaces { get; }
     }
 }
+
+namespace torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface
+{
+    public partial interface IHardwareInterface
+    {
+        string SerialNumber { get; }
+
+        string Identifier { get; }
+
+        string VendorName { get; }
+
+        string InterfaceName { get; }
+    }
+}

@@ -381,3 +381,31 @@ namespace torneTec.ToolAutomation.ControlDeskNG
     {
     }
 }
+
+namespace torneTec.ToolAutomation.ControlDeskNG.Internal
+{
+    using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal;
+
+    public partial class BnBusNavigator : torneTec.ToolAutomation.ControlDeskNG.IBnBusNavigator
+    {
+        public BnBusNavigator(IBusNavigator navigator, IBusAccessManager manager, BnGeneralSettings generalSettings, BnLayoutGenerationSettings layoutGenerationSettings, BnCANSettings canSettings, BnLINSettings linSettings, BnEthernetSettings ethernetSettings)
+            : base(navigator, manager)
+        {
+            this.GeneralSettings = generalSettings;
+            this.LayoutGenerationSettings = layoutGenerationSettings;
+            this.CANSettings = canSettings;
+            this.LINSettings = linSettings;
+            this.EthernetSettings = ethernetSettings;
+        }
+
+        public BnGeneralSettings GeneralSettings { get; }
+
+        public BnLayoutGenerationSettings LayoutGenerationSettings { get; }
+
+        public BnCANSettings CANSettings { get; }
+
+        public BnLINSettings LINSettings { get; }
+
+        public BnEthernetSettings EthernetSettings { get; }
+    }
+}

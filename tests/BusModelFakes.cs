@@ -35,7 +35,7 @@ namespace Tests.BusModel
 
     public class Filters : Coll<IMonitoringFilter>, IMonitoringFilters { public Filters(object p) : base(p) { } }
     public class Loggings : Coll<ILogging>, ILoggings { public Loggings(object p) : base(p) { } }
-    public class Monitors : Coll<IMonitor>, IMonitors { public Monitors(object p) : base(p) { } }
+    public class Monitors : Coll<IMonitor>, IMonitors { public Monitors(object p) : base(p) { } public bool Remove(IMonitor m) => Items.Remove(m); }
     public class Replays : Coll<IReplay>, IReplays { public Replays(object p) : base(p) { } }
     public class Processors : Coll<IProcessor>, IProcessors { public Processors(object p) : base(p) { } }
     public class Hardwares : Coll<IHardware>, IHardwares { public Hardwares(object p) : base(p) { } }
@@ -74,6 +74,8 @@ namespace Tests.BusModel
     {
         string IBusConfiguration.PlatformName => default;
         string IBusConfigurationInternal.SystemName => default;
+        bool IBusConfigurationInternal.IsOnline => default;
+        bool IBusConfigurationBase.Modified { get; set; }
         bool IBusConfiguration.GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = default; minor = default; patch = default; build = default; throw new System.NotSupportedException(); }
         bool IBusConfiguration.GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = default; minor = default; patch = default; build = default; throw new System.NotSupportedException(); }
         object IBusConfiguration.Platform => default;
@@ -91,6 +93,7 @@ namespace Tests.BusModel
     {
         string IProcessor.PlatformDisplayName => default;
         string IProcessor.PlatformName => default;
+        int IProcessor.ServiceId => default;
         public Processor() { Hardwares = new Hardwares(this); }
         public string ID { get; set; }
         public IHardwares Hardwares { get; }
@@ -155,6 +158,7 @@ namespace Tests.BusModel
     public class Filter : Obj, IMonitoringFilter
     {
         ProtocolType IMonitoringFilter.ProtocolType => default;
+        IEnumerable<IEthernetFilterCondition> IMonitoringFilter.EthernetFilterConditions => new IEthernetFilterCondition[0];
         public Filter() { Loggings = new Loggings(this); Monitors = new Monitors(this); Replays = new Replays(this); }
         public ILoggings Loggings { get; }
         public IMonitors Monitors { get; }

@@ -53,6 +53,8 @@ namespace Tests
     {
         public int Highlighted;
         public void HighlightMonitoringView() => Highlighted++;
+        event System.EventHandler IMonitorInternal.MonitorNameChanged { add { } remove { } }
+        event System.EventHandler IMonitorInternal.HostMonitoringOptionsChanged { add { } remove { } }
     }
 
     public class ContextMenuTests

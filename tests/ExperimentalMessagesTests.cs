@@ -211,6 +211,7 @@ namespace Tests
         private sealed class FakePlatform : IBnBusConfiguration, IBnProcessor, IExperimentPlatformAccess, IPlatformObject, _Device
         {
             event EventHandler<ExperimentPlatformAccessEventArgs> IExperimentPlatformAccess.PlatformAdded { add { } remove { } }
+            string IPlatformObject.PoDisplayName => default;
             event EventHandler<ExperimentPlatformAccessEventArgs> IExperimentPlatformAccess.PlatformRemoving { add { } remove { } }
             torneTec.BusNavigator.Internal.SystemType IBnBusConfiguration.SystemType => default;
             public string PlatformName { get; set; }

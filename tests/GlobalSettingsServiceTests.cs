@@ -39,7 +39,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         private static MonitoringViewDefaultSetting Defaults(string activeGuid, params ColumnSet[] sets)
         {
-            var settings = new MonitoringViewSettings { ProtocolType = ProtocolType.Can, GuidOfActiveColumnSet = activeGuid, ColumnSets = sets.ToList() };
+            var settings = new MonitoringViewSettings { ProtocolType = ProtocolType.Can, GuidOfActiveColumnSet = activeGuid, ColumnSet = sets.ToList() };
             return new MonitoringViewDefaultSetting { MonitoringViewSettings = { settings } };
         }
 

@@ -115,6 +115,7 @@ namespace Tests
         private class Platform : IPlatformObject
         {
             public Platform(PfmPlatformType type) => ProvidedPlatformType = type;
+            string IPlatformObject.PoDisplayName => default;
 
             public PfmPlatformType ProvidedPlatformType { get; }
 

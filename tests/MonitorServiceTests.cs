@@ -316,6 +316,7 @@ namespace Tests
             public IList<IBnMonitoringInfo> MonitoringBlockInfos { get; set; } = new List<IBnMonitoringInfo>();
             public IList<IBnMonitoringInfo> MonitoringPassInfos { get; set; } = new List<IBnMonitoringInfo>();
             public IEnumerable<IMonitoringConfig> MonitoringConfigs { get; set; } = new List<IMonitoringConfig>();
+            public int UpdateRate { get; set; }
         }
 
         private class Info : IBnMonitoringInfo
@@ -330,7 +331,10 @@ namespace Tests
         private class Monitor : Node, IMonitor, IMonitoringConfigurationProvider
         {
             IHostMonitoringOptions IMonitor.HostMonitoringOptions => default;
-            bool IMonitor.IsMonitoring => default;
+            bool IMonitor.IsMonitoring { get => default; set { } }
+            IMonitorSetting IMonitor.MonitorSetting { get; set; }
+            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType IMonitoringConfigurationProvider.BusType => default;
+            System.Func<(string, string)> IMonitoringConfigurationProvider.DataSourceInfo { get; set; }
             string IBnNamedObject.Name => default;
             torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject IMonitoringConfigurationProvider.GetBusObject() { throw new System.NotSupportedException(); }
             public Config Config { get; } = new Config();
@@ -352,6 +356,8 @@ namespace Tests
         private class Logging : Node, ILogging, IMonitoringConfigurationProvider
         {
             bool ILogging.Enabled => default;
+            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType IMonitoringConfigurationProvider.BusType => default;
+            System.Func<(string, string)> IMonitoringConfigurationProvider.DataSourceInfo { get; set; }
             torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject IMonitoringConfigurationProvider.GetBusObject() { throw new System.NotSupportedException(); }
             public Options Options { get; } = new Options();
             public string Name { get; set; }
@@ -367,6 +373,7 @@ namespace Tests
             public PfmConnectionState Connection { get; set; }
             public PfmPlatformType ProvidedPlatformType => PfmPlatformType.Unsupported;
             public string PoExperimentName => "Device";
+            public string PoDisplayName => "Device";
             public object PoInternalInterfaces => this;
             public object GetPlatformState(PlatformStates state) => Connection;
             public void GetProperty(string name, out object value) => Properties.TryGetValue(name, out value);
@@ -381,6 +388,10 @@ namespace Tests
         private class EthInterface : IEthernetHardwareInterface
         {
             public HwProtocol Protocol => HwProtocol.Ethernet;
+            public string SerialNumber => default;
+            public string Identifier => default;
+            public string VendorName => default;
+            public string InterfaceName => default;
             public IList<DataLinkLayerType> SupportedDataLinkLayerTypes { get; } = new List<DataLinkLayerType>();
         }
 
@@ -397,6 +408,11 @@ namespace Tests
             public void AdviseToTimeStampConverter(ITimeStampConverterConfiguration configuration, ref uint cookie) => cookie = 7;
             public int ConvertTargetTimeStampsWithoutOffset(ref long[] timestamps, int count, uint cookie) { ConvertedWith.Add(cookie); return count; }
             public void UnadviseFromTimeStampConverter(uint cookie) => Unadvised.Add(cookie);
+            public int AdviseForEarlySynchronization() => 0;
+            public int UnadviseForEarlySynchronization() => 0;
+            public long MeasurementOffsetPCTime => 0;
+            public long MeasurementOffsetTargetTime => 0;
+            public double MicroTickMeaning => 0;
         }
     }
 }

@@ -120,12 +120,18 @@ namespace Tests
         {
             public bool EnableIt { get; set; }
             public string ControllerEnablePath { get; set; }
+            public int ControllerId { get; set; }
         }
 
         private class Group : IMonitoringConfig
         {
             public string TimeStampEnablePath { get; set; }
             public IEnumerable<IMonitoringControllerInfo> ControllerInfos { get; set; }
+            public string IdDescriptor { get; set; }
+            public string ServiceDescriptor { get; set; }
+            public IEnumerable<string> PayloadDescriptors { get; set; }
+            public string TimeStampDescriptor { get; set; }
+            public int TaskId { get; set; }
         }
 
         private class Config : IMonitoringConfiguration
@@ -133,6 +139,7 @@ namespace Tests
             public IList<IBnMonitoringInfo> MonitoringBlockInfos { get; } = new List<IBnMonitoringInfo>();
             public IList<IBnMonitoringInfo> MonitoringPassInfos { get; } = new List<IBnMonitoringInfo>();
             public IEnumerable<IMonitoringConfig> MonitoringConfigs { get; set; }
+            public int UpdateRate { get; set; }
         }
 
         private class Session : IMonitoringConfigurationProvider
@@ -149,12 +156,15 @@ namespace Tests
             }
 
             public IMonitoringConfiguration MonitoringConfig { get; }
+            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType IMonitoringConfigurationProvider.BusType => default;
+            System.Func<(string, string)> IMonitoringConfigurationProvider.DataSourceInfo { get; set; }
         }
 
         private class Monitor : IMonitor
         {
             IHostMonitoringOptions IMonitor.HostMonitoringOptions => default;
-            bool IMonitor.IsMonitoring => default;
+            bool IMonitor.IsMonitoring { get => default; set { } }
+            IMonitorSetting IMonitor.MonitorSetting { get; set; }
             object IBnObject.Parent => default;
             string IBnNamedObject.Name => default;
             public IBnObject Parent => null;
@@ -174,6 +184,7 @@ namespace Tests
         private class Monitors : IMonitorAccessService
         {
             void IMonitorAccessService.SaveWindowPositions() { throw new System.NotSupportedException(); }
+            bool IMonitorAccessService.CloseMonitor(string deviceName, System.IntPtr handle) { throw new System.NotSupportedException(); }
             public List<string> Calls { get; } = new List<string>();
             public bool MonitorAdded(IMonitor monitor) { Calls.Add("added"); return true; }
             public bool MonitorRemoved(IMonitor monitor) { Calls.Add("removed"); return true; }

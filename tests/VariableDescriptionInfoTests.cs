@@ -156,12 +156,14 @@ namespace Tests
         private class Groups : List<IGroup>, IGroupCollection
         {
             public bool TryGetValue(string name, out IGroup group) => (group = Find(g => g.Name == name)) != null;
+            public bool Contains(string name) => Exists(g => g.Name == name);
         }
 
         private class Group : IGroup, IGroupFormatSpecificData, IBusGroupData, IBusData
         {
             public string Name { get; set; }
             public IGroup ParentGroup { get; set; }
+            public IVariableDescriptionContainerPart ParentContainerPart { get; set; }
             public Groups Groups { get; } = new Groups();
             public List<IVariable> VariableList { get; } = new List<IVariable>();
             public GroupSemantic Semantic { get; set; }

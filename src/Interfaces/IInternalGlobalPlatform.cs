@@ -1,9 +1,7 @@
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services;
-using torneTec.InterfaceDefinitions.PlatformManagement.Automation;
 using System;
-using PlatformManagement = torneTec.InterfaceDefinitions.PlatformManagement.Automation;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces
 {

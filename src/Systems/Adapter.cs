@@ -39,10 +39,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
     using torneTec.ToolAutomation.ControlDeskNG.Internal;
     using torneTec.Common.Types.Utilities;
     using torneTec.Common.MessageHandler;
-    using torneTec.Common.MessageHandlerInterfaces;
     using torneTec.Common.VariableAccessLib;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor;
-    using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.TimeCursorService;
 
     /// <summary>
     ///     Represents the BusNavigator Controller.

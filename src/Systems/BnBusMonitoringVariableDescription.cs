@@ -5,6 +5,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
     using torneTec.Common.BasicVarDesc;
     using System.IO;
     using System.Xml.Serialization;
+    using XMLSerializerCache = torneTec.BusNavigator.BusConfigurationDocument.XMLSerializerCache;
 
     /// <summary>
     /// Describes a bus-monitoring variable description as XML bus configuration for the bus

@@ -13,6 +13,7 @@ using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
 using torneTec.InterfaceDefinitions.PlatformManagement;
+using XMLSerializerCache = torneTec.BusNavigator.BusConfigurationDocument.XMLSerializerCache;
 
 /// <summary>
 /// Base class for a BusNavigator variable description that handles communication with the Project experiment interface and
@@ -148,7 +149,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
             // then returns an empty string.
             Action<Exception> writeToLog = e =>
                 BusNavigatorServiceProvider.GetService<IErrorMessageService>()
-                    .AddToLogView(2068, Severity.Error, e.Message);
+                    .AddToLogView(2068, Severity.Error, new[] { e.Message });
 
             StreamReader streamReader = null;
 
@@ -338,7 +339,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
             general.Processor.Add(host);
         }
 
-        foreach (var slave in system.Slaves)
+        foreach (SdfHandler.Processor slave in system.Slaves)
         {
             if (this.AnyBusSpecificConfigurationFileExists(path, slave))
             {

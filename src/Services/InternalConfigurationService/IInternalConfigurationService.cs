@@ -1,25 +1,6 @@
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService;
 using torneTec.BusNavigator.Automation.Internal;
-using torneTec.BusNavigator.Automation.CANoe;
-using torneTec.BusNavigator.Automation.IBus;
-using torneTec.BusNavigator.Automation.Inca;
-using torneTec.BusNavigator.Automation.AutoSar;
-using torneTec.BusNavigator.Automation.ADAS;
-using torneTec.BusNavigator.Automation.CAN;
-using torneTec.BusNavigator.Automation.CANBoard;
-using torneTec.BusNavigator.Automation.CAN2USB;
-using torneTec.BusNavigator.Automation.Board2INCA;
-using torneTec.BusNavigator.Automation.Jungo_DSPIN;
-using torneTec.BusNavigator.Automation.J1939;
-using torneTec.BusNavigator.Automation.FlexRay;
-using torneTec.BusNavigator.Automation.ARINC825;
-using torneTec.BusNavigator.Automation.TTCAN;
-using torneTec.BusNavigator.Automation.CommonBusProperties;
-using torneTec.BusNavigator.Automation.ARINC429;
-using torneTec.BusNavigator.Automation.LIN;
-using torneTec.BusNavigator.Automation.MultiBus;
-using torneTec.BusNavigator.Automation.BusTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.ConfigurationService;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService
 {

@@ -3,14 +3,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using torneTec.BusNavigator.BusConfigurationDocument.BusConfigurationManager.Conversions.ConfigurationToProject;
-    using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Data.Model.DataProvider;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
     using torneTec.BusNavigator.DataFlow.BusInterface;
     using torneTec.BusNavigator.DataFlow.Data.Common;
     using torneTec.BusNavigator.DataFlow.PlatformManagement;
+    using torneTec.BusNavigator.DataFlow.Synchronization;
     using torneTec.BusNavigator.Data.Model;
-    using torneTec.BusNavigator.Data.Model.Common;
     using torneTec.BusNavigator.Data.Model.Extensions;
     using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
     using torneTec.BusNavigator.Internal;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorCommonTypes.ControlDesk;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Flow;
-using torneTec.BusNavigator.BusNavigatorCommonTypes.Logging;
 using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
@@ -12,20 +10,15 @@ using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorSer
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Extensions;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
-using torneTec.BusNavigator.Data.Model.UserObjects.Enums;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.DataFlow;
-using torneTec.BusNavigator.DataFlow.DataAquisition;
-using torneTec.BusNavigator.Instrumentation;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 using torneTec.BusNavigator.MonitoringControl;
 using torneTec.BusNavigator.MonitoringControl.Control;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.LocalExperimentSettingsService;
-using torneTec.BusNavigator.Services.VariableServices;
 using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
-using torneTec.ControlDesk.BusDecoder.InitializationFile;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService
 {

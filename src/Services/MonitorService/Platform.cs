@@ -7,7 +7,6 @@ using torneTec.BusNavigator.DataFlow.Data.Common;
 using torneTec.BusNavigator.DataFlow.PlatformManagement;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
-using torneTec.BusNavigator.Data.Model.Interfaces;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;

@@ -1,4 +1,4 @@
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.Can;
+using torneTec.BusNavigator.BusConfigurationDocument;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
 {
@@ -13,7 +13,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
         /// Wraps an existing variable description, tagged with the DBC bus type.
         /// </summary>
         public BnDBCVariableDescription(Common.BasicVarDesc.IVDVariableDescription variableDescription)
-            : base(variableDescription, BnBusAdapterConst.BusType.DBC)
+            : base(variableDescription, ConfigurationBusType.CAN)
         {
         }
 
@@ -21,7 +21,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
         /// Creates a description for a platform by name, with the DBC bus type.
         /// </summary>
         public BnDBCVariableDescription(string platformName)
-            : base(platformName, BusNavigatorConfigurationAdapter.Systems.Can.BnBusAdapterConst.BusType.DBC)
+            : base(platformName, ConfigurationBusType.CAN)
         {
         }
 

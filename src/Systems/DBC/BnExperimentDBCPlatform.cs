@@ -1,10 +1,7 @@
 using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
-using IPlatform = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces.IPlatform;
 using torneTec.BusNavigator.BusConfigurationDocument;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Errors;
-using torneTec.BusNavigator.BusNavigatorCommonTypes.Errors;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
@@ -18,7 +15,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
         #region Constructor
 
         public BnExperimentDBCPlatform(BnExperiment experiment, string platformName, SystemType systemType)
-            : base(experiment, platformName, systemType)
+            : base(experiment, platformName, systemType, null)
         {
         }
 

@@ -1,10 +1,7 @@
 using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Errors;
-using torneTec.BusNavigator.BusNavigatorCommonTypes.Errors;
 using torneTec.InterfaceDefinitions.PlatformManagement;
-using IPlatform = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces.IPlatform;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.Ethernet
 {
@@ -17,7 +14,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.Etherne
         #region Constructor
 
         public BnExperimentEthernetPlatform(BnExperiment experiment, string platformName, SystemType systemType)
-            : base(experiment, platformName, systemType)
+            : base(experiment, platformName, systemType, null)
         {
         }
 

@@ -8,11 +8,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
     using BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
     using BusNavigator.BusNavigatorPropertySupport;
     using BusNavigator.Data.Model.UserObjects.Interfaces;
+    using BusNavigator.Data.Model.Features.Interfaces;
+    using BusNavigator.Data.Model.Extensions;
     using BusNavigator.DataFlow;
     using BusNavigator.DataFlow.Data.Common;
-    using BusNavigator.DataFlow.DataAquisition;
     using BusNavigator.Internal;
-    using BusNavigator.Log;
     using BusNavigator.Services.ErrorService;
 
     /// <summary>

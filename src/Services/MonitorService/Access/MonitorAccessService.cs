@@ -10,7 +10,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
     using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
     using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
-    using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.PlatformManagement;
     using torneTec.BusNavigator.DataFlow;
     using torneTec.BusNavigator.Data.Model.Base.Interfaces;
     using torneTec.BusNavigator.Data.Model.Bus.Enums;

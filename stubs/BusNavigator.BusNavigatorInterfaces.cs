@@ -1,0 +1,41 @@
+// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorInterfaces: the automation option objects.
+namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal
+{
+    using torneTec.BusNavigator.Internal.Options;
+
+    /// <summary>Automation view of the general options; holds the updater it was given.</summary>
+    public partial class BnGeneralSettings
+    {
+        public BnGeneralSettings(IGeneralOptionsUpdater updater) { this.Updater = updater; }
+
+        public IGeneralOptionsUpdater Updater { get; }
+    }
+
+    public partial class BnLayoutGenerationSettings
+    {
+        public BnLayoutGenerationSettings(ILayoutGenerationOptionsUpdater updater) { this.Updater = updater; }
+
+        public ILayoutGenerationOptionsUpdater Updater { get; }
+    }
+
+    public partial class BnCANSettings
+    {
+        public BnCANSettings(ICanOptionsUpdater updater) { this.Updater = updater; }
+
+        public ICanOptionsUpdater Updater { get; }
+    }
+
+    public partial class BnLINSettings
+    {
+        public BnLINSettings(ILinOptionsUpdater updater) { this.Updater = updater; }
+
+        public ILinOptionsUpdater Updater { get; }
+    }
+
+    public partial class BnEthernetSettings
+    {
+        public BnEthernetSettings(IEthernetOptionsUpdater updater) { this.Updater = updater; }
+
+        public IEthernetOptionsUpdater Updater { get; }
+    }
+}
