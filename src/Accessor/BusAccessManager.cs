@@ -148,7 +148,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 				{AccessorType.Hardware, typeof(IHardware)},
 				{AccessorType.Filter, typeof(IMonitoringFilter)}
 			};
-		private readonly BnBusNavigator automationRoot;
+		private BnBusNavigator automationRoot;
+
+		/// <summary>
+		/// Set once the automation root exists, which is built after this manager because it needs it.
+		/// </summary>
+		internal BnBusNavigator AutomationRoot { set => automationRoot = value; }
 		private AutomationFacadeGenerator automationFacadeGenerator;
 
 		public BusAccessManager(IBusNavigator navigator, BnBusNavigator automationRoot)

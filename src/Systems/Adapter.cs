@@ -406,9 +406,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             // which both take its Root.
             this.configurationService = new ConfigurationService();
             this.internalConfigurationService = new InternalConfigurationService();
-            // automationInstance is still null at this point because it is created below.
-            // BusAccessManager receives null for that argument, and its later use depends on code
-            // not shown here.
+            // automationInstance is still null at this point because it is created below; it is
+            // handed to the BusAccessManager once it exists.
             this.busAccessManager = new BusAccessManager(this.ConfigurationService.Root, this.automationInstance);
             this.variableClipBoardService = new VariableClipBoardService(
                 this.busAccessManager,
@@ -426,6 +425,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             // wrapper it needs.
             this.automationInstance = new BnBusNavigator(
                 this.ConfigurationService.Root, this.busAccessManager, busNavigatorCommonSettings, busNavigatorLayoutGenerationSettings, busNavigatorCANSettings, busNavigatorLINSettings, busNavigatorEthernetSettings);
+            this.busAccessManager.AutomationRoot = this.automationInstance;
 
             this.nameResolutionProviderService = new NameResolutionProviderService();
 
