@@ -841,3 +841,16 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager
+{
+    /// <summary>
+    /// The manager is also the configuration's automation object (the adapter's internal
+    /// configuration registry hands it out as one). A manager the adapter creates is never a
+    /// PRODDSK configuration, so its automation system type is the default.
+    /// </summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration
+    {
+        torneTec.BusNavigator.Internal.SystemType torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration.SystemType => default;
+    }
+}

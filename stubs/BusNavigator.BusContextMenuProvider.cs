@@ -37,3 +37,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusContextMenuProvider
+{
+    public partial class BusContextMenuProvider : torneTec.BusNavigator.Internal.IBnContextMenuProvider
+    {
+    }
+}

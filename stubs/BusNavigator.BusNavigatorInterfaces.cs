@@ -39,3 +39,22 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal
         public IEthernetOptionsUpdater Updater { get; }
     }
 }
+
+namespace torneTec.BusNavigator.BusNavigatorInterfaces.Interfaces
+{
+    /// <summary>The automation root's collection of bus configurations.</summary>
+    public partial interface IBusConfigurations
+    {
+        System.Collections.IEnumerator GetEnumerator();
+
+        torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration Item(int index);
+
+        int Count { get; }
+    }
+
+    /// <summary>The automation root of the bus navigator.</summary>
+    public partial interface IBusNavigator
+    {
+        IBusConfigurations Configurations { get; }
+    }
+}

@@ -404,3 +404,16 @@ namespace torneTec.BusNavigator.Internal
         int ControllerId { get; }
     }
 }
+
+namespace torneTec.BusNavigator.Internal
+{
+    /// <summary>The callback the navigator control calls when the user changes a value.</summary>
+    public partial interface IBnBusNavigatorControlEvents
+    {
+    }
+
+    /// <summary>A context menu provider the navigator control accepts.</summary>
+    public partial interface IBnContextMenuProvider
+    {
+    }
+}

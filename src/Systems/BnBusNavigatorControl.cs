@@ -81,11 +81,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         ///<summary>
         ///Get one of the bus configruations which have ben added
         ///</summary>
-        public torneTec.BusNavigator.Automation.IBnBusConfiguration AutomationGetConfiguration(int Index)
+        public torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration AutomationGetConfiguration(int Index)
         {
             // Throws ArgumentOutOfRangeException unless Index is in the range 0 to
             // AutomationGetNumberOfConfigurations() - 1.
-            return (torneTec.BusNavigator.Automation.IBnBusConfiguration) AutomationTracker[Index];
+            return (torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration) AutomationTracker[Index];
         }
 
         ///<summary>

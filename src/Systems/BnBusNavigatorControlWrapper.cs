@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces.Systems;
-using torneTec.Runtime.InterfaceDefinitions;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
 {
@@ -40,11 +38,13 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         public void AddBusConfiguration(torneTec.BusNavigator.Internal.IBnBusNavigatorControlEvents NavigatorControlCallback, torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration BusConfiguration)
         {
             busNavigatorControl.AddBusConfiguration(NavigatorControlCallback, BusConfiguration);
+            _automationTracker.Add(BusConfiguration);
         }
 
         public void RemoveBusConfiguration(torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration BusConfiguration)
         {
             busNavigatorControl.RemoveBusConfiguration(BusConfiguration);
+            _automationTracker.Remove(BusConfiguration);
         }
 
         public void SetContextMenuProvider(torneTec.BusNavigator.Internal.IBnContextMenuProvider ContextMenuProvider)

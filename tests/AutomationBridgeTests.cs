@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using torneTec.BusNavigator.Automation.Internal;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.ContextMenu;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
+using torneTec.BusNavigator.Internal;
+using Xunit;
+using HostControl = torneTec.BusNavigator.BusNavigatorControl.BusNavigatorControl;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    [Collection("Host")]
+    public class AutomationBridgeTests
+    {
+        private static HostControl Inner(object control) =>
+            (HostControl)control.GetType().GetField("busNavigatorControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+
+        [Fact]
+        public void ControlCountsAddedConfigurationsInOrderAndHandsCallsOnToTheHostControl()
+        {
+            var control = new BnBusNavigatorControl();
+            HostControl host = Inner(control);
+            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
+            var first = new HostFake<IBnBusConfiguration>().Instance;
+            var second = new HostFake<IBnBusConfiguration>().Instance;
+
+            control.AddBusConfiguration(callback, first);
+            control.AddBusConfiguration(callback, second);
+            Assert.Equal(2, control.AutomationGetNumberOfConfigurations());
+            Assert.Same(first, control.AutomationGetConfiguration(0));
+            Assert.Same(second, control.AutomationGetConfiguration(1));
+
+            control.RemoveBusConfiguration(first);
+            Assert.Equal(1, control.AutomationGetNumberOfConfigurations());
+            Assert.Same(second, control.AutomationGetConfiguration(0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => control.AutomationGetConfiguration(1));
+            var shown = Assert.Single(host.Configurations);
+            Assert.Same(callback, shown.Key);
+            Assert.Same(second, shown.Value);
+
+            var menu = new ContextMenuProvider();
+            control.SetContextMenuProvider(menu);
+            Assert.Same(menu, host.ContextMenuProvider);
+            host.WindowHandle = new IntPtr(42);
+            Assert.Equal(new IntPtr(42), control.GetWindowHandle());
+            bool disposed = false;
+            host.Disposed += (s, e) => disposed = true;
+            control.Dispose();
+            Assert.True(disposed);
+        }
+
+        [Fact]
+        public void WrapperTracksTheConfigurationsItHandsToTheHostControl()
+        {
+            var wrapper = new BnBusNavigatorControlWrapper();
+            HostControl host = Inner(wrapper);
+            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
+            var first = new HostFake<IBnBusConfiguration>().Instance;
+            var second = new HostFake<IBnBusConfiguration>().Instance;
+
+            wrapper.AddBusConfiguration(callback, first);
+            wrapper.AddBusConfiguration(callback, second);
+            Assert.Equal(new[] { first, second }, wrapper.AutomationTracker);
+
+            wrapper.RemoveBusConfiguration(first);
+            Assert.Same(second, Assert.Single(wrapper.AutomationTracker));
+            Assert.Same(second, Assert.Single(host.Configurations).Value);
+
+            var menu = new ContextMenuProvider();
+            wrapper.SetContextMenuProvider(menu);
+            Assert.Same(menu, host.ContextMenuProvider);
+            host.WindowHandle = new IntPtr(7);
+            Assert.Equal(new IntPtr(7), wrapper.GetWindowHandle());
+        }
+
+        [Fact]
+        public void AutomationRootSeesTheConfigurationsOfTheInternalRegistry()
+        {
+            var provider = new BusNavigatorServiceProvider();
+            provider.TryRemoveService(typeof(IInternalConfigurationService));
+            var registry = new InternalConfigurationService();
+            try
+            {
+                var first = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
+                var second = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
+                registry.AddBusConfiguration(first);
+                registry.AddBusConfiguration(second);
+
+                var root = new AutomationBridgeBusNavigator();
+                var configurations = root.Configurations;
+                Assert.Same(configurations, root.Configurations);
+                Assert.Equal(2, configurations.Count);
+                Assert.Same(second.BusConfiguration, configurations.Item(1));
+                var seen = new List<object>();
+                for (IEnumerator e = configurations.GetEnumerator(); e.MoveNext();)
+                {
+                    seen.Add(e.Current);
+                }
+
+                Assert.Equal(new object[] { first.BusConfiguration, second.BusConfiguration }, seen);
+
+                registry.RemoveBusConfiguration(first);
+                Assert.Equal(1, configurations.Count);
+                Assert.Same(second.BusConfiguration, configurations.Item(0));
+            }
+            finally
+            {
+                provider.TryRemoveService(typeof(IInternalConfigurationService));
+            }
+        }
+    }
+}
