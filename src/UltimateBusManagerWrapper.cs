@@ -10,6 +10,7 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService;
 using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces;
 using torneTec.Common.Performance;
@@ -91,6 +92,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
             // Registration with the configuration service comes last, after the manager is fully
             // wired. Listeners that react to the add therefore see a usable configuration.
             BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(BusConfiguration);
+            BusNavigatorServiceProvider.GetService<IInternalConfigurationService>()?.AddBusConfiguration(this);
         }
 
         /// <summary>
@@ -117,6 +119,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
             // Removal happens last, while BusConfiguration still returns the same manager instance
             // that Connect registered.
             BusNavigatorServiceProvider.GetService<IConfigurationService>().RemoveBusConfiguration(BusConfiguration);
+            BusNavigatorServiceProvider.GetService<IInternalConfigurationService>()?.RemoveBusConfiguration(this);
         }
 
         public void BackupSettings()
@@ -193,17 +196,21 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
 
             Logging.WriteMessage("BusNavigator", "CreateBaseConfiguration", "Begin");
 
-            // Unlike UpdateBaseConfiguration, creation always skips platform validation. FlexRay
-            // and Autosar share the same generic loader, which also takes the error displayer.
+            // Unlike UpdateBaseConfiguration, creation always skips platform validation. SP,
+            // Scalexio, FlexRay and Autosar share the same general loader, which also takes the
+            // error displayer.
             const bool doNotValidatePlatform = true;
             bool res = false;
 
             try
             {
                 // A system type not listed here leaves res false. The method then takes the
-                // failure branch and returns false.
+                // failure branch and returns false. SP and Scalexio carry SDF-based, multi-bus
+                // configurations and use the general loader.
                 switch (systemType)
                 {
+                    case SystemType.SP:
+                    case SystemType.Scalexio:
                     case SystemType.FlexRay:
                         res = busConfigurationManagerRef.LoadBaseConfiguration(baseConfig, doNotValidatePlatform, errorMessageDisplayer);
                         break;
@@ -301,6 +308,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
             {
                 switch (systemType)
                 {
+                    case SystemType.SP:
+                    case SystemType.Scalexio:
                     case SystemType.FlexRay:
                         res = busConfigurationManagerRef.UpdateBaseConfiguration(baseConfig, validatePlatform, errorMessageDisplayer);
                         break;

@@ -841,3 +841,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager
+{
+    /// <summary>The manager is the bus configuration object of the host's document model, whose events the adapter follows.</summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
+    {
+        public string SystemName { get; set; }
+
+        torneTec.BusNavigator.Accessor.IObjectModelEventSupport torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal.ObjectModelEvents => this.ObjectModelEvents;
+    }
+}

@@ -294,8 +294,9 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
     {
         // This first pass only decides whether any processor has a bus file; if none does, no XML
         // is produced at all.
+        // Master is null when the first listed processor has no section; only the slaves count then.
         bool busSysConfigurationFileAvailable =
-            this.AnyBusSpecificConfigurationFileExists(path, system.Master);
+            system.Master != null && this.AnyBusSpecificConfigurationFileExists(path, system.Master);
         if (!busSysConfigurationFileAvailable)
         {
             foreach (SdfHandler.Processor slave in system.Slaves)
@@ -324,7 +325,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
 
         // The master is checked again because the first pass may have succeeded through a slave
         // alone.
-        if (this.AnyBusSpecificConfigurationFileExists(path, system.Master))
+        if (system.Master != null && this.AnyBusSpecificConfigurationFileExists(path, system.Master))
         {
             var host = new Processor
             {

@@ -22,11 +22,11 @@ public class BnScalexioVariableDescription : BnVariableDescriptionBase
     }
 
     /// <summary>
-    /// containerPart may be null when no .trc part matched, and dereferencing it would then throw.
+    /// containerPart is null when no .trc part matched; the processor then gets no ExpSw entry.
     /// </summary>
     protected override void OnAppendProcessorConfigurations(IVariableDescriptionContainerPart containerPart, string path, SdfHandler.Processor processor, Processor bcprocessor)
     {
-        if (!string.IsNullOrEmpty(containerPart.FormatSpecificData.SdfData.AutosarFileName) && File.Exists(path + "//" + processor.ExpSwConfigurationFile))
+        if (containerPart != null && !string.IsNullOrEmpty(containerPart.FormatSpecificData.SdfData.AutosarFileName) && File.Exists(path + "//" + processor.ExpSwConfigurationFile))
         {
             var config = new Configuration
             {

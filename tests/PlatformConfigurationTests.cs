@@ -1,0 +1,401 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using torneTec.BusNavigator.BusConfigurationDocument;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.Internal.Options;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.Common.BasicVarDesc;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.Help;
+using torneTec.Common.PlatformServices;
+using torneTec.Common.InterfaceDefinitions;
+using torneTec.Common.VariableFramework.VariableDescriptionModel;
+using torneTec.ControlDesk.ProgressBar;
+using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
+using torneTec.ControlDeskSequenceController;
+using torneTec.ControlDeskSequenceController.Enums;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
+using torneTec.ProjectExperimentInternalLib5;
+using Xunit;
+using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    /// <summary>
+    /// J7/J8: a platform joins the loaded experiment and its bus configuration follows its variable descriptions.
+    /// </summary>
+    [Collection("Host")]
+    public class PlatformConfigurationTests : IDisposable
+    {
+        private static readonly Type[] HostTypes =
+        {
+            typeof(ISequenceController), typeof(IExperimentPlatformAccess), typeof(IDSLocalExperimentSettings), typeof(IDSProjectManager),
+            typeof(IPlatformNameProvider), typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement),
+        };
+
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "bn-platform-" + Guid.NewGuid());
+        private readonly SequenceController controller = new SequenceController();
+        private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
+        private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1", Type = 2 };
+        private readonly Dictionary<string, IVmPlatform> vmPlatforms = new Dictionary<string, IVmPlatform>();
+        private readonly Dictionary<string, Fake> platforms = new Dictionary<string, Fake>();
+        private readonly Fake names = new Fake(typeof(IPlatformNameProvider), typeof(IPlatformNameProviderEvents));
+        private readonly AdaptersManager manager = new AdaptersManager();
+        private readonly HashSet<Type> before;
+
+        public PlatformConfigurationTests()
+        {
+            Directory.CreateDirectory(dir);
+            experiment.StoragePath = dir;
+            experiment.Add(new NavigatorItem { Type = 3, Name = "BusNavigator", DisplayName = "BusNavigator", StoragePath = dir });
+            var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
+            names.Members["GetPlatformDisplayName"] = (Func<object[], object>)(a => a[0]);
+            var vmExperiment = HostObject.Of<IVmExperiment>(new
+            {
+                Platforms = vmPlatforms,
+                GetActiveLegacyVariableDescriptionOfPlatform = (Func<string, IVDVariableDescription>)(id => null),
+            });
+            object[] services =
+            {
+                controller, platformAccess, HostObject.Of<IDSLocalExperimentSettings>(), projectManager, names.Instance,
+                new HostFake<IHelpDesk>().Instance, HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }),
+                HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
+            };
+            for (int i = 0; i < HostTypes.Length; i++)
+            {
+                new HostServices().AddService(HostTypes[i], services[i]);
+            }
+
+            before = new HashSet<Type>(Registry().Keys);
+            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
+        }
+
+        public void Dispose()
+        {
+            manager.InitializationCompleted();
+            manager.DeInitialize();
+            foreach (var type in HostTypes)
+            {
+                new HostServices().RemoveService(type);
+            }
+
+            var registered = Registry();
+            lock (registered)
+            {
+                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
+                {
+                    registered.Remove(type);
+                }
+            }
+
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ADbcPlatformGetsItsGenericConfigurationThenAHostProcessorForItsDbcFile()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+
+            Assert.Equal("LoadGenericBaseDBCConfiguration", bus.ConfigurationCalls[0].Key);
+            var generic = Document(bus.ConfigurationCalls[0].Value).Processor.Single();
+            Assert.Equal(new object[] { "[Host]", true, ConfigurationBusType.CAN, "" },
+                new object[] { generic.ID, generic.IsMaster, generic.Configuration.Single().BusType, generic.Configuration.Single().SourceFileName });
+
+            AddDescription("Can1", "Cluster1", "cluster1.dbc", updating: false);
+
+            var call = bus.ConfigurationCalls.Last(c => c.Key.StartsWith("Update"));
+            Assert.Equal("UpdateBaseDBCConfiguration", call.Key);
+            var host = Document(call.Value).Processor.Single();
+            var configuration = host.Configuration.Single();
+            Assert.Equal(new object[] { "[Host]", ConfigurationBusType.CAN, dir, "cluster1.dbc", "Cluster1" },
+                new object[] { host.ID, configuration.BusType, configuration.SourcePath, configuration.SourceFileName, configuration.VarDescInfo.Single().ClusterID });
+        }
+
+        [Fact]
+        public void LdfAndEthernetPlatformsGetTheirGenericConfigurations()
+        {
+            var lin = AddPlatform("Lin1", PfmPlatformType.BusTools4fiberopticLinEsy);
+            var eth = AddPlatform("Eth1", PfmPlatformType.BusTools4ethernetEthEsy);
+
+            Assert.Equal("LoadGenericBaseLINConfiguration", lin.ConfigurationCalls[0].Key);
+            Assert.Equal(ConfigurationBusType.LIN, Document(lin.ConfigurationCalls[0].Value).Processor.Single().Configuration.Single().BusType);
+            Assert.Equal("LoadGenericBaseEthernetConfiguration", eth.ConfigurationCalls[0].Key);
+            Assert.Equal(ConfigurationBusType.ETH, Document(eth.ConfigurationCalls[0].Value).Processor.Single().Configuration.Single().BusType);
+        }
+
+        [Fact]
+        public void AnSpPlatformHandsOneEntryPerSdfProcessorWithABusFile()
+        {
+            AddPlatform("SP1", PfmPlatformType.SimulatorPro);
+            WriteSdf("system.sdf", "RTP1=masterA\nRTP2=slaveB\n[masterA]\nType=DS1202\nFile=appA.x86\n[slaveB]\nType=DS1202\nFile=appB.x86\n",
+                "appA_RTICANMM.cancfg", "appB_RTILINMM.lincfg");
+
+            AddDescription("SP1", "SpDesc", "system.sdf", updating: false, container: Container(Part("appA.trc", "CAN"), Part("appB.trc", "LIN")));
+
+            var bus = Configurations().Single();
+            Assert.Equal("LoadBaseConfiguration", bus.ConfigurationCalls.Single(c => c.Key.StartsWith("Load")).Key);
+            var processors = Document(bus.BaseConfiguration).Processor;
+            Assert.Equal(new[] { "masterA True CAN appA_RTICANMM.cancfg Model", "slaveB False LIN appB_RTILINMM.lincfg Model" },
+                processors.Select(p => $"{p.ID} {p.IsMaster} {p.Configuration.Single().BusType} {p.Configuration.Single().SourceFileName} {p.ModelName}"));
+        }
+
+        [Fact]
+        public void AnSdfWhoseFirstProcessorHasNoSectionStillGivesTheOthers()
+        {
+            AddPlatform("SP1", PfmPlatformType.SimulatorPro);
+            WriteSdf("system.sdf", "RTP1=aaa\nRTP2=slaveB\n[slaveB]\nType=DS1202\nFile=appB.x86\n", "appB_RTILINMM.lincfg");
+
+            AddDescription("SP1", "SpDesc", "system.sdf", updating: false, container: Container(Part("appB.trc", "LIN")));
+
+            Assert.Equal("slaveB", Document(Configurations().Single().BaseConfiguration).Processor.Single().ID);
+        }
+
+        [Fact]
+        public void AScalexioProcessorWithoutMatchingTrcPartIsListedWithoutBusEntries()
+        {
+            AddPlatform("Scx1", PfmPlatformType.Scalexio);
+            WriteSdf("system.sdf", "RTP1=masterA\n[masterA]\nType=DS1203\nFile=appA.x86\n", "appA.cancfg", "appA.expswcfg");
+
+            AddDescription("Scx1", "ScxDesc", "system.sdf", updating: false, container: Container());
+
+            var master = Document(Configurations().Single().BaseConfiguration).Processor.Single();
+            Assert.Equal("masterA", master.ID);
+            Assert.Empty(master.Configuration);
+        }
+
+        [Fact]
+        public void ASecondDescriptionUpdatesTheBaseConfigurationKeepingTheUserSettings()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var first = AddDescription("Can1", "Cluster1", "cluster1.dbc", updating: false);
+            bus.ConfigurationCalls.Clear();
+
+            AddDescription("Can1", "Cluster2", "cluster2.dbc", updating: true, old: first);
+
+            Assert.Equal(new[] { "SaveBaseConfiguration", "BackupSettings", "CloseUserObjects", "UpdateBaseDBCConfiguration", "RestoreUserSettings" },
+                bus.ConfigurationCalls.Select(c => c.Key));
+            Assert.Equal("cluster2.dbc", Document(bus.BaseConfiguration).Processor.Single().Configuration.Single().SourceFileName);
+        }
+
+        [Fact]
+        public void ConnectionAndCalibrationStatesAreMirroredToTheBusManager()
+        {
+            var can = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            AddPlatform("SP1", PfmPlatformType.SimulatorPro);
+            WriteSdf("system.sdf", "RTP1=masterA\n[masterA]\nType=DS1202\nFile=appA.x86\n", "appA_RTICANMM.cancfg");
+            AddDescription("SP1", "SpDesc", "system.sdf", updating: false, container: Container(Part("appA.trc", "CAN")));
+            var sp = Configurations().Single(c => c.PlatformName == "SP1");
+
+            platforms["Can1"].Raise("PlatformConnected", platforms["Can1"].Instance, EventArgs.Empty);
+            platforms["SP1"].Raise("PlatformOnlineCalibrationStarted", platforms["SP1"].Instance, EventArgs.Empty);
+            Assert.True(can.IsOnline && sp.IsOnline);
+
+            platforms["Can1"].Raise("PlatformDisconnected", platforms["Can1"].Instance, EventArgs.Empty);
+            platforms["SP1"].Raise("PlatformOnlineCalibrationStopped", platforms["SP1"].Instance, EventArgs.Empty);
+            Assert.False(can.IsOnline || sp.IsOnline);
+        }
+
+        [Fact]
+        public void RenamingThePlatformRenamesItInItsConfiguration()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+
+            names.Raise("PlatformRenamed", "Can1", "Can1", "Front CAN");
+
+            Assert.Equal("Can1|Can1|Front CAN", bus.ConfigurationCalls.Last().Value);
+        }
+
+        [Fact]
+        public void RemovingThePlatformClosesAndUnregistersItsConfiguration()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var internalService = BusNavigatorServiceProvider.GetService<IInternalConfigurationService>();
+            Assert.Equal(1, internalService.Count);
+
+            platformAccess.RaisePlatformRemoving("Can1", ExperimentPlatformAccessScope.Local);
+
+            Assert.Equal("CloseBaseConfiguration", bus.ConfigurationCalls.Last().Key);
+            Assert.Null(bus.BaseConfiguration);
+            Assert.Empty(Configurations());
+            Assert.Equal(0, internalService.Count);
+        }
+
+        [Fact]
+        public void SavingTheExperimentSavesTheConfigurationAndAddsTheBackupToTheExperiment()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+
+            controller.RaiseStep(SequenceTypes.SaveExperiment, "SaveExperiment", new CSCContext());
+
+            Assert.Equal("SaveBaseConfiguration", bus.ConfigurationCalls.Last().Key);
+            string backup = Path.Combine(dir, "BusNavigator", "Can1GenericVarDescBn");
+            var file = experiment.Descendants().Single(i => i.Name == "BusConfiguration.xml");
+            Assert.Equal(new[] { "Can1GenericVarDescBn", backup }, new[] { file.Parent.Name, file.StoragePath });
+            Assert.True(Directory.Exists(backup));
+        }
+
+        private BusConfigurationManager AddPlatform(string name, PfmPlatformType type)
+        {
+            var platform = new Fake(typeof(IPlatformObject), typeof(IConnectionEvents), typeof(ICalibrationEvents), typeof(IBasePlatform));
+            platform.Members["PoExperimentName"] = name;
+            platform.Members["ProvidedPlatformType"] = type;
+            platform.Members["GetPlatformState"] = (Func<object[], object>)(a => (PlatformStates)a[0] == PlatformStates.ConnectionState
+                ? PfmConnectionState.Disconnected : (object)torneTec.PlatformManagement.Automation.PlatformCalibrationState.Offline);
+            platforms[name] = platform;
+            platformAccess.Platforms.Add((IPlatformObject)platform.Instance);
+            vmPlatforms[name] = HostObject.Of<IVmPlatform>(new { Id = name, VariableDescriptions = new Dictionary<string, IVariableDescription>() });
+
+            platformAccess.RaisePlatformAdded(name, ExperimentPlatformAccessScope.Local | ExperimentPlatformAccessScope.Experiment);
+
+            return Configurations().FirstOrDefault(c => c.PlatformName == name);
+        }
+
+        /// <summary>The host adds a description file to the platform: the file's navigator item and its variables-management entry, then the add sequence.</summary>
+        private IVariableDescription AddDescription(string platform, string name, string file, bool updating, IVariableDescription old = null, IVariableDescriptionContainer container = null)
+        {
+            if (!File.Exists(Path.Combine(dir, file)))
+            {
+                File.WriteAllText(Path.Combine(dir, file), "VERSION \"\"");
+            }
+
+            experiment.Add(new NavigatorItem { Type = 7, Name = file, DisplayName = name, StoragePath = dir });
+            var description = HostObject.Of<IVariableDescription>(new
+            {
+                Name = name,
+                VarDescWrapper = (IVDVariableDescription)new VariableDescriptionClass(name),
+                SourceFilePath = Path.Combine(dir, file),
+                Container = container,
+            });
+            vmPlatforms[platform].VariableDescriptions[name] = description;
+            var progress = new ProgressContext { Maximum = 100 };
+
+            controller.RaiseStep(SequenceTypes.AddVariableDescription, "PrepareAddVariableDescription",
+                new CSCContext { PlatformId = platform, UpdatingFromPreviousVariableDescription = updating, OldVariableDescription = old, ProgressBarContext = progress });
+            controller.RaiseStep(SequenceTypes.AddVariableDescription, "VariableDescriptionAdded",
+                new CSCContext { PlatformId = platform, UpdatingFromPreviousVariableDescription = updating, NewVariableDescription = description, ProgressBarContext = progress });
+            return description;
+        }
+
+        private void WriteSdf(string file, string content, params string[] busFiles)
+        {
+            File.WriteAllText(Path.Combine(dir, file), content);
+            foreach (var busFile in busFiles)
+            {
+                File.WriteAllText(Path.Combine(dir, busFile), string.Empty);
+            }
+        }
+
+        private static IVariableDescriptionContainer Container(params IVariableDescriptionContainerPart[] parts)
+        {
+            return HostObject.Of<IVariableDescriptionContainer>(new { VariableDescriptions = parts });
+        }
+
+        /// <summary>A .trc container part whose model group holds a BusSystems group with one bus sub group.</summary>
+        private static IVariableDescriptionContainerPart Part(string name, string bus)
+        {
+            var sdfData = HostObject.Of<ISdfVariableDescriptionContainerPartData>(new { CanFileName = bus == "CAN" ? "a.cancfg" : null, LinFileName = bus == "LIN" ? "a.lincfg" : null });
+            var part = HostObject.Of<IVariableDescriptionContainerPart>(new { Name = name, FormatSpecificData = HostObject.Of<IContainerPartFormatSpecificData>(new { SdfData = sdfData }) });
+            var busSystems = HostObject.Of<IGroup>(new
+            {
+                ParentGroup = HostObject.Of<IGroup>(new { Name = "Model" }),
+                ParentContainerPart = part,
+                SubGroups = Groups(new Dictionary<string, IGroup> { [bus] = null }),
+            });
+            var root = HostObject.Of<IGroup>(new { SubGroups = Groups(new Dictionary<string, IGroup> { ["BusSystems"] = busSystems }) });
+            return HostObject.Of<IVariableDescriptionContainerPart>(new { Name = name, RootGroup = root, FormatSpecificData = part.FormatSpecificData });
+        }
+
+        private static IGroupCollection Groups(Dictionary<string, IGroup> groups)
+        {
+            var fake = new Fake(typeof(IGroupCollection));
+            fake.Members["TryGetValue"] = (Func<object[], object>)(a => { groups.TryGetValue((string)a[0], out var g); a[1] = g; return g != null; });
+            fake.Members["Contains"] = (Func<object[], object>)(a => groups.ContainsKey((string)a[0]));
+            fake.Members["GetEnumerator"] = (Func<object[], object>)(a => groups.Values.GetEnumerator());
+            return (IGroupCollection)fake.Instance;
+        }
+
+        private static List<BusConfigurationManager> Configurations()
+        {
+            return BusNavigatorServiceProvider.GetService<IConfigurationService>().Root.Configurations.Cast<BusConfigurationManager>().ToList();
+        }
+
+        private static BNVBaseConfig Document(string xml)
+        {
+            return (BNVBaseConfig)XMLSerializerCache.Instance.GetSerializer(typeof(BNVBaseConfig)).Deserialize(new StringReader(xml));
+        }
+
+        private static Dictionary<Type, object> Registry()
+        {
+            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
+            return (Dictionary<Type, object>)field.GetValue(null);
+        }
+
+        /// <summary>
+        /// A host object of several interfaces: members by name (a Func over the argument array for methods, whose
+        /// out arguments it may set), event subscriptions kept so the host's part can raise them.
+        /// </summary>
+        private sealed class Fake : RealProxy, IRemotingTypeInfo
+        {
+            private readonly Type[] types;
+            private readonly Dictionary<string, Delegate> events = new Dictionary<string, Delegate>();
+
+            public Fake(params Type[] types) : base(types[0])
+            {
+                this.types = types;
+                Instance = GetTransparentProxy();
+            }
+
+            public object Instance { get; }
+
+            public Dictionary<string, object> Members { get; } = new Dictionary<string, object>();
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o) => types.Any(fromType.IsAssignableFrom);
+
+            public void Raise(string name, params object[] args) => (events.TryGetValue(name, out var handler) ? handler : null)?.DynamicInvoke(args);
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = (MethodInfo)call.MethodBase;
+                var args = call.Args;
+                object result = null;
+                if (method.Name.StartsWith("add_") || method.Name.StartsWith("remove_"))
+                {
+                    string name = method.Name.Substring(method.Name.IndexOf('_') + 1);
+                    events.TryGetValue(name, out var handler);
+                    events[name] = method.Name.StartsWith("add_") ? Delegate.Combine(handler, (Delegate)args[0]) : Delegate.Remove(handler, (Delegate)args[0]);
+                }
+                else if (Members.TryGetValue(method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name, out var member))
+                {
+                    result = member is Func<object[], object> function ? function(args) : member;
+                }
+                else if (method.Name == "GetType")
+                {
+                    result = types[0];
+                }
+
+                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                {
+                    result = Activator.CreateInstance(method.ReturnType);
+                }
+
+                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
