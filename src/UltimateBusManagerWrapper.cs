@@ -205,8 +205,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
             try
             {
                 // A system type not listed here leaves res false. The method then takes the
-                // failure branch and returns false. SP and Scalexio carry SDF-based, multi-bus
-                // configurations and use the general loader.
+                // failure branch and returns false.
                 switch (systemType)
                 {
                     case SystemType.SP:
