@@ -854,3 +854,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager
         torneTec.BusNavigator.Internal.SystemType torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration.SystemType => default;
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager
+{
+    /// <summary>The manager is the bus configuration object of the host's document model, whose events the adapter follows.</summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
+    {
+        public string SystemName { get; set; }
+
+        torneTec.BusNavigator.Accessor.IObjectModelEventSupport torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal.ObjectModelEvents => this.ObjectModelEvents;
+    }
+}
