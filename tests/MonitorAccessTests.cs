@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using torneTec.BusNavigator.Accessor;
+using torneTec.BusNavigator.BusConfigurationDocument;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
+using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.DataFlow;
+using torneTec.BusNavigator.DataFlow.Data;
+using torneTec.BusNavigator.DataFlow.Data.CAN;
+using torneTec.BusNavigator.DataFlow.Data.Common;
+using torneTec.BusNavigator.DataFlow.Data.LIN;
+using torneTec.BusNavigator.Internal;
+using torneTec.BusNavigator.Internal.Options;
+using torneTec.BusNavigator.MonitoringControl;
+using torneTec.BusNavigator.MonitoringControl.Logger;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
+using torneTec.Common.Help;
+using torneTec.Common.VariableAccessLib;
+using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
+using torneTec.PlatformManagement.Automation;
+using Xunit;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
+using ModelBus = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
+using ModelDirection = torneTec.BusNavigator.Data.Model.Bus.Enums.Direction;
+using ModelFormat = torneTec.BusNavigator.Data.Model.Bus.Enums.MessageFormat;
+using ModelProtocol = torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    /// <summary>
+    /// J15 and J4: monitor, logger and replay sessions through the service Adapter.Init creates,
+    /// and the monitor-window events of AdaptersManager.
+    /// </summary>
+    [Collection("Host")]
+    public class MonitorAccessTests : IDisposable
+    {
+        private const string EnablePath = "MABX()//Model Root/Monitoring_Enable";
+        private const string TimeStampPath = "MABX()//Model Root/TimeStamp_Enable";
+        private readonly Dictionary<Type, object> registered = Registry();
+        private readonly HashSet<Type> before;
+        private readonly HostServices host = new HostServices();
+        private readonly HostFake<IErrorMessageService> errors = new HostFake<IErrorMessageService>();
+        private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
+        private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
+        private readonly AdaptersManager manager = new AdaptersManager();
+        private readonly ILoggerMonitorReplayService service;
+
+        public MonitorAccessTests()
+        {
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
+            before = new HashSet<Type>(registered.Keys);
+            new BusNavigatorServiceProvider().TryAddService(errors.Instance, typeof(IErrorMessageService));
+            host.AddService(typeof(IHelpDesk), new HostFake<IHelpDesk>().Instance);
+            host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
+            host.AddService(typeof(IVariablesManagement), new HostFake<IVariablesManagement>().Instance);
+            host.AddService(typeof(IVaVariableAccessManager), variables);
+            host.AddService(typeof(IExperimentPlatformAccess), HostObject.Of<IExperimentPlatformAccess>(new { GetPlatform = (Func<string, IPlatformObject>)(name => platforms[name]) }));
+            variables.AddVariable("MABX", "Model Root/Monitoring_Enable", 0);
+            variables.AddVariable("MABX", "Model Root/TimeStamp_Enable", 0);
+            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.EnableTimeSyncMonitoring = true;
+            service = BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>();
+        }
+
+        public void Dispose()
+        {
+            manager.InitializationCompleted();
+            manager.DeInitialize();
+            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess) })
+            {
+                host.RemoveService(type);
+            }
+
+            lock (registered)
+            {
+                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
+                {
+                    registered.Remove(type);
+                }
+            }
+        }
+
+        [Fact]
+        public void MonitorIsOpenedStartedWithItsFilterStoppedAndClosedThroughTheManager()
+        {
+            var opened = new List<MonitoringViewEventArgs>();
+            var closed = new List<MonitoringViewEventArgs>();
+            manager.OpenMonitoringView += e => opened.Add(e);
+            manager.CloseMonitoringView += e => closed.Add(e);
+            var monitor = ModelObject<IMonitor>("Monitor 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
+            var acquisition = DataAquisitionService.GetInstance();
+            var access = (MonitorAccessService)service.MonitorAccessService;
+
+            service.UserObjectAdded(monitor, UserObject.Monitor);
+            var client = acquisition.Clients.Keys.OfType<MonitoringClient>().Single(c => c.Monitor == monitor);
+            var control = (BusMonitoringControl)client.MonitorControl;
+            var open = Assert.Single(opened);
+            Assert.Equal(("MABX", "Monitor 1", (long)control.Handle, "id-Monitor 1"), (open.DeviceName, open.Caption, (long)open.Handle, open.ObjectIdentifier));
+
+            Assert.True(access.MonitorStarted(monitor));
+            var filter = acquisition.StartedClients[client].FilterPredicate;
+            Assert.True(filter(Frame(3, 0x120)));
+            Assert.False(filter(Frame(3, 0x300)));
+            Assert.Equal(string.Empty, acquisition.CaptureFilters[client]);
+            Assert.Equal((1, 1), (Value("MABX//Model Root/Monitoring_Enable"), Value("MABX//Model Root/TimeStamp_Enable")));
+
+            Assert.True(access.MonitorStopped(monitor));
+            Assert.False(acquisition.StartedClients.ContainsKey(client));
+            Assert.Equal("MonitorStart MonitorStop", string.Join(" ", control.States));
+            Assert.Equal((0, 0), (Value("MABX//Model Root/Monitoring_Enable"), Value("MABX//Model Root/TimeStamp_Enable")));
+
+            // The host closes the window: the monitor leaves its parent's list, whose remove event
+            // brings it back to the service.
+            Assert.True(manager.MonitoringWindowClosed("MABX", control.Handle));
+            Assert.False(acquisition.Clients.ContainsKey(client));
+            Assert.True(control.Disposed);
+            Assert.Equal((long)control.Handle, (long)Assert.Single(closed).Handle);
+            Assert.Empty(errors.Calls);
+        }
+
+        [Fact]
+        public void LoggerActivatedAndStartedGetsPathDurationAndOverwriteFlag()
+        {
+            var options = HostObject.Of<IHostLoggingOptions>(new { Duration = 12.5, OverwriteEnabled = false, LogFileFullPath = @"C:\logs\bus.asc" });
+            var logging = ModelObject<ILogging>("Logger 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IBnObject), options);
+            var access = (LoggerAccessService)service.LoggerAccessService;
+
+            service.UserObjectAdded(logging, UserObject.Logger);
+            Assert.True(access.LoggerActivated(logging));
+            Assert.True(access.LoggerStarted(logging));
+
+            var logger = Logger.Created.Last(l => l.Logging == logging);
+            Assert.Equal((@"C:\logs\bus.asc", TimeSpan.FromSeconds(12.5), true, true), (logger.LogFilePath, logger.Duration, logger.AppendToFile, logger.Started));
+            var client = DataAquisitionService.GetInstance().StartedClients.Keys.OfType<LoggingClient>().Single(c => c.Logging == logging);
+            Assert.False(DataAquisitionService.GetInstance().StartedClients[client].FilterPredicate(Frame(3, 0x300)));
+            Assert.Equal(1, Value("MABX//Model Root/Monitoring_Enable"));
+
+            Assert.True(access.LoggerStopped(logging));
+            Assert.True(access.LoggerDeactivated(logging));
+            Assert.True(logger.Stopped && logger.Disposed);
+            Assert.Equal(0, Value("MABX//Model Root/Monitoring_Enable"));
+        }
+
+        [Fact]
+        public void DeviceMonitorLeavesEnableVariablesAndAReplayIsOnlyPassedOn()
+        {
+            var monitor = ModelObject<IMonitor>("Monitor 2", BusConfiguration("Device", PfmPlatformType.PlugInUnit), typeof(IMonitorInternal));
+            var properties = new Dictionary<string, object> { ["CANInterface_InterfaceName__ForConnect"] = "USB", ["CANInterface_ChannelIdentifier__ForConnect"] = "Ch 2" };
+            Fake.Members(platforms["Device"])["PoInternalInterfaces"] = Fake.Of<IDeviceProperties>(new { GetPropertyValue = (Func<string, object>)(name => properties.TryGetValue(name, out var value) ? value : null) });
+            var access = (MonitorAccessService)service.MonitorAccessService;
+            var clients = DataAquisitionService.GetInstance().Clients.Count;
+
+            Assert.True(access.MonitorAdded(monitor));
+            Assert.Equal(("USB", "Ch 2"), ((IMonitoringConfigurationProvider)monitor).DataSourceInfo());
+            Assert.True(access.MonitorStarted(monitor));
+            Assert.Equal(0, Value("MABX//Model Root/Monitoring_Enable"));
+            Assert.True(access.MonitorRemoved(monitor));
+
+            service.UserObjectAdded(HostObject.Of<IReplay>(), UserObject.Replay);
+            Assert.Equal(clients, DataAquisitionService.GetInstance().Clients.Count);
+            Assert.Empty(errors.Calls);
+        }
+
+        [Fact]
+        public void RemovingAMonitorNeverAddedIsReportedAndReturnsFalse()
+        {
+            var monitor = ModelObject<IMonitor>("Ghost", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
+
+            Assert.False(service.MonitorAccessService.MonitorRemoved(monitor));
+            var shown = Assert.Single(errors.Calls, c => c.Item1 == "Show").Item2;
+            Assert.Equal((int)CommonError.InternalError, shown[0]);
+
+            // A window handle that no monitor owns closes nothing and counts as closed.
+            Assert.True(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));
+        }
+
+        // ---- the host's data model, as multi-interface fakes ----
+
+        private IBnObject BusConfiguration(string platformName, PfmPlatformType type)
+        {
+            var states = new Dictionary<PlatformStates, object>
+            {
+                [PlatformStates.ConnectionState] = PfmConnectionState.Connected,
+                [PlatformStates.CalibrationState] = PlatformCalibrationState.Online,
+                [PlatformStates.MeasurementState] = MeasurementState.Stopped,
+            };
+            platforms[platformName] = Fake.Of<IPlatformObject>(new { ProvidedPlatformType = type, PoExperimentName = platformName, GetPlatformState = (Func<PlatformStates, object>)(s => states[s]) }, typeof(IBasePlatform));
+            var configuration = Fake.Of<IBusConfiguration>(new { PlatformName = platformName, SystemName = platformName, Name = "Bus", ObjectModelEvents = new HostFake<IObjectModelEventSupport>().Instance }, typeof(IBusConfigurationInternal), typeof(IMonitorSupport));
+            BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
+            Func<IMonitor, bool> remove = m => service.MonitorAccessService.MonitorRemoved(m);
+            Fake.Members(configuration)["Monitors"] = HostObject.Of<IMonitors>(new { Remove = remove });
+            return configuration;
+        }
+
+        private static T ModelObject<T>(string name, IBnObject parent, Type internalType, IHostLoggingOptions options = null) where T : class
+        {
+            var info = Fake.Of<IBnMonitoringInfo>(new { UniqueId = 3, MsgDirection = ModelDirection.DontCare, MinId = 0x100L, MaxId = 0x1FFL, MsgFormat = ModelFormat.DontCare });
+            var enable = Fake.Of<IMonitoringControllerInfo>(new { EnableIt = true, ControllerEnablePath = EnablePath });
+            var group = Fake.Of<IMonitoringConfig>(new { TimeStampEnablePath = TimeStampPath, ControllerInfos = new[] { enable } });
+            var config = Fake.Of<IMonitoringConfiguration>(new { MonitoringPassInfos = new List<IBnMonitoringInfo> { info }, MonitoringBlockInfos = new List<IBnMonitoringInfo>(), MonitoringConfigs = new[] { group } });
+            return Fake.Of<T>(
+                new { Name = name, Parent = parent, ProtocolType = ModelProtocol.CAN, BusType = ModelBus.CAN, MonitoringConfig = config, UniqueObjectIdentifier = "id-" + name, HostLoggingOptions = options },
+                typeof(IMonitoringConfigurationProvider), typeof(IBnUniqueIdentifier), internalType);
+        }
+
+        private int Value(string path) => Convert.ToInt32(variables.GetValue(path));
+
+        private static DeltaTimedFrame Frame(long controller, uint id)
+        {
+            var header = new FrameHeader { CanHeader = new CanHeader { Id = id }, LinHeader = new LinHeader() };
+            return new DeltaTimedFrame { Frame = new Frame { MetaFrame = new MetaFrame { FrameType = MetaFrameType.CanLin, BusType = BusType.Can, ControllerId = controller, Direction = Direction.Rx, RawFrame = new RawFrame { Header = header } } } };
+        }
+
+        private static Dictionary<Type, object> Registry()
+        {
+            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
+            return (Dictionary<Type, object>)field.GetValue(null);
+        }
+
+        /// <summary>
+        /// A host object behind several host interfaces: properties keep their values, events keep
+        /// their handlers, methods run a delegate member of the same name or return a default.
+        /// </summary>
+        private sealed class Fake : RealProxy, IRemotingTypeInfo
+        {
+            private readonly Type[] types;
+            private readonly Dictionary<string, object> members;
+
+            private Fake(Type[] types, Dictionary<string, object> members) : base(types[0])
+            {
+                this.types = types;
+                this.members = members;
+            }
+
+            public string TypeName { get; set; }
+
+            public static T Of<T>(object members, params Type[] more)
+            {
+                var values = members.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(members));
+                return (T)new Fake(new[] { typeof(T) }.Concat(more).ToArray(), values).GetTransparentProxy();
+            }
+
+            public static Dictionary<string, object> Members(object fake) => ((Fake)RemotingServices.GetRealProxy(fake)).members;
+
+            public bool CanCastTo(Type fromType, object o) => types.Any(fromType.IsAssignableFrom);
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = (MethodInfo)call.MethodBase;
+                var name = call.MethodName;
+                object result = null;
+                if (name == "Equals" || name == "GetHashCode")
+                {
+                    var self = GetTransparentProxy();
+                    result = name == "Equals" ? (object)ReferenceEquals(self, call.Args[0]) : RuntimeHelpers.GetHashCode(self);
+                }
+                else if (name.StartsWith("set_"))
+                {
+                    members[name.Substring(4)] = call.Args[0];
+                }
+                else if (name.StartsWith("add_") || name.StartsWith("remove_"))
+                {
+                    var key = name.Substring(name.IndexOf('_') + 1);
+                    members.TryGetValue(key, out var handlers);
+                    members[key] = name.StartsWith("add_") ? Delegate.Combine(handlers as Delegate, (Delegate)call.Args[0]) : Delegate.Remove(handlers as Delegate, (Delegate)call.Args[0]);
+                }
+                else
+                {
+                    members.TryGetValue(name.StartsWith("get_") ? name.Substring(4) : name, out result);
+                    if (result is Delegate function && !name.StartsWith("get_"))
+                    {
+                        result = function.DynamicInvoke(call.Args);
+                    }
+                }
+
+                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                {
+                    result = Activator.CreateInstance(method.ReturnType);
+                }
+
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
