@@ -192,6 +192,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
             // A window handle that no monitor owns closes nothing and counts as closed.
             Assert.True(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));
+
+            // Without the service the close fails instead of throwing.
+            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
+            Assert.False(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));
         }
 
         // ---- the host's data model, as multi-interface fakes ----
