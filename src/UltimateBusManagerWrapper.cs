@@ -204,6 +204,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
                 // failure branch and returns false.
                 switch (systemType)
                 {
+                    // SP and Scalexio platforms hand over the multi-processor SDF configuration, which
+                    // only the generic loader takes.
+                    case SystemType.SP:
+                    case SystemType.Scalexio:
                     case SystemType.FlexRay:
                         res = busConfigurationManagerRef.LoadBaseConfiguration(baseConfig, doNotValidatePlatform, errorMessageDisplayer);
                         break;
@@ -301,6 +305,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
             {
                 switch (systemType)
                 {
+                    case SystemType.SP:
+                    case SystemType.Scalexio:
                     case SystemType.FlexRay:
                         res = busConfigurationManagerRef.UpdateBaseConfiguration(baseConfig, validatePlatform, errorMessageDisplayer);
                         break;

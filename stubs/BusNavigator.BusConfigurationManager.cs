@@ -841,3 +841,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         }
     }
 }
+
+namespace torneTec.BusNavigator.BusConfigurationManager
+{
+    /// <summary>The manager is also the configuration's internal face: the adapter follows its object model events through it.</summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
+    {
+        public string SystemName { get; set; }
+
+        torneTec.BusNavigator.Accessor.IObjectModelEventSupport torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal.ObjectModelEvents => this.ObjectModelEvents;
+    }
+}

@@ -61,7 +61,8 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions
     {
         public static T MapEnum<T>(this Enum value) where T : struct
         {
-            return (T)Enum.Parse(typeof(T), value.ToString(), true);
+            // A member the two enums spell differently (serialised Eth, model Ethernet) maps by its value.
+            return Enum.TryParse(value.ToString(), true, out T named) ? named : (T)Enum.ToObject(typeof(T), Convert.ToInt32(value));
         }
 
         public static global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType ToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType protocolType)

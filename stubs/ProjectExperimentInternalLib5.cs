@@ -521,8 +521,10 @@ namespace torneTec.ProjectExperimentInternalLib5
             return Descendants().FirstOrDefault(item => item.Matches(filter));
         }
 
+        /// <summary>An added item without a storage path is stored where its parent is.</summary>
         public void AddItem(IDSNavigatorItem item, IDSNavigatorItem parentItem)
         {
+            item.StoragePath = item.StoragePath ?? parentItem.StoragePath;
             ((NavigatorItem)parentItem).Add((NavigatorItem)item);
         }
     }
