@@ -13,7 +13,10 @@ using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
 using torneTec.Common.FrameComponent;
 using torneTec.Common.Help;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.ControlDeskSequenceController;
+using torneTec.ControlDeskSequenceController.Enums;
 using Xunit;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
@@ -35,6 +38,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.AddService(typeof(IHelpDesk), new HostFake<IHelpDesk>().Instance);
             host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
             host.AddService(typeof(IVariablesManagement), new HostFake<IVariablesManagement>().Instance);
+            var controller = new SequenceController();
+            host.AddService(typeof(ISequenceController), controller);
             try
             {
                 manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
@@ -50,14 +55,20 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 Assert.NotNull(manager.BusNavigator);
                 Assert.Same(manager.BusNavigator, manager.CreateAutomationFacade(null));
 
+                controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+                Assert.NotNull(Adapter.Instance.Project);
+
                 manager.InitializationCompleted();
                 manager.DeInitialize();
+
+                Assert.Null(Adapter.Instance.Project);
             }
             finally
             {
                 host.RemoveService(typeof(IHelpDesk));
                 host.RemoveService(typeof(IApplication));
                 host.RemoveService(typeof(IVariablesManagement));
+                host.RemoveService(typeof(ISequenceController));
                 lock (registered)
                 {
                     foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())

@@ -5,8 +5,8 @@ using torneTec.ProjectExperimentInternalLib5;
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
 {
     /// <summary>
-    /// Exposes project, experiment, measurement, platform and variable-description events from two
-    /// inner handlers as one event source. Connect must run before any event is subscribed, because
+    /// Exposes project, experiment, measurement, platform and variable-description events from its
+    /// inner handlers (sequences, project manager, global state manager) as one event source. Connect must run before any event is subscribed, because
     /// every accessor forwards to fields that are null until then.
     /// </summary>
     public class EventSourceBase
@@ -24,6 +24,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
 
             sequenceHandler = new CscSequenceHandler();
             sequenceHandler.Connect(experimentSettingsService, this.projectManagerEventHandler);
+
+            this.globalStateManagerEventHandler = new GlobalStateManagerEventHandler();
+            this.globalStateManagerEventHandler.Connect();
+            this.varDescCreationsEventHandler = new BusConfigurationVarDescCreationsEventHandler();
+            this.varDescCreationsEventHandler.Connect();
             return true;
         }
 
@@ -38,6 +43,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
             this.projectManagerEventHandler = null;
             sequenceHandler.Disconnect();
             sequenceHandler = null;
+            this.globalStateManagerEventHandler.Disconnect();
+            this.globalStateManagerEventHandler = null;
+            this.varDescCreationsEventHandler.Disconnect();
+            this.varDescCreationsEventHandler = null;
             return true;
         }
 
@@ -349,7 +358,78 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
             }
         }
 
+        /// <summary>
+        /// The events below come from the global state manager's notifications; they carry the
+        /// IVDVariableDescription and device name rather than a sequence context.
+        /// </summary>
+        public event PlatformEventHandler PlatformGoingOffline
+        {
+            add
+            {
+                this.globalStateManagerEventHandler.PlatformGoingOffline += value;
+            }
+
+            remove
+            {
+                this.globalStateManagerEventHandler.PlatformGoingOffline -= value;
+            }
+        }
+
+        public event VariableDescrEventHandler VariableDescrAdding
+        {
+            add
+            {
+                this.globalStateManagerEventHandler.VariableDescrAdding += value;
+            }
+
+            remove
+            {
+                this.globalStateManagerEventHandler.VariableDescrAdding -= value;
+            }
+        }
+
+        public event VariableDescrEventHandler VariableDescrActivating
+        {
+            add
+            {
+                this.globalStateManagerEventHandler.VariableDescrActivating += value;
+            }
+
+            remove
+            {
+                this.globalStateManagerEventHandler.VariableDescrActivating -= value;
+            }
+        }
+
+        public event VariableDescrEventHandler VariableDescrReloading
+        {
+            add
+            {
+                this.globalStateManagerEventHandler.VariableDescrReloading += value;
+            }
+
+            remove
+            {
+                this.globalStateManagerEventHandler.VariableDescrReloading -= value;
+            }
+        }
+
+        public event VariableDescrEventHandler VariableDescrNewlyCreated
+        {
+            add
+            {
+                this.globalStateManagerEventHandler.VariableDescrNewlyCreated += value;
+            }
+
+            remove
+            {
+                this.globalStateManagerEventHandler.VariableDescrNewlyCreated -= value;
+            }
+        }
+
         private CscSequenceHandler sequenceHandler;
         private ProjectManagerEventHandler projectManagerEventHandler;
+        private GlobalStateManagerEventHandler globalStateManagerEventHandler;
+        private BusConfigurationVarDescCreationsEventHandler varDescCreationsEventHandler;
     }
 }

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Helper;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
+using torneTec.BusNavigator.Internal;
+using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+using torneTec.BusNavigator.Internal.Options;
+using torneTec.Common.BasicVarDesc;
+using torneTec.Common.FeatureManager;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.Help;
+using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
+using torneTec.ControlDeskSequenceController;
+using torneTec.ControlDeskSequenceController.Enums;
+using torneTec.GlobalStateManagerInternalLib5;
+using torneTec.InterfaceDefinitions.PlatformManagement;
+using torneTec.ProjectExperimentInternalLib5;
+using Xunit;
+using BusModel = Tests.BusModel;
+using ControlDeskNG = torneTec.ToolAutomation.ControlDeskNG;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
+using ModelBusType = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
+using MonitorPlatform = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Platform;
+
+namespace BusNavigatorConfigurationAdapter.Tests
+{
+    /// <summary>
+    /// The host drives the adapter through AdaptersManager: options, monitoring defaults, facades, and the
+    /// project/experiment lifecycle, measurement and global state notifications through its stand-ins.
+    /// </summary>
+    [Collection("Host")]
+    public class AdaptersManagerTests : IDisposable
+    {
+        private readonly Dictionary<Type, object> registered = Registry();
+        private readonly HashSet<Type> before;
+        private readonly Dictionary<Type, object> hostServices = new Dictionary<Type, object>();
+        private readonly SequenceController controller = new SequenceController();
+        private readonly DSFeatureManager featureManager = new DSFeatureManager();
+        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
+        private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1" };
+        private readonly AdaptersManager manager = new AdaptersManager();
+
+        public AdaptersManagerTests()
+        {
+            before = new HashSet<Type>(registered.Keys);
+            var vmExperiment = HostObject.Of<IVmExperiment>(new { GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => "CAN1") });
+            var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
+            projectManager.ActiveProject.Experiments.Add(experiment);
+            hostServices[typeof(IHelpDesk)] = new HostFake<IHelpDesk>().Instance;
+            hostServices[typeof(IApplication)] = HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" });
+            hostServices[typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment });
+            hostServices[typeof(ISequenceController)] = controller;
+            hostServices[typeof(IDSProjectManager)] = projectManager;
+            hostServices[typeof(IDSFeatureManager)] = featureManager;
+            hostServices[typeof(IGlobalNotifyCCPoint)] = globalStateManager;
+            hostServices[typeof(IGlobalStateCCPoint)] = globalStateManager;
+            var host = new HostServices();
+            foreach (var service in hostServices)
+            {
+                host.AddService(service.Key, service.Value);
+            }
+
+            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.InitializationCompleted();
+        }
+
+        public void Dispose()
+        {
+            manager.LoadBnvConfigurations = true;
+            manager.DeInitialize();
+            var host = new HostServices();
+            foreach (var type in hostServices.Keys)
+            {
+                host.RemoveService(type);
+            }
+            lock (registered)
+            {
+                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
+                {
+                    registered.Remove(type);
+                }
+            }
+        }
+
+        // J2
+        [Fact]
+        public void EachOptionSetterReachesItsService()
+        {
+            manager.TxLayoutMacro = "tx";
+            manager.RxLayoutMacro = "rx";
+            manager.InspectionLayoutMacro = "insp";
+            manager.ManipulationLayoutMacro = "manip";
+            manager.CompactLayoutMacro = "compact";
+            manager.StatusLayoutMacro = "status";
+            manager.GatewayLayoutMacro = "gw";
+            manager.CustomFolderPath = @"C:\layouts";
+            manager.IncludeAllSignalsInRxLayouts = true;
+            manager.EnableWidthAdjustment = true;
+            manager.MinimumInstrumentWidth = 120;
+            manager.MinimumInstrumentHeight = 40;
+            manager.IdFormatHex = true;
+            manager.DataByteFormatHex = false;
+            manager.EnableTimeSyncMonitoring = true;
+            manager.LoadBnvConfigurations = false;
+
+            var layout = Adapter.Instance.LayoutGenerationOptionsProviderService;
+            Assert.Same(layout, BusNavigatorServiceProvider.GetService<ILayoutGenerationOptionsProvider>());
+            Assert.Equal(new[] { "tx", "rx", "insp", "manip", "compact", "status", "gw", @"C:\layouts" },
+                new[] { layout.TxLayoutNameMacro, layout.RxLayoutNameMacro, layout.InspectionLayoutNameMacro, layout.ManipulationLayoutNameMacro,
+                    layout.CompactLayoutNameMacro, layout.StatusLayoutNameMacro, layout.GatewayLayoutNameMacro, layout.CustomFolderPath });
+            Assert.True(layout.IncludeAllSignalsInRxLayouts && layout.EnableWidthAdjustment && !layout.EnableHeightAdjustment);
+            Assert.Equal(new[] { 120, 40 }, new[] { layout.MinimumInstrumentWidth, layout.MinimumInstrumentHeight });
+            var visualization = BusNavigatorServiceProvider.GetService<IVisualizationInfoService>();
+            Assert.Equal(new[] { VisualType.Hex, VisualType.Decimal }, new[] { visualization.IdFormat, visualization.DataByteFormat });
+            Assert.True(Adapter.Instance.TimeSynchronizationProvider.EnableTimeSyncMonitoring);
+            Assert.False(Adapter.Instance.LoadBNVConfigurations);
+        }
+
+        // J3
+        [Fact]
+        public void DefaultMonitoringSettingsSetFromXmlAreReadBackPerBusTypeWithMissingSignalColumnsAddedOnce()
+        {
+            manager.DefaultMonitoringSettings = DefaultsXml();
+
+            var can = manager.GetMonitoringViewSettingsForBusType(ControlDeskNG.BusType.CAN);
+            var signals = can.ColumnSet.Single(c => c.Semantic == ColumnSetSemanticType.SymbolicSignals).ColumnSetting;
+            Assert.Equal(PropertyHelper.GetValidPropertyNamesForBusType(default).OrderBy(n => n), signals.Select(c => c.ID).OrderBy(n => n));
+            Assert.Equal(120, signals.Single(c => c.ID == "Time").Width);
+            Assert.All(signals.Where(c => c.ID != "Time"), c => Assert.Equal(80, c.Width));
+            Assert.Equal(new[] { "Time" }, can.ColumnSet.Single(c => c.Semantic == ColumnSetSemanticType.Named).ColumnSetting.Select(c => c.ID));
+            Assert.Equal("lin-set", manager.GetMonitoringViewSettingsForBusType(ControlDeskNG.BusType.LIN).GuidOfActiveColumnSet);
+            Assert.Contains("\"Lin\"", manager.GetMonitoringSettingsAsXml(ControlDeskNG.BusType.LIN));
+        }
+
+        [Fact]
+        public void SettingViewSettingsForABusTypeReplacesItsOneEntryAndABadXmlChangesNothing()
+        {
+            manager.DefaultMonitoringSettings = DefaultsXml();
+            var can = manager.GetMonitoringViewSettingsForBusType(ControlDeskNG.BusType.CAN);
+            can.GuidOfActiveColumnSet = "named";
+
+            manager.SetMonitoringSettingsByXml(ControlDeskNG.BusType.CAN, SerializationHelper.GetXml(can));
+            manager.SetMonitoringSettingsByXml(ControlDeskNG.BusType.LIN, "<no settings");
+
+            var read = new MonitoringViewDefaultSetting();
+            read.InitByXml(manager.DefaultMonitoringSettings);
+            Assert.Equal(new[] { "Can:named", "Lin:lin-set" }, read.MonitoringViewSettings.Select(m => m.ProtocolType + ":" + m.GuidOfActiveColumnSet).OrderBy(s => s));
+            Assert.Equal(2, manager.GetMonitoringViewSettingsForBusType(ControlDeskNG.BusType.CAN).ColumnSet.Count);
+        }
+
+        // J5
+        [Fact]
+        public void AutomationFacadeOfACanMessageAndOfASignalIsOfTheirKind()
+        {
+            var hardware = new BusModel.Hardware { BusType = ModelBusType.CAN };
+            var controllerItem = new BusModel.Controller { Parent = hardware };
+            var matrix = new BusModel.Matrix { Parent = controllerItem };
+            var received = new BusModel.CanMessage { Name = "Rx", Parent = matrix, Direction = torneTec.BusNavigator.Data.Model.Bus.Enums.Direction.Unknown };
+            var sent = new BusModel.CanMessage { Name = "Tx", Parent = matrix, Direction = torneTec.BusNavigator.Data.Model.Bus.Enums.Direction.Tx };
+            var signal = new BusModel.Signal { Name = "Sig", Parent = sent };
+
+            var rxFacade = Assert.IsType<torneTec.ToolAutomation.ControlDeskNG.Internal.BnCANRxIPDU>(manager.CreateAutomationFacade(received));
+            var txFacade = Assert.IsType<torneTec.ToolAutomation.ControlDeskNG.Internal.BnCANTxIPDU>(manager.CreateAutomationFacade(sent));
+            Assert.Same(received, rxFacade.ModelObject);
+            Assert.Same(sent, txFacade.ModelObject);
+            // A physical signal has no facade of its own in the automation model.
+            Assert.Null(manager.CreateAutomationFacade(signal));
+        }
+
+        // J6
+        [Fact]
+        public void ProjectAndExperimentAreCreatedOnLoadAndDroppedBeforeClose()
+        {
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            var project = Adapter.Instance.Project;
+            Assert.NotNull(project);
+            controller.RaiseStep(SequenceTypes.LoadProject, "LoadProject", new CSCContext());
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext { Experiment = experiment });
+            var bnExperiment = ActiveExperiment(project);
+            Assert.NotNull(bnExperiment?.ErrorMessageDisplayer);
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "PostLoadExperiment", new CSCContext { Experiment = experiment });
+            Assert.Same(bnExperiment, ActiveExperiment(project));
+
+            controller.RaiseStep(SequenceTypes.CloseExperiment, "CloseExperimentPreparation", new CSCContext());
+            Assert.Null(ActiveExperiment(project));
+            Assert.Null(bnExperiment.ErrorMessageDisplayer);
+            Assert.Same(project, Adapter.Instance.Project);
+
+            controller.RaiseStep(SequenceTypes.CloseProject, "PreCloseProject", new CSCContext());
+            Assert.Null(Adapter.Instance.Project);
+        }
+
+        [Fact]
+        public void ARolledBackExperimentLoadDropsTheExperiment()
+        {
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext { Experiment = experiment });
+
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation_rollback", new CSCContext());
+
+            Assert.Null(ActiveExperiment(Adapter.Instance.Project));
+        }
+
+        [Fact]
+        public void DeletingAVariableDescriptionMarksItsBackupAndFolderForRemoval()
+        {
+            var busNavigator = experiment.Add(new NavigatorItem { DisplayName = "BusNavigator", Name = "BusNavigator", StoragePath = @"C:\exp" });
+            var folder = busNavigator.Add(new NavigatorItem { DisplayName = "VD1", StoragePath = Path.Combine(@"C:\exp", "BusNavigator") });
+            var backup = folder.Add(new NavigatorItem { DisplayName = "BusConfiguration.xml", StoragePath = Path.Combine(@"C:\exp", "BusNavigator", "VD1") });
+            var other = busNavigator.Add(new NavigatorItem { DisplayName = "BusConfiguration.xml", StoragePath = Path.Combine(@"C:\exp", "BusNavigator", "VD2") });
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+
+            controller.RaiseStep(SequenceTypes.DeleteVariableDescription, "PrepareDeleteVariableDescription",
+                new CSCContext { PlatformId = "CAN1", VariableDescription = HostObject.Of<IVariableDescription>(new { Name = "VD1" }) });
+
+            Assert.Equal(new[] { 8, 8, 0, 0 }, new[] { backup.ExtendedFlags, folder.ExtendedFlags, other.ExtendedFlags, busNavigator.ExtendedFlags });
+        }
+
+        /// <summary>
+        /// Operator mode is asked of the licence/feature manager, whose stand-in refuses every feature: the
+        /// refusal branch for BNV-only experiments cannot be reached, so the load goes on as outside operator mode.
+        /// </summary>
+        [Fact]
+        public void WithoutOperatorModeFromTheFeatureManagerTheExperimentIsLoaded()
+        {
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            var context = new CSCContext { Experiment = experiment };
+
+            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", context);
+
+            Assert.Contains(FeatureDefinitionConstants.CdngOperatormode, featureManager.Asked);
+            Assert.True(context.ContinueSequence);
+            Assert.NotNull(ActiveExperiment(Adapter.Instance.Project));
+        }
+
+        // J9
+        [Fact]
+        public void MeasurementStartAndStopReachThePlatformTheBusManagerListensTo()
+        {
+            var platform = new MonitorPlatform(
+                HostObject.Of<IPlatformObject>(new { ProvidedPlatformType = PfmPlatformType.PlugInUnit }),
+                HostObject.Of<IMonitoringConfigurationProvider>(new { BusType = ModelBusType.CAN }));
+            var seen = new List<string>();
+            platform.ToolMeasurementStarted += (s, e) => seen.Add("started");
+            platform.ToolMeasurementStoped += (s, e) => seen.Add("stopped");
+            platform.Connect();
+
+            controller.RaiseStep(SequenceTypes.StartGlobalMeasurement, "FinalizeGlobalMeasurementStart", new CSCContext());
+            controller.RaiseStep(SequenceTypes.StopGlobalMeasurement, "FinalizeGlobalMeasurementStop", new CSCContext());
+            platform.Disconnect();
+            controller.RaiseStep(SequenceTypes.StartGlobalMeasurement, "FinalizeGlobalMeasurementStart", new CSCContext());
+
+            Assert.Equal(new[] { "started", "stopped" }, seen);
+        }
+
+        // J10
+        [Fact]
+        public void GlobalStateNotificationsReachTheEventSourceOncePerStep()
+        {
+            var seen = new List<string>();
+            var source = Adapter.Instance.EventSourceBase;
+            source.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
+            source.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
+            var description = new HostFake<IVDVariableDescription>().Instance;
+
+            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 1, description, null);
+            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
+            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+
+            Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
+        }
+
+        private static BnExperiment ActiveExperiment(BnProject project)
+        {
+            return (BnExperiment)typeof(BnProject).GetField("activeExperiment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(project);
+        }
+
+        /// <summary>CAN with a signal column set holding one configured column and a named set; LIN with an empty signal set.</summary>
+        private static string DefaultsXml()
+        {
+            var settings = new MonitoringViewDefaultSetting();
+            settings.MonitoringViewSettings.Add(new MonitoringViewSettings
+            {
+                ProtocolType = ProtocolType.Can, GuidOfActiveColumnSet = "signals",
+                ColumnSet =
+                {
+                    new ColumnSet { Guid = "signals", Name = "Signals", Semantic = ColumnSetSemanticType.SymbolicSignals,
+                        ColumnSetting = new List<Column> { new Column { ID = "Time", IsConfigured = true, Width = 120 } } },
+                    new ColumnSet { Guid = "named", Name = "Named", Semantic = ColumnSetSemanticType.Named,
+                        ColumnSetting = new List<Column> { new Column { ID = "Time", IsConfigured = true, Width = 60 } } },
+                },
+            });
+            settings.MonitoringViewSettings.Add(new MonitoringViewSettings
+            {
+                ProtocolType = ProtocolType.Lin, GuidOfActiveColumnSet = "lin-set",
+                ColumnSet = { new ColumnSet { Guid = "lin-set", Name = "Lin", Semantic = ColumnSetSemanticType.SymbolicSignals, ColumnSetting = new List<Column>() } },
+            });
+            return SerializationHelper.GetXml(settings);
+        }
+
+        private static Dictionary<Type, object> Registry()
+        {
+            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
+            return (Dictionary<Type, object>)field.GetValue(null);
+        }
+    }
+}
