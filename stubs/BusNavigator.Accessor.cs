@@ -23,10 +23,7 @@ namespace torneTec.BusNavigator.Accessor
     {
         string SerializationString { get; }
     }
-}
 
-namespace torneTec.BusNavigator.Accessor
-{
     public enum ObjectType
     {
         Unknown,
@@ -227,10 +224,7 @@ namespace torneTec.BusNavigator.Accessor
     public partial interface IPhysicalSignalAccessors
     {
     }
-}
 
-namespace torneTec.BusNavigator.Accessor
-{
     public partial class ObjectModelEventHandlerArgs
     {
         public ObjectModelEventHandlerArgs(object parent, object changedObject)

@@ -7,6 +7,22 @@ namespace torneTec.BusNavigator.Automation
         MessageFormatStandard,
         MessageFormatExtended,
     }
+
+    public enum BusType
+    {
+        CAN,
+        LIN,
+        FlexRay,
+        Ethernet,
+    }
+
+    public enum DataBaseType
+    {
+        none,
+        AdditionalDataBase,
+        ASC,
+        DBC,
+    }
 }
 
 namespace torneTec.BusNavigator.Automation.Internal
@@ -125,29 +141,7 @@ namespace torneTec.BusNavigator.Automation.Internal
     {
         string PlatformName { get; }
     }
-}
 
-namespace torneTec.BusNavigator.Automation
-{
-    public enum BusType
-    {
-        CAN,
-        LIN,
-        FlexRay,
-        Ethernet,
-    }
-
-    public enum DataBaseType
-    {
-        none,
-        AdditionalDataBase,
-        ASC,
-        DBC,
-    }
-}
-
-namespace torneTec.BusNavigator.Automation.Internal
-{
     public partial interface IBnBusConfiguration
     {
         torneTec.BusNavigator.Internal.SystemType SystemType { get; }

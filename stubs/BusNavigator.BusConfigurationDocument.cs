@@ -13,6 +13,11 @@ using torneTec.BusNavigator.Data.Model.Bus.Enums;
 
 namespace torneTec.BusNavigator.BusConfigurationDocument
 {
+    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+    using System.Collections.Generic;
+    using System.Xml.Serialization;
+    using System;
+
     public static partial class ConfigurationHelper
     {
         public static ProtocolType ToProtocolType(BusType busType)
@@ -20,11 +25,6 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
             return busType.MapEnum<ProtocolType>();
         }
     }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
-    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 
     public static partial class ConfigurationHelper
     {
@@ -36,10 +36,7 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
             return path;
         }
     }
-}
 
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
     /// <summary>A CAN communication matrix of the document: holds what it is given.</summary>
     public partial class CANCommunicationMatrix : IBnCommunicationMatrix, ICommunicationMatrixInternal
     {
@@ -76,10 +73,7 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         private static object ParentOf(object bnObject) =>
             bnObject?.GetType().GetProperty("Parent", BindingFlags.Public | BindingFlags.Instance)?.GetValue(bnObject);
     }
-}
 
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
     public static partial class ConfigurationHelper
     {
         /// <summary>
@@ -97,10 +91,7 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
             return null;
         }
     }
-}
 
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
     public partial interface IContextMenuStrip
     {
         object Tag { get; set; }
@@ -136,10 +127,7 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
             return GetParent<T>(o);
         }
     }
-}
 
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
     public partial class XMLSerializerCache
     {
         private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
@@ -172,12 +160,6 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
 
         public override Encoding Encoding => encoding;
     }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
-    using System.Collections.Generic;
-    using System.Xml.Serialization;
 
     public enum ConfigurationBusType
     {
@@ -257,11 +239,6 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
 
         public string ImportedBy { get; set; }
     }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationDocument
-{
-    using System;
 
     public partial interface IMonitorInternal
     {

@@ -11,123 +11,170 @@ using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
 
-namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
+namespace torneTec.BusNavigator.BusConfigurationManager
 {
-    public enum ColumnSetSemanticType
+    using torneTec.BusNavigator.Accessor;
+    using torneTec.BusNavigator.BusConfigurationManager.Interfaces;
+    using torneTec.BusNavigator.Internal;
+
+    /// <summary>
+    /// The host's bus configuration manager: keeps the configuration XML it was given (per load or
+    /// update call) and the state the adapter set, so a test can read them back.
+    /// </summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration
     {
-        Named,
-        SymbolicSignals,
-    }
+        public List<KeyValuePair<string, string>> ConfigurationCalls { get; } = new List<KeyValuePair<string, string>>();
 
-    public enum SortOrderType
-    {
-        None,
-        Unsorted,
-    }
-
-    public partial class Column
-    {
-        [XmlAttribute]
-        public string ID { get; set; }
-
-        [XmlAttribute]
-        public bool IsConfigured { get; set; }
-
-        [XmlAttribute]
-        public SortOrderType SortOrder { get; set; }
-
-        [XmlAttribute]
-        public int Width { get; set; }
-    }
-
-    public partial class ColumnSet
-    {
-        [XmlAttribute]
-        public string Guid { get; set; }
-
-        [XmlAttribute]
         public string Name { get; set; }
 
-        [XmlAttribute]
-        public ColumnSetSemanticType Semantic { get; set; }
+        public object Parent { get; set; }
 
-        [XmlElement("Column")]
-        public List<Column> ColumnSetting { get; set; }
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitoringFilters Filters { get; set; }
 
-        /// <summary>The model's column set for this serialised one; columns whose ID names no property are left out.</summary>
-        public IColumnSet GetBnInstance(BusNavigatorCommonTypes.Data.BusType busType)
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.ILoggings Loggings { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitors Monitors { get; set; }
+
+        public torneTec.BusNavigator.Data.Model.Configuration.Interfaces.IProcessors Processors { get; set; }
+
+        public bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+
+        public bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
+
+        public IBusConfigurationEvents BusConfigurationEvents { get; private set; }
+
+        public IValueAccess ValueAccess { get; private set; }
+
+        public ILayoutGenerator LayoutGenerator { get; private set; }
+
+        public object Platform { get; set; }
+
+        public string PlatformName { get; set; }
+
+        public torneTec.BusNavigator.Business.Enums.SystemType SystemType { get; set; }
+
+        public bool IsOnline { get; set; }
+
+        /// <summary>The configuration XML currently loaded, null when none is open.</summary>
+        public string BaseConfiguration { get; private set; }
+
+        public bool HasSerialization { get; set; }
+
+        public BusConfigurationManagerObjectModelEvents ObjectModelEvents { get; } = new BusConfigurationManagerObjectModelEvents();
+
+        public void SetBusConfigurationEvents(IBusConfigurationEvents events) { this.BusConfigurationEvents = events; }
+
+        public void SetValueAccess(IValueAccess valueAccess) { this.ValueAccess = valueAccess; }
+
+        public void SetLayoutGenerator(ILayoutGenerator layoutGenerator) { this.LayoutGenerator = layoutGenerator; }
+
+        public void BackupSettings() { this.Record("BackupSettings", null); }
+
+        public void CloseUserObjects() { this.Record("CloseUserObjects", null); }
+
+        public void RestoreUserSettings() { this.Record("RestoreUserSettings", null); }
+
+        public void GoingOffline() { this.Record("GoingOffline", null); }
+
+        public void CheckForUserData() { this.Record("CheckForUserData", null); }
+
+        public bool SerializationExist() { return this.HasSerialization; }
+
+        public bool SaveBaseConfiguration() { this.Record("SaveBaseConfiguration", this.BaseConfiguration); return this.BaseConfiguration != null; }
+
+        public void CloseBaseConfiguration() { this.Record("CloseBaseConfiguration", this.BaseConfiguration); this.BaseConfiguration = null; }
+
+        public void SetPlatformDisplayName(string id, string oldDisplayName, string newDisplayName) { this.Record("SetPlatformDisplayName", id + "|" + oldDisplayName + "|" + newDisplayName); }
+
+        public bool LoadBaseConfiguration(string baseConfig, bool doNotValidatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("LoadBaseConfiguration", baseConfig); }
+
+        public bool LoadBaseDBCConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseDBCConfiguration", baseConfig); }
+
+        public bool LoadBaseLINConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseLINConfiguration", baseConfig); }
+
+        public bool LoadBaseEthernetConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseEthernetConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseDBCConfiguration(string baseConfig) { return this.Load("LoadGenericBaseDBCConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseLINConfiguration(string baseConfig) { return this.Load("LoadGenericBaseLINConfiguration", baseConfig); }
+
+        public bool LoadGenericBaseEthernetConfiguration(string baseConfig) { return this.Load("LoadGenericBaseEthernetConfiguration", baseConfig); }
+
+        public bool UpdateBaseConfiguration(string baseConfig, bool validatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("UpdateBaseConfiguration", baseConfig); }
+
+        public bool UpdateBaseDBCConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseDBCConfiguration", baseConfig); }
+
+        public bool UpdateBaseLINConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseLINConfiguration", baseConfig); }
+
+        public bool UpdateBaseEthernetConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseEthernetConfiguration", baseConfig); }
+
+        private bool Load(string call, string baseConfig)
         {
-            var columns = new List<IColumn>();
-            foreach (var column in ColumnSetting)
+            this.Record(call, baseConfig);
+            if (string.IsNullOrEmpty(baseConfig))
             {
-                if (PropertyHelper.TryGetPropertyIdByEnumValueName(busType, column.ID, out int id))
-                {
-                    columns.Add(new BnColumn { ID = id, IsConfigured = column.IsConfigured, SortOrder = column.SortOrder.MapEnum<ColumnSortOrder>(), Width = column.Width });
-                }
+                return false;
             }
 
-            return new BnColumnSet { Guid = Guid, Name = Name, Semantic = Semantic.MapEnum<ColumnSetSemantic>(), Columns = columns };
+            this.BaseConfiguration = baseConfig;
+            return true;
+        }
+
+        private void Record(string call, string value)
+        {
+            this.ConfigurationCalls.Add(new KeyValuePair<string, string>(call, value));
         }
     }
 
-    public partial class SomeIpSdPort
+    /// <summary>The manager's object model events; the adapter raises them through the On... methods.</summary>
+    public partial class BusConfigurationManagerObjectModelEvents : IObjectModelEventSupport
     {
-        [XmlAttribute]
-        public ushort Number { get; set; }
+        public event ObjectModelEventHandler ObjectAdded;
+
+        public event ObjectModelEventHandler ObjectDeleted;
+
+        public event ObjectModelEventHandler ObjectStructureChanged;
+
+        public event ObjectModelEventHandler ObjectPropertyChanged;
+
+        public void OnObjectAdded(ObjectModelEventHandlerArgs args) { this.ObjectAdded?.Invoke(this, args); }
+
+        public void OnObjectDeleted(ObjectModelEventHandlerArgs args) { this.ObjectDeleted?.Invoke(this, args); }
+
+        public void OnObjectStructureChanged(ObjectModelEventHandlerArgs args) { this.ObjectStructureChanged?.Invoke(this, args); }
     }
 
-    public partial class SomeIpSdPorts
+    /// <summary>
+    /// The manager is also the configuration's automation object (the adapter's internal
+    /// configuration registry hands it out as one). A manager the adapter creates is never a
+    /// PRODDSK configuration, so its automation system type is the default.
+    /// </summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration
     {
-        [XmlElement("Port")]
-        public List<SomeIpSdPort> Ports { get; set; } = new List<SomeIpSdPort>();
+        torneTec.BusNavigator.Internal.SystemType torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration.SystemType => default;
     }
 
-    public partial class MonitoringViewSettings
+    /// <summary>The manager is the bus configuration object of the host's document model, whose events the adapter follows.</summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
     {
-        [XmlAttribute]
-        public ProtocolType ProtocolType { get; set; }
+        public string SystemName { get; set; }
 
-        [XmlAttribute]
-        public string GuidOfActiveColumnSet { get; set; }
-
-        public SomeIpSdPorts SomeIpSdPorts { get; set; }
-
-        [XmlElement("ColumnSet")]
-        public List<ColumnSet> ColumnSet { get; set; } = new List<ColumnSet>();
+        torneTec.BusNavigator.Accessor.IObjectModelEventSupport torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal.ObjectModelEvents => this.ObjectModelEvents;
     }
+}
 
-    public partial class MonitoringViewDefaultSetting
+namespace torneTec.BusNavigator.BusConfigurationManager.Helper
+{
+    public partial interface IValueChangedReceiver
     {
-        [XmlElement("MonitoringViewSettings")]
-        public List<MonitoringViewSettings> MonitoringViewSettings { get; set; } = new List<MonitoringViewSettings>();
+        void OnValueChanged(object value, string variablePath);
+    }
+}
 
-        /// <summary>Reads the settings from their XML form (an empty text leaves them empty).</summary>
-        public void InitByXml(string xml)
-        {
-            if (!string.IsNullOrEmpty(xml) && SerializationHelper.CreateTypeByXmlString(xml, out MonitoringViewDefaultSetting read))
-            {
-                MonitoringViewSettings = read.MonitoringViewSettings;
-            }
-        }
-
-        /// <summary>The model's default settings built from these serialised ones.</summary>
-        public IMonitorDefaultSettings GetBnInstance()
-        {
-            var result = new BnMonitorDefaultSettings();
-            foreach (var settings in MonitoringViewSettings)
-            {
-                var protocolType = settings.ProtocolType.MapEnum<Data.Model.Bus.Enums.ProtocolType>();
-                result.MonitoringViewSettings.Add(new BnMonitorDefaultSetting
-                {
-                    ProtocolType = protocolType,
-                    GuidOfActiveColumnSet = settings.GuidOfActiveColumnSet,
-                    SomeIpSdPorts = settings.SomeIpSdPorts,
-                    WorkingColumnSets = new ObservableList<IColumnSet>(settings.ColumnSet.Select(c => c.GetBnInstance(protocolType.ConvertToBusType()))),
-                });
-            }
-
-            return result;
-        }
+namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces
+{
+    public partial interface IErrorMessageDisplayer
+    {
     }
 }
 
@@ -520,52 +567,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     }
 }
 
-namespace torneTec.BusNavigator.BusConfigurationManager.Helper
-{
-    public partial interface IValueChangedReceiver
-    {
-        void OnValueChanged(object value, string variablePath);
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
-{
-    public partial class BNVSerialization
-    {
-        [System.Xml.Serialization.XmlElement("Monitor")]
-        public List<Monitor> Monitor { get; set; } = new List<Monitor>();
-    }
-
-    public partial class Monitor
-    {
-        public string UniqueObjectIdentifier { get; set; }
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
-{
-    public partial class BNVSerialization
-    {
-    }
-
-    public partial class Monitor
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
-{
-    public enum ProtocolType
-    {
-        Can,
-        Lin,
-        FlexRay,
-        Eth,
-        Standard,
-        SomeIp,
-    }
-}
-
 namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV2
 {
     public enum ProtocolType
@@ -643,6 +644,154 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV2
 
 namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
 {
+    using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+
+    public enum ColumnSetSemanticType
+    {
+        Named,
+        SymbolicSignals,
+    }
+
+    public enum SortOrderType
+    {
+        None,
+        Unsorted,
+    }
+
+    public partial class Column
+    {
+        [XmlAttribute]
+        public string ID { get; set; }
+
+        [XmlAttribute]
+        public bool IsConfigured { get; set; }
+
+        [XmlAttribute]
+        public SortOrderType SortOrder { get; set; }
+
+        [XmlAttribute]
+        public int Width { get; set; }
+    }
+
+    public partial class ColumnSet
+    {
+        [XmlAttribute]
+        public string Guid { get; set; }
+
+        [XmlAttribute]
+        public string Name { get; set; }
+
+        [XmlAttribute]
+        public ColumnSetSemanticType Semantic { get; set; }
+
+        [XmlElement("Column")]
+        public List<Column> ColumnSetting { get; set; }
+
+        /// <summary>The model's column set for this serialised one; columns whose ID names no property are left out.</summary>
+        public IColumnSet GetBnInstance(BusNavigatorCommonTypes.Data.BusType busType)
+        {
+            var columns = new List<IColumn>();
+            foreach (var column in ColumnSetting)
+            {
+                if (PropertyHelper.TryGetPropertyIdByEnumValueName(busType, column.ID, out int id))
+                {
+                    columns.Add(new BnColumn { ID = id, IsConfigured = column.IsConfigured, SortOrder = column.SortOrder.MapEnum<ColumnSortOrder>(), Width = column.Width });
+                }
+            }
+
+            return new BnColumnSet { Guid = Guid, Name = Name, Semantic = Semantic.MapEnum<ColumnSetSemantic>(), Columns = columns };
+        }
+    }
+
+    public partial class SomeIpSdPort
+    {
+        [XmlAttribute]
+        public ushort Number { get; set; }
+    }
+
+    public partial class SomeIpSdPorts
+    {
+        [XmlElement("Port")]
+        public List<SomeIpSdPort> Ports { get; set; } = new List<SomeIpSdPort>();
+    }
+
+    public partial class MonitoringViewSettings
+    {
+        [XmlAttribute]
+        public ProtocolType ProtocolType { get; set; }
+
+        [XmlAttribute]
+        public string GuidOfActiveColumnSet { get; set; }
+
+        public SomeIpSdPorts SomeIpSdPorts { get; set; }
+
+        [XmlElement("ColumnSet")]
+        public List<ColumnSet> ColumnSet { get; set; } = new List<ColumnSet>();
+    }
+
+    public partial class MonitoringViewDefaultSetting
+    {
+        [XmlElement("MonitoringViewSettings")]
+        public List<MonitoringViewSettings> MonitoringViewSettings { get; set; } = new List<MonitoringViewSettings>();
+
+        /// <summary>Reads the settings from their XML form (an empty text leaves them empty).</summary>
+        public void InitByXml(string xml)
+        {
+            if (!string.IsNullOrEmpty(xml) && SerializationHelper.CreateTypeByXmlString(xml, out MonitoringViewDefaultSetting read))
+            {
+                MonitoringViewSettings = read.MonitoringViewSettings;
+            }
+        }
+
+        /// <summary>The model's default settings built from these serialised ones.</summary>
+        public IMonitorDefaultSettings GetBnInstance()
+        {
+            var result = new BnMonitorDefaultSettings();
+            foreach (var settings in MonitoringViewSettings)
+            {
+                var protocolType = settings.ProtocolType.MapEnum<Data.Model.Bus.Enums.ProtocolType>();
+                result.MonitoringViewSettings.Add(new BnMonitorDefaultSetting
+                {
+                    ProtocolType = protocolType,
+                    GuidOfActiveColumnSet = settings.GuidOfActiveColumnSet,
+                    SomeIpSdPorts = settings.SomeIpSdPorts,
+                    WorkingColumnSets = new ObservableList<IColumnSet>(settings.ColumnSet.Select(c => c.GetBnInstance(protocolType.ConvertToBusType()))),
+                });
+            }
+
+            return result;
+        }
+    }
+
+    public partial class BNVSerialization
+    {
+        [System.Xml.Serialization.XmlElement("Monitor")]
+        public List<Monitor> Monitor { get; set; } = new List<Monitor>();
+    }
+
+    public partial class Monitor
+    {
+        public string UniqueObjectIdentifier { get; set; }
+    }
+
+    public partial class BNVSerialization
+    {
+    }
+
+    public partial class Monitor
+    {
+    }
+
+    public enum ProtocolType
+    {
+        Can,
+        Lin,
+        FlexRay,
+        Eth,
+        Standard,
+        SomeIp,
+    }
+
     public partial class BNVSerialization
     {
     }
@@ -654,152 +803,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
     public partial class MonitoringViewSettings
     {
     }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager
-{
-    using torneTec.BusNavigator.Accessor;
-    using torneTec.BusNavigator.BusConfigurationManager.Interfaces;
-    using torneTec.BusNavigator.Internal;
-
-    /// <summary>
-    /// The host's bus configuration manager: keeps the configuration XML it was given (per load or
-    /// update call) and the state the adapter set, so a test can read them back.
-    /// </summary>
-    public partial class BusConfigurationManager : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration
-    {
-        public List<KeyValuePair<string, string>> ConfigurationCalls { get; } = new List<KeyValuePair<string, string>>();
-
-        public string Name { get; set; }
-
-        public object Parent { get; set; }
-
-        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitoringFilters Filters { get; set; }
-
-        public torneTec.BusNavigator.Data.Model.Features.Interfaces.ILoggings Loggings { get; set; }
-
-        public torneTec.BusNavigator.Data.Model.Features.Interfaces.IMonitors Monitors { get; set; }
-
-        public torneTec.BusNavigator.Data.Model.Configuration.Interfaces.IProcessors Processors { get; set; }
-
-        public bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
-
-        public bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build) { major = minor = patch = build = 0; return false; }
-
-        public IBusConfigurationEvents BusConfigurationEvents { get; private set; }
-
-        public IValueAccess ValueAccess { get; private set; }
-
-        public ILayoutGenerator LayoutGenerator { get; private set; }
-
-        public object Platform { get; set; }
-
-        public string PlatformName { get; set; }
-
-        public torneTec.BusNavigator.Business.Enums.SystemType SystemType { get; set; }
-
-        public bool IsOnline { get; set; }
-
-        /// <summary>The configuration XML currently loaded, null when none is open.</summary>
-        public string BaseConfiguration { get; private set; }
-
-        public bool HasSerialization { get; set; }
-
-        public BusConfigurationManagerObjectModelEvents ObjectModelEvents { get; } = new BusConfigurationManagerObjectModelEvents();
-
-        public void SetBusConfigurationEvents(IBusConfigurationEvents events) { this.BusConfigurationEvents = events; }
-
-        public void SetValueAccess(IValueAccess valueAccess) { this.ValueAccess = valueAccess; }
-
-        public void SetLayoutGenerator(ILayoutGenerator layoutGenerator) { this.LayoutGenerator = layoutGenerator; }
-
-        public void BackupSettings() { this.Record("BackupSettings", null); }
-
-        public void CloseUserObjects() { this.Record("CloseUserObjects", null); }
-
-        public void RestoreUserSettings() { this.Record("RestoreUserSettings", null); }
-
-        public void GoingOffline() { this.Record("GoingOffline", null); }
-
-        public void CheckForUserData() { this.Record("CheckForUserData", null); }
-
-        public bool SerializationExist() { return this.HasSerialization; }
-
-        public bool SaveBaseConfiguration() { this.Record("SaveBaseConfiguration", this.BaseConfiguration); return this.BaseConfiguration != null; }
-
-        public void CloseBaseConfiguration() { this.Record("CloseBaseConfiguration", this.BaseConfiguration); this.BaseConfiguration = null; }
-
-        public void SetPlatformDisplayName(string id, string oldDisplayName, string newDisplayName) { this.Record("SetPlatformDisplayName", id + "|" + oldDisplayName + "|" + newDisplayName); }
-
-        public bool LoadBaseConfiguration(string baseConfig, bool doNotValidatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("LoadBaseConfiguration", baseConfig); }
-
-        public bool LoadBaseDBCConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseDBCConfiguration", baseConfig); }
-
-        public bool LoadBaseLINConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseLINConfiguration", baseConfig); }
-
-        public bool LoadBaseEthernetConfiguration(string baseConfig, bool doNotValidatePlatform) { return this.Load("LoadBaseEthernetConfiguration", baseConfig); }
-
-        public bool LoadGenericBaseDBCConfiguration(string baseConfig) { return this.Load("LoadGenericBaseDBCConfiguration", baseConfig); }
-
-        public bool LoadGenericBaseLINConfiguration(string baseConfig) { return this.Load("LoadGenericBaseLINConfiguration", baseConfig); }
-
-        public bool LoadGenericBaseEthernetConfiguration(string baseConfig) { return this.Load("LoadGenericBaseEthernetConfiguration", baseConfig); }
-
-        public bool UpdateBaseConfiguration(string baseConfig, bool validatePlatform, IErrorMessageDisplayer errorMessageDisplayer) { return this.Load("UpdateBaseConfiguration", baseConfig); }
-
-        public bool UpdateBaseDBCConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseDBCConfiguration", baseConfig); }
-
-        public bool UpdateBaseLINConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseLINConfiguration", baseConfig); }
-
-        public bool UpdateBaseEthernetConfiguration(string baseConfig, bool validatePlatform) { return this.Load("UpdateBaseEthernetConfiguration", baseConfig); }
-
-        private bool Load(string call, string baseConfig)
-        {
-            this.Record(call, baseConfig);
-            if (string.IsNullOrEmpty(baseConfig))
-            {
-                return false;
-            }
-
-            this.BaseConfiguration = baseConfig;
-            return true;
-        }
-
-        private void Record(string call, string value)
-        {
-            this.ConfigurationCalls.Add(new KeyValuePair<string, string>(call, value));
-        }
-    }
-
-    /// <summary>The manager's object model events; the adapter raises them through the On... methods.</summary>
-    public partial class BusConfigurationManagerObjectModelEvents : IObjectModelEventSupport
-    {
-        public event ObjectModelEventHandler ObjectAdded;
-
-        public event ObjectModelEventHandler ObjectDeleted;
-
-        public event ObjectModelEventHandler ObjectStructureChanged;
-
-        public event ObjectModelEventHandler ObjectPropertyChanged;
-
-        public void OnObjectAdded(ObjectModelEventHandlerArgs args) { this.ObjectAdded?.Invoke(this, args); }
-
-        public void OnObjectDeleted(ObjectModelEventHandlerArgs args) { this.ObjectDeleted?.Invoke(this, args); }
-
-        public void OnObjectStructureChanged(ObjectModelEventHandlerArgs args) { this.ObjectStructureChanged?.Invoke(this, args); }
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces
-{
-    public partial interface IErrorMessageDisplayer
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
-{
-    using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 
     public partial class MonitoringViewDefaultSetting
     {
@@ -839,29 +842,5 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
                 });
             }
         }
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager
-{
-    /// <summary>
-    /// The manager is also the configuration's automation object (the adapter's internal
-    /// configuration registry hands it out as one). A manager the adapter creates is never a
-    /// PRODDSK configuration, so its automation system type is the default.
-    /// </summary>
-    public partial class BusConfigurationManager : torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration
-    {
-        torneTec.BusNavigator.Internal.SystemType torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration.SystemType => default;
-    }
-}
-
-namespace torneTec.BusNavigator.BusConfigurationManager
-{
-    /// <summary>The manager is the bus configuration object of the host's document model, whose events the adapter follows.</summary>
-    public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
-    {
-        public string SystemName { get; set; }
-
-        torneTec.BusNavigator.Accessor.IObjectModelEventSupport torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal.ObjectModelEvents => this.ObjectModelEvents;
     }
 }

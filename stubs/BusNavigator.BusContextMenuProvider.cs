@@ -36,10 +36,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             return baseMenu;
         }
     }
-}
 
-namespace torneTec.BusNavigator.BusContextMenuProvider
-{
     public partial class BusContextMenuProvider : torneTec.BusNavigator.Internal.IBnContextMenuProvider
     {
     }

@@ -48,115 +48,88 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes
     }
 }
 
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Accessor
 {
-}
+    public enum ClipboardType
+    {
+        Message,
+        Signal,
+        Gateway,
+        CommunicationMatrix,
+        Processor,
+    }
 
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions
-{
     /// <summary>
-    /// Conversions between the host's enums, which share member names (compared without case).
+    /// Path helpers over the bus navigator's node tree (IBnNode / IBnVersionedNode).
     /// </summary>
-    public static partial class EnumExtensions
+    public static partial class BnNodeExtensions
     {
-        public static T MapEnum<T>(this Enum value) where T : struct
+        /// <summary>The nodes from this node up to the root, this node first.</summary>
+        public static IEnumerable<IBnNode> GetReversePath(this IBnNode node)
         {
-            // A member the two enums spell differently (serialised Eth, model Ethernet) maps by its value.
-            return Enum.TryParse(value.ToString(), true, out T named) ? named : (T)Enum.ToObject(typeof(T), Convert.ToInt32(value));
-        }
-
-        public static global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType ToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType protocolType)
-        {
-            return protocolType.MapEnum<global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType>();
-        }
-
-        public static Data.BusType ConvertToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType protocolType)
-        {
-            return protocolType.MapEnum<Data.BusType>();
-        }
-
-        public static Data.BusType ConvertAutomationToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType)
-        {
-            return busType.MapEnum<Data.BusType>();
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
-{
-    /// <summary>
-    /// The monitor's column properties: the column ID is the value, its stored name the member name.
-    /// </summary>
-    public enum MonitorColumnProperty
-    {
-        Time = 1,
-        Identifier = 2,
-        Data = 3,
-        ChecksumModel = 4,
-    }
-
-    public static partial class PropertyHelper
-    {
-        public static bool TryGetEnumNameByPropertyId(Data.BusType busType, int propertyId, out string enumValueName)
-        {
-            enumValueName = Enum.IsDefined(typeof(MonitorColumnProperty), propertyId) ? ((MonitorColumnProperty)propertyId).ToString() : null;
-            return enumValueName != null;
-        }
-
-        public static bool TryGetPropertyIdByEnumValueName(Data.BusType busType, string enumValueName, out int propertyId)
-        {
-            var found = Enum.IsDefined(typeof(MonitorColumnProperty), enumValueName ?? string.Empty);
-            propertyId = found ? (int)Enum.Parse(typeof(MonitorColumnProperty), enumValueName) : 0;
-            return found;
-        }
-    }
-
-    public static partial class SerializationHelper
-    {
-        public static string GetXml<T>(T value)
-        {
-            using (var writer = new StringWriter())
+            for (IBnNode n = node; n != null; n = n.Parent)
             {
-                new XmlSerializer(typeof(T)).Serialize(writer, value);
-                return writer.ToString();
+                yield return n;
             }
         }
 
-        public static bool CreateTypeByXmlString<T>(string xml, out T value)
+        /// <summary>The nodes from the anchor (or the root when null) down to this node.</summary>
+        public static IEnumerable<IBnNode> GetPath(this IBnNode node, IBnNode anchor)
         {
-            try
+            List<IBnNode> path = new List<IBnNode>();
+            foreach (IBnNode n in node.GetReversePath())
             {
-                using (var reader = new StringReader(xml))
+                path.Add(n);
+                if (anchor != null && n.Equals(anchor))
                 {
-                    value = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
-                    return true;
+                    break;
                 }
             }
-            catch (InvalidOperationException)
-            {
-                value = default(T);
-                return false;
-            }
+            path.Reverse();
+            return path;
         }
-    }
-}
 
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    /// <summary>
-    /// What the layout generator reads when it names and sizes the layouts it generates.
-    /// </summary>
-    public partial interface ILayoutGenerationOptionsProvider
-    {
-        string RxLayoutNameMacro { get; }
+        /// <summary>The keys of GetPath(anchor) joined by the separator; the first segment names the anchor or root.</summary>
+        public static string GetKeyPathString(this IBnNode node, IBnNode anchor, string separator)
+        {
+            return string.Join(separator, node.GetPath(anchor).Select(n => n.Key));
+        }
 
-        bool EnableWidthAdjustment { get; }
+        /// <summary>
+        /// Descends one child per key, comparing the children's keys of the given version; a privileged
+        /// node whose parent is the current node is a candidate too. Null when a key matches nothing.
+        /// </summary>
+        public static IBnNode ChildForKeyPath(this IBnVersionedNode node, IEnumerable<string> keys, int version, IEnumerable<IBnNode> privileged)
+        {
+            IBnVersionedNode current = node;
+            foreach (string key in keys)
+            {
+                IBnVersionedNode next = current.GetChildren(version).FirstOrDefault(c => c.GetKey(version) == key);
+                if (next == null)
+                {
+                    next = privileged.OfType<IBnVersionedNode>().FirstOrDefault(p => current.Equals(((IBnNode)p).Parent) && p.GetKey(version) == key);
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
+            }
+            return current as IBnNode;
+        }
 
-        bool EnableHeightAdjustment { get; }
-
-        int MinimumInstrumentHeight { get; }
-
-        int MinimumInstrumentWidth { get; }
+        /// <summary>The bus type of the nearest hardware node (this node included), else Undefined.</summary>
+        public static BusType GetBusType(this IBnNode node)
+        {
+            foreach (IBnNode n in node.GetReversePath())
+            {
+                if (n.Object is IHardware hardware)
+                {
+                    return hardware.BusType;
+                }
+            }
+            return BusType.Undefined;
+        }
     }
 }
 
@@ -256,11 +229,158 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Ethernet
             }
         }
     }
+
+    [Flags]
+    public enum EthernetApiFrameType
+    {
+        None = 0,
+        UnSwitchedEthernet = 1,
+        SwitchedEthernet = 2,
+        UnSwitchedEthernetVlan = 4,
+    }
+
+    public partial interface IEthernetAdapterCapabilities
+    {
+        EthernetApiFrameType SupportedFrameTypes { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions
+{
+    using torneTec.BusNavigator.Data.Model.Bus.Enums;
+
+    /// <summary>
+    /// Conversions between the host's enums, which share member names (compared without case).
+    /// </summary>
+    public static partial class EnumExtensions
+    {
+        public static T MapEnum<T>(this Enum value) where T : struct
+        {
+            // A member the two enums spell differently (serialised Eth, model Ethernet) maps by its value.
+            return Enum.TryParse(value.ToString(), true, out T named) ? named : (T)Enum.ToObject(typeof(T), Convert.ToInt32(value));
+        }
+
+        public static global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType ToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType protocolType)
+        {
+            return protocolType.MapEnum<global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType>();
+        }
+
+        public static Data.BusType ConvertToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType protocolType)
+        {
+            return protocolType.MapEnum<Data.BusType>();
+        }
+
+        public static Data.BusType ConvertAutomationToBusType(this global::torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType)
+        {
+            return busType.MapEnum<Data.BusType>();
+        }
+    }
+
+    public static partial class BusTypeExtensions
+    {
+        /// <summary>Bus type of a monitoring protocol (PDU is the LIN protocol).</summary>
+        public static BusType ConvertToAutomationBusType(this ProtocolType protocolType)
+        {
+            switch (protocolType)
+            {
+                case ProtocolType.CAN:
+                case ProtocolType.K2DPackageCAN:
+                    return BusType.CAN;
+                case ProtocolType.ProtocolPackageFlexRay:
+                    return BusType.FlexRay;
+                case ProtocolType.PDU:
+                    return BusType.LIN;
+                case ProtocolType.Ethernet:
+                    return BusType.Ethernet;
+            }
+            throw new ArgumentOutOfRangeException(nameof(protocolType));
+        }
+
+        public static string GetDisplayString(this BusType busType)
+        {
+            return busType.ToString();
+        }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Flow
+{
+    public partial class MonitoringEvent
+    {
+    }
+
+    public partial class CANDatagram
+    {
+    }
+
+    public partial class LINDatagram
+    {
+    }
+
+    public partial class ETHDatagram
+    {
+    }
 }
 
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
 {
     using System.Xml.Serialization;
+
+    /// <summary>
+    /// The monitor's column properties: the column ID is the value, its stored name the member name.
+    /// </summary>
+    public enum MonitorColumnProperty
+    {
+        Time = 1,
+        Identifier = 2,
+        Data = 3,
+        ChecksumModel = 4,
+    }
+
+    public static partial class PropertyHelper
+    {
+        public static bool TryGetEnumNameByPropertyId(Data.BusType busType, int propertyId, out string enumValueName)
+        {
+            enumValueName = Enum.IsDefined(typeof(MonitorColumnProperty), propertyId) ? ((MonitorColumnProperty)propertyId).ToString() : null;
+            return enumValueName != null;
+        }
+
+        public static bool TryGetPropertyIdByEnumValueName(Data.BusType busType, string enumValueName, out int propertyId)
+        {
+            var found = Enum.IsDefined(typeof(MonitorColumnProperty), enumValueName ?? string.Empty);
+            propertyId = found ? (int)Enum.Parse(typeof(MonitorColumnProperty), enumValueName) : 0;
+            return found;
+        }
+    }
+
+    public static partial class SerializationHelper
+    {
+        public static string GetXml<T>(T value)
+        {
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, value);
+                return writer.ToString();
+            }
+        }
+
+        public static bool CreateTypeByXmlString<T>(string xml, out T value)
+        {
+            try
+            {
+                using (var reader = new StringReader(xml))
+                {
+                    value = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+                    return true;
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                value = default(T);
+                return false;
+            }
+        }
+    }
 
     public partial class XMLSerializerCache
     {
@@ -281,10 +401,53 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
             }
         }
     }
+
+    /// <summary>One XmlSerializer per type, made on first request.</summary>
+    public partial class XMLSerializerCache
+    {
+
+    }
+
+    /// <summary>
+    /// One XmlSerializer per type, made on first request.
+    /// </summary>
+    public partial class XMLSerializerCache
+    {
+
+    }
+
+    public static partial class PropertyHelper
+    {
+        /// <summary>The column names a monitor of the bus type can show.</summary>
+        public static System.Collections.Generic.IEnumerable<string> GetValidPropertyNamesForBusType(Data.BusType busType)
+        {
+            return Enum.GetNames(typeof(MonitorColumnProperty));
+        }
+    }
 }
 
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
 {
+    using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
+
+    /// <summary>
+    /// What the layout generator reads when it names and sizes the layouts it generates.
+    /// </summary>
+    public partial interface ILayoutGenerationOptionsProvider
+    {
+        string RxLayoutNameMacro { get; }
+
+        bool EnableWidthAdjustment { get; }
+
+        bool EnableHeightAdjustment { get; }
+
+        int MinimumInstrumentHeight { get; }
+
+        int MinimumInstrumentWidth { get; }
+    }
+
     public delegate void TimeCursorStateChangedEventHandler(object sender, bool enabled);
 
     public partial interface IApplicationAccessProvider
@@ -343,6 +506,110 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
         torneTec.BusNavigator.Internal.MonitoringViewSettings.VisualType IdFormat { get; set; }
 
         System.Drawing.Color RowColorAlternate { get; }
+    }
+
+    public partial interface IExperimentalMessagesService
+    {
+        bool WriteValueToVariable(object valueToWrite, string trcPath);
+
+        bool ReadValueFromVariable(string trcPath, out object readValue);
+    }
+
+    public partial interface IBusNavigatorFeatureAvailability
+    {
+        bool CheckFeaturePlatformLayout(object platformObject, torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType);
+    }
+
+    public partial interface IOperationRequestService
+    {
+        bool RequestOperation(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject obj, torneTec.BusNavigator.Data.Model.UserObjects.Feature feature,
+            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType, torneTec.BusNavigator.Data.Model.UserObjects.UserObjectOperation userObjectOperation,
+            bool suppressErrors = false);
+    }
+
+    public partial interface IVisualizationInfoService
+    {
+    }
+
+    public enum UserObject
+    {
+        Monitor,
+        Logger,
+        Replay,
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService
+{
+    using torneTec.BusNavigator.Services.ConfigurationService;
+
+    /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
+    public partial interface IConfigurationService
+    {
+        event ConfigurationEventHandler ConfigurationAdded;
+
+        event ConfigurationEventHandler ConfigurationRemoved;
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
+{
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+    using torneTec.BusNavigator.Internal;
+
+    public partial interface IMonitorAccessService
+    {
+        bool MonitorAdded(IMonitor monitor);
+
+        bool MonitorRemoved(IMonitor monitor);
+    }
+
+    public partial interface ILoggerAccessService
+    {
+        bool LoggerAdded(ILogging logging);
+
+        bool LoggerRemoved(ILogging logging);
+    }
+
+    public partial interface IReplayAccessService
+    {
+        bool ReplayAdded(IReplay replay);
+
+        bool ReplayRemoved(IReplay replay);
+    }
+
+    public partial interface ITimeSynchronizationProvider
+    {
+        void AdviseTimeSynchronization(IMonitoringConfigurationProvider monitoringConfigurationProvider);
+
+        void UnadviseTimeSynchronization(IMonitoringConfigurationProvider monitoringConfigurationProvider);
+
+        bool EnableTimeSyncMonitoring { get; set; }
+    }
+
+    public partial interface ILoggerMonitorReplayService
+    {
+        IMonitorAccessService MonitorAccessService { get; }
+
+        ILoggerAccessService LoggerAccessService { get; }
+
+        IReplayAccessService ReplayAccessService { get; }
+
+        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
+
+        void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
+
+        void UserObjectRemoved(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
+    }
+
+    public partial interface IMonitorAccessService
+    {
+        void SaveWindowPositions();
+    }
+
+    public partial interface IMonitorAccessService
+    {
+        bool CloseMonitor(string deviceName, System.IntPtr handle);
     }
 }
 
@@ -535,326 +802,5 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoSer
         public string IpVersion { get; set; }
 
         public string Port { get; set; }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
-{
-    /// <summary>One XmlSerializer per type, made on first request.</summary>
-    public partial class XMLSerializerCache
-    {
-
-
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    public partial interface IExperimentalMessagesService
-    {
-        bool WriteValueToVariable(object valueToWrite, string trcPath);
-
-        bool ReadValueFromVariable(string trcPath, out object readValue);
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    public partial interface IBusNavigatorFeatureAvailability
-    {
-        bool CheckFeaturePlatformLayout(object platformObject, torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType);
-    }
-
-    public partial interface IOperationRequestService
-    {
-        bool RequestOperation(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject obj, torneTec.BusNavigator.Data.Model.UserObjects.Feature feature,
-            torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType, torneTec.BusNavigator.Data.Model.UserObjects.UserObjectOperation userObjectOperation,
-            bool suppressErrors = false);
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Accessor
-{
-    public enum ClipboardType
-    {
-        Message,
-        Signal,
-        Gateway,
-        CommunicationMatrix,
-        Processor,
-    }
-
-    /// <summary>
-    /// Path helpers over the bus navigator's node tree (IBnNode / IBnVersionedNode).
-    /// </summary>
-    public static partial class BnNodeExtensions
-    {
-        /// <summary>The nodes from this node up to the root, this node first.</summary>
-        public static IEnumerable<IBnNode> GetReversePath(this IBnNode node)
-        {
-            for (IBnNode n = node; n != null; n = n.Parent)
-            {
-                yield return n;
-            }
-        }
-
-        /// <summary>The nodes from the anchor (or the root when null) down to this node.</summary>
-        public static IEnumerable<IBnNode> GetPath(this IBnNode node, IBnNode anchor)
-        {
-            List<IBnNode> path = new List<IBnNode>();
-            foreach (IBnNode n in node.GetReversePath())
-            {
-                path.Add(n);
-                if (anchor != null && n.Equals(anchor))
-                {
-                    break;
-                }
-            }
-            path.Reverse();
-            return path;
-        }
-
-        /// <summary>The keys of GetPath(anchor) joined by the separator; the first segment names the anchor or root.</summary>
-        public static string GetKeyPathString(this IBnNode node, IBnNode anchor, string separator)
-        {
-            return string.Join(separator, node.GetPath(anchor).Select(n => n.Key));
-        }
-
-        /// <summary>
-        /// Descends one child per key, comparing the children's keys of the given version; a privileged
-        /// node whose parent is the current node is a candidate too. Null when a key matches nothing.
-        /// </summary>
-        public static IBnNode ChildForKeyPath(this IBnVersionedNode node, IEnumerable<string> keys, int version, IEnumerable<IBnNode> privileged)
-        {
-            IBnVersionedNode current = node;
-            foreach (string key in keys)
-            {
-                IBnVersionedNode next = current.GetChildren(version).FirstOrDefault(c => c.GetKey(version) == key);
-                if (next == null)
-                {
-                    next = privileged.OfType<IBnVersionedNode>().FirstOrDefault(p => current.Equals(((IBnNode)p).Parent) && p.GetKey(version) == key);
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current as IBnNode;
-        }
-
-        /// <summary>The bus type of the nearest hardware node (this node included), else Undefined.</summary>
-        public static BusType GetBusType(this IBnNode node)
-        {
-            foreach (IBnNode n in node.GetReversePath())
-            {
-                if (n.Object is IHardware hardware)
-                {
-                    return hardware.BusType;
-                }
-            }
-            return BusType.Undefined;
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    public partial interface IVisualizationInfoService
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
-{
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Ethernet
-{
-    [Flags]
-    public enum EthernetApiFrameType
-    {
-        None = 0,
-        UnSwitchedEthernet = 1,
-        SwitchedEthernet = 2,
-        UnSwitchedEthernetVlan = 4,
-    }
-
-    public partial interface IEthernetAdapterCapabilities
-    {
-        EthernetApiFrameType SupportedFrameTypes { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Extensions
-{
-    using torneTec.BusNavigator.Data.Model.Bus.Enums;
-
-    public static partial class BusTypeExtensions
-    {
-        /// <summary>Bus type of a monitoring protocol (PDU is the LIN protocol).</summary>
-        public static BusType ConvertToAutomationBusType(this ProtocolType protocolType)
-        {
-            switch (protocolType)
-            {
-                case ProtocolType.CAN:
-                case ProtocolType.K2DPackageCAN:
-                    return BusType.CAN;
-                case ProtocolType.ProtocolPackageFlexRay:
-                    return BusType.FlexRay;
-                case ProtocolType.PDU:
-                    return BusType.LIN;
-                case ProtocolType.Ethernet:
-                    return BusType.Ethernet;
-            }
-            throw new ArgumentOutOfRangeException(nameof(protocolType));
-        }
-
-        public static string GetDisplayString(this BusType busType)
-        {
-            return busType.ToString();
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Flow
-{
-    public partial class MonitoringEvent
-    {
-    }
-
-    public partial class CANDatagram
-    {
-    }
-
-    public partial class LINDatagram
-    {
-    }
-
-    public partial class ETHDatagram
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
-{
-    using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
-
-    public enum UserObject
-    {
-        Monitor,
-        Logger,
-        Replay,
-    }
-
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
-{
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-    using torneTec.BusNavigator.Internal;
-
-    public partial interface IMonitorAccessService
-    {
-        bool MonitorAdded(IMonitor monitor);
-
-        bool MonitorRemoved(IMonitor monitor);
-    }
-
-    public partial interface ILoggerAccessService
-    {
-        bool LoggerAdded(ILogging logging);
-
-        bool LoggerRemoved(ILogging logging);
-    }
-
-    public partial interface IReplayAccessService
-    {
-        bool ReplayAdded(IReplay replay);
-
-        bool ReplayRemoved(IReplay replay);
-    }
-
-    public partial interface ITimeSynchronizationProvider
-    {
-        void AdviseTimeSynchronization(IMonitoringConfigurationProvider monitoringConfigurationProvider);
-
-        void UnadviseTimeSynchronization(IMonitoringConfigurationProvider monitoringConfigurationProvider);
-
-        bool EnableTimeSyncMonitoring { get; set; }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
-{
-    /// <summary>
-    /// One XmlSerializer per type, made on first request.
-    /// </summary>
-    public partial class XMLSerializerCache
-    {
-
-
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
-{
-    public partial interface ILoggerMonitorReplayService
-    {
-        IMonitorAccessService MonitorAccessService { get; }
-
-        ILoggerAccessService LoggerAccessService { get; }
-
-        IReplayAccessService ReplayAccessService { get; }
-
-        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
-
-        void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
-
-        void UserObjectRemoved(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
-    }
-
-    public partial interface IMonitorAccessService
-    {
-        void SaveWindowPositions();
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Data
-{
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationService
-{
-    using torneTec.BusNavigator.Services.ConfigurationService;
-
-    /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
-    public partial interface IConfigurationService
-    {
-        event ConfigurationEventHandler ConfigurationAdded;
-
-        event ConfigurationEventHandler ConfigurationRemoved;
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
-{
-    public static partial class PropertyHelper
-    {
-        /// <summary>The column names a monitor of the bus type can show.</summary>
-        public static System.Collections.Generic.IEnumerable<string> GetValidPropertyNamesForBusType(Data.BusType busType)
-        {
-            return Enum.GetNames(typeof(MonitorColumnProperty));
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
-{
-    public partial interface IMonitorAccessService
-    {
-        bool CloseMonitor(string deviceName, System.IntPtr handle);
     }
 }

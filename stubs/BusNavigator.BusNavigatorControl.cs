@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorControl: the navigator tree control the adapter's control classes wrap.
-using System;
 using System.Collections.Generic;
+using System;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.Internal;
 

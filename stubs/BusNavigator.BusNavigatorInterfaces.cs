@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorInterfaces: the automation option objects.
+
 namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal
 {
     using torneTec.BusNavigator.Internal.Options;

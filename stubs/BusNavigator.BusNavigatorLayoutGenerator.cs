@@ -8,10 +8,7 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
     public partial interface ILayoutMacroProvider
     {
     }
-}
 
-namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
-{
     /// <summary>
     /// Records the objects whose generated layouts the adapter asked to locate.
     /// </summary>
@@ -40,10 +37,7 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
             LocateRequests.Add(item);
         }
     }
-}
 
-namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
-{
     /// <summary>
     /// The host's layout generator: records each layout and locate request; a generated layout is the request itself.
     /// </summary>

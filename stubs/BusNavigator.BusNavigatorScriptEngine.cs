@@ -1,18 +1,16 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorScriptEngine: the replay script engine.
+
 namespace torneTec.BusNavigator.BusNavigatorScriptEngine.Interfaces
 {
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
+
     public partial interface IBusNavigatorScriptEngineSettings
     {
         string BoardName { get; }
 
         double SamplingRate { get; }
     }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorScriptEngine.Interfaces
-{
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
 
     public partial interface IBusNavigatorScriptEngine
     {

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorVirtualTreeListView: the monitor's tree list view enums.
+
 namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView
 {
     public partial class VirtualTreeListView

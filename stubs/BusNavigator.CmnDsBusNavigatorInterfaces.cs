@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.BusNavigator.CmnDsBusNavigatorInterfaces.
+
 namespace torneTec.BusNavigator.CmnDsBusNavigatorInterfaces
 {
     public enum UpdateReason

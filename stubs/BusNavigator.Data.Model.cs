@@ -13,6 +13,8 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.DataFlow.Data.CAN;
+using torneTec.BusNavigator.DataFlow.Data;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.Common.VariableAccessLib;
@@ -23,38 +25,56 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
     {
         string UniqueObjectIdentifier { get; set; }
     }
-}
 
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IBusConfigurations
+    public partial interface IBnObject
     {
-        event torneTec.BusNavigator.Services.ConfigurationService.ConfigurationEventHandler ConfigurationAdded;
-
-        event torneTec.BusNavigator.Services.ConfigurationService.ConfigurationEventHandler ConfigurationRemoved;
-
-        void Add(Features.Interfaces.IBusConfiguration configuration);
-
-        void Remove(Features.Interfaces.IBusConfiguration configuration);
-
-        Features.Interfaces.IBusConfiguration Item(int index);
-
-        int Count { get; }
+        object Parent { get; }
     }
 
-    public partial interface IBusNavigator
+    public partial interface IBnObject
     {
-        IBusConfigurations Configurations { get; }
+    }
+
+    public partial interface IBnObject
+    {
+    }
+
+    public partial interface IBnObject
+    {
+    }
+
+    public partial interface IBnNamedObject
+    {
+        string Name { get; }
+    }
+
+    public partial interface IBnUniqueIdentifier
+    {
+    }
+
+    public partial interface IBusConfigurationBase
+    {
+        string ID { get; }
+    }
+
+    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
+    public partial interface IBnObject
+    {
+    }
+
+    public partial interface IBnObject
+    {
+    }
+
+    public partial interface IBusConfigurationBase
+    {
+        bool Modified { get; set; }
     }
 }
 
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
+namespace torneTec.BusNavigator.Data.Model.Bus
 {
-    public partial interface IBusConfiguration
+    public partial class AliasEthernetMessage
     {
     }
 }
@@ -74,137 +94,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         Transmit = Tx,
         Unknown = None,
     }
-}
 
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IProcessor
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBnObject
-    {
-        object Parent { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
-{
-    public partial interface IBmPhysicalSignal : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet
-{
-    public partial interface IEthernetMessage : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
-    {
-        string UniquePath { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IProcessor : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
-    {
-        string PlatformName { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Extensions
-{
-    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
-
-    public static partial class BnObjectExtensions
-    {
-        /// <summary>
-        /// The nearest object of type T, starting with the object itself and walking up its parents.
-        /// </summary>
-        public static T GetParent<T>(this IBnObject bnObject) where T : class
-        {
-            for (IBnObject current = bnObject; current != null; current = current.Parent as IBnObject)
-            {
-                if (current is T found)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
-    using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
-
-    public partial interface IBusConfiguration : IBnObject
-    {
-        torneTec.BusNavigator.Business.Enums.SystemType SystemType { get; }
-
-        object Platform { get; }
-
-        IProcessors Processors { get; }
-
-        bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build);
-
-        bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build);
-    }
-
-    public partial interface IVariable
-    {
-        string TrcPath { get; }
-
-        string DeviceName { get; }
-
-        string UniqueVariableName { get; }
-
-        string RasterName { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBnObject
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
-}
-
-namespace torneTec.BusNavigator.Data.Model.Extensions
-{
-    public static partial class BnObjectExtensions
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    public partial interface IBusConfiguration
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBnObject
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
     public enum ProtocolType
     {
         Can,
@@ -224,147 +114,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
         CAN = Can,
         ETHERNET = Ethernet,
     }
-}
 
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
-{
-    public partial interface IBmIdentifier
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IHardware
-    {
-        BusType BusType { get; }
-
-        IBlocksetVersion BlocksetVersion { get; }
-    }
-
-    public partial interface IBlocksetVersion
-    {
-        int MajorVersion { get; }
-
-        int MinorVersion { get; }
-
-        int SubMinorVersion { get; }
-    }
-
-    public partial interface IProcessor
-    {
-        IHardwares Hardwares { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Extensions
-{
-    public static partial class BnObjectExtensions
-    {
-
-        public static bool IsBelowBusManagerController(this IBnObject obj)
-        {
-            return obj.GetParent<IBmIdentifier>() != null;
-        }
-
-        public static bool IsBelowFilterOfBusManagerController(this IBnObject obj)
-        {
-            return obj.GetParent<IMonitoringFilter>() is IBnObject filter && filter.IsBelowBusManagerController();
-        }
-
-        /// <summary>
-        /// The bus type of the hardware the object is or sits below.
-        /// </summary>
-        public static BusType GetBusType(this IBnObject obj)
-        {
-            return (obj as IHardware ?? obj.GetParent<IHardware>())?.BusType ?? default(BusType);
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    public partial interface IBusConfiguration
-    {
-
-    }
-
-    public partial interface ILoggerSupport
-    {
-    }
-
-    public partial interface IMonitoringFilterSupport
-    {
-    }
-
-    public partial interface IMonitorSupport
-    {
-    }
-
-    public partial interface IReplaySupport
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.UserObjects
-{
-    public enum Feature
-    {
-        Monitoring,
-        Logging,
-        Replay,
-        Filter,
-        Layout,
-    }
-
-    public enum UserObjectOperation
-    {
-        Add,
-        Edit,
-        Delete,
-        Start,
-        Monitor,
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    public partial interface IMonitoringFilter
-    {
-        ProtocolType ProtocolType { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnNamedObject
-    {
-        string Name { get; }
-    }
-
-    public partial interface IBnUniqueIdentifier
-    {
-    }
-
-    public partial interface IBusConfigurationBase
-    {
-        string ID { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus
-{
-    public partial class AliasEthernetMessage
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
     [Flags]
     public enum MessageType
     {
@@ -410,6 +160,38 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Enums
     {
         Client,
         Server,
+    }
+
+    public enum MessageFormat
+    {
+        DontCare,
+        Unknown,
+        CAN_Standard,
+        CAN_Extended,
+        CAN_Standard_FD,
+        CAN_Standard_FD_BRS,
+        CAN_Extended_FD,
+        CAN_Extended_FD_BRS,
+        CAN11,
+        CAN29,
+        CanFd11,
+        CanFd29,
+        CanXlFd,
+        CanXlFd_2,
+    }
+
+    public enum BusType
+    {
+        Undefined,
+        Can,
+        CanFd,
+        FlexRay,
+        Lin,
+        Ethernet,
+        EthernetSomeIp,
+        CAN = Can,
+        LIN = Lin,
+        Eth = Ethernet,
     }
 }
 
@@ -542,10 +324,54 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
     {
         IVariable Constant { get; }
     }
+
+    public partial interface IController : IBnObject
+    {
+        BusType BusType { get; }
+    }
+
+    public partial interface IController : IBnObject
+    {
+    }
+
+    public partial interface IGatewayController
+    {
+        IController Controller { get; }
+    }
+
+    public partial interface IGateway : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBaseGateway
+    {
+        bool Enable { get; }
+
+        IGatewayController GatewayController1 { get; }
+
+        IGatewayController GatewayController2 { get; }
+    }
+
+    public partial interface IMessage
+    {
+
+    }
+
+    public partial interface IMessages : IEnumerable<IMessage>
+    {
+    }
+
+    public partial interface ICommunicationMatrix
+    {
+    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
 {
+    public partial interface IBmPhysicalSignal : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
+    {
+    }
+
+    public partial interface IBmIdentifier
+    {
+    }
+
     public partial interface IBmIdentifier
     {
         string BmIdentifier { get; }
@@ -616,6 +442,39 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     public partial interface IBmFrameGatewayFilter : IBnObject, IBnNamedObject, IBmIdentifier
     {
     }
+
+    /// <summary>Marks a controller that belongs to a bus manager.</summary>
+    public partial interface IBmIdentifier
+    {
+    }
+
+    public partial interface IBmMessage
+    {
+    }
+
+    public partial interface IBmCommunicationMatrix
+    {
+    }
+
+    public partial interface IBmFrameGateway
+    {
+    }
+
+    public partial interface IBmFrameGatewayFilter
+    {
+    }
+
+    public partial interface IBmNetworkNode
+    {
+    }
+
+    public partial interface IBmPhysicalSignal
+    {
+    }
+
+    public partial interface IBmSignalGroup
+    {
+    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
@@ -679,6 +538,26 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
     {
         GlobalTimeDomainRole Role { get; }
     }
+
+    public partial interface IBmEthernetService
+    {
+    }
+
+    public partial interface IBmEthernetEvent
+    {
+    }
+
+    public partial interface IBmEthernetMethod
+    {
+    }
+
+    public partial interface IBmEthernetParameter
+    {
+    }
+
+    public partial interface IBmEthernetGlobalTimeDomain
+    {
+    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can
@@ -695,6 +574,11 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet
 {
+    public partial interface IEthernetMessage : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
+    {
+        string UniquePath { get; }
+    }
+
     public partial interface IEthernetNetworkNode : IBnObject, IBnNamedObject
     {
         IChannels Channels { get; }
@@ -799,18 +683,75 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin
     {
         LinFrameType FrameType { get; }
     }
+
+    public enum LinFrameType
+    {
+        Unconditional,
+        EventTriggered,
+        Sporadic,
+        Diagnostic,
+        Master,
+    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 {
+    public partial interface IBusConfigurations
+    {
+        event torneTec.BusNavigator.Services.ConfigurationService.ConfigurationEventHandler ConfigurationAdded;
+
+        event torneTec.BusNavigator.Services.ConfigurationService.ConfigurationEventHandler ConfigurationRemoved;
+
+        void Add(Features.Interfaces.IBusConfiguration configuration);
+
+        void Remove(Features.Interfaces.IBusConfiguration configuration);
+
+        Features.Interfaces.IBusConfiguration Item(int index);
+
+        int Count { get; }
+    }
+
+    public partial interface IBusNavigator
+    {
+        IBusConfigurations Configurations { get; }
+    }
+
+    public partial interface IProcessor
+    {
+    }
+
+    public partial interface IProcessor : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
+    {
+        string PlatformName { get; }
+    }
+
+    public partial interface IHardware
+    {
+        BusType BusType { get; }
+
+        IBlocksetVersion BlocksetVersion { get; }
+    }
+
+    public partial interface IBlocksetVersion
+    {
+        int MajorVersion { get; }
+
+        int MinorVersion { get; }
+
+        int SubMinorVersion { get; }
+    }
+
+    public partial interface IProcessor
+    {
+        IHardwares Hardwares { get; }
+    }
+
     public partial interface IBusNavigator : IBnObject, IBnNamedObject
     {
     }
 
     public partial interface IBusConfigurations : System.Collections.IEnumerable
     {
-
-
 
     }
 
@@ -841,10 +782,99 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
     public partial interface IHardwares : IBnObject, IEnumerable<IHardware>
     {
     }
+
+    public partial interface IProcessor : IBnObject
+    {
+        string PlatformDisplayName { get; }
+
+    }
+
+    public partial interface IProcessor
+    {
+    }
+
+    public partial interface IHardware
+    {
+    }
+
+    public partial interface IProcessor
+    {
+        int ServiceId { get; }
+    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Extensions
 {
+    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+
+    public static partial class BnObjectExtensions
+    {
+        /// <summary>
+        /// The nearest object of type T, starting with the object itself and walking up its parents.
+        /// </summary>
+        public static T GetParent<T>(this IBnObject bnObject) where T : class
+        {
+            for (IBnObject current = bnObject; current != null; current = current.Parent as IBnObject)
+            {
+                if (current is T found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+
+    public static partial class BnObjectExtensions
+    {
+    }
+
+    public static partial class BnObjectExtensions
+    {
+
+        public static bool IsBelowBusManagerController(this IBnObject obj)
+        {
+            return obj.GetParent<IBmIdentifier>() != null;
+        }
+
+        public static bool IsBelowFilterOfBusManagerController(this IBnObject obj)
+        {
+            return obj.GetParent<IMonitoringFilter>() is IBnObject filter && filter.IsBelowBusManagerController();
+        }
+
+        /// <summary>
+        /// The bus type of the hardware the object is or sits below.
+        /// </summary>
+        public static BusType GetBusType(this IBnObject obj)
+        {
+            return (obj as IHardware ?? obj.GetParent<IHardware>())?.BusType ?? default(BusType);
+        }
+    }
+
+    public static partial class BnObjectExtensions
+    {
+    }
+
+    public static partial class BnObjectExtensions
+    {
+
+        public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
+        {
+            return bnObject.GetParent<T>();
+        }
+
+        /// <summary>True when a parent controller runs CAN FD.</summary>
+        public static bool IsBelowCanFdController(this IBnObject bnObject)
+        {
+            return bnObject.GetParent<IController>()?.BusType == BusType.CanFd;
+        }
+
+        public static IBnObject GetBusObject(this IMonitoringConfigurationProvider provider)
+        {
+            return provider as IBnObject;
+        }
+    }
+
     public static partial class BnObjectExtensions
     {
     }
@@ -852,6 +882,69 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 
 namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
 {
+    using torneTec.BusNavigator.Data.Model.Base.Interfaces;
+    using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+
+    public partial interface IBusConfiguration
+    {
+    }
+
+    public partial interface IBusConfiguration : IBnObject
+    {
+        torneTec.BusNavigator.Business.Enums.SystemType SystemType { get; }
+
+        object Platform { get; }
+
+        IProcessors Processors { get; }
+
+        bool GetRTICANMMVersion(out int major, out int minor, out int patch, out int build);
+
+        bool GetRTILINMMVersion(out int major, out int minor, out int patch, out int build);
+    }
+
+    public partial interface IVariable
+    {
+        string TrcPath { get; }
+
+        string DeviceName { get; }
+
+        string UniqueVariableName { get; }
+
+        string RasterName { get; }
+    }
+
+    public partial interface IBusConfiguration
+    {
+    }
+
+    public partial interface IBusConfiguration
+    {
+
+    }
+
+    public partial interface ILoggerSupport
+    {
+    }
+
+    public partial interface IMonitoringFilterSupport
+    {
+    }
+
+    public partial interface IMonitorSupport
+    {
+    }
+
+    public partial interface IReplaySupport
+    {
+    }
+
+    public partial interface IMonitoringFilter
+    {
+        ProtocolType ProtocolType { get; }
+    }
+
     public partial interface IBusConfiguration : IBnObject, IBnNamedObject
     {
         IMonitoringFilters Filters { get; }
@@ -898,108 +991,81 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     public partial interface IBaseGateways : IBnObject, IEnumerable<IBaseGateway>
     {
     }
-}
 
-namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
-{
-    public partial interface IGateways : IBaseGateways
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
-    public partial interface IBnObject
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
-    public enum MessageFormat
-    {
-        DontCare,
-        Unknown,
-        CAN_Standard,
-        CAN_Extended,
-        CAN_Standard_FD,
-        CAN_Standard_FD_BRS,
-        CAN_Extended_FD,
-        CAN_Extended_FD_BRS,
-        CAN11,
-        CAN29,
-        CanFd11,
-        CanFd29,
-        CanXlFd,
-        CanXlFd_2,
-    }
-
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
-{
-    public partial interface IController : IBnObject
-    {
-        BusType BusType { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
-{
-    /// <summary>Marks a controller that belongs to a bus manager.</summary>
-    public partial interface IBmIdentifier
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IProcessor : IBnObject
-    {
-        string PlatformDisplayName { get; }
-
-    }
-
-}
-
-namespace torneTec.BusNavigator.Data.Model.Extensions
-{
-    public static partial class BnObjectExtensions
-    {
-
-        public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
-        {
-            return bnObject.GetParent<T>();
-        }
-
-        /// <summary>True when a parent controller runs CAN FD.</summary>
-        public static bool IsBelowCanFdController(this IBnObject bnObject)
-        {
-            return bnObject.GetParent<IController>()?.BusType == BusType.CanFd;
-        }
-
-        public static IBnObject GetBusObject(this IMonitoringConfigurationProvider provider)
-        {
-            return provider as IBnObject;
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
     public partial interface IBusConfiguration : IBnObject
     {
         string PlatformName { get; }
 
+    }
 
+    public partial interface IBusConfiguration
+    {
 
+    }
 
+    public partial interface IHostMonitoringOptions
+    {
+        Dictionary<string, string> NameResolutionMap { get; }
+
+        long RingBufferSize { get; }
+
+        RingBufferMode RingBufferMode { get; }
+
+        bool UseJ1939PGNResolving { get; }
+
+        int UpdateRate { get; }
+    }
+
+    public partial interface IMonitorSupport
+    {
+        IMonitors Monitors { get; }
+    }
+
+    public partial interface IMonitors
+    {
+        bool Remove(IMonitor monitor);
+    }
+
+    public partial interface IEthernetFilterCondition
+    {
+        string Expression { get; }
+    }
+
+    public partial interface IMonitoringFilter
+    {
+        IEnumerable<IEthernetFilterCondition> EthernetFilterConditions { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.Data.Model.UserObjects
+{
+    public enum Feature
+    {
+        Monitoring,
+        Logging,
+        Replay,
+        Filter,
+        Layout,
+    }
+
+    public enum UserObjectOperation
+    {
+        Add,
+        Edit,
+        Delete,
+        Start,
+        Monitor,
     }
 }
 
 namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
 {
+    using System.Collections.Generic;
+
+    public partial interface IGateways : IBaseGateways
+    {
+    }
+
     public partial interface IUserObject : IBnObject
     {
         ProtocolType ProtocolType { get; }
@@ -1042,164 +1108,6 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
 
         bool IsReplayRunning { get; }
     }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.Lin
-{
-    public enum LinFrameType
-    {
-        Unconditional,
-        EventTriggered,
-        Sporadic,
-        Diagnostic,
-        Master,
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBnObject
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Enums
-{
-    public enum BusType
-    {
-        Undefined,
-        Can,
-        CanFd,
-        FlexRay,
-        Lin,
-        Ethernet,
-        EthernetSomeIp,
-        CAN = Can,
-        LIN = Lin,
-        Eth = Ethernet,
-    }
-
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
-{
-    public partial interface IController : IBnObject
-    {
-    }
-
-    public partial interface IGatewayController
-    {
-        IController Controller { get; }
-    }
-
-    public partial interface IGateway : torneTec.BusNavigator.Data.Model.Features.Interfaces.IBaseGateway
-    {
-        bool Enable { get; }
-
-        IGatewayController GatewayController1 { get; }
-
-        IGatewayController GatewayController2 { get; }
-    }
-
-    public partial interface IMessage
-    {
-
-
-    }
-
-    public partial interface IMessages : IEnumerable<IMessage>
-    {
-    }
-
-    public partial interface ICommunicationMatrix
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
-{
-    public partial interface IBmMessage
-    {
-    }
-
-    public partial interface IBmCommunicationMatrix
-    {
-    }
-
-    public partial interface IBmFrameGateway
-    {
-    }
-
-    public partial interface IBmFrameGatewayFilter
-    {
-    }
-
-    public partial interface IBmNetworkNode
-    {
-    }
-
-    public partial interface IBmPhysicalSignal
-    {
-    }
-
-    public partial interface IBmSignalGroup
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
-{
-    public partial interface IBmEthernetService
-    {
-    }
-
-    public partial interface IBmEthernetEvent
-    {
-    }
-
-    public partial interface IBmEthernetMethod
-    {
-    }
-
-    public partial interface IBmEthernetParameter
-    {
-    }
-
-    public partial interface IBmEthernetGlobalTimeDomain
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IProcessor
-    {
-    }
-
-    public partial interface IHardware
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    public partial interface IBusConfiguration
-    {
-
-    }
-
-}
-
-namespace torneTec.BusNavigator.Data.Model.Extensions
-{
-    public static partial class BnObjectExtensions
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
-{
-    using System.Collections.Generic;
 
     public enum RingBufferMode
     {
@@ -1215,51 +1123,5 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
     public partial interface IMonitor
     {
         IMonitorSetting MonitorSetting { get; set; }
-    }
-
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    using System.Collections.Generic;
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-
-    public partial interface IHostMonitoringOptions
-    {
-        Dictionary<string, string> NameResolutionMap { get; }
-
-        long RingBufferSize { get; }
-
-        RingBufferMode RingBufferMode { get; }
-
-        bool UseJ1939PGNResolving { get; }
-
-        int UpdateRate { get; }
-    }
-
-    public partial interface IMonitorSupport
-    {
-        IMonitors Monitors { get; }
-    }
-
-    public partial interface IMonitors
-    {
-        bool Remove(IMonitor monitor);
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
-{
-    public partial interface IBusConfigurationBase
-    {
-        bool Modified { get; set; }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
-{
-    public partial interface IProcessor
-    {
-        int ServiceId { get; }
     }
 }

@@ -1,10 +1,13 @@
 // Stand-in for the host application's library torneTec.BusNavigator.DataFlow: frames, filters, sinks and time-stamp conversion of the data acquisition.
 using System;
-using torneTec.BusNavigator.DataFlow.Data;
 using torneTec.BusNavigator.DataFlow.Data.CAN;
+using torneTec.BusNavigator.DataFlow.Data;
 
 namespace torneTec.BusNavigator.DataFlow
 {
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.DataFlow.PlatformManagement;
+
     /// <summary>The frame filter the adapter hands to the data acquisition.</summary>
     public partial interface IFilterRules
     {
@@ -18,6 +21,71 @@ namespace torneTec.BusNavigator.DataFlow
     /// <summary>A monitor or logger client of the data acquisition.</summary>
     public partial interface IMonitoringClient
     {
+    }
+
+    /// <summary>A raw performance counter value.</summary>
+    public partial struct IntegerTimeStamp
+    {
+        public IntegerTimeStamp(long value) { this.Value = value; }
+
+        public long Value { get; }
+
+        public static explicit operator long(IntegerTimeStamp timeStamp) { return timeStamp.Value; }
+    }
+
+    /// <summary>The host's data acquisition clock reference.</summary>
+    public static partial class DataAquisition
+    {
+        public static Tuple<DateTime, IntegerTimeStamp> DatePerformanceCounterSynchronizationPoint { get; set; } = new Tuple<DateTime, IntegerTimeStamp>(new DateTime(2026, 1, 1), new IntegerTimeStamp(0));
+    }
+
+    /// <summary>
+    /// The host's data acquisition: records the clients, filters and start/stop requests the adapter
+    /// made, so a test can read them.
+    /// </summary>
+    public partial class DataAquisitionService
+    {
+        private static readonly DataAquisitionService instance = new DataAquisitionService();
+
+        public static DataAquisitionService GetInstance() { return instance; }
+
+        public List<string> Calls { get; } = new List<string>();
+
+        public Dictionary<IMonitoringClient, IFilterRules> StartedClients { get; } = new Dictionary<IMonitoringClient, IFilterRules>();
+
+        public Dictionary<IMonitoringClient, string> CaptureFilters { get; } = new Dictionary<IMonitoringClient, string>();
+
+        public Dictionary<IMonitoringClient, IPlatform> Clients { get; } = new Dictionary<IMonitoringClient, IPlatform>();
+
+        public bool AddMonitoringClient(IPlatform platform, IMonitoringClient client, string uniquePlatformKey, object userObject)
+        {
+            this.Calls.Add("Add:" + uniquePlatformKey);
+            this.Clients[client] = platform;
+            return true;
+        }
+
+        public bool RemoveMonitoringClient(IMonitoringClient client)
+        {
+            this.Calls.Add("Remove");
+            return this.Clients.Remove(client);
+        }
+
+        public void StartMonitor(IMonitoringClient client, IFilterRules filter)
+        {
+            this.Calls.Add("Start");
+            this.StartedClients[client] = filter;
+        }
+
+        public void StopMonitor(IMonitoringClient client)
+        {
+            this.Calls.Add("Stop");
+            this.StartedClients.Remove(client);
+        }
+
+        public void SetCaptureFilter(IMonitoringClient client, string expression)
+        {
+            this.CaptureFilters[client] = expression;
+        }
     }
 }
 
@@ -209,41 +277,6 @@ namespace torneTec.BusNavigator.DataFlow.Data.LIN
         Error,
         Warning,
         Lifecycle,
-    }
-}
-
-namespace torneTec.BusNavigator.DataFlow.Synchronization
-{
-    public partial interface ITimeStampConverterConfiguration
-    {
-        bool TimeStampConverterAssuresMonotony { get; }
-
-        string TimeStampConverterDebugOutputName { get; }
-
-        bool TimeStampConverterDetectsSimStateChange { get; }
-
-        double TimeStampConverterSamplingPeriodForRounding { get; }
-    }
-
-    public partial interface ITimeStampConverter
-    {
-        void AdviseToTimeStampConverter(ITimeStampConverterConfiguration configuration, ref uint cookie);
-
-        int ConvertTargetTimeStampsWithoutOffset(ref long[] timestamps, int count, uint cookie);
-
-        void UnadviseFromTimeStampConverter(uint cookie);
-    }
-
-    public partial interface IReferenceClock
-    {
-        double TargetFrequency { get; }
-    }
-
-    public partial interface IExternalSynchronizationFacade : IDisposable
-    {
-        int ConvertTargetTimeStamps(ref long[] timestamps, int count);
-
-        void Unadvise();
     }
 }
 
@@ -540,94 +573,40 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     }
 }
 
-namespace torneTec.BusNavigator.DataFlow
-{
-    using System.Collections.Generic;
-    using torneTec.BusNavigator.DataFlow.PlatformManagement;
-
-    /// <summary>A raw performance counter value.</summary>
-    public partial struct IntegerTimeStamp
-    {
-        public IntegerTimeStamp(long value) { this.Value = value; }
-
-        public long Value { get; }
-
-        public static explicit operator long(IntegerTimeStamp timeStamp) { return timeStamp.Value; }
-    }
-
-    /// <summary>The host's data acquisition clock reference.</summary>
-    public static partial class DataAquisition
-    {
-        public static Tuple<DateTime, IntegerTimeStamp> DatePerformanceCounterSynchronizationPoint { get; set; } = new Tuple<DateTime, IntegerTimeStamp>(new DateTime(2026, 1, 1), new IntegerTimeStamp(0));
-    }
-
-    /// <summary>
-    /// The host's data acquisition: records the clients, filters and start/stop requests the adapter
-    /// made, so a test can read them.
-    /// </summary>
-    public partial class DataAquisitionService
-    {
-        private static readonly DataAquisitionService instance = new DataAquisitionService();
-
-        public static DataAquisitionService GetInstance() { return instance; }
-
-        public List<string> Calls { get; } = new List<string>();
-
-        public Dictionary<IMonitoringClient, IFilterRules> StartedClients { get; } = new Dictionary<IMonitoringClient, IFilterRules>();
-
-        public Dictionary<IMonitoringClient, string> CaptureFilters { get; } = new Dictionary<IMonitoringClient, string>();
-
-        public Dictionary<IMonitoringClient, IPlatform> Clients { get; } = new Dictionary<IMonitoringClient, IPlatform>();
-
-        public bool AddMonitoringClient(IPlatform platform, IMonitoringClient client, string uniquePlatformKey, object userObject)
-        {
-            this.Calls.Add("Add:" + uniquePlatformKey);
-            this.Clients[client] = platform;
-            return true;
-        }
-
-        public bool RemoveMonitoringClient(IMonitoringClient client)
-        {
-            this.Calls.Add("Remove");
-            return this.Clients.Remove(client);
-        }
-
-        public void StartMonitor(IMonitoringClient client, IFilterRules filter)
-        {
-            this.Calls.Add("Start");
-            this.StartedClients[client] = filter;
-        }
-
-        public void StopMonitor(IMonitoringClient client)
-        {
-            this.Calls.Add("Stop");
-            this.StartedClients.Remove(client);
-        }
-
-        public void SetCaptureFilter(IMonitoringClient client, string expression)
-        {
-            this.CaptureFilters[client] = expression;
-        }
-    }
-}
-
-namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface IEthernetFilterCondition
-    {
-        string Expression { get; }
-    }
-
-    public partial interface IMonitoringFilter
-    {
-        IEnumerable<IEthernetFilterCondition> EthernetFilterConditions { get; }
-    }
-}
-
 namespace torneTec.BusNavigator.DataFlow.Synchronization
 {
+    public partial interface ITimeStampConverterConfiguration
+    {
+        bool TimeStampConverterAssuresMonotony { get; }
+
+        string TimeStampConverterDebugOutputName { get; }
+
+        bool TimeStampConverterDetectsSimStateChange { get; }
+
+        double TimeStampConverterSamplingPeriodForRounding { get; }
+    }
+
+    public partial interface ITimeStampConverter
+    {
+        void AdviseToTimeStampConverter(ITimeStampConverterConfiguration configuration, ref uint cookie);
+
+        int ConvertTargetTimeStampsWithoutOffset(ref long[] timestamps, int count, uint cookie);
+
+        void UnadviseFromTimeStampConverter(uint cookie);
+    }
+
+    public partial interface IReferenceClock
+    {
+        double TargetFrequency { get; }
+    }
+
+    public partial interface IExternalSynchronizationFacade : IDisposable
+    {
+        int ConvertTargetTimeStamps(ref long[] timestamps, int count);
+
+        void Unadvise();
+    }
+
     public partial interface ITimeStampConverter
     {
         int AdviseForEarlySynchronization();

@@ -1,8 +1,190 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Internal: the monitoring view settings model.
-using SomeIpSdPorts = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.SomeIpSdPorts;
 using System.Collections.Generic;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Services.ErrorService;
+using SomeIpSdPorts = torneTec.BusNavigator.BusConfigurationManager.SerializationV4.SomeIpSdPorts;
+
+namespace torneTec.BusNavigator.Internal
+{
+    using torneTec.BusNavigator.BusConfigurationManager.Helper;
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+    using System;
+    using System.Collections.Generic;
+
+    public partial interface IValueAccess
+    {
+        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
+        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
+        bool ReadValue(out object value, string variablePath);
+
+        bool WriteValue(object value, string variablePath);
+    }
+
+    public partial interface IBnError
+    {
+        int MessageCode { get; set; }
+
+        Severity Severity { get; set; }
+
+        DialogFormat DialogInfo { get; set; }
+
+        string[] MessageParameter { get; set; }
+
+        IBnError Parent { get; set; }
+
+        string ModulName { get; set; }
+
+        int MainModulNumber { get; set; }
+
+        int SubModulNumber { get; set; }
+    }
+
+    public enum SystemType
+    {
+        Unknown,
+        PRODDSK,
+    }
+
+    public partial interface IBnMonitoringConfigurationProvider
+    {
+    }
+
+    public partial interface IBnMonitoringClient
+    {
+    }
+
+    /// <summary>A monitor or logger that carries its monitoring configuration.</summary>
+    public partial interface IMonitoringConfigurationProvider
+    {
+        torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject GetBusObject();
+
+        IMonitoringConfiguration MonitoringConfig { get; }
+    }
+
+    public partial interface IMonitoringConfiguration
+    {
+        IList<IBnMonitoringInfo> MonitoringBlockInfos { get; }
+
+        IList<IBnMonitoringInfo> MonitoringPassInfos { get; }
+
+        IEnumerable<IMonitoringConfig> MonitoringConfigs { get; }
+    }
+
+    /// <summary>One pass or block rule of a monitoring filter.</summary>
+    public partial interface IBnMonitoringInfo
+    {
+        int UniqueId { get; }
+
+        Direction MsgDirection { get; }
+
+        long MinId { get; }
+
+        long MaxId { get; }
+
+        MessageFormat MsgFormat { get; }
+    }
+
+    /// <summary>The monitoring set-up of one controller group.</summary>
+    public partial interface IMonitoringConfig
+    {
+        string TimeStampEnablePath { get; }
+
+        IEnumerable<IMonitoringControllerInfo> ControllerInfos { get; }
+    }
+
+    public partial interface IMonitoringControllerInfo
+    {
+        bool EnableIt { get; }
+
+        string ControllerEnablePath { get; }
+    }
+
+    public partial interface IValueAccess
+    {
+
+    }
+
+    public partial interface ILayoutGenerator
+    {
+    }
+
+    public partial interface IMultiPlatformHelper
+    {
+        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
+
+        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
+
+        string GetMemberApplicationName(string variablePathWithPlatform);
+    }
+
+    public partial interface IBusConfigurationEvents
+    {
+        void ModifiedStateChanged();
+
+        bool IsPlatformOnline(object thePlatform);
+
+        void OnItemSelected(object item);
+    }
+
+    public partial interface IBusConfigurationReplayEvents
+    {
+        bool AddReplay(IReplay item);
+
+        bool IsReplayRunning(IReplay item);
+
+        bool RemoveReplay(IReplay item);
+
+        void ReplayConfigurationChanged(IReplay item);
+
+        void ReplayConfigurationChanging(IReplay item);
+
+        bool ReplayDisabled(IReplay item);
+
+        bool ReplayEnabled(IReplay item);
+    }
+
+    public partial interface IMonitoringConfigurationProvider
+    {
+        torneTec.BusNavigator.Data.Model.Bus.Enums.BusType BusType { get; }
+
+        Func<(string, string)> DataSourceInfo { get; set; }
+    }
+
+    public partial interface IMonitoringConfiguration
+    {
+        int UpdateRate { get; }
+    }
+
+    public partial interface IMonitoringConfig
+    {
+        string IdDescriptor { get; }
+
+        string ServiceDescriptor { get; }
+
+        IEnumerable<string> PayloadDescriptors { get; }
+
+        string TimeStampDescriptor { get; }
+
+        int TaskId { get; }
+    }
+
+    public partial interface IMonitoringControllerInfo
+    {
+        int ControllerId { get; }
+    }
+
+    /// <summary>The callback the navigator control calls when the user changes a value.</summary>
+    public partial interface IBnBusNavigatorControlEvents
+    {
+    }
+
+    /// <summary>A context menu provider the navigator control accepts.</summary>
+    public partial interface IBnContextMenuProvider
+    {
+    }
+}
 
 namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
 {
@@ -150,26 +332,7 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     {
         public IObservableList<IMonitorDefaultSetting> MonitoringViewSettings { get; } = new ObservableList<IMonitorDefaultSetting>();
     }
-}
 
-namespace torneTec.BusNavigator.Internal
-{
-    using torneTec.BusNavigator.BusConfigurationManager.Helper;
-
-    public partial interface IValueAccess
-    {
-        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
-        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
-        bool ReadValue(out object value, string variablePath);
-
-        bool WriteValue(object value, string variablePath);
-    }
-}
-
-namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
-{
     public enum VisualType
     {
         Decimal,
@@ -178,163 +341,12 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     }
 }
 
-namespace torneTec.BusNavigator.Internal
-{
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    public partial interface IBnError
-    {
-        int MessageCode { get; set; }
-
-        Severity Severity { get; set; }
-
-        DialogFormat DialogInfo { get; set; }
-
-        string[] MessageParameter { get; set; }
-
-        IBnError Parent { get; set; }
-
-        string ModulName { get; set; }
-
-        int MainModulNumber { get; set; }
-
-        int SubModulNumber { get; set; }
-    }
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    public enum SystemType
-    {
-        Unknown,
-        PRODDSK,
-    }
-}
-
-namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
-{
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    public partial interface IBnMonitoringConfigurationProvider
-    {
-    }
-
-    public partial interface IBnMonitoringClient
-    {
-    }
-
-    /// <summary>A monitor or logger that carries its monitoring configuration.</summary>
-    public partial interface IMonitoringConfigurationProvider
-    {
-        torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject GetBusObject();
-
-        IMonitoringConfiguration MonitoringConfig { get; }
-    }
-
-    public partial interface IMonitoringConfiguration
-    {
-        IList<IBnMonitoringInfo> MonitoringBlockInfos { get; }
-
-        IList<IBnMonitoringInfo> MonitoringPassInfos { get; }
-
-        IEnumerable<IMonitoringConfig> MonitoringConfigs { get; }
-    }
-
-    /// <summary>One pass or block rule of a monitoring filter.</summary>
-    public partial interface IBnMonitoringInfo
-    {
-        int UniqueId { get; }
-
-        Direction MsgDirection { get; }
-
-        long MinId { get; }
-
-        long MaxId { get; }
-
-        MessageFormat MsgFormat { get; }
-    }
-
-    /// <summary>The monitoring set-up of one controller group.</summary>
-    public partial interface IMonitoringConfig
-    {
-        string TimeStampEnablePath { get; }
-
-        IEnumerable<IMonitoringControllerInfo> ControllerInfos { get; }
-    }
-
-    public partial interface IMonitoringControllerInfo
-    {
-        bool EnableIt { get; }
-
-        string ControllerEnablePath { get; }
-    }
-
-    public partial interface IValueAccess
-    {
-
-    }
-}
-
 namespace torneTec.BusNavigator.Internal.Options
 {
     public partial interface IBusNavigatorOptionsUpdater
     {
     }
-}
 
-namespace torneTec.BusNavigator.Internal
-{
-    public partial interface ILayoutGenerator
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-
-    public partial interface IMultiPlatformHelper
-    {
-        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
-
-        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
-
-        string GetMemberApplicationName(string variablePathWithPlatform);
-    }
-
-    public partial interface IBusConfigurationEvents
-    {
-        void ModifiedStateChanged();
-
-        bool IsPlatformOnline(object thePlatform);
-
-        void OnItemSelected(object item);
-    }
-
-    public partial interface IBusConfigurationReplayEvents
-    {
-        bool AddReplay(IReplay item);
-
-        bool IsReplayRunning(IReplay item);
-
-        bool RemoveReplay(IReplay item);
-
-        void ReplayConfigurationChanged(IReplay item);
-
-        void ReplayConfigurationChanging(IReplay item);
-
-        bool ReplayDisabled(IReplay item);
-
-        bool ReplayEnabled(IReplay item);
-    }
-}
-
-namespace torneTec.BusNavigator.Internal.Options
-{
     public partial interface IBusNavigatorOptionsUpdater
     {
         IGeneralOptionsUpdater GeneralOptionsUpdater { get; }
@@ -365,55 +377,6 @@ namespace torneTec.BusNavigator.Internal.Options
     }
 
     public partial interface IEthernetOptionsUpdater
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    using System;
-    using System.Collections.Generic;
-
-    public partial interface IMonitoringConfigurationProvider
-    {
-        torneTec.BusNavigator.Data.Model.Bus.Enums.BusType BusType { get; }
-
-        Func<(string, string)> DataSourceInfo { get; set; }
-    }
-
-    public partial interface IMonitoringConfiguration
-    {
-        int UpdateRate { get; }
-    }
-
-    public partial interface IMonitoringConfig
-    {
-        string IdDescriptor { get; }
-
-        string ServiceDescriptor { get; }
-
-        IEnumerable<string> PayloadDescriptors { get; }
-
-        string TimeStampDescriptor { get; }
-
-        int TaskId { get; }
-    }
-
-    public partial interface IMonitoringControllerInfo
-    {
-        int ControllerId { get; }
-    }
-}
-
-namespace torneTec.BusNavigator.Internal
-{
-    /// <summary>The callback the navigator control calls when the user changes a value.</summary>
-    public partial interface IBnBusNavigatorControlEvents
-    {
-    }
-
-    /// <summary>A context menu provider the navigator control accepts.</summary>
-    public partial interface IBnContextMenuProvider
     {
     }
 }

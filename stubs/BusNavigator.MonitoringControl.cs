@@ -5,19 +5,35 @@ using System;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView;
 
-namespace torneTec.BusNavigator.MonitoringControl.Control.DecodingControl.Decoder.SignalDecoder
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
 {
-    using torneTec.Common.VariableFramework.VariableDescriptionModel;
-    using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
-
-    public partial interface IVariableFrameworkAccessDescriptionPart : IVariableFrameworkAccess
+    public partial class LogFileSuccessInfo
     {
-        IVariableDescriptionContainerPart DescriptionContainerPart { get; }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.Interfaces
+{
+    using System.Collections.Generic;
+
+    public partial interface IColumnSource
+    {
+        IEnumerable<int> DefaultProperties { get; }
+
+        string GetDisplayStringForProperty(int propertyId);
     }
 }
 
 namespace torneTec.BusNavigator.MonitoringControl
 {
+    using System;
+    using System.Collections.Generic;
+    using torneTec.BusNavigator.BusNavigatorCommonTypes.Flow;
+    using torneTec.BusNavigator.DataFlow;
+    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
+    using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
+
     public enum KernelViewMode
     {
         Chronological,
@@ -76,6 +92,162 @@ namespace torneTec.BusNavigator.MonitoringControl
         {
             return (ExternalColumnSettings)MemberwiseClone();
         }
+    }
+
+    public enum MonitorState
+    {
+        IdleState,
+        MonitorStart,
+        MonitorStop,
+    }
+
+    public partial class StateChangedRequestEventArgs : EventArgs
+    {
+        public StateChangedRequestEventArgs(MonitorState newState) { this.NewState = newState; }
+
+        public MonitorState NewState { get; }
+    }
+
+    public delegate void StateChangedRequestEventHandler(object sender, StateChangedRequestEventArgs args);
+
+    public partial interface IMonitorController
+    {
+        object Kernel { get; }
+    }
+
+    public partial interface IViewConfiguration
+    {
+    }
+
+    /// <summary>How a monitor window is to show its bus: what the adapter configured.</summary>
+    public partial class ViewConfiguration : IViewConfiguration
+    {
+        public torneTec.BusNavigator.BusNavigatorCommonTypes.Data.BusType BusType { get; set; }
+
+        public int BufferSize { get; set; }
+
+        public bool IsCyclic { get; set; }
+
+        public bool J1939Decoding { get; set; }
+
+        public Dictionary<string, string> NameResolutionMap { get; set; }
+
+        public int UpdateRate { get; set; }
+    }
+
+    public partial interface INewMonitorControl : IDisposable
+    {
+        IntPtr Handle { get; }
+
+        IMonitorController MonitorController { get; }
+
+        event StateChangedRequestEventHandler StateChangedRequest;
+
+        event EventHandler ViewSettingChanged;
+
+        IDataSink<T> GetDatagramSink<T>();
+
+        IDataSink<MonitoringEvent> GetEventSink();
+
+        void ExternalStateChanged(MonitorState state);
+
+        void UpdateNameResolutionMap(Dictionary<string, string> nameResolutionMap);
+
+        void ReConfigure(IViewConfiguration configuration, Tuple<DateTime, long> datePerformanceCounterSynchronized);
+
+        void LoadData(string filePath, int sectionIndex);
+
+        torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo SaveData(string filePath, bool useSyncTime, bool exportBusStatistics);
+
+        void ExpandIndex(int index);
+
+        void CollapseIndex(int index);
+    }
+
+    public partial interface INewMonitorControl
+    {
+        IMonitorSetting SerializationInfo { get; }
+    }
+
+    /// <summary>
+    /// The host's monitor window. The stand-in opens no window: it records what the adapter
+    /// configured and asked of it, so a test can read it back.
+    /// </summary>
+    public partial class BusMonitoringControl : INewMonitorControl
+    {
+        private static int nextHandle = 0x1000;
+
+        public BusMonitoringControl()
+        {
+            this.Handle = new IntPtr(System.Threading.Interlocked.Increment(ref nextHandle));
+        }
+
+        public IntPtr Handle { get; }
+
+        public IMonitorController MonitorController { get; set; }
+
+        public IMonitorSetting SerializationInfo { get; set; }
+
+        public IViewConfiguration Configuration { get; private set; }
+
+        public bool IsOnline { get; private set; }
+
+        public string PlatformName { get; private set; }
+
+        public IMonitor Monitor { get; private set; }
+
+        public List<MonitorState> States { get; } = new List<MonitorState>();
+
+        public bool Disposed { get; private set; }
+
+        public event StateChangedRequestEventHandler StateChangedRequest;
+
+        public event EventHandler ViewSettingChanged;
+
+        public void Configure(IViewConfiguration configuration, bool isOnline, Tuple<DateTime, long> datePerformanceCounterSynchronized, ICanFdFeatureValidator canFdFeatureValidator, IEthernetAdapterFeatureValidator ethernetCapabilityValidator, IBusStatisticFeatureValidator busStatisticFeatureValidator, IMonitorSetting monitorSetting, IMonitor monitor, string platformName, IVariableFrameworkAccess variableFrameworkAccess)
+        {
+            this.Configuration = configuration;
+            this.IsOnline = isOnline;
+            this.SerializationInfo = monitorSetting;
+            this.Monitor = monitor;
+            this.PlatformName = platformName;
+        }
+
+        public void ReConfigure(IViewConfiguration configuration, Tuple<DateTime, long> datePerformanceCounterSynchronized) { this.Configuration = configuration; }
+
+        public IDataSink<T> GetDatagramSink<T>() { return null; }
+
+        public IDataSink<MonitoringEvent> GetEventSink() { return null; }
+
+        public void ExternalStateChanged(MonitorState state) { this.States.Add(state); }
+
+        public void UpdateNameResolutionMap(Dictionary<string, string> nameResolutionMap) { }
+
+        public void LoadData(string filePath, int sectionIndex) { }
+
+        public torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo SaveData(string filePath, bool useSyncTime, bool exportBusStatistics) { return new torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo(); }
+
+        public void ExpandIndex(int index) { }
+
+        public void CollapseIndex(int index) { }
+
+        public void Dispose() { this.Disposed = true; }
+
+        /// <summary>The user pressed start/stop in the window (the host's part).</summary>
+        public void RaiseStateChangedRequest(MonitorState newState) { this.StateChangedRequest?.Invoke(this, new StateChangedRequestEventArgs(newState)); }
+
+        public void RaiseViewSettingChanged() { this.ViewSettingChanged?.Invoke(this, EventArgs.Empty); }
+    }
+}
+
+namespace torneTec.BusNavigator.MonitoringControl.Control.DecodingControl.Decoder.SignalDecoder
+{
+    using torneTec.Common.VariableFramework.VariableDescriptionModel;
+    using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
+
+    public partial interface IVariableFrameworkAccessDescriptionPart : IVariableFrameworkAccess
+    {
+        IVariableDescriptionContainerPart DescriptionContainerPart { get; }
     }
 }
 
@@ -237,189 +409,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
         {
             Running = false;
         }
-    }
-}
-
-namespace torneTec.BusNavigator.MonitoringControl
-{
-    using System;
-    using System.Collections.Generic;
-    using torneTec.BusNavigator.BusNavigatorCommonTypes.Flow;
-    using torneTec.BusNavigator.DataFlow;
-
-    public enum MonitorState
-    {
-        IdleState,
-        MonitorStart,
-        MonitorStop,
-    }
-
-    public partial class StateChangedRequestEventArgs : EventArgs
-    {
-        public StateChangedRequestEventArgs(MonitorState newState) { this.NewState = newState; }
-
-        public MonitorState NewState { get; }
-    }
-
-    public delegate void StateChangedRequestEventHandler(object sender, StateChangedRequestEventArgs args);
-
-    public partial interface IMonitorController
-    {
-        object Kernel { get; }
-    }
-
-    public partial interface IViewConfiguration
-    {
-    }
-
-    /// <summary>How a monitor window is to show its bus: what the adapter configured.</summary>
-    public partial class ViewConfiguration : IViewConfiguration
-    {
-        public torneTec.BusNavigator.BusNavigatorCommonTypes.Data.BusType BusType { get; set; }
-
-        public int BufferSize { get; set; }
-
-        public bool IsCyclic { get; set; }
-
-        public bool J1939Decoding { get; set; }
-
-        public Dictionary<string, string> NameResolutionMap { get; set; }
-
-        public int UpdateRate { get; set; }
-    }
-
-    public partial interface INewMonitorControl : IDisposable
-    {
-        IntPtr Handle { get; }
-
-        IMonitorController MonitorController { get; }
-
-        event StateChangedRequestEventHandler StateChangedRequest;
-
-        event EventHandler ViewSettingChanged;
-
-        IDataSink<T> GetDatagramSink<T>();
-
-        IDataSink<MonitoringEvent> GetEventSink();
-
-        void ExternalStateChanged(MonitorState state);
-
-        void UpdateNameResolutionMap(Dictionary<string, string> nameResolutionMap);
-
-        void ReConfigure(IViewConfiguration configuration, Tuple<DateTime, long> datePerformanceCounterSynchronized);
-
-        void LoadData(string filePath, int sectionIndex);
-
-        torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo SaveData(string filePath, bool useSyncTime, bool exportBusStatistics);
-
-        void ExpandIndex(int index);
-
-        void CollapseIndex(int index);
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
-{
-    public partial class LogFileSuccessInfo
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.MonitoringControl
-{
-    using System;
-    using System.Collections.Generic;
-    using torneTec.BusNavigator.BusNavigatorCommonTypes.Flow;
-    using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-    using torneTec.BusNavigator.DataFlow;
-    using torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators;
-    using torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework;
-
-    public partial interface INewMonitorControl
-    {
-        IMonitorSetting SerializationInfo { get; }
-    }
-
-    /// <summary>
-    /// The host's monitor window. The stand-in opens no window: it records what the adapter
-    /// configured and asked of it, so a test can read it back.
-    /// </summary>
-    public partial class BusMonitoringControl : INewMonitorControl
-    {
-        private static int nextHandle = 0x1000;
-
-        public BusMonitoringControl()
-        {
-            this.Handle = new IntPtr(System.Threading.Interlocked.Increment(ref nextHandle));
-        }
-
-        public IntPtr Handle { get; }
-
-        public IMonitorController MonitorController { get; set; }
-
-        public IMonitorSetting SerializationInfo { get; set; }
-
-        public IViewConfiguration Configuration { get; private set; }
-
-        public bool IsOnline { get; private set; }
-
-        public string PlatformName { get; private set; }
-
-        public IMonitor Monitor { get; private set; }
-
-        public List<MonitorState> States { get; } = new List<MonitorState>();
-
-        public bool Disposed { get; private set; }
-
-        public event StateChangedRequestEventHandler StateChangedRequest;
-
-        public event EventHandler ViewSettingChanged;
-
-        public void Configure(IViewConfiguration configuration, bool isOnline, Tuple<DateTime, long> datePerformanceCounterSynchronized, ICanFdFeatureValidator canFdFeatureValidator, IEthernetAdapterFeatureValidator ethernetCapabilityValidator, IBusStatisticFeatureValidator busStatisticFeatureValidator, IMonitorSetting monitorSetting, IMonitor monitor, string platformName, IVariableFrameworkAccess variableFrameworkAccess)
-        {
-            this.Configuration = configuration;
-            this.IsOnline = isOnline;
-            this.SerializationInfo = monitorSetting;
-            this.Monitor = monitor;
-            this.PlatformName = platformName;
-        }
-
-        public void ReConfigure(IViewConfiguration configuration, Tuple<DateTime, long> datePerformanceCounterSynchronized) { this.Configuration = configuration; }
-
-        public IDataSink<T> GetDatagramSink<T>() { return null; }
-
-        public IDataSink<MonitoringEvent> GetEventSink() { return null; }
-
-        public void ExternalStateChanged(MonitorState state) { this.States.Add(state); }
-
-        public void UpdateNameResolutionMap(Dictionary<string, string> nameResolutionMap) { }
-
-        public void LoadData(string filePath, int sectionIndex) { }
-
-        public torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo SaveData(string filePath, bool useSyncTime, bool exportBusStatistics) { return new torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo(); }
-
-        public void ExpandIndex(int index) { }
-
-        public void CollapseIndex(int index) { }
-
-        public void Dispose() { this.Disposed = true; }
-
-        /// <summary>The user pressed start/stop in the window (the host's part).</summary>
-        public void RaiseStateChangedRequest(MonitorState newState) { this.StateChangedRequest?.Invoke(this, new StateChangedRequestEventArgs(newState)); }
-
-        public void RaiseViewSettingChanged() { this.ViewSettingChanged?.Invoke(this, EventArgs.Empty); }
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.Interfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface IColumnSource
-    {
-        IEnumerable<int> DefaultProperties { get; }
-
-        string GetDisplayStringForProperty(int propertyId);
     }
 }
 

@@ -1,11 +1,14 @@
 // Stand-in for the host application's library torneTec.BusNavigator.Services: the service interfaces the adapter implements.
 using System.Collections.Generic;
 using System;
+using torneTec.BusNavigator.Business.Enums;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
+using torneTec.Common.MessageHandler;
+using DialogResultCode = torneTec.BusNavigator.Business.Enums.DialogResultCode;
 
 namespace torneTec.BusNavigator.Services.ConfigurationService
 {
@@ -30,6 +33,146 @@ namespace torneTec.BusNavigator.Services.ConfigurationService
         bool RemoveBusConfiguration(IBusConfiguration busConfiguration);
 
         IBusConfiguration GetBusConfigWrapperByBusConfiguration(IBusConfiguration busConfiguration);
+    }
+
+    public partial interface IConfigurationService
+    {
+    }
+
+    public partial class ConfigurationEventHandlerArgs : EventArgs
+    {
+
+    }
+}
+
+namespace torneTec.BusNavigator.Services.ErrorService
+{
+    public partial interface IErrorMessageService
+    {
+        void SetStackTraceMessage(string stackTraceMessage);
+
+        torneTec.BusNavigator.Business.Enums.DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
+    }
+
+    public enum CommonError
+    {
+        Success,
+        ColumnNameNotFound,
+        ColumnSetDeserializeError,
+        ColumnSetSerializingCurrentlyUnsupported,
+        WrongProtocolType,
+        NoFreeRawAvailable,
+        InternalError,
+        FunctionFailed,
+        NotSupported,
+        MessageNotConfigured,
+    }
+
+    public partial interface IErrorMessageService
+    {
+    }
+
+    public enum Severity
+    {
+        Error,
+        Warning,
+        Info,
+        Panic,
+        Stop,
+        Yes,
+        No,
+        Question,
+        Information = Info,
+    }
+
+    public enum DialogFormat
+    {
+        None,
+        OK,
+        CancelOK,
+        RetryCancel,
+        YesNo,
+        YesNoCancel,
+        AbortRetryIgnore,
+        AbortContinueIgnoreSkipRetryCancel,
+        AbortContinueIgnoreSkipRetryCancel_ForCurrentExecutedScript,
+        AddToLogViewerOnly,
+        AddToLogFileAndViewer,
+        Common,
+        Classic,
+        OkOnly,
+        Text,
+        Unknown,
+        Extended,
+        Message,
+        Standard,
+        Ok = OK,
+        DialogFormatOk = OK,
+    }
+
+    public partial interface IErrorMessage
+    {
+        int MessageCode { get; set; }
+
+        DialogFormat DialogInfo { get; set; }
+
+        Severity Severity { get; set; }
+
+        string[] MessageParameter { get; set; }
+    }
+
+    public partial interface IErrorMessageService
+    {
+        DialogResultCode AddToLogFile(int messageCode, Severity severity, string[] messageParameter);
+
+        DialogResultCode AddToLogView(int messageCode, Severity severity, string[] messageParameter);
+
+        DialogResultCode CommitMessage(IErrorMessage errorMessage);
+
+        DialogResultCode CommitMessage(BaseMessage message);
+
+        IErrorMessage CreateMessage();
+
+        DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter, bool suppressException);
+
+        DialogResultCode ShowError(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+
+        void ShowHelp(int windowHandle, int helpId);
+
+        void ShowHelp(string helpId);
+
+        DialogResultCode ShowInformation(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+
+        DialogResultCode ShowQuestion(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+
+        DialogResultCode ShowWarning(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+    }
+
+    public partial class ErrorMessageServiceException : Exception
+    {
+        public ErrorMessageServiceException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    public partial interface IErrorMessage
+    {
+
+        IErrorMessage Parent { get; set; }
+    }
+
+    public partial interface IErrorMessageService
+    {
+    }
+
+    public partial interface IErrorMessageService
+    {
+
+    }
+
+    public partial class ErrorMessageServiceException : Exception
+    {
     }
 }
 
@@ -59,6 +202,14 @@ namespace torneTec.BusNavigator.Services.GlobalSettingsService
     }
 }
 
+namespace torneTec.BusNavigator.Services.LocalExperimentSettingsService
+{
+    public partial interface ILocalExperimentSettingsService
+    {
+        void SetWindowPlacement(string key, string placement);
+    }
+}
+
 namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
 {
     public delegate void UniqueObjectIdentifierEventHandler(object sender, UniqueObjectIdentifierEventHandlerArgs args);
@@ -83,45 +234,9 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
 
         void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
     }
-}
 
-namespace torneTec.BusNavigator.Services.ErrorService
-{
-    public partial interface IErrorMessageService
-    {
-        void SetStackTraceMessage(string stackTraceMessage);
-
-        torneTec.BusNavigator.Business.Enums.DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter);
-    }
-}
-
-namespace torneTec.BusNavigator.Services.ConfigurationService
-{
-    public partial interface IConfigurationService
-    {
-    }
-
-    public partial class ConfigurationEventHandlerArgs : EventArgs
-    {
-
-    }
-
-}
-
-namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
-{
     public partial interface IUniqueObjectIdentifierService
     {
 
-    }
-
-
-}
-
-namespace torneTec.BusNavigator.Services.LocalExperimentSettingsService
-{
-    public partial interface ILocalExperimentSettingsService
-    {
-        void SetWindowPlacement(string key, string placement);
     }
 }

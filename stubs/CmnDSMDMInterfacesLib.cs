@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.CmnDSMDMInterfacesLib: measurement access.
+
 namespace torneTec.CmnDSMDMInterfacesLib
 {
     public partial interface IDSMeasurementAccess

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Automation: the automation flag.
+
 namespace torneTec.Common.Automation
 {
     public static partial class AutomationFlag

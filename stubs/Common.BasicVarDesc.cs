@@ -7,6 +7,8 @@ using System;
 
 namespace torneTec.Common.BasicVarDesc
 {
+    using System.Runtime.InteropServices;
+
     public enum VDVariableDescriptionTypeConstants
     {
         vdVariableDescriptionTypeSingle,
@@ -164,10 +166,7 @@ namespace torneTec.Common.BasicVarDesc
 
         int ServiceID { get; }
     }
-}
 
-namespace torneTec.Common.BasicVarDesc
-{
     public enum VDByteOrderConstants
     {
         VDByteOrderLittleEndian = 0,
@@ -788,22 +787,13 @@ namespace torneTec.Common.BasicVarDesc
             return typedef;
         }
     }
-}
 
-namespace torneTec.Common.BasicVarDesc
-{
     public partial interface IVDVariableDescription
     {
     }
-}
 
-namespace torneTec.Common.BasicVarDesc
-{
     public partial interface IVDVariableDescription
     {
-
-
-
 
     }
 
@@ -835,8 +825,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDVariable
     {
 
-
-
     }
 
     public partial interface IVDTypedef
@@ -852,10 +840,7 @@ namespace torneTec.Common.BasicVarDesc
     {
 
     }
-}
 
-namespace torneTec.Common.BasicVarDesc
-{
     public partial interface IVDVariableDescription
     {
     }
@@ -863,11 +848,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDInformation
     {
     }
-}
-
-namespace torneTec.Common.BasicVarDesc
-{
-    using System.Runtime.InteropServices;
 
     public enum VDOperationEventsConstants
     {
@@ -969,10 +949,7 @@ namespace torneTec.Common.BasicVarDesc
 
         void OnEndConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
     }
-}
 
-namespace torneTec.Common.BasicVarDesc
-{
     public partial interface IVDVariableDescription
     {
         object Parent { get; }

@@ -29,10 +29,7 @@ namespace torneTec.Common.Configuration
 
         void ClearSection(string section);
     }
-}
 
-namespace torneTec.Common.Configuration
-{
     [System.Runtime.InteropServices.Guid("3C7A2E55-8D41-4F0B-9B6E-2A5D7C1E4F10")]
     public partial interface IEnvironmentAccessor
     {

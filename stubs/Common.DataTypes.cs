@@ -30,10 +30,7 @@ namespace torneTec.Common.DataTypes
         btFloat = BaseTypeFloat32,
         btDouble = BaseTypeFloat64,
     }
-}
 
-namespace torneTec.Common.DataTypes
-{
     public enum VariableDataType
     {
         Unknown,

@@ -22,10 +22,7 @@ namespace torneTec.Common.FeatureManager
             return false;
         }
     }
-}
 
-namespace torneTec.Common.FeatureManager
-{
     public partial interface IDSFeatureManager
     {
     }

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.FrameComponent: the application object.
+
 namespace torneTec.Common.FrameComponent
 {
     public partial interface IApplication

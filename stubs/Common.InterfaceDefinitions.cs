@@ -1,8 +1,24 @@
 // Stand-in for the host application's library torneTec.Common.InterfaceDefinitions: the device interfaces.
+
 namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
 {
     public partial interface _Device
     {
         object VariableDescription { get; }
+    }
+
+    public partial interface IDeviceProperties
+    {
+        T GetPropertyValue<T>(string propertyName);
+    }
+
+    public partial interface IDeviceProperties
+    {
+        void GetProperty(string name, out object value);
+    }
+
+    public partial interface IDeviceState2
+    {
+        void GetState(int stateId, out object state);
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.ManagedResources: the shared resources.
+
 namespace torneTec.Common.ManagedResources
 {
     using System.Collections.Generic;

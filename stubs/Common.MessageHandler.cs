@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.Common.MessageHandler: the message base class and its enums.
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace torneTec.Common.MessageHandler
 {

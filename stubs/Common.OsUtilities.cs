@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.OsUtilities: file system helpers.
+
 namespace torneTec.Common.OsUtilities.FileSystem
 {
     public static partial class PathUtility

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Performance: the performance log.
+
 namespace torneTec.Common.Performance
 {
     using System.Collections.Generic;

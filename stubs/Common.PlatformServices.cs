@@ -6,24 +6,15 @@ namespace torneTec.Common.PlatformServices
     {
         string GetPlatformDisplayName(string platformName);
     }
-}
 
-namespace torneTec.Common.PlatformServices
-{
     public partial interface IPlatformNameProvider
     {
     }
-}
 
-namespace torneTec.Common.PlatformServices
-{
     public partial interface IPlatformNameProvider
     {
     }
-}
 
-namespace torneTec.Common.PlatformServices
-{
     public delegate void PlatformRenamedEventHandler(string id, string oldDisplayName, string newDisplayName);
 
     public partial interface IPlatformNameProviderEvents

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Serialization (+InterfaceDefinitions): section-based settings streams.
+
 namespace torneTec.Common.InterfaceDefinitions
 {
     public partial interface IDSLocalExperimentSettings

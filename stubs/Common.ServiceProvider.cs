@@ -67,19 +67,13 @@ namespace torneTec.Common.ServiceProvider
             public object Service { get; }
         }
     }
-}
 
-namespace torneTec.Common.ServiceProvider
-{
     /// <summary>
     /// The application's service registry: one process-wide dictionary from service type to service. The host
     /// registers its services with <see cref="AddService"/>.
     /// </summary>
     public partial class ServiceProvider
     {
-
-
-
 
     }
 
@@ -92,10 +86,7 @@ namespace torneTec.Common.ServiceProvider
 
         public object Service { get; }
     }
-}
 
-namespace torneTec.Common.ServiceProvider
-{
     /// <summary>
     /// The host's service provider: one process-wide dictionary from service type to service.
     /// </summary>
@@ -103,34 +94,17 @@ namespace torneTec.Common.ServiceProvider
     {
         private static readonly Dictionary<Type, ISpService> registered = new Dictionary<Type, ISpService>();
 
-
     }
-}
 
-namespace torneTec.Common.ServiceProvider
-{
     /// <summary>
     /// The application's service registry: one process-wide dictionary from service type to service.
     /// </summary>
     public partial class ServiceProvider
     {
 
-
-
-
-
-
         private partial class SpService : ISpService
         {
 
         }
-    }
-}
-
-namespace torneTec.Common.ServiceProviderInterfaces
-{
-    public partial interface ISpService
-    {
-        object Service { get; }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Types.ExtensionMethods: list helpers.
+
 namespace torneTec.Common.Types.ExtensionMethods.ListExtension
 {
     using System;

@@ -12,10 +12,7 @@ namespace torneTec.Common.Types.Utilities
             return new torneTec.Common.ServiceProvider.ServiceProvider().GetService<T>();
         }
     }
-}
 
-namespace torneTec.Common.Types.Utilities
-{
     /// <summary>
     /// Static access to the application's service provider.
     /// </summary>

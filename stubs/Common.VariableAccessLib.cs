@@ -183,10 +183,7 @@ namespace torneTec.Common.VariableAccessLib
             }
         }
     }
-}
 
-namespace torneTec.Common.VariableAccessLib
-{
     public enum VaVariableAccessType
     {
         VA_STREAM_IN,
@@ -227,10 +224,7 @@ namespace torneTec.Common.VariableAccessLib
         public IVaVariableInfo GetVariableInfo(string trcPath) =>
             variables.TryGetValue(trcPath, out var variable) ? new VariableInfo(variable, null) : null;
     }
-}
 
-namespace torneTec.Common.VariableAccessLib
-{
     public partial interface IVaVariableAccessManager
     {
 

@@ -521,42 +521,7 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         Dhcp,
         SELF_ASSIGNED,
     }
-}
 
-namespace torneTec.Common.VariableFramework.VariableDescriptionModel.Identifier
-{
-    /// <summary>A variable's identifier: the names from the root group down to the variable.</summary>
-    public partial class VariableIdentifier
-    {
-        public VariableIdentifier(IEnumerable<string> names)
-        {
-            Names = names.ToList();
-        }
-
-        public IList<string> Names { get; }
-    }
-
-    public partial class IdentifierFactory
-    {
-        public VariableIdentifier FromVariable(IVariable variable)
-        {
-            var names = new List<string> { variable.Name };
-            for (var group = variable.ParentGroup; group != null; group = group.ParentGroup)
-            {
-                names.Insert(0, group.Name);
-            }
-            return new VariableIdentifier(names);
-        }
-    }
-
-    public partial class IdentifierFormatter
-    {
-        public string ToVariablePath(VariableIdentifier identifier) => string.Join("/", identifier.Names);
-    }
-}
-
-namespace torneTec.Common.VariableFramework.VariableDescriptionModel
-{
     public partial interface IReadOnlyOrderedCollection<T> : IEnumerable<T>
     {
     }
@@ -584,7 +549,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IGroup
     {
-
 
     }
 
@@ -632,13 +596,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface IBusStaticSocketConnection
     {
 
-
         IBusEthernetChannel EthernetChannel { get; }
     }
 
     public partial interface IBusApplicationEndpoint
     {
-
 
         IEnumerable<IBusServiceInstance> LocalServiceInstances { get; }
 
@@ -657,13 +619,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
     {
 
-
         bool? IsAnyIpv4Address { get; }
     }
 
     public partial interface IBusIpv6Configuration : IBusNetworkEndpointAddress
     {
-
 
         bool? IsAnyIpv6Address { get; }
     }
@@ -745,10 +705,7 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     {
         string ShortName { get; }
     }
-}
 
-namespace torneTec.Common.VariableFramework.VariableDescriptionModel
-{
     public partial interface IGroup
     {
     }
@@ -769,10 +726,7 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface IVariableDescriptionContainerPart
     {
     }
-}
 
-namespace torneTec.Common.VariableFramework.VariableDescriptionModel
-{
     public partial interface IGroup
     {
     }
@@ -793,10 +747,7 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface ISamplingPeriod
     {
     }
-}
 
-namespace torneTec.Common.VariableFramework.VariableDescriptionModel
-{
     public partial interface IVariableDescriptionContainer
     {
         IEnumerable<IVariableDescriptionContainerPart> VariableDescriptions { get; }
@@ -826,5 +777,37 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         string FlexRayFileName { get; }
 
         string AutosarFileName { get; }
+    }
+}
+
+namespace torneTec.Common.VariableFramework.VariableDescriptionModel.Identifier
+{
+    /// <summary>A variable's identifier: the names from the root group down to the variable.</summary>
+    public partial class VariableIdentifier
+    {
+        public VariableIdentifier(IEnumerable<string> names)
+        {
+            Names = names.ToList();
+        }
+
+        public IList<string> Names { get; }
+    }
+
+    public partial class IdentifierFactory
+    {
+        public VariableIdentifier FromVariable(IVariable variable)
+        {
+            var names = new List<string> { variable.Name };
+            for (var group = variable.ParentGroup; group != null; group = group.ParentGroup)
+            {
+                names.Insert(0, group.Name);
+            }
+            return new VariableIdentifier(names);
+        }
+    }
+
+    public partial class IdentifierFormatter
+    {
+        public string ToVariablePath(VariableIdentifier identifier) => string.Join("/", identifier.Names);
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.Common.Visualization: the instruments' shared time cursor.
+
 namespace torneTec.Common.Visualization
 {
     public delegate void SyncCursorPosEventHandler(double position);

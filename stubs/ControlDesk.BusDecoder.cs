@@ -1,4 +1,5 @@
 // Stand-in for the host application's library torneTec.ControlDesk.BusDecoder: frame identifiers and SOME/IP name access.
+
 namespace torneTec.ControlDesk.BusDecoder.BusModel.Interfaces
 {
     public partial interface IFrameIdentifier

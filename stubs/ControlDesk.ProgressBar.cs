@@ -139,10 +139,7 @@ namespace torneTec.ControlDesk.ProgressBar
             return window;
         }
     }
-}
 
-namespace torneTec.ControlDesk.ProgressBar
-{
     public partial interface IProgressContext
     {
     }

@@ -43,20 +43,7 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
 
         event PropertyChangedEventHandler OptionChanged;
     }
-}
 
-namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
-{
-    public partial interface IVariableDescription
-    {
-        string Name { get; }
-
-        IVDVariableDescription VarDescWrapper { get; }
-    }
-}
-
-namespace torneTec.ControlDesk.VariablesManagementInterfaces
-{
     public partial interface IVariablesManagement
     {
 
@@ -80,6 +67,13 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
 {
     using torneTec.Common.BasicVarDesc;
 
+    public partial interface IVariableDescription
+    {
+        string Name { get; }
+
+        IVDVariableDescription VarDescWrapper { get; }
+    }
+
     public partial interface IPlatform
     {
         string Id { get; }
@@ -91,18 +85,12 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
     {
 
     }
-}
 
-namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
-{
     public partial interface IVariableDescription
     {
         string SourceFilePath { get; }
     }
-}
 
-namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
-{
     public partial interface IVariableDescription
     {
         IVariableDescriptionContainer Container { get; }

@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.GlobalStateManagerInternalLib5: the global state manager's connection points and sinks.
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace torneTec.GlobalStateManagerInternalLib5
 {

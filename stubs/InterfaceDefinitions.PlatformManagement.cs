@@ -5,6 +5,9 @@ using System;
 
 namespace torneTec.InterfaceDefinitions.PlatformManagement
 {
+    using System;
+    using System.Collections.Generic;
+
     [System.Flags]
     public enum ExperimentPlatformAccessScope
     {
@@ -90,31 +93,7 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
     {
         object GetPlatformInformation(PlatformInformation information);
     }
-}
 
-namespace torneTec.InterfaceDefinitions.PlatformManagement.Internal
-{
-    public enum PfmConnectionState
-    {
-        Disconnected,
-        Connected,
-    }
-
-    public enum PlatformStates
-    {
-        ConnectionState,
-        CalibrationState,
-        MeasurementState,
-    }
-
-    public partial interface IBasePlatform
-    {
-        object GetPlatformState(PlatformStates state);
-    }
-}
-
-namespace torneTec.InterfaceDefinitions.PlatformManagement
-{
     public partial interface IExperimentPlatformAccess
     {
         event EventHandler<ExperimentPlatformAccessEventArgs> PlatformAdded;
@@ -176,11 +155,6 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
             PlatformRemoving?.Invoke(this, new ExperimentPlatformAccessEventArgs(platformName, scope));
         }
     }
-}
-
-namespace torneTec.InterfaceDefinitions.PlatformManagement
-{
-    using System;
 
     public partial interface IConnectionEvents
     {
@@ -199,11 +173,6 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
 
         event EventHandler PlatformOnlineCalibrationStopped;
     }
-}
-
-namespace torneTec.InterfaceDefinitions.PlatformManagement
-{
-    using System.Collections.Generic;
 
     public partial interface IPlatformObject
     {
@@ -262,5 +231,26 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement.Assignment
     public partial interface IPlatformAssignment2
     {
         object AssignedPlatform { get; }
+    }
+}
+
+namespace torneTec.InterfaceDefinitions.PlatformManagement.Internal
+{
+    public enum PfmConnectionState
+    {
+        Disconnected,
+        Connected,
+    }
+
+    public enum PlatformStates
+    {
+        ConnectionState,
+        CalibrationState,
+        MeasurementState,
+    }
+
+    public partial interface IBasePlatform
+    {
+        object GetPlatformState(PlatformStates state);
     }
 }

@@ -31,10 +31,7 @@ namespace torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface
     {
         IList<IHardwareInterface> SelectedInterfaces { get; }
     }
-}
 
-namespace torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface
-{
     public partial interface IHardwareInterface
     {
         string SerialNumber { get; }

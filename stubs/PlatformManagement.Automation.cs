@@ -14,7 +14,3 @@ namespace torneTec.PlatformManagement.Automation
         Online,
     }
 }
-
-namespace torneTec.PlatformManagement.Automation
-{
-}

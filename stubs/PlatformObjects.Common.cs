@@ -8,10 +8,7 @@ namespace torneTec.PlatformObjects.Common
     {
         void GetSyncGroupByContainingPlatform(string platformName, out string syncGroupPlatformId);
     }
-}
 
-namespace torneTec.PlatformObjects.Common
-{
     public partial interface IPlatformGroup : IPlatformObject
     {
         IEnumerable<IPlatformObject> GetChildren();

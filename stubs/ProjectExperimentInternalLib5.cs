@@ -1,13 +1,15 @@
 // Stand-in for the host application's library torneTec.ProjectExperimentInternalLib5: the project manager's interfaces.
-using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
+using System;
 using torneTec.Common.Serialization;
 
 namespace torneTec.ProjectExperimentInternalLib5
 {
+    using System.Collections;
+
     public partial interface IDSProjectManager
     {
         IDSProject GetActiveProject();
@@ -74,11 +76,6 @@ namespace torneTec.ProjectExperimentInternalLib5
     public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
     {
     }
-}
-
-namespace torneTec.ProjectExperimentInternalLib5
-{
-    using System.Collections;
 
     public partial interface IDSProjectManager
     {
@@ -97,18 +94,10 @@ namespace torneTec.ProjectExperimentInternalLib5
     public partial interface IDSExperiment
     {
 
-
     }
 
     public partial interface IDSNavigatorItem
     {
-
-
-
-
-
-
-
 
         string Targets { get; set; }
 
@@ -174,26 +163,15 @@ namespace torneTec.ProjectExperimentInternalLib5
 
         object Stream { get; }
 
-
-
     }
 
     public partial interface IDSNavigatorItem
     {
 
-
-
-
-
-
-
-
-
     }
 
     public partial interface IDSNavigatorItem4 : IDSNavigatorItem
     {
-
 
     }
 

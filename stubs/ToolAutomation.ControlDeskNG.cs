@@ -11,10 +11,16 @@ namespace torneTec.ToolAutomation.ControlDeskNG
         FLX,
         ETH,
     }
+
+    public partial interface IBnBusNavigator
+    {
+    }
 }
 
 namespace torneTec.ToolAutomation.ControlDeskNG.Internal
 {
+    using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal;
+
     /// <summary>
     /// Base of the automation facades: holds the data-model object it wraps and the access manager.
     /// </summary>
@@ -373,18 +379,6 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         {
         }
     }
-}
-
-namespace torneTec.ToolAutomation.ControlDeskNG
-{
-    public partial interface IBnBusNavigator
-    {
-    }
-}
-
-namespace torneTec.ToolAutomation.ControlDeskNG.Internal
-{
-    using torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal;
 
     public partial class BnBusNavigator : torneTec.ToolAutomation.ControlDeskNG.IBnBusNavigator
     {

@@ -1,6 +1,6 @@
 // Stand-in for the host application's library torneTec.Visualization: layouts, instruments and the property grid.
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections;
 using System.Drawing;
 
 namespace torneTec.Visualization.Automation.Internal

@@ -1,4 +1,0 @@
-// Stand-in for the host application's library torneTec.PlatformManagement: platform states.
-namespace torneTec.PlatformManagement.Automation
-{
-}
