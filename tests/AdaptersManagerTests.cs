@@ -6,7 +6,13 @@ using System.Reflection;
 using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Helper;
+using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.BusNavigator.Services.GlobalSettingsService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
@@ -48,6 +54,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1" };
         private readonly AdaptersManager manager = new AdaptersManager();
+        private bool deInitialized;
 
         public AdaptersManagerTests()
         {
@@ -75,8 +82,12 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         public void Dispose()
         {
-            manager.LoadBnvConfigurations = true;
-            manager.DeInitialize();
+            if (!deInitialized)
+            {
+                manager.LoadBnvConfigurations = true;
+                manager.DeInitialize();
+            }
+
             var host = new HostServices();
             foreach (var type in hostServices.Keys)
             {
@@ -91,7 +102,29 @@ namespace BusNavigatorConfigurationAdapter.Tests
             }
         }
 
-        // J2
+        // J1
+        [Fact]
+        public void InitializeRegistersTheServicesAndDeInitializeDropsTheOpenProject()
+        {
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IErrorMessageService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IConfigurationService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IInternalConfigurationService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IFlexRayVariableDescriptionInfoService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IGlobalSettingsService>());
+            // null stands for the navigator root: the facade is the automation root itself.
+            Assert.NotNull(manager.BusNavigator);
+            Assert.Same(manager.BusNavigator, manager.CreateAutomationFacade(null));
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            Assert.NotNull(Adapter.Instance.Project);
+
+            manager.DeInitialize();
+            deInitialized = true;
+
+            Assert.Null(Adapter.Instance.Project);
+        }
+
+        // J2: the layout options are read back through the interface the layout generator reads.
         [Fact]
         public void EachOptionSetterReachesItsService()
         {
@@ -112,13 +145,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
             manager.EnableTimeSyncMonitoring = true;
             manager.LoadBnvConfigurations = false;
 
+            var options = BusNavigatorServiceProvider.GetService<ILayoutGenerationOptionsProvider>();
+            Assert.Equal(("rx", 120, 40), (options.RxLayoutNameMacro, options.MinimumInstrumentWidth, options.MinimumInstrumentHeight));
+            Assert.True(options.EnableWidthAdjustment && !options.EnableHeightAdjustment);
             var layout = Adapter.Instance.LayoutGenerationOptionsProviderService;
-            Assert.Same(layout, BusNavigatorServiceProvider.GetService<ILayoutGenerationOptionsProvider>());
-            Assert.Equal(new[] { "tx", "rx", "insp", "manip", "compact", "status", "gw", @"C:\layouts" },
-                new[] { layout.TxLayoutNameMacro, layout.RxLayoutNameMacro, layout.InspectionLayoutNameMacro, layout.ManipulationLayoutNameMacro,
+            Assert.Same(layout, options);
+            Assert.Equal(new[] { "tx", "insp", "manip", "compact", "status", "gw", @"C:\layouts" },
+                new[] { layout.TxLayoutNameMacro, layout.InspectionLayoutNameMacro, layout.ManipulationLayoutNameMacro,
                     layout.CompactLayoutNameMacro, layout.StatusLayoutNameMacro, layout.GatewayLayoutNameMacro, layout.CustomFolderPath });
-            Assert.True(layout.IncludeAllSignalsInRxLayouts && layout.EnableWidthAdjustment && !layout.EnableHeightAdjustment);
-            Assert.Equal(new[] { 120, 40 }, new[] { layout.MinimumInstrumentWidth, layout.MinimumInstrumentHeight });
+            Assert.True(layout.IncludeAllSignalsInRxLayouts);
             var visualization = BusNavigatorServiceProvider.GetService<IVisualizationInfoService>();
             Assert.Equal(new[] { VisualType.Hex, VisualType.Decimal }, new[] { visualization.IdFormat, visualization.DataByteFormat });
             Assert.True(Adapter.Instance.TimeSynchronizationProvider.EnableTimeSyncMonitoring);

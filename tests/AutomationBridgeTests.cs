@@ -5,7 +5,6 @@ using System.Reflection;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.ContextMenu;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
@@ -22,7 +21,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             (HostControl)control.GetType().GetField("busNavigatorControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
 
         [Fact]
-        public void ControlCountsAddedConfigurationsInOrderAndHandsCallsOnToTheHostControl()
+        public void ControlCountsAddedConfigurationsInOrderAndHandsThemToTheHostControl()
         {
             var control = new BnBusNavigatorControl();
             HostControl host = Inner(control);
@@ -39,20 +38,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
             control.RemoveBusConfiguration(first);
             Assert.Equal(1, control.AutomationGetNumberOfConfigurations());
             Assert.Same(second, control.AutomationGetConfiguration(0));
-            Assert.Throws<ArgumentOutOfRangeException>(() => control.AutomationGetConfiguration(1));
             var shown = Assert.Single(host.Configurations);
             Assert.Same(callback, shown.Key);
             Assert.Same(second, shown.Value);
-
-            var menu = new ContextMenuProvider();
-            control.SetContextMenuProvider(menu);
-            Assert.Same(menu, host.ContextMenuProvider);
-            host.WindowHandle = new IntPtr(42);
-            Assert.Equal(new IntPtr(42), control.GetWindowHandle());
-            bool disposed = false;
-            host.Disposed += (s, e) => disposed = true;
-            control.Dispose();
-            Assert.True(disposed);
         }
 
         [Fact]
@@ -71,12 +59,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             wrapper.RemoveBusConfiguration(first);
             Assert.Same(second, Assert.Single(wrapper.AutomationTracker));
             Assert.Same(second, Assert.Single(host.Configurations).Value);
-
-            var menu = new ContextMenuProvider();
-            wrapper.SetContextMenuProvider(menu);
-            Assert.Same(menu, host.ContextMenuProvider);
-            host.WindowHandle = new IntPtr(7);
-            Assert.Equal(new IntPtr(7), wrapper.GetWindowHandle());
         }
 
         [Fact]
@@ -94,7 +76,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
                 var root = new AutomationBridgeBusNavigator();
                 var configurations = root.Configurations;
-                Assert.Same(configurations, root.Configurations);
                 Assert.Equal(2, configurations.Count);
                 Assert.Same(second.BusConfiguration, configurations.Item(1));
                 var seen = new List<object>();

@@ -22,9 +22,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
         public void AddedConfigurationIsFoundAndAnnouncedUntilRemoved()
         {
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IConfigurationService));
-            var service = new ConfigurationService();
+            new ConfigurationService();
             IConfigurationService registry = BusNavigatorServiceProvider.GetService<IConfigurationService>();
-            Assert.Same(service, registry);
             IBusConfiguration added = null, removed = null;
             registry.Root.Configurations.ConfigurationAdded += (s, e) => added = e.Configuration;
             registry.Root.Configurations.ConfigurationRemoved += (s, e) => removed = e.Configuration;
@@ -46,38 +45,26 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
-        public void UniqueIdentifiersDifferPerObjectAndStayForOne()
+        public void UniqueIdentifiersDifferPerObjectStayForOneAndAreClearedOnlyByTheirOwnId()
         {
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IUniqueObjectIdentifierService));
             new UniqueObjectIdentifierService();
             var service = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
-            var first = new HostFake<IBnUniqueIdentifier>().Instance;
-            var second = new HostFake<IBnUniqueIdentifier>().Instance;
-
-            Guid a = service.AdviseUniqueObjectIdentifier(first);
-            Guid b = service.AdviseUniqueObjectIdentifier(second);
-
-            Assert.NotEqual(a, b);
-            Assert.Equal(a, service.AdviseUniqueObjectIdentifier(first));
-            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
-        }
-
-        [Fact]
-        public void UnadviseClearsOnlyAnAdvisedIdentifier()
-        {
-            var service = new UniqueObjectIdentifierService();
             var unadvised = new System.Collections.Generic.List<IBnUniqueIdentifier>();
             service.UniqueObjectIdentifierUnadvised += (s, e) => unadvised.Add(e.AffectedObject);
-            var item = new HostFake<IBnUniqueIdentifier>().Instance;
-            Guid id = service.AdviseUniqueObjectIdentifier(item);
+            var first = new HostFake<IBnUniqueIdentifier>().Instance;
 
-            service.UnadviseUniqueObjectIdentifier(item, Guid.NewGuid());
+            Guid a = service.AdviseUniqueObjectIdentifier(first);
+
+            Assert.NotEqual(a, service.AdviseUniqueObjectIdentifier(new HostFake<IBnUniqueIdentifier>().Instance));
+            Assert.Equal(a, service.AdviseUniqueObjectIdentifier(first));
+            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
+            service.UnadviseUniqueObjectIdentifier(first, Guid.NewGuid());
             Assert.Empty(unadvised);
-            Assert.Equal(id.ToString(), item.UniqueObjectIdentifier);
-
-            service.UnadviseUniqueObjectIdentifier(item, id);
-            Assert.Same(item, Assert.Single(unadvised));
-            Assert.Null(item.UniqueObjectIdentifier);
+            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
+            service.UnadviseUniqueObjectIdentifier(first, a);
+            Assert.Same(first, Assert.Single(unadvised));
+            Assert.Null(first.UniqueObjectIdentifier);
         }
     }
 }

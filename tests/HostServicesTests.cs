@@ -105,7 +105,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
-        public void IconNamesAreBuiltForEachKindOfObject()
+        public void IconNamesAreBuiltForEachKindOfObjectAndStateAndRefusedForOtherBuses()
         {
             var service = new ResourceService();
             Services.TryRemoveService(typeof(IResourceService));
@@ -122,14 +122,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             }));
             Assert.Equal("Ethernet", service.GetMessageIconName(new MessageIconParams { BusType = BusType.Ethernet }));
             Assert.Equal("ModeManagerRXSignalInstance", service.GetSignalIconName(new SignalIconParams { IsModeManager = true, Direction = Direction.RX }));
-        }
-
-        [Fact]
-        public void IconNameRulesForErrorsAndUnsupportedBuses()
-        {
-            var service = new ResourceService();
-            Services.TryRemoveService(typeof(IResourceService));
-
             Assert.Equal("LINError", service.GetMessageIconName(new MessageIconParams
             {
                 BusType = BusType.LIN,

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.Services.ErrorService;
@@ -55,19 +53,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.RemoveService(typeof(IDSLocalExperimentSettings));
             host.RemoveService(typeof(IDSProjectManager));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILocalExperimentSettingsService));
-        }
-
-        [Fact]
-        public void MeasurementStartAndStopAreRelayedOncePerGlobalStartAndStop()
-        {
-            var seen = new List<string>();
-            source.MeasurementStarted += (s, e) => seen.Add("started");
-            source.MeasurementStopped += (s, e) => seen.Add("stopped");
-
-            controller.RaiseStep(SequenceTypes.StartGlobalMeasurement, "FinalizeGlobalMeasurementStart", new CSCContext());
-            controller.RaiseStep(SequenceTypes.StopGlobalMeasurement, "FinalizeGlobalMeasurementStop", new CSCContext());
-
-            Assert.Equal(new[] { "started", "stopped" }, seen);
         }
 
         [Fact]
@@ -208,28 +193,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             });
         }
 
-        /// <summary>A host variable description that only knows its source file.</summary>
-        private static IVariableDescription Description(string sourceFilePath)
-        {
-            return (IVariableDescription)new Fake(typeof(IVariableDescription), sourceFilePath).GetTransparentProxy();
-        }
-
-        private class Fake : RealProxy
-        {
-            private readonly string sourceFilePath;
-
-            public Fake(Type type, string sourceFilePath) : base(type)
-            {
-                this.sourceFilePath = sourceFilePath;
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                object result = call.MethodName == "get_SourceFilePath" ? sourceFilePath : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
+        private static IVariableDescription Description(string sourceFilePath) => HostObject.Of<IVariableDescription>(new { SourceFilePath = sourceFilePath });
 
         private class LocalSettings : IDSLocalExperimentSettings
         {

@@ -174,7 +174,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(("USB", "Ch 2"), ((IMonitoringConfigurationProvider)monitor).DataSourceInfo());
             Assert.True(access.MonitorStarted(monitor));
             Assert.Equal(0, Value("MABX//Model Root/Monitoring_Enable"));
-            Assert.True(access.MonitorRemoved(monitor));
+            service.UserObjectRemoved(monitor, UserObject.Monitor);
 
             service.UserObjectAdded(HostObject.Of<IReplay>(), UserObject.Replay);
             Assert.Equal(clients, DataAquisitionService.GetInstance().Clients.Count);

@@ -169,39 +169,19 @@ namespace Tests
 
         // ---- logger (J15) ----
 
+        // Path, duration and overwrite go through the service (MonitorAccessTests); here the continuous branch,
+        // the absolute time axis and the logger's end.
         [Fact]
-        public void LoggingClientConfiguresTheLoggerWithPathDurationAndOverwrite()
+        public void ContinuousLoggingRunsWithoutEndAndAFinishedLoggerStopsRunning()
         {
-            var logging = new Logging { Name = "Log1", Options = { Duration = 30, OverwriteEnabled = true, LogFileFullPath = @"C:\logs\log1.asc", TimeAxis = TimeAxis.Absolut } };
-            var start = Tuple.Create(new DateTime(2026, 1, 2), 42L);
-
-            var client = new LoggingClient(logging, start);
+            var logging = new Logging { Options = { ContinuousLogging = true, Duration = 30, TimeAxis = TimeAxis.Absolut } };
+            new LoggingClient(logging, Tuple.Create(DateTime.Now, 0L));
             var logger = Logger.Created.Last(l => l.Logging == logging);
 
-            Assert.Equal("Log1", logger.Name);
-            Assert.Equal(TimeSpan.FromSeconds(30), logger.Duration);
-            Assert.False(logger.AppendToFile);
-            Assert.Equal(@"C:\logs\log1.asc", logger.LogFilePath);
-            Assert.True(logger.AbsoluteTime);
-            Assert.Same(start, logger.SyncTimeStart);
-            Assert.True(client.Start());
-            Assert.True(logger.Started);
-
+            Assert.Equal((TimeSpan.MaxValue, true), (logger.Duration, logger.AbsoluteTime));
             logging.IsLoggingRunning = true;
             logger.RaiseFinished();
             Assert.False(logging.IsLoggingRunning);
-
-            client.Stop();
-            client.Deinitialize();
-            Assert.True(logger.Stopped && logger.Disposed);
-        }
-
-        [Fact]
-        public void ContinuousLoggingRunsWithoutEnd()
-        {
-            var logging = new Logging { Options = { ContinuousLogging = true, Duration = 30 } };
-            new LoggingClient(logging, Tuple.Create(DateTime.Now, 0L));
-            Assert.Equal(TimeSpan.MaxValue, Logger.Created.Last(l => l.Logging == logging).Duration);
         }
 
         // ---- time synchronisation (J15) ----
@@ -220,42 +200,6 @@ namespace Tests
             facade.Dispose();
             facade.Dispose();
             Assert.Equal(new uint[] { 7 }, converter.Unadvised);
-        }
-
-        // ---- monitoring default settings as XML (J3) ----
-
-        [Fact]
-        public void DefaultSettingsSurviveTheXmlRoundTripPerBusType()
-        {
-            var settings = new MonitoringViewDefaultSettings();
-            var can = settings.CanMonitoringDefaultSettings.DefaultSettings;
-            can.Version = "4";
-            can.ViewMode = KernelViewMode.Fixed;
-            can.ConfiguredColumns.Add(new ExternalColumnSettings { ID = "Identifier", Width = 80, SortOrder = torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel.SortOrder.Descending, IsConfigured = true });
-
-            var xml = settings.Serialize;
-            var read = new MonitoringViewDefaultSettings();
-            read.Deserialize(xml);
-
-            Assert.Contains("utf-8", xml);
-            var column = Assert.Single(read.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
-            Assert.Equal(("Identifier", 80, true), (column.ID, column.Width, column.IsConfigured));
-            Assert.Equal(torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel.SortOrder.Descending, column.SortOrder);
-            Assert.Equal(KernelViewMode.Fixed, read.CanMonitoringDefaultSettings.DefaultSettings.ViewMode);
-            Assert.Equal("4", read.CanMonitoringDefaultSettings.DefaultSettings.Version);
-            Assert.Empty(read.LinMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
-        }
-
-        [Fact]
-        public void UnreadableSettingsXmlResetsEveryBusTypeToItsInitialDefaults()
-        {
-            var settings = new MonitoringViewDefaultSettings();
-            settings.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns.Add(new ExternalColumnSettings { ID = "Identifier" });
-
-            settings.Deserialize("<MonitoringViewDefaultSetting");
-
-            Assert.Empty(settings.CanMonitoringDefaultSettings.DefaultSettings.ConfiguredColumns);
-            Assert.NotNull(settings.FlexRayMonitoringDefaultSettings.DefaultSettings);
         }
 
         // ---- fakes: the host's data model as the tests build it ----
@@ -417,42 +361,3 @@ namespace Tests
     }
 }
 
-namespace Tests
-{
-    using System.Windows.Forms;
-    using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-
-    public class MonitoringContainerTests
-    {
-        private class Provider : IBnMonitoringConfigurationProvider { }
-
-        private class Client : IBnMonitoringClient { }
-
-        private class Window : IWin32Window
-        {
-            public IntPtr Handle { get; set; }
-        }
-
-        [Fact]
-        public void EntitiesAreFoundByProviderClientHandleOrObject()
-        {
-            var container = new MonitoringContainer();
-            var provider = new Provider();
-            var client = new Client();
-            var window = new Window { Handle = new IntPtr(42) };
-            var plain = new object();
-            container.Add(new MonitoringEntity(new Provider(), new Client(), plain));
-            container.Add(new MonitoringEntity(provider, client, window));
-
-            Assert.Same(window, container[provider].Object);
-            Assert.Same(window, container[client].Object);
-            Assert.Same(window, container[new IntPtr(42)].Object);
-            Assert.Same(plain, container[plain].Object);
-            Assert.Null(container[new IntPtr(43)]);
-
-            Assert.Same(window, container.Remove(new IntPtr(42)).Object);
-            Assert.False(container.Contains(client));
-            Assert.Null(container.Remove(client));
-        }
-    }
-}

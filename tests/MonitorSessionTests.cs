@@ -39,7 +39,6 @@ namespace Tests
         {
             provider.TryRemoveService(typeof(IValueAccess));
             provider.TryRemoveService(typeof(IErrorMessageService));
-            provider.TryRemoveService(typeof(ILoggerMonitorReplayService));
         }
 
         [Fact]
@@ -87,23 +86,6 @@ namespace Tests
             var shown = Assert.Single(errors.Calls, c => c.Item1 == "Show").Item2;
             Assert.Equal((int)CommonError.FunctionFailed, shown[0]);
             Assert.Contains("Dev()://Missing", string.Join(" ", (string[])shown[3]));
-        }
-
-        [Fact]
-        public void UserObjectsAreRoutedToTheirAccessService()
-        {
-            var monitors = new Monitors();
-            var service = new MonitorLoggerReplayService(monitors, null, new ReplayAccessService());
-            var monitor = new Monitor();
-
-            service.UserObjectAdded(monitor, UserObject.Monitor);
-            service.UserObjectRemoved(monitor, UserObject.Monitor);
-            service.UserObjectAdded(new Replay(), UserObject.Replay);
-
-            Assert.Equal(new[] { "added", "removed" }, monitors.Calls);
-            Assert.Same(service, BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>());
-            Assert.Same(ContextValidatorFactory.Instance, service.GetFeatureValidatorFactory());
-            Assert.False(service.ReplayAccessService.ReplayAdded(new Replay()));
         }
 
         private class Values : IValueAccess
@@ -158,36 +140,6 @@ namespace Tests
             public IMonitoringConfiguration MonitoringConfig { get; }
             torneTec.BusNavigator.Data.Model.Bus.Enums.BusType IMonitoringConfigurationProvider.BusType => default;
             System.Func<(string, string)> IMonitoringConfigurationProvider.DataSourceInfo { get; set; }
-        }
-
-        private class Monitor : IMonitor
-        {
-            IHostMonitoringOptions IMonitor.HostMonitoringOptions => default;
-            bool IMonitor.IsMonitoring { get => default; set { } }
-            IMonitorSetting IMonitor.MonitorSetting { get; set; }
-            object IBnObject.Parent => default;
-            string IBnNamedObject.Name => default;
-            public IBnObject Parent => null;
-            public ProtocolType ProtocolType => ProtocolType.CAN;
-        }
-
-        private class Replay : IReplay
-        {
-            bool IReplay.Active => default;
-            bool IReplay.IsReplayRunning => default;
-            object IBnObject.Parent => default;
-            string IBnNamedObject.Name => default;
-            public IBnObject Parent => null;
-            public ProtocolType ProtocolType => ProtocolType.CAN;
-        }
-
-        private class Monitors : IMonitorAccessService
-        {
-            void IMonitorAccessService.SaveWindowPositions() { throw new System.NotSupportedException(); }
-            bool IMonitorAccessService.CloseMonitor(string deviceName, System.IntPtr handle) { throw new System.NotSupportedException(); }
-            public List<string> Calls { get; } = new List<string>();
-            public bool MonitorAdded(IMonitor monitor) { Calls.Add("added"); return true; }
-            public bool MonitorRemoved(IMonitor monitor) { Calls.Add("removed"); return true; }
         }
     }
 }

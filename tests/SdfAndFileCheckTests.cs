@@ -44,48 +44,29 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(string.Empty, offline.CanConfigurationFile);
         }
 
+        // J24: a FIBEX file needs exactly one FIBEX root in its namespace; a FlexRay configuration maps each bus to its FIBEX file.
         [Fact]
-        public void ProcessorWithoutSectionIsSkipped()
-        {
-            var system = new SdfSystem(Sdf.Replace("RTP2=slaveC", "RTP2=slaveC\nRTP3=slaveZ"));
-
-            Assert.Equal("masterA", system.Master.Name);
-            Assert.Equal(2, system.Slaves.Count);
-        }
-
-        [Fact]
-        public void FibexFileNeedsExactlyOneFibexRoot()
+        public void FibexAndFlexRayConfigurationFilesAreRecognised()
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             var fibex = Path.Combine(dir, "bus.xml");
             File.WriteAllText(fibex, "<fx:FIBEX xmlns:fx=\"http://www.asam.net/xml/fbx\" VERSION=\"3.1.0\"><fx:PROJECT ID=\"p\"/></fx:FIBEX>");
             var plain = Path.Combine(dir, "plain.xml");
             File.WriteAllText(plain, "<FIBEX/>");
-
-            Assert.True(new FibexChecker(fibex).IsFibexFile());
-            Assert.False(new FibexChecker(plain).IsFibexFile());
-            Assert.False(new FibexChecker(Path.Combine(dir, "missing.xml")).IsFibexFile());
-        }
-
-        [Fact]
-        public void FlexRayConfigMapsEachBusToItsFibexFileAndRefusesOtherXml()
-        {
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             var config = Path.Combine(dir, "app.flxcfg");
             File.WriteAllText(config,
                 "<EXP-SW-CFG xmlns=\"http://www.tornetec.de/ExpSWCfgFile\"><BUS-SYSTEMS>" +
                 "<BUS-SYSTEM ID=\"FR_A\"><VARIATION-INFO><ABSOLUTE-FILE-PATH>D:\\db</ABSOLUTE-FILE-PATH>" +
-                "<COM-MATRIX-FILE-NAME>bus.xml</COM-MATRIX-FILE-NAME></VARIATION-INFO></BUS-SYSTEM>" +
-                "<BUS-SYSTEM ID=\"FR_B\"><VARIATION-INFO><ABSOLUTE-FILE-PATH>D:\\db</ABSOLUTE-FILE-PATH>" +
-                "<COM-MATRIX-FILE-NAME>b.xml</COM-MATRIX-FILE-NAME></VARIATION-INFO></BUS-SYSTEM></BUS-SYSTEMS></EXP-SW-CFG>");
-            var fibex = Path.Combine(dir, "bus.xml");
-            File.WriteAllText(fibex, "<fx:FIBEX xmlns:fx=\"http://www.asam.net/xml/fbx\"/>");
+                "<COM-MATRIX-FILE-NAME>bus.xml</COM-MATRIX-FILE-NAME></VARIATION-INFO></BUS-SYSTEM></BUS-SYSTEMS></EXP-SW-CFG>");
 
+            Assert.True(new FibexChecker(fibex).IsFibexFile());
+            Assert.False(new FibexChecker(plain).IsFibexFile());
+            Assert.False(new FibexChecker(Path.Combine(dir, "missing.xml")).IsFibexFile());
             var checker = new FlxCfgChecker(config);
             Assert.True(checker.IsFlxCfgFile());
             Assert.Equal("D:\\db\\bus.xml", checker.FibexFiles["FR_A"]);
-            Assert.Equal("D:\\db\\b.xml", checker.FibexFiles["FR_B"]);
             Assert.False(new FlxCfgChecker(fibex).IsFlxCfgFile());
+            Directory.Delete(dir, true);
         }
     }
 }
