@@ -62,7 +62,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var vmExperiment = HostObject.Of<IVmExperiment>(new { GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => "CAN1") });
             var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
             projectManager.ActiveProject.Experiments.Add(experiment);
-            hostServices[typeof(IHelpDesk)] = new HostFake<IHelpDesk>().Instance;
+            hostServices[typeof(IHelpDesk)] = HostObject.Of<IHelpDesk>();
             hostServices[typeof(IApplication)] = HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" });
             hostServices[typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment });
             hostServices[typeof(ISequenceController)] = controller;
@@ -76,7 +76,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 host.AddService(service.Key, service.Value);
             }
 
-            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             manager.InitializationCompleted();
         }
 
@@ -305,7 +305,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var source = Adapter.Instance.EventSourceBase;
             source.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
             source.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
-            var description = new HostFake<IVDVariableDescription>().Instance;
+            var description = HostObject.Of<IVDVariableDescription>();
 
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 1, description, null);

@@ -25,9 +25,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var control = new BnBusNavigatorControl();
             HostControl host = Inner(control);
-            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
-            var first = new HostFake<IBnBusConfiguration>().Instance;
-            var second = new HostFake<IBnBusConfiguration>().Instance;
+            var callback = HostObject.Of<IBnBusNavigatorControlEvents>();
+            var first = HostObject.Of<IBnBusConfiguration>();
+            var second = HostObject.Of<IBnBusConfiguration>();
 
             control.AddBusConfiguration(callback, first);
             control.AddBusConfiguration(callback, second);
@@ -48,9 +48,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var wrapper = new BnBusNavigatorControlWrapper();
             HostControl host = Inner(wrapper);
-            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
-            var first = new HostFake<IBnBusConfiguration>().Instance;
-            var second = new HostFake<IBnBusConfiguration>().Instance;
+            var callback = HostObject.Of<IBnBusNavigatorControlEvents>();
+            var first = HostObject.Of<IBnBusConfiguration>();
+            var second = HostObject.Of<IBnBusConfiguration>();
 
             wrapper.AddBusConfiguration(callback, first);
             wrapper.AddBusConfiguration(callback, second);
@@ -69,8 +69,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var registry = new InternalConfigurationService();
             try
             {
-                var first = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
-                var second = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
+                var first = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
+                var second = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
                 registry.AddBusConfiguration(first);
                 registry.AddBusConfiguration(second);
 

@@ -27,13 +27,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
             IBusConfiguration added = null, removed = null;
             registry.Root.Configurations.ConfigurationAdded += (s, e) => added = e.Configuration;
             registry.Root.Configurations.ConfigurationRemoved += (s, e) => removed = e.Configuration;
-            var configuration = new HostFake<IBusConfiguration>().Instance;
+            var configuration = HostObject.Of<IBusConfiguration>();
 
             Assert.True(registry.AddBusConfiguration(configuration));
 
             Assert.Same(configuration, added);
             Assert.Same(configuration, registry.GetBusConfigWrapperByBusConfiguration(configuration));
-            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(new HostFake<IBusConfiguration>().Instance));
+            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(HostObject.Of<IBusConfiguration>()));
             Assert.Equal(1, registry.Root.Configurations.Count);
             Assert.Same(configuration, registry.Root.Configurations.Item(0));
 
@@ -52,11 +52,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var service = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
             var unadvised = new System.Collections.Generic.List<IBnUniqueIdentifier>();
             service.UniqueObjectIdentifierUnadvised += (s, e) => unadvised.Add(e.AffectedObject);
-            var first = new HostFake<IBnUniqueIdentifier>().Instance;
+            var first = HostObject.Of<IBnUniqueIdentifier>();
 
             Guid a = service.AdviseUniqueObjectIdentifier(first);
 
-            Assert.NotEqual(a, service.AdviseUniqueObjectIdentifier(new HostFake<IBnUniqueIdentifier>().Instance));
+            Assert.NotEqual(a, service.AdviseUniqueObjectIdentifier(HostObject.Of<IBnUniqueIdentifier>()));
             Assert.Equal(a, service.AdviseUniqueObjectIdentifier(first));
             Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
             service.UnadviseUniqueObjectIdentifier(first, Guid.NewGuid());

@@ -20,14 +20,14 @@ namespace BusNavigatorConfigurationAdapter.Tests
     public class GlobalSettingsServiceTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "gss" + Guid.NewGuid().ToString("N"));
-        private readonly HostFake<IErrorMessageService> errors = new HostFake<IErrorMessageService>();
+        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
         private readonly GlobalSettingsService service = new GlobalSettingsService();
 
         public GlobalSettingsServiceTests()
         {
             Directory.CreateDirectory(dir);
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            new BusNavigatorServiceProvider().TryAddService(errors.Instance, typeof(IErrorMessageService));
+            new BusNavigatorServiceProvider().TryAddService(errors, typeof(IErrorMessageService));
         }
 
         public void Dispose()
@@ -100,7 +100,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { "g1", "Mine" }, new[] { set.Guid, set.Name });
             Assert.Equal(exported.Columns.Select(c => Tuple.Create(c.ID, c.Width, c.IsConfigured, c.SortOrder)),
                 set.Columns.Select(c => Tuple.Create(c.ID, c.Width, c.IsConfigured, c.SortOrder)));
-            Assert.Empty(errors.Calls);
+            Assert.Empty(HostObject.CallsOf(errors));
         }
 
         [Fact]
@@ -113,7 +113,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(service.ReadColumnSetsFromFile(BusType.Can, path, out var imported));
 
             Assert.Null(imported);
-            var call = Assert.Single(errors.Calls);
+            var call = Assert.Single(HostObject.CallsOf(errors));
             Assert.Equal((int)CommonError.Success, call.Item2[0]);
             Assert.Equal(Severity.Warning, call.Item2[1]);
             Assert.False(string.IsNullOrEmpty(((string[])call.Item2[3])[0]));
@@ -133,7 +133,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             File.WriteAllText(path, $"{xml}{Environment.NewLine}<SHA1>{Sha1(xml)}</SHA1>", Encoding.Unicode);
 
             Assert.False(service.ReadColumnSetsFromFile(BusType.Can, path, out _));
-            Assert.Equal((int)CommonError.WrongProtocolType, Assert.Single(errors.Calls).Item2[0]);
+            Assert.Equal((int)CommonError.WrongProtocolType, Assert.Single(HostObject.CallsOf(errors)).Item2[0]);
         }
     }
 }

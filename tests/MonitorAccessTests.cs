@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
@@ -58,7 +54,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly Dictionary<Type, object> registered = Registry();
         private readonly HashSet<Type> before;
         private readonly HostServices host = new HostServices();
-        private readonly HostFake<IErrorMessageService> errors = new HostFake<IErrorMessageService>();
+        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
         private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
         private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
         private readonly AdaptersManager manager = new AdaptersManager();
@@ -69,15 +65,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
             before = new HashSet<Type>(registered.Keys);
-            new BusNavigatorServiceProvider().TryAddService(errors.Instance, typeof(IErrorMessageService));
-            host.AddService(typeof(IHelpDesk), new HostFake<IHelpDesk>().Instance);
+            new BusNavigatorServiceProvider().TryAddService(errors, typeof(IErrorMessageService));
+            host.AddService(typeof(IHelpDesk), HostObject.Of<IHelpDesk>());
             host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
-            host.AddService(typeof(IVariablesManagement), new HostFake<IVariablesManagement>().Instance);
+            host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>());
             host.AddService(typeof(IVaVariableAccessManager), variables);
             host.AddService(typeof(IExperimentPlatformAccess), HostObject.Of<IExperimentPlatformAccess>(new { GetPlatform = (Func<string, IPlatformObject>)(name => platforms[name]) }));
             variables.AddVariable("MABX", "Model Root/Monitoring_Enable", 0);
             variables.AddVariable("MABX", "Model Root/TimeStamp_Enable", 0);
-            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             manager.EnableTimeSyncMonitoring = true;
             service = BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>();
         }
@@ -135,7 +131,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(acquisition.Clients.ContainsKey(client));
             Assert.True(control.Disposed);
             Assert.Equal((long)control.Handle, (long)Assert.Single(closed).Handle);
-            Assert.Empty(errors.Calls);
+            Assert.Empty(HostObject.CallsOf(errors));
         }
 
         [Fact]
@@ -166,7 +162,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var monitor = ModelObject<IMonitor>("Monitor 2", BusConfiguration("Device", PfmPlatformType.PlugInUnit), typeof(IMonitorInternal));
             var properties = new Dictionary<string, object> { ["CANInterface_InterfaceName__ForConnect"] = "USB", ["CANInterface_ChannelIdentifier__ForConnect"] = "Ch 2" };
-            Fake.Members(platforms["Device"])["PoInternalInterfaces"] = Fake.Of<IDeviceProperties>(new { GetPropertyValue = (Func<string, object>)(name => properties.TryGetValue(name, out var value) ? value : null) });
+            HostObject.MembersOf(platforms["Device"])["PoInternalInterfaces"] = HostObject.Of<IDeviceProperties>(new { GetPropertyValue = (Func<string, object>)(name => properties.TryGetValue(name, out var value) ? value : null) });
             var access = (MonitorAccessService)service.MonitorAccessService;
             var clients = DataAquisitionService.GetInstance().Clients.Count;
 
@@ -178,7 +174,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
             service.UserObjectAdded(HostObject.Of<IReplay>(), UserObject.Replay);
             Assert.Equal(clients, DataAquisitionService.GetInstance().Clients.Count);
-            Assert.Empty(errors.Calls);
+            Assert.Empty(HostObject.CallsOf(errors));
         }
 
         [Fact]
@@ -187,7 +183,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var monitor = ModelObject<IMonitor>("Ghost", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
 
             Assert.False(service.MonitorAccessService.MonitorRemoved(monitor));
-            var shown = Assert.Single(errors.Calls, c => c.Item1 == "Show").Item2;
+            var shown = Assert.Single(HostObject.CallsOf(errors), c => c.Item1 == "Show").Item2;
             Assert.Equal((int)CommonError.InternalError, shown[0]);
 
             // A window handle that no monitor owns closes nothing and counts as closed.
@@ -208,21 +204,21 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 [PlatformStates.CalibrationState] = PlatformCalibrationState.Online,
                 [PlatformStates.MeasurementState] = MeasurementState.Stopped,
             };
-            platforms[platformName] = Fake.Of<IPlatformObject>(new { ProvidedPlatformType = type, PoExperimentName = platformName, GetPlatformState = (Func<PlatformStates, object>)(s => states[s]) }, typeof(IBasePlatform));
-            var configuration = Fake.Of<IBusConfiguration>(new { PlatformName = platformName, SystemName = platformName, Name = "Bus", ObjectModelEvents = new HostFake<IObjectModelEventSupport>().Instance }, typeof(IBusConfigurationInternal), typeof(IMonitorSupport));
+            platforms[platformName] = HostObject.Of<IPlatformObject>(new { ProvidedPlatformType = type, PoExperimentName = platformName, GetPlatformState = (Func<PlatformStates, object>)(s => states[s]) }, typeof(IBasePlatform));
+            var configuration = HostObject.Of<IBusConfiguration>(new { PlatformName = platformName, SystemName = platformName, Name = "Bus", ObjectModelEvents = HostObject.Of<IObjectModelEventSupport>() }, typeof(IBusConfigurationInternal), typeof(IMonitorSupport));
             BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
             Func<IMonitor, bool> remove = m => service.MonitorAccessService.MonitorRemoved(m);
-            Fake.Members(configuration)["Monitors"] = HostObject.Of<IMonitors>(new { Remove = remove });
+            HostObject.MembersOf(configuration)["Monitors"] = HostObject.Of<IMonitors>(new { Remove = remove });
             return configuration;
         }
 
         private static T ModelObject<T>(string name, IBnObject parent, Type internalType, IHostLoggingOptions options = null) where T : class
         {
-            var info = Fake.Of<IBnMonitoringInfo>(new { UniqueId = 3, MsgDirection = ModelDirection.DontCare, MinId = 0x100L, MaxId = 0x1FFL, MsgFormat = ModelFormat.DontCare });
-            var enable = Fake.Of<IMonitoringControllerInfo>(new { EnableIt = true, ControllerEnablePath = EnablePath });
-            var group = Fake.Of<IMonitoringConfig>(new { TimeStampEnablePath = TimeStampPath, ControllerInfos = new[] { enable } });
-            var config = Fake.Of<IMonitoringConfiguration>(new { MonitoringPassInfos = new List<IBnMonitoringInfo> { info }, MonitoringBlockInfos = new List<IBnMonitoringInfo>(), MonitoringConfigs = new[] { group } });
-            return Fake.Of<T>(
+            var info = HostObject.Of<IBnMonitoringInfo>(new { UniqueId = 3, MsgDirection = ModelDirection.DontCare, MinId = 0x100L, MaxId = 0x1FFL, MsgFormat = ModelFormat.DontCare });
+            var enable = HostObject.Of<IMonitoringControllerInfo>(new { EnableIt = true, ControllerEnablePath = EnablePath });
+            var group = HostObject.Of<IMonitoringConfig>(new { TimeStampEnablePath = TimeStampPath, ControllerInfos = new[] { enable } });
+            var config = HostObject.Of<IMonitoringConfiguration>(new { MonitoringPassInfos = new List<IBnMonitoringInfo> { info }, MonitoringBlockInfos = new List<IBnMonitoringInfo>(), MonitoringConfigs = new[] { group } });
+            return HostObject.Of<T>(
                 new { Name = name, Parent = parent, ProtocolType = ModelProtocol.CAN, BusType = ModelBus.CAN, MonitoringConfig = config, UniqueObjectIdentifier = "id-" + name, HostLoggingOptions = options },
                 typeof(IMonitoringConfigurationProvider), typeof(IBnUniqueIdentifier), internalType);
         }
@@ -239,72 +235,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
             return (Dictionary<Type, object>)field.GetValue(null);
-        }
-
-        /// <summary>
-        /// A host object behind several host interfaces: properties keep their values, events keep
-        /// their handlers, methods run a delegate member of the same name or return a default.
-        /// </summary>
-        private sealed class Fake : RealProxy, IRemotingTypeInfo
-        {
-            private readonly Type[] types;
-            private readonly Dictionary<string, object> members;
-
-            private Fake(Type[] types, Dictionary<string, object> members) : base(types[0])
-            {
-                this.types = types;
-                this.members = members;
-            }
-
-            public string TypeName { get; set; }
-
-            public static T Of<T>(object members, params Type[] more)
-            {
-                var values = members.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(members));
-                return (T)new Fake(new[] { typeof(T) }.Concat(more).ToArray(), values).GetTransparentProxy();
-            }
-
-            public static Dictionary<string, object> Members(object fake) => ((Fake)RemotingServices.GetRealProxy(fake)).members;
-
-            public bool CanCastTo(Type fromType, object o) => types.Any(fromType.IsAssignableFrom);
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var method = (MethodInfo)call.MethodBase;
-                var name = call.MethodName;
-                object result = null;
-                if (name == "Equals" || name == "GetHashCode")
-                {
-                    var self = GetTransparentProxy();
-                    result = name == "Equals" ? (object)ReferenceEquals(self, call.Args[0]) : RuntimeHelpers.GetHashCode(self);
-                }
-                else if (name.StartsWith("set_"))
-                {
-                    members[name.Substring(4)] = call.Args[0];
-                }
-                else if (name.StartsWith("add_") || name.StartsWith("remove_"))
-                {
-                    var key = name.Substring(name.IndexOf('_') + 1);
-                    members.TryGetValue(key, out var handlers);
-                    members[key] = name.StartsWith("add_") ? Delegate.Combine(handlers as Delegate, (Delegate)call.Args[0]) : Delegate.Remove(handlers as Delegate, (Delegate)call.Args[0]);
-                }
-                else
-                {
-                    members.TryGetValue(name.StartsWith("get_") ? name.Substring(4) : name, out result);
-                    if (result is Delegate function && !name.StartsWith("get_"))
-                    {
-                        result = function.DynamicInvoke(call.Args);
-                    }
-                }
-
-                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
-                {
-                    result = Activator.CreateInstance(method.ReturnType);
-                }
-
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Tests
     public class MonitorSessionTests : IDisposable
     {
         private readonly Values values = new Values();
-        private readonly HostFake<IErrorMessageService> errors = new HostFake<IErrorMessageService>();
+        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
         private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
 
         public MonitorSessionTests()
@@ -32,7 +32,7 @@ namespace Tests
             provider.TryRemoveService(typeof(IValueAccess));
             provider.TryRemoveService(typeof(IErrorMessageService));
             provider.TryAddService(values, typeof(IValueAccess));
-            provider.TryAddService(errors.Instance, typeof(IErrorMessageService));
+            provider.TryAddService(errors, typeof(IErrorMessageService));
         }
 
         public void Dispose()
@@ -83,7 +83,7 @@ namespace Tests
             Assert.False(MonitoringVariableHelper.IncrementEnableVariables(session));
 
             Assert.Equal(new[] { "Dev()://En=1" }, values.Writes);
-            var shown = Assert.Single(errors.Calls, c => c.Item1 == "Show").Item2;
+            var shown = Assert.Single(HostObject.CallsOf(errors), c => c.Item1 == "Show").Item2;
             Assert.Equal((int)CommonError.FunctionFailed, shown[0]);
             Assert.Contains("Dev()://Missing", string.Join(" ", (string[])shown[3]));
         }

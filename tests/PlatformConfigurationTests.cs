@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
@@ -49,8 +46,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
         private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1", Type = 2 };
         private readonly Dictionary<string, IVmPlatform> vmPlatforms = new Dictionary<string, IVmPlatform>();
-        private readonly Dictionary<string, Fake> platforms = new Dictionary<string, Fake>();
-        private readonly Fake names = new Fake(typeof(IPlatformNameProvider), typeof(IPlatformNameProviderEvents));
+        private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
+        private readonly IPlatformNameProvider names = HostObject.Of<IPlatformNameProvider>(
+            new { GetPlatformDisplayName = (Func<object[], object>)(a => a[0]) }, typeof(IPlatformNameProviderEvents));
         private readonly AdaptersManager manager = new AdaptersManager();
         private readonly HashSet<Type> before;
 
@@ -60,7 +58,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             experiment.StoragePath = dir;
             experiment.Add(new NavigatorItem { Type = 3, Name = "BusNavigator", DisplayName = "BusNavigator", StoragePath = dir });
             var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
-            names.Members["GetPlatformDisplayName"] = (Func<object[], object>)(a => a[0]);
             var vmExperiment = HostObject.Of<IVmExperiment>(new
             {
                 Platforms = vmPlatforms,
@@ -68,8 +65,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             });
             object[] services =
             {
-                controller, platformAccess, HostObject.Of<IDSLocalExperimentSettings>(), projectManager, names.Instance,
-                new HostFake<IHelpDesk>().Instance, HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }),
+                controller, platformAccess, HostObject.Of<IDSLocalExperimentSettings>(), projectManager, names,
+                HostObject.Of<IHelpDesk>(), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }),
                 HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
             };
             for (int i = 0; i < HostTypes.Length; i++)
@@ -78,7 +75,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             }
 
             before = new HashSet<Type>(Registry().Keys);
-            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
         }
@@ -199,12 +196,12 @@ namespace BusNavigatorConfigurationAdapter.Tests
             AddDescription("SP1", "SpDesc", "system.sdf", updating: false, container: Container(Part("appA.trc", "CAN")));
             var sp = Configurations().Single(c => c.PlatformName == "SP1");
 
-            platforms["Can1"].Raise("PlatformConnected", platforms["Can1"].Instance, EventArgs.Empty);
-            platforms["SP1"].Raise("PlatformOnlineCalibrationStarted", platforms["SP1"].Instance, EventArgs.Empty);
+            HostObject.Raise(platforms["Can1"], "PlatformConnected", platforms["Can1"], EventArgs.Empty);
+            HostObject.Raise(platforms["SP1"], "PlatformOnlineCalibrationStarted", platforms["SP1"], EventArgs.Empty);
             Assert.True(can.IsOnline && sp.IsOnline);
 
-            platforms["Can1"].Raise("PlatformDisconnected", platforms["Can1"].Instance, EventArgs.Empty);
-            platforms["SP1"].Raise("PlatformOnlineCalibrationStopped", platforms["SP1"].Instance, EventArgs.Empty);
+            HostObject.Raise(platforms["Can1"], "PlatformDisconnected", platforms["Can1"], EventArgs.Empty);
+            HostObject.Raise(platforms["SP1"], "PlatformOnlineCalibrationStopped", platforms["SP1"], EventArgs.Empty);
             Assert.False(can.IsOnline || sp.IsOnline);
         }
 
@@ -213,7 +210,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
 
-            names.Raise("PlatformRenamed", "Can1", "Can1", "Front CAN");
+            HostObject.Raise(names, "PlatformRenamed", "Can1", "Can1", "Front CAN");
 
             Assert.Equal("Can1|Can1|Front CAN", bus.ConfigurationCalls.Last().Value);
         }
@@ -249,13 +246,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         private BusConfigurationManager AddPlatform(string name, PfmPlatformType type)
         {
-            var platform = new Fake(typeof(IPlatformObject), typeof(IConnectionEvents), typeof(ICalibrationEvents), typeof(IBasePlatform));
-            platform.Members["PoExperimentName"] = name;
-            platform.Members["ProvidedPlatformType"] = type;
-            platform.Members["GetPlatformState"] = (Func<object[], object>)(a => (PlatformStates)a[0] == PlatformStates.ConnectionState
-                ? PfmConnectionState.Disconnected : (object)torneTec.PlatformManagement.Automation.PlatformCalibrationState.Offline);
+            var platform = HostObject.Of<IPlatformObject>(new
+            {
+                PoExperimentName = name,
+                ProvidedPlatformType = type,
+                GetPlatformState = (Func<PlatformStates, object>)(s => s == PlatformStates.ConnectionState
+                    ? PfmConnectionState.Disconnected : (object)torneTec.PlatformManagement.Automation.PlatformCalibrationState.Offline),
+            }, typeof(IConnectionEvents), typeof(ICalibrationEvents), typeof(IBasePlatform));
             platforms[name] = platform;
-            platformAccess.Platforms.Add((IPlatformObject)platform.Instance);
+            platformAccess.Platforms.Add(platform);
             vmPlatforms[name] = HostObject.Of<IVmPlatform>(new { Id = name, VariableDescriptions = new Dictionary<string, IVariableDescription>() });
 
             platformAccess.RaisePlatformAdded(name, ExperimentPlatformAccessScope.Local | ExperimentPlatformAccessScope.Experiment);
@@ -320,11 +319,12 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         private static IGroupCollection Groups(Dictionary<string, IGroup> groups)
         {
-            var fake = new Fake(typeof(IGroupCollection));
-            fake.Members["TryGetValue"] = (Func<object[], object>)(a => { groups.TryGetValue((string)a[0], out var g); a[1] = g; return g != null; });
-            fake.Members["Contains"] = (Func<object[], object>)(a => groups.ContainsKey((string)a[0]));
-            fake.Members["GetEnumerator"] = (Func<object[], object>)(a => groups.Values.GetEnumerator());
-            return (IGroupCollection)fake.Instance;
+            return HostObject.Of<IGroupCollection>(new
+            {
+                TryGetValue = (Func<object[], object>)(a => { groups.TryGetValue((string)a[0], out var g); a[1] = g; return g != null; }),
+                Contains = (Func<string, bool>)groups.ContainsKey,
+                GetEnumerator = (Func<object[], object>)(a => groups.Values.GetEnumerator()),
+            });
         }
 
         private static List<BusConfigurationManager> Configurations()
@@ -341,61 +341,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
             return (Dictionary<Type, object>)field.GetValue(null);
-        }
-
-        /// <summary>
-        /// A host object of several interfaces: members by name (a Func over the argument array for methods, whose
-        /// out arguments it may set), event subscriptions kept so the host's part can raise them.
-        /// </summary>
-        private sealed class Fake : RealProxy, IRemotingTypeInfo
-        {
-            private readonly Type[] types;
-            private readonly Dictionary<string, Delegate> events = new Dictionary<string, Delegate>();
-
-            public Fake(params Type[] types) : base(types[0])
-            {
-                this.types = types;
-                Instance = GetTransparentProxy();
-            }
-
-            public object Instance { get; }
-
-            public Dictionary<string, object> Members { get; } = new Dictionary<string, object>();
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o) => types.Any(fromType.IsAssignableFrom);
-
-            public void Raise(string name, params object[] args) => (events.TryGetValue(name, out var handler) ? handler : null)?.DynamicInvoke(args);
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var method = (MethodInfo)call.MethodBase;
-                var args = call.Args;
-                object result = null;
-                if (method.Name.StartsWith("add_") || method.Name.StartsWith("remove_"))
-                {
-                    string name = method.Name.Substring(method.Name.IndexOf('_') + 1);
-                    events.TryGetValue(name, out var handler);
-                    events[name] = method.Name.StartsWith("add_") ? Delegate.Combine(handler, (Delegate)args[0]) : Delegate.Remove(handler, (Delegate)args[0]);
-                }
-                else if (Members.TryGetValue(method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name, out var member))
-                {
-                    result = member is Func<object[], object> function ? function(args) : member;
-                }
-                else if (method.Name == "GetType")
-                {
-                    result = types[0];
-                }
-
-                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
-                {
-                    result = Activator.CreateInstance(method.ReturnType);
-                }
-
-                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
-            }
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using torneTec.BusNavigator.BusConfigurationManager.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueAccessService;
@@ -18,43 +16,6 @@ using Xunit;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
-    /// <summary>
-    /// A host object for tests: implements one interface; a getter returns the value given under
-    /// its name, a method calls the delegate given under its name, anything else gives a default.
-    /// </summary>
-    internal class HostObject : RealProxy
-    {
-        private readonly Dictionary<string, object> members;
-
-        private HostObject(Type type, Dictionary<string, object> members) : base(type)
-        {
-            this.members = members;
-        }
-
-        public static T Of<T>(object members = null)
-        {
-            var values = members?.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(members)) ?? new Dictionary<string, object>();
-            return (T)new HostObject(typeof(T), values).GetTransparentProxy();
-        }
-
-        public override IMessage Invoke(IMessage msg)
-        {
-            var call = (IMethodCallMessage)msg;
-            var name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
-            members.TryGetValue(name, out var result);
-            if (result is Delegate method && !call.MethodName.StartsWith("get_"))
-            {
-                result = method.DynamicInvoke(call.Args);
-            }
-            var returnType = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-            if (result == null && returnType.IsValueType && returnType != typeof(void))
-            {
-                result = Activator.CreateInstance(returnType);
-            }
-            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-        }
-    }
-
     [Collection("Host")]
     public class VariableValueTests : IDisposable
     {
