@@ -46,8 +46,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
     [Collection("Host")]
     public class AdaptersManagerTests : IDisposable
     {
-        private readonly Dictionary<Type, object> registered = Registry();
-        private readonly HashSet<Type> before;
+        private readonly AdapterServices adapterServices;
         private readonly Dictionary<Type, object> hostServices = new Dictionary<Type, object>();
         private readonly SequenceController controller = new SequenceController();
         private readonly DSFeatureManager featureManager = new DSFeatureManager();
@@ -58,7 +57,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         public AdaptersManagerTests()
         {
-            before = new HashSet<Type>(registered.Keys);
+            adapterServices = new AdapterServices();
             var vmExperiment = HostObject.Of<IVmExperiment>(new { GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => "CAN1") });
             var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
             projectManager.ActiveProject.Experiments.Add(experiment);
@@ -93,13 +92,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             {
                 host.RemoveService(type);
             }
-            lock (registered)
-            {
-                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
-                {
-                    registered.Remove(type);
-                }
-            }
+            adapterServices.Dispose();
         }
 
         // J1
@@ -344,10 +337,5 @@ namespace BusNavigatorConfigurationAdapter.Tests
             return SerializationHelper.GetXml(settings);
         }
 
-        private static Dictionary<Type, object> Registry()
-        {
-            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
-            return (Dictionary<Type, object>)field.GetValue(null);
-        }
     }
 }

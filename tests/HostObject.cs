@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
@@ -96,6 +97,26 @@ namespace BusNavigatorConfigurationAdapter.Tests
             }
 
             return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+        }
+    }
+
+    /// <summary>Removes on Dispose every adapter service registered since it was made.</summary>
+    internal sealed class AdapterServices : IDisposable
+    {
+        private static readonly Dictionary<Type, object> Registered = (Dictionary<Type, object>)typeof(BusNavigatorServiceProvider)
+            .GetField("services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        private readonly HashSet<Type> before = new HashSet<Type>(Registered.Keys);
+
+        public void Dispose()
+        {
+            lock (Registered)
+            {
+                foreach (var type in Registered.Keys.Where(t => !before.Contains(t)).ToList())
+                {
+                    Registered.Remove(type);
+                }
+            }
         }
     }
 }

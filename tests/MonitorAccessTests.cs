@@ -51,8 +51,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
     {
         private const string EnablePath = "MABX()//Model Root/Monitoring_Enable";
         private const string TimeStampPath = "MABX()//Model Root/TimeStamp_Enable";
-        private readonly Dictionary<Type, object> registered = Registry();
-        private readonly HashSet<Type> before;
+        private readonly AdapterServices adapterServices;
         private readonly HostServices host = new HostServices();
         private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
         private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
@@ -64,7 +63,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            before = new HashSet<Type>(registered.Keys);
+            adapterServices = new AdapterServices();
             new BusNavigatorServiceProvider().TryAddService(errors, typeof(IErrorMessageService));
             host.AddService(typeof(IHelpDesk), HostObject.Of<IHelpDesk>());
             host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
@@ -87,13 +86,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 host.RemoveService(type);
             }
 
-            lock (registered)
-            {
-                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
-                {
-                    registered.Remove(type);
-                }
-            }
+            adapterServices.Dispose();
         }
 
         [Fact]
@@ -231,10 +224,5 @@ namespace BusNavigatorConfigurationAdapter.Tests
             return new DeltaTimedFrame { Frame = new Frame { MetaFrame = new MetaFrame { FrameType = MetaFrameType.CanLin, BusType = BusType.Can, ControllerId = controller, Direction = Direction.Rx, RawFrame = new RawFrame { Header = header } } } };
         }
 
-        private static Dictionary<Type, object> Registry()
-        {
-            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
-            return (Dictionary<Type, object>)field.GetValue(null);
-        }
     }
 }

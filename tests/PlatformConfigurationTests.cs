@@ -50,7 +50,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly IPlatformNameProvider names = HostObject.Of<IPlatformNameProvider>(
             new { GetPlatformDisplayName = (Func<object[], object>)(a => a[0]) }, typeof(IPlatformNameProviderEvents));
         private readonly AdaptersManager manager = new AdaptersManager();
-        private readonly HashSet<Type> before;
+        private readonly AdapterServices adapterServices;
 
         public PlatformConfigurationTests()
         {
@@ -74,7 +74,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 new HostServices().AddService(HostTypes[i], services[i]);
             }
 
-            before = new HashSet<Type>(Registry().Keys);
+            adapterServices = new AdapterServices();
             manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
@@ -89,14 +89,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 new HostServices().RemoveService(type);
             }
 
-            var registered = Registry();
-            lock (registered)
-            {
-                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
-                {
-                    registered.Remove(type);
-                }
-            }
+            adapterServices.Dispose();
 
             Directory.Delete(dir, true);
         }
@@ -337,10 +330,5 @@ namespace BusNavigatorConfigurationAdapter.Tests
             return (BNVBaseConfig)XMLSerializerCache.Instance.GetSerializer(typeof(BNVBaseConfig)).Deserialize(new StringReader(xml));
         }
 
-        private static Dictionary<Type, object> Registry()
-        {
-            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
-            return (Dictionary<Type, object>)field.GetValue(null);
-        }
     }
 }
