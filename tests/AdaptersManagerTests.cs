@@ -6,7 +6,13 @@ using System.Reflection;
 using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Helper;
+using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
+using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.Services.ConfigurationService;
+using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.BusNavigator.Services.GlobalSettingsService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
@@ -40,22 +46,22 @@ namespace BusNavigatorConfigurationAdapter.Tests
     [Collection("Host")]
     public class AdaptersManagerTests : IDisposable
     {
-        private readonly Dictionary<Type, object> registered = Registry();
-        private readonly HashSet<Type> before;
+        private readonly AdapterServices adapterServices;
         private readonly Dictionary<Type, object> hostServices = new Dictionary<Type, object>();
         private readonly SequenceController controller = new SequenceController();
         private readonly DSFeatureManager featureManager = new DSFeatureManager();
         private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1" };
         private readonly AdaptersManager manager = new AdaptersManager();
+        private bool deInitialized;
 
         public AdaptersManagerTests()
         {
-            before = new HashSet<Type>(registered.Keys);
+            adapterServices = new AdapterServices();
             var vmExperiment = HostObject.Of<IVmExperiment>(new { GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => "CAN1") });
             var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
             projectManager.ActiveProject.Experiments.Add(experiment);
-            hostServices[typeof(IHelpDesk)] = new HostFake<IHelpDesk>().Instance;
+            hostServices[typeof(IHelpDesk)] = HostObject.Of<IHelpDesk>();
             hostServices[typeof(IApplication)] = HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" });
             hostServices[typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment });
             hostServices[typeof(ISequenceController)] = controller;
@@ -69,29 +75,49 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 host.AddService(service.Key, service.Value);
             }
 
-            manager.Initialize(new HostFake<IBusNavigatorOptionsUpdater>().Instance);
+            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             manager.InitializationCompleted();
         }
 
         public void Dispose()
         {
-            manager.LoadBnvConfigurations = true;
-            manager.DeInitialize();
+            if (!deInitialized)
+            {
+                manager.LoadBnvConfigurations = true;
+                manager.DeInitialize();
+            }
+
             var host = new HostServices();
             foreach (var type in hostServices.Keys)
             {
                 host.RemoveService(type);
             }
-            lock (registered)
-            {
-                foreach (var type in registered.Keys.Where(t => !before.Contains(t)).ToList())
-                {
-                    registered.Remove(type);
-                }
-            }
+            adapterServices.Dispose();
         }
 
-        // J2
+        // J1
+        [Fact]
+        public void InitializeRegistersTheServicesAndDeInitializeDropsTheOpenProject()
+        {
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IErrorMessageService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IConfigurationService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IInternalConfigurationService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IFlexRayVariableDescriptionInfoService>());
+            Assert.NotNull(BusNavigatorServiceProvider.GetService<IGlobalSettingsService>());
+            // null stands for the navigator root: the facade is the automation root itself.
+            Assert.NotNull(manager.BusNavigator);
+            Assert.Same(manager.BusNavigator, manager.CreateAutomationFacade(null));
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
+            Assert.NotNull(Adapter.Instance.Project);
+
+            manager.DeInitialize();
+            deInitialized = true;
+
+            Assert.Null(Adapter.Instance.Project);
+        }
+
+        // J2: the layout options are read back through the interface the layout generator reads.
         [Fact]
         public void EachOptionSetterReachesItsService()
         {
@@ -112,13 +138,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
             manager.EnableTimeSyncMonitoring = true;
             manager.LoadBnvConfigurations = false;
 
+            var options = BusNavigatorServiceProvider.GetService<ILayoutGenerationOptionsProvider>();
+            Assert.Equal(("rx", 120, 40), (options.RxLayoutNameMacro, options.MinimumInstrumentWidth, options.MinimumInstrumentHeight));
+            Assert.True(options.EnableWidthAdjustment && !options.EnableHeightAdjustment);
             var layout = Adapter.Instance.LayoutGenerationOptionsProviderService;
-            Assert.Same(layout, BusNavigatorServiceProvider.GetService<ILayoutGenerationOptionsProvider>());
-            Assert.Equal(new[] { "tx", "rx", "insp", "manip", "compact", "status", "gw", @"C:\layouts" },
-                new[] { layout.TxLayoutNameMacro, layout.RxLayoutNameMacro, layout.InspectionLayoutNameMacro, layout.ManipulationLayoutNameMacro,
+            Assert.Same(layout, options);
+            Assert.Equal(new[] { "tx", "insp", "manip", "compact", "status", "gw", @"C:\layouts" },
+                new[] { layout.TxLayoutNameMacro, layout.InspectionLayoutNameMacro, layout.ManipulationLayoutNameMacro,
                     layout.CompactLayoutNameMacro, layout.StatusLayoutNameMacro, layout.GatewayLayoutNameMacro, layout.CustomFolderPath });
-            Assert.True(layout.IncludeAllSignalsInRxLayouts && layout.EnableWidthAdjustment && !layout.EnableHeightAdjustment);
-            Assert.Equal(new[] { 120, 40 }, new[] { layout.MinimumInstrumentWidth, layout.MinimumInstrumentHeight });
+            Assert.True(layout.IncludeAllSignalsInRxLayouts);
             var visualization = BusNavigatorServiceProvider.GetService<IVisualizationInfoService>();
             Assert.Equal(new[] { VisualType.Hex, VisualType.Decimal }, new[] { visualization.IdFormat, visualization.DataByteFormat });
             Assert.True(Adapter.Instance.TimeSynchronizationProvider.EnableTimeSyncMonitoring);
@@ -270,7 +298,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var source = Adapter.Instance.EventSourceBase;
             source.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
             source.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
-            var description = new HostFake<IVDVariableDescription>().Instance;
+            var description = HostObject.Of<IVDVariableDescription>();
 
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 1, description, null);
@@ -309,10 +337,5 @@ namespace BusNavigatorConfigurationAdapter.Tests
             return SerializationHelper.GetXml(settings);
         }
 
-        private static Dictionary<Type, object> Registry()
-        {
-            var field = typeof(BusNavigatorServiceProvider).GetField("services", BindingFlags.NonPublic | BindingFlags.Static);
-            return (Dictionary<Type, object>)field.GetValue(null);
-        }
     }
 }

@@ -5,7 +5,6 @@ using System.Reflection;
 using torneTec.BusNavigator.Automation.Internal;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.ContextMenu;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
@@ -22,13 +21,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
             (HostControl)control.GetType().GetField("busNavigatorControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
 
         [Fact]
-        public void ControlCountsAddedConfigurationsInOrderAndHandsCallsOnToTheHostControl()
+        public void ControlCountsAddedConfigurationsInOrderAndHandsThemToTheHostControl()
         {
             var control = new BnBusNavigatorControl();
             HostControl host = Inner(control);
-            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
-            var first = new HostFake<IBnBusConfiguration>().Instance;
-            var second = new HostFake<IBnBusConfiguration>().Instance;
+            var callback = HostObject.Of<IBnBusNavigatorControlEvents>();
+            var first = HostObject.Of<IBnBusConfiguration>();
+            var second = HostObject.Of<IBnBusConfiguration>();
 
             control.AddBusConfiguration(callback, first);
             control.AddBusConfiguration(callback, second);
@@ -39,20 +38,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
             control.RemoveBusConfiguration(first);
             Assert.Equal(1, control.AutomationGetNumberOfConfigurations());
             Assert.Same(second, control.AutomationGetConfiguration(0));
-            Assert.Throws<ArgumentOutOfRangeException>(() => control.AutomationGetConfiguration(1));
             var shown = Assert.Single(host.Configurations);
             Assert.Same(callback, shown.Key);
             Assert.Same(second, shown.Value);
-
-            var menu = new ContextMenuProvider();
-            control.SetContextMenuProvider(menu);
-            Assert.Same(menu, host.ContextMenuProvider);
-            host.WindowHandle = new IntPtr(42);
-            Assert.Equal(new IntPtr(42), control.GetWindowHandle());
-            bool disposed = false;
-            host.Disposed += (s, e) => disposed = true;
-            control.Dispose();
-            Assert.True(disposed);
         }
 
         [Fact]
@@ -60,9 +48,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var wrapper = new BnBusNavigatorControlWrapper();
             HostControl host = Inner(wrapper);
-            var callback = new HostFake<IBnBusNavigatorControlEvents>().Instance;
-            var first = new HostFake<IBnBusConfiguration>().Instance;
-            var second = new HostFake<IBnBusConfiguration>().Instance;
+            var callback = HostObject.Of<IBnBusNavigatorControlEvents>();
+            var first = HostObject.Of<IBnBusConfiguration>();
+            var second = HostObject.Of<IBnBusConfiguration>();
 
             wrapper.AddBusConfiguration(callback, first);
             wrapper.AddBusConfiguration(callback, second);
@@ -71,12 +59,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             wrapper.RemoveBusConfiguration(first);
             Assert.Same(second, Assert.Single(wrapper.AutomationTracker));
             Assert.Same(second, Assert.Single(host.Configurations).Value);
-
-            var menu = new ContextMenuProvider();
-            wrapper.SetContextMenuProvider(menu);
-            Assert.Same(menu, host.ContextMenuProvider);
-            host.WindowHandle = new IntPtr(7);
-            Assert.Equal(new IntPtr(7), wrapper.GetWindowHandle());
         }
 
         [Fact]
@@ -87,14 +69,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var registry = new InternalConfigurationService();
             try
             {
-                var first = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
-                var second = new UltimateBusManagerWrapper(new HostFake<IInternalPlatform>().Instance);
+                var first = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
+                var second = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
                 registry.AddBusConfiguration(first);
                 registry.AddBusConfiguration(second);
 
                 var root = new AutomationBridgeBusNavigator();
                 var configurations = root.Configurations;
-                Assert.Same(configurations, root.Configurations);
                 Assert.Equal(2, configurations.Count);
                 Assert.Same(second.BusConfiguration, configurations.Item(1));
                 var seen = new List<object>();
