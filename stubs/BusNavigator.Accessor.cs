@@ -15,10 +15,6 @@ namespace torneTec.BusNavigator.Accessor
         object GetItem(string serializationInfo, params object[] privileged);
     }
 
-    public partial interface IItemAccessor
-    {
-    }
-
     public partial interface ISerializationInfo
     {
         string SerializationString { get; }
@@ -175,10 +171,6 @@ namespace torneTec.BusNavigator.Accessor
     }
 
     public partial interface IItemAccessors<I> : IEnumerable<I>
-    {
-    }
-
-    public partial interface ISerializationInfo
     {
     }
 

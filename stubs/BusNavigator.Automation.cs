@@ -147,10 +147,6 @@ namespace torneTec.BusNavigator.Automation.Internal
         torneTec.BusNavigator.Internal.SystemType SystemType { get; }
     }
 
-    public partial interface IBnCommunicationMatrix
-    {
-    }
-
     public partial interface IBnGateway
     {
     }

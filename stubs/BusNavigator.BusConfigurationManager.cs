@@ -774,14 +774,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         public string UniqueObjectIdentifier { get; set; }
     }
 
-    public partial class BNVSerialization
-    {
-    }
-
-    public partial class Monitor
-    {
-    }
-
     public enum ProtocolType
     {
         Can,
@@ -790,18 +782,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         Eth,
         Standard,
         SomeIp,
-    }
-
-    public partial class BNVSerialization
-    {
-    }
-
-    public partial class Monitor
-    {
-    }
-
-    public partial class MonitoringViewSettings
-    {
     }
 
     public partial class MonitoringViewDefaultSetting

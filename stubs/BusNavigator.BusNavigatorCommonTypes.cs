@@ -527,10 +527,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
             bool suppressErrors = false);
     }
 
-    public partial interface IVisualizationInfoService
-    {
-    }
-
     public enum UserObject
     {
         Monitor,

@@ -31,25 +31,9 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
         object Parent { get; }
     }
 
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnObject
-    {
-    }
-
     public partial interface IBnNamedObject
     {
         string Name { get; }
-    }
-
-    public partial interface IBnUniqueIdentifier
-    {
     }
 
     public partial interface IBusConfigurationBase
@@ -58,10 +42,6 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
     }
 
     /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
-    public partial interface IBnObject
-    {
-    }
-
     public partial interface IBnObject
     {
     }
@@ -330,10 +310,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
         BusType BusType { get; }
     }
 
-    public partial interface IController : IBnObject
-    {
-    }
-
     public partial interface IGatewayController
     {
         IController Controller { get; }
@@ -347,28 +323,11 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
 
         IGatewayController GatewayController2 { get; }
     }
-
-    public partial interface IMessage
-    {
-
-    }
-
-    public partial interface IMessages : IEnumerable<IMessage>
-    {
-    }
-
-    public partial interface ICommunicationMatrix
-    {
-    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
 {
     public partial interface IBmPhysicalSignal : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
-    {
-    }
-
-    public partial interface IBmIdentifier
     {
     }
 
@@ -448,31 +407,11 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     {
     }
 
-    public partial interface IBmMessage
-    {
-    }
-
     public partial interface IBmCommunicationMatrix
     {
     }
 
-    public partial interface IBmFrameGateway
-    {
-    }
-
-    public partial interface IBmFrameGatewayFilter
-    {
-    }
-
     public partial interface IBmNetworkNode
-    {
-    }
-
-    public partial interface IBmPhysicalSignal
-    {
-    }
-
-    public partial interface IBmSignalGroup
     {
     }
 }
@@ -537,26 +476,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
     public partial interface IBmEthernetGlobalTimeDomain : IBnObject, IBnNamedObject, IBmIdentifier
     {
         GlobalTimeDomainRole Role { get; }
-    }
-
-    public partial interface IBmEthernetService
-    {
-    }
-
-    public partial interface IBmEthernetEvent
-    {
-    }
-
-    public partial interface IBmEthernetMethod
-    {
-    }
-
-    public partial interface IBmEthernetParameter
-    {
-    }
-
-    public partial interface IBmEthernetGlobalTimeDomain
-    {
     }
 }
 
@@ -716,10 +635,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
         IBusConfigurations Configurations { get; }
     }
 
-    public partial interface IProcessor
-    {
-    }
-
     public partial interface IProcessor : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
     {
         string PlatformName { get; }
@@ -791,14 +706,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 
     public partial interface IProcessor
     {
-    }
-
-    public partial interface IHardware
-    {
-    }
-
-    public partial interface IProcessor
-    {
         int ServiceId { get; }
     }
 }
@@ -827,10 +734,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 
     public static partial class BnObjectExtensions
     {
-    }
-
-    public static partial class BnObjectExtensions
-    {
 
         public static bool IsBelowBusManagerController(this IBnObject obj)
         {
@@ -853,10 +756,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 
     public static partial class BnObjectExtensions
     {
-    }
-
-    public static partial class BnObjectExtensions
-    {
 
         public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
         {
@@ -874,10 +773,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
             return provider as IBnObject;
         }
     }
-
-    public static partial class BnObjectExtensions
-    {
-    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
@@ -886,10 +781,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
     using System.Collections.Generic;
     using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-
-    public partial interface IBusConfiguration
-    {
-    }
 
     public partial interface IBusConfiguration : IBnObject
     {
@@ -915,24 +806,11 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         string RasterName { get; }
     }
 
-    public partial interface IBusConfiguration
-    {
-    }
-
-    public partial interface IBusConfiguration
-    {
-
-    }
-
     public partial interface ILoggerSupport
     {
     }
 
     public partial interface IMonitoringFilterSupport
-    {
-    }
-
-    public partial interface IMonitorSupport
     {
     }
 
@@ -995,11 +873,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     public partial interface IBusConfiguration : IBnObject
     {
         string PlatformName { get; }
-
-    }
-
-    public partial interface IBusConfiguration
-    {
 
     }
 

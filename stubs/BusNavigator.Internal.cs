@@ -101,11 +101,6 @@ namespace torneTec.BusNavigator.Internal
         string ControllerEnablePath { get; }
     }
 
-    public partial interface IValueAccess
-    {
-
-    }
-
     public partial interface ILayoutGenerator
     {
     }
@@ -343,10 +338,6 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
 
 namespace torneTec.BusNavigator.Internal.Options
 {
-    public partial interface IBusNavigatorOptionsUpdater
-    {
-    }
-
     public partial interface IBusNavigatorOptionsUpdater
     {
         IGeneralOptionsUpdater GeneralOptionsUpdater { get; }

@@ -34,15 +34,6 @@ namespace torneTec.BusNavigator.Services.ConfigurationService
 
         IBusConfiguration GetBusConfigWrapperByBusConfiguration(IBusConfiguration busConfiguration);
     }
-
-    public partial interface IConfigurationService
-    {
-    }
-
-    public partial class ConfigurationEventHandlerArgs : EventArgs
-    {
-
-    }
 }
 
 namespace torneTec.BusNavigator.Services.ErrorService
@@ -66,10 +57,6 @@ namespace torneTec.BusNavigator.Services.ErrorService
         FunctionFailed,
         NotSupported,
         MessageNotConfigured,
-    }
-
-    public partial interface IErrorMessageService
-    {
     }
 
     public enum Severity
@@ -161,19 +148,6 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
         IErrorMessage Parent { get; set; }
     }
-
-    public partial interface IErrorMessageService
-    {
-    }
-
-    public partial interface IErrorMessageService
-    {
-
-    }
-
-    public partial class ErrorMessageServiceException : Exception
-    {
-    }
 }
 
 namespace torneTec.BusNavigator.Services.GlobalSettingsService
@@ -233,10 +207,5 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
         Guid AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o);
 
         void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
-    }
-
-    public partial interface IUniqueObjectIdentifierService
-    {
-
     }
 }

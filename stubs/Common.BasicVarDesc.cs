@@ -66,10 +66,6 @@ namespace torneTec.Common.BasicVarDesc
         string FilePathName { get; set; }
     }
 
-    public partial interface IVDVariables
-    {
-    }
-
     public partial interface IVDVariable
     {
         IVDVariableAddressInfo AddressInfo { get; }
@@ -104,10 +100,6 @@ namespace torneTec.Common.BasicVarDesc
         object UnitSafe { get; }
     }
 
-    public partial interface IVDScaling
-    {
-    }
-
     public partial interface IVDVerbalTableScaling : IVDScaling
     {
         IVDVerbalTable Table { get; }
@@ -134,10 +126,6 @@ namespace torneTec.Common.BasicVarDesc
         IVDCollection Measurements { get; }
     }
 
-    public partial interface IVDScalar : IVDVariable
-    {
-    }
-
     public partial interface IVDMeasurement : IVDVariable
     {
     }
@@ -150,10 +138,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDBlockGroup
     {
         IVDBlockGroups SubGroups { get; }
-    }
-
-    public partial interface IVDBlockGroups
-    {
     }
 
     public partial interface IVDDeviceInfos : IEnumerable
@@ -229,22 +213,6 @@ namespace torneTec.Common.BasicVarDesc
         VD_VALIDATION_LEVEL_DIAGNOSTIC,
     }
 
-    public partial interface IVDRelatedFile
-    {
-    }
-
-    public partial interface IVDDeviceInfo
-    {
-    }
-
-    public partial interface IVDVariableAddressInfo
-    {
-    }
-
-    public partial interface IVDVariableDescriptionGroup
-    {
-    }
-
     public partial interface IVDValidationResult
     {
         string PropertyName { get; }
@@ -262,10 +230,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDUserData
     {
         void SetCustomProperty(string name, object value);
-    }
-
-    public partial interface IVDInformation
-    {
     }
 
     public partial interface IVDVariableDescription
@@ -786,67 +750,6 @@ namespace torneTec.Common.BasicVarDesc
             items.Add(typedef);
             return typedef;
         }
-    }
-
-    public partial interface IVDVariableDescription
-    {
-    }
-
-    public partial interface IVDVariableDescription
-    {
-
-    }
-
-    public partial interface IVDVariableDescriptionGroup
-    {
-    }
-
-    public partial interface IVDInformation
-    {
-    }
-
-    public partial interface IVDRelatedFile
-    {
-
-    }
-
-    public partial interface IVDVariables
-    {
-    }
-
-    public partial interface IVDBlockGroups
-    {
-    }
-
-    public partial interface IVDBlockGroup
-    {
-    }
-
-    public partial interface IVDVariable
-    {
-
-    }
-
-    public partial interface IVDTypedef
-    {
-    }
-
-    public partial interface IVDVariableAddressInfo
-    {
-
-    }
-
-    public partial interface IVDDeviceInfo
-    {
-
-    }
-
-    public partial interface IVDVariableDescription
-    {
-    }
-
-    public partial interface IVDInformation
-    {
     }
 
     public enum VDOperationEventsConstants

@@ -22,8 +22,4 @@ namespace torneTec.Common.FeatureManager
             return false;
         }
     }
-
-    public partial interface IDSFeatureManager
-    {
-    }
 }

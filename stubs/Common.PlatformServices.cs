@@ -7,14 +7,6 @@ namespace torneTec.Common.PlatformServices
         string GetPlatformDisplayName(string platformName);
     }
 
-    public partial interface IPlatformNameProvider
-    {
-    }
-
-    public partial interface IPlatformNameProvider
-    {
-    }
-
     public delegate void PlatformRenamedEventHandler(string id, string oldDisplayName, string newDisplayName);
 
     public partial interface IPlatformNameProviderEvents

@@ -8,22 +8,6 @@ namespace torneTec.Common.ServiceProviderInterfaces
 {
     public partial interface ISpService
     {
-    }
-
-    public partial interface ISpService
-    {
-    }
-
-    public partial interface ISpService
-    {
-    }
-
-    public partial interface ISpService
-    {
-    }
-
-    public partial interface ISpService
-    {
         object Service { get; }
     }
 }

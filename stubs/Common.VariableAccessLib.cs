@@ -224,21 +224,4 @@ namespace torneTec.Common.VariableAccessLib
         public IVaVariableInfo GetVariableInfo(string trcPath) =>
             variables.TryGetValue(trcPath, out var variable) ? new VariableInfo(variable, null) : null;
     }
-
-    public partial interface IVaVariableAccessManager
-    {
-
-    }
-
-    public partial interface IVaDeviceVariableInfoCreation
-    {
-    }
-
-    public partial interface IVaVariableInfo
-    {
-    }
-
-    public partial interface IVaVariableInfos
-    {
-    }
 }

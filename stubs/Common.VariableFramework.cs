@@ -388,10 +388,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         IList<IBusNetworkEndpointAddress> NetworkEndpointAddresses { get; }
     }
 
-    public partial interface IBusNetworkEndpointAddress
-    {
-    }
-
     public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
     {
         string Ipv4Address { get; }
@@ -409,14 +405,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     }
 
     public partial interface IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusUdpTp : IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusTcpTp : IBusTransportProtocolConfiguration
     {
     }
 
@@ -547,28 +535,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         double Period { get; }
     }
 
-    public partial interface IGroup
-    {
-
-    }
-
-    public partial interface IGroupFormatSpecificData
-    {
-    }
-
-    public partial interface IBusGroupData
-    {
-
-    }
-
-    public partial interface IBusData
-    {
-    }
-
-    public partial interface IBusModelReference
-    {
-    }
-
     public partial interface IBusSocketConnectionIpduIdentifier
     {
         uint? HeaderId { get; }
@@ -579,18 +545,10 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         IEnumerable<IBusChannel> Channels { get; }
     }
 
-    public partial interface IBusChannel
-    {
-    }
-
     public partial interface IBusEthernetChannel : IBusChannel
     {
 
         IEnumerable<IBusStaticSocketConnection> StaticSocketConnections { get; }
-    }
-
-    public partial interface IBusVlan
-    {
     }
 
     public partial interface IBusStaticSocketConnection
@@ -605,10 +563,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         IEnumerable<IBusServiceInstance> LocalServiceInstances { get; }
 
         IEnumerable<IBusServiceInstance> RemoteServiceInstances { get; }
-    }
-
-    public partial interface IBusNetworkEndpoint
-    {
     }
 
     public partial interface IBusNetworkEndpointAddress
@@ -626,14 +580,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     {
 
         bool? IsAnyIpv6Address { get; }
-    }
-
-    public partial interface IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusTpPort
-    {
     }
 
     public partial interface IBusTcpTp : IBusTransportProtocolConfiguration
@@ -706,46 +652,9 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         string ShortName { get; }
     }
 
-    public partial interface IGroup
-    {
-    }
-
-    public partial interface ISamplingPeriod
-    {
-    }
-
-    public partial interface ISdfVariableDescriptionContainerPartData
-    {
-    }
-
     public partial interface IFormatSpecificData
     {
         ISdfVariableDescriptionContainerPartData SdfData { get; }
-    }
-
-    public partial interface IVariableDescriptionContainerPart
-    {
-    }
-
-    public partial interface IGroup
-    {
-    }
-
-    public partial interface IVariableDescriptionContainerPart
-    {
-
-    }
-
-    public partial interface IFormatSpecificData
-    {
-    }
-
-    public partial interface ISdfVariableDescriptionContainerPartData
-    {
-    }
-
-    public partial interface ISamplingPeriod
-    {
     }
 
     public partial interface IVariableDescriptionContainer

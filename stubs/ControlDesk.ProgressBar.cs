@@ -139,8 +139,4 @@ namespace torneTec.ControlDesk.ProgressBar
             return window;
         }
     }
-
-    public partial interface IProgressContext
-    {
-    }
 }

@@ -44,11 +44,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
         event PropertyChangedEventHandler OptionChanged;
     }
 
-    public partial interface IVariablesManagement
-    {
-
-    }
-
     public partial interface IExperiment
     {
         IDictionary<string, IPlatform> Platforms { get; }
@@ -56,10 +51,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
         string GetPlatformIdOfVariableDescription(IVDVariableDescription variableDescription);
 
         IVDVariableDescription GetActiveLegacyVariableDescriptionOfPlatform(string platformId);
-    }
-
-    public partial interface IVarDescWrapperConverter
-    {
     }
 }
 
@@ -79,11 +70,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
         string Id { get; }
 
         IDictionary<string, IVariableDescription> VariableDescriptions { get; }
-    }
-
-    public partial interface IVariableDescription
-    {
-
     }
 
     public partial interface IVariableDescription

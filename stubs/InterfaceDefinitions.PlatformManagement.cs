@@ -101,15 +101,6 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         event EventHandler<ExperimentPlatformAccessEventArgs> PlatformRemoving;
     }
 
-    public partial interface IExperimentPlatformAccess
-    {
-    }
-
-    public partial interface IPlatformObject
-    {
-
-    }
-
     public partial class ExperimentPlatformAccessEventArgs : EventArgs
     {
         public ExperimentPlatformAccessEventArgs(string platformName, ExperimentPlatformAccessScope scope)

@@ -73,29 +73,6 @@ namespace torneTec.ProjectExperimentInternalLib5
         NavigatorItems GetChildren();
     }
 
-    public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
-    {
-    }
-
-    public partial interface IDSProjectManager
-    {
-
-    }
-
-    public partial interface IDSProject
-    {
-    }
-
-    public partial interface IDSProject5 : IDSProject
-    {
-
-    }
-
-    public partial interface IDSExperiment
-    {
-
-    }
-
     public partial interface IDSNavigatorItem
     {
 
@@ -112,49 +89,15 @@ namespace torneTec.ProjectExperimentInternalLib5
         NavigatorItems GetChildren();
     }
 
-    public partial interface IDSNavigatorItem4 : IDSNavigatorItem
-    {
-    }
-
-    public partial interface IDSNavigatorItem5 : IDSNavigatorItem4
-    {
-    }
-
-    public partial interface IDSNavigatorItem6 : IDSNavigatorItem5
-    {
-    }
-
-    public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
-    {
-    }
-
     public partial interface IDSNavigatorItems : IEnumerable
     {
         int Count { get; }
 
     }
 
-    public partial interface NavigatorItems : IDSNavigatorItems
-    {
-    }
-
-    public partial interface IDSProjectManager
-    {
-
-    }
-
     public partial interface IDSComponentSupport
     {
         void AddComponent(string componentName, object component);
-    }
-
-    public partial interface IDSProject
-    {
-    }
-
-    public partial interface IDSProject5 : IDSProject
-    {
-
     }
 
     public partial interface IDSExperiment
@@ -165,35 +108,9 @@ namespace torneTec.ProjectExperimentInternalLib5
 
     }
 
-    public partial interface IDSNavigatorItem
-    {
-
-    }
-
-    public partial interface IDSNavigatorItem4 : IDSNavigatorItem
-    {
-
-    }
-
-    public partial interface IDSNavigatorItem5 : IDSNavigatorItem4
-    {
-    }
-
-    public partial interface IDSNavigatorItem6 : IDSNavigatorItem5
-    {
-    }
-
     public partial interface IDSNavigatorItem7 : IDSNavigatorItem6
     {
         IDSNavigatorItem LinkedItem { get; }
-    }
-
-    public partial interface IDSNavigatorItems : IEnumerable
-    {
-    }
-
-    public partial interface NavigatorItems : IDSNavigatorItems
-    {
     }
 
     public partial interface IStrings
