@@ -191,14 +191,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxCluster : IFxObject
     {
         Dictionary<string, IFxNetworkNode> NetworkNodes { get; }
-        string ProtocolVersion { get; }
-        long? MaxFrameLength { get; }
         bool? IsHighLowBitOrder { get; }
         FxEBitCountingPolicy? BitCountingPolicy { get; }
         FxBusClusterTypeConstants ClusterType { get; }
-        FxEProtocol? Protocol { get; }
         long? Speed { get; }
-        long? CanFdBaudrate { get; }
     }
 
     public partial interface IFxNetworkNode : IFxObject
@@ -213,14 +209,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxFlexRayController : IFxController
     {
-        int PKeySlotId { get; }
-        bool PKeySlotUsedForStartup { get; }
-        bool PKeySlotUsedForSync { get; }
     }
 
     public partial interface IFxChannel : IFxObject
     {
-        Dictionary<string, IFxIPdu> Pdus { get; }
         Dictionary<string, IFxFrame> Frames { get; }
         Dictionary<string, IFxFrame> FramesRx { get; }
         Dictionary<string, IFxFrame> FramesTx { get; }
@@ -229,13 +221,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxEthernetChannel : IFxChannel
     {
         uint? VlanIdentifier { get; }
-        IFxDirectionGroup Receiving { get; }
         IFxDirectionGroup Sending { get; }
     }
 
     public partial interface IFxFlexRayChannel : IFxChannel
     {
-        string ChannelName { get; }
     }
 
     public partial interface IFxDirectionGroup : IFxObject
@@ -246,9 +236,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxSocket : IFxObject
     {
-        Dictionary<string, IFxSocket> Sockets { get; }
         Enums.SocketType SocketType { get; }
-        Dictionary<string, IFxIPdu> Pdus { get; }
         IFxSocketSettings SocketSettings { get; }
     }
 
@@ -257,21 +245,13 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         FxAddressingType? AddressingType { get; }
         FxTransportProtocolType? TransportProtocolType { get; }
         uint? PortNumber { get; }
-        bool? IsPortNumberDynamicallyAssigned { get; }
         string IpAddress { get; }
-        FxIpv6AddressSource? Ipv6AddressSource { get; }
-        FxIpv4AddressSource? Ipv4AddressSource { get; }
-        string NetworkMask { get; }
-        string DefaultGateway { get; }
-        uint? IpAddressPrefixLength { get; }
         FxAddressFamily AddressFamily { get; }
     }
 
     public partial interface IFxFrame : IFxObject
     {
-        bool GenericRawByteAccessAvailable { get; }
         Direction Direction { get; }
-        FrameSchedule FrameSchedule { get; }
         long PayloadLength { get; }
         long Identifier { get; }
         IFxFrameTriggering Triggering { get; }
@@ -280,31 +260,22 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxLinFrame : IFxFrame
     {
-        FxELINFrameType FrameType { get; }
     }
 
     public partial interface IFxFrameTriggering : IFxObject
     {
-        IBusFrameTriggering FrameTriggering { get; }
     }
 
     public partial interface IFxCanFrameTriggering : IFxFrameTriggering
     {
-        bool ExtendedAddressing { get; }
-        int LowerId { get; }
-        int UpperId { get; }
-        bool TxBitRateSwitch { get; }
-        FxECanFrameTxBehavior CanFrameTxBehavior { get; }
     }
 
     public partial interface IFxLinFrameTriggering : IFxFrameTriggering
     {
-        FxELINChecksumType ChecksumType { get; }
     }
 
     public partial interface IFxFlexRayFrameTriggering : IFxFrameTriggering
     {
-        Dictionary<string, IFxTiming> AbsolutelyScheduledTimings { get; }
     }
 
     public partial interface IFxTiming : IFxObject
@@ -319,8 +290,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     {
         string UniquePath { get; }
         Direction Direction { get; }
-        long PayloadLength { get; }
-        int StartBitPosition { get; }
         FxEEndianness Endianness { get; }
         FxBusMultiplexTypeConstants MultiplexType { get; }
         uint UpdateBitPosition { get; }
@@ -367,9 +336,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxMultiScalingEntry : IFxObject
     {
-        double LowerLimit { get; }
         IFxScaling Scaling { get; }
-        double UpperLimit { get; }
     }
 
     public partial interface IFxNumericTableScaling : IFxScaling
@@ -385,7 +352,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableScaling : IFxScaling
     {
-        string DefaultValue { get; }
         List<IFxVerbalTableEntry> Table { get; }
     }
 
@@ -397,14 +363,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableRangeScaling : IFxScaling
     {
-        List<IFxVerbalTableRangeEntry> Table { get; }
     }
 
     public partial interface IFxVerbalTableRangeEntry : IFxObject
     {
-        double MaxValue { get; }
-        double MinValue { get; }
-        string OutValue { get; }
     }
 
     public partial interface ISystem

@@ -405,7 +405,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
     /// <summary>One XmlSerializer per type, made on first request.</summary>
     public partial class XMLSerializerCache
     {
-
     }
 
     /// <summary>
@@ -413,7 +412,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
     /// </summary>
     public partial class XMLSerializerCache
     {
-
     }
 
     public static partial class PropertyHelper
@@ -452,50 +450,23 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
 
     public partial interface IApplicationAccessProvider
     {
-        bool LayoutFileExistsInActiveExperiment(string name);
-
-        object GetAutomationDocument(object document);
-
-        IBnvLayoutManagement LayoutManagement { get; set; }
-
         string ApplicationVersionIdentifier { get; }
     }
 
     public partial interface IBnvLayoutManagement
     {
-        torneTec.Visualization.Layouter.ILayoutDocument AddLayout(string layoutName);
-
-        IList<torneTec.Visualization.Layouter.ILayoutDocument> GetLayoutsByAccessor(torneTec.BusNavigator.Accessor.ISerializationInfo accessor);
-
-        torneTec.Visualization.Automation.Internal.ITabbedArrayInstrumentInternal CreateInstrument(object instrumentContainer, string instrumentType, string name, System.Drawing.Rectangle rect);
     }
 
     public partial interface INameResolutionProviderService
     {
-        Dictionary<string, string> GetMappings(string file);
-
-        IEnumerable<string> Warnings { get; }
     }
 
     public partial interface IPlatformInfoService
     {
-        bool IsCanFdEnabled(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject context);
-
-        string GetMemberApplicationNameByPlatformDisplayName(string platformDisplayName);
     }
 
     public partial interface ITimeCursorService
     {
-        event torneTec.Common.Visualization.SyncCursorPosEventHandler TimeCursorPositionChanged;
-
-        event TimeCursorStateChangedEventHandler TimeCursorStateChanged;
-
-        bool IsTimeCursorEnabled { get; }
-
-        bool IsTimeCursorPosValid(double measurementTime);
-
-        double TimeCursorPosition { get; set; }
-
         void Disconnect();
     }
 
@@ -542,9 +513,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationSe
     /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
     public partial interface IConfigurationService
     {
-        event ConfigurationEventHandler ConfigurationAdded;
-
-        event ConfigurationEventHandler ConfigurationRemoved;
     }
 }
 
@@ -589,13 +557,7 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
 
         ILoggerAccessService LoggerAccessService { get; }
 
-        IReplayAccessService ReplayAccessService { get; }
-
-        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
-
         void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
-
-        void UserObjectRemoved(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
     }
 
     public partial interface IMonitorAccessService
@@ -639,8 +601,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
 
         string Title { get; set; }
 
-        double Minimum { get; }
-
         double Maximum { get; }
 
         double Value { get; set; }
@@ -649,8 +609,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
     public partial interface IProgressWindowFactory
     {
         IProgressBarWindow CreateAndShow(double minimum = 0, double maximum = 100, bool isAutomated = false);
-
-        IProgressBarWindow CreateAndShowIndeterminate(bool isAutomated = false);
 
         IProgressBarWindow WrapExistingContext(torneTec.ControlDesk.ProgressBar.IProgressContext existingContext);
     }
@@ -673,15 +631,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService
 
     public partial interface IResourceService
     {
-        System.Drawing.Image GetIconByName(string resourceName);
-
-        System.Drawing.Image GetMessageIcon(MessageIconParams messageIconParams);
-
-        System.Drawing.Image GetSignalIcon(SignalIconParams signalIconParams);
-
-        string GetMessageIconName(MessageIconParams messageIconParams);
-
-        string GetSignalIconName(SignalIconParams signalIconParams);
     }
 
     public partial class MessageIconParams
@@ -737,7 +686,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoa
 
     public partial interface IVariableClipBoardService
     {
-        IDataObject FillClipBoardWithSignals(Dictionary<torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.IBmPhysicalSignal, List<torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable>> signalAndVariables);
     }
 }
 
@@ -754,24 +702,12 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoSer
 
     public partial interface IVariableInfoService
     {
-        List<KeyValuePair<double, string>> GetValueNamePairs(IVariable variable);
-
         torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework.IVariableFrameworkAccess CreateVariableFrameworkAccess(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject busNavigatorObject);
-
-        bool HasTrcUnit(IVariable variable);
-
-        bool IsMeasurement(IVariable variable);
-
-        IEthernetSocketConnectionDetails GetEthernetSocketConnectionDetails(torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet.IEthernetMessage ethernetMessage);
     }
 
     public partial interface IEthernetSocketConnectionDetails
     {
         string HeaderId { get; }
-
-        string VLanId { get; }
-
-        string TransportLayer { get; }
 
         NetworkMember Server { get; }
 

@@ -56,6 +56,5 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Interfaces
     /// <summary>The automation root of the bus navigator.</summary>
     public partial interface IBusNavigator
     {
-        IBusConfigurations Configurations { get; }
     }
 }

@@ -8,8 +8,6 @@ namespace torneTec.BusNavigator.BusNavigatorScriptEngine.Interfaces
     public partial interface IBusNavigatorScriptEngineSettings
     {
         string BoardName { get; }
-
-        double SamplingRate { get; }
     }
 
     public partial interface IBusNavigatorScriptEngine

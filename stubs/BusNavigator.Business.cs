@@ -13,7 +13,6 @@ namespace torneTec.BusNavigator.Business.Enums
         Retry,
         Ignore,
         Help,
-        Ok = OK,
     }
 
     public enum SystemType

@@ -667,13 +667,11 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 
     public partial interface IBusConfigurations : System.Collections.IEnumerable
     {
-
     }
 
     public partial interface IProcessor : IBnObject, IBnNamedObject
     {
         string ID { get; }
-
     }
 
     public partial interface IProcessors : IBnObject, IEnumerable<IProcessor>
@@ -682,7 +680,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 
     public partial interface IHardware : IBnObject, IBnNamedObject
     {
-
         IControllers Controllers { get; }
 
         IMonitoringFilters Filters { get; }
@@ -701,7 +698,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
     public partial interface IProcessor : IBnObject
     {
         string PlatformDisplayName { get; }
-
     }
 
     public partial interface IProcessor
@@ -734,7 +730,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 
     public static partial class BnObjectExtensions
     {
-
         public static bool IsBelowBusManagerController(this IBnObject obj)
         {
             return obj.GetParent<IBmIdentifier>() != null;
@@ -744,19 +739,10 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
         {
             return obj.GetParent<IMonitoringFilter>() is IBnObject filter && filter.IsBelowBusManagerController();
         }
-
-        /// <summary>
-        /// The bus type of the hardware the object is or sits below.
-        /// </summary>
-        public static BusType GetBusType(this IBnObject obj)
-        {
-            return (obj as IHardware ?? obj.GetParent<IHardware>())?.BusType ?? default(BusType);
-        }
     }
 
     public static partial class BnObjectExtensions
     {
-
         public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
         {
             return bnObject.GetParent<T>();
@@ -766,11 +752,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
         public static bool IsBelowCanFdController(this IBnObject bnObject)
         {
             return bnObject.GetParent<IController>()?.BusType == BusType.CanFd;
-        }
-
-        public static IBnObject GetBusObject(this IMonitoringConfigurationProvider provider)
-        {
-            return provider as IBnObject;
         }
     }
 }
@@ -830,7 +811,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         ILoggings Loggings { get; }
 
         IMonitors Monitors { get; }
-
     }
 
     public partial interface IMonitoringFilter : IBnObject, IBnNamedObject
@@ -873,7 +853,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     public partial interface IBusConfiguration : IBnObject
     {
         string PlatformName { get; }
-
     }
 
     public partial interface IHostMonitoringOptions
@@ -985,7 +964,6 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
     public enum RingBufferMode
     {
         Cyclic,
-        Linear,
     }
 
     /// <summary>The monitor window's own serialised settings.</summary>

@@ -523,27 +523,11 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     {
         ConnectionIdentifier ConnectionIdentifer { get; }
 
-        long MeasurementStartHostTime { get; }
-
-        long MeasurementStartTargetTime { get; }
-
-        string PlatformDisplayName { get; }
-
         PlatformType PlatformType { get; }
-
-        ISynchronizationSupport SyncSupport { get; }
     }
 
     public partial interface ISynchronizationSupport
     {
-        torneTec.BusNavigator.DataFlow.Synchronization.IExternalSynchronizationFacade GetSynchronizationClock(int serviceId, string controllerPath, torneTec.BusNavigator.DataFlow.BusInterface.IInterface myInterface);
-
-        int AdviseForEarlySynchronization();
-
-        int UnadviseForEarlySynchronization();
-
-        bool SynchronizationSupported { get; }
-
         void Unadvise();
     }
 
@@ -559,17 +543,9 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
 
         event EventHandler PlatformDisconnected;
 
-        event EventHandler PlatformUnplugged;
-
-        event EventHandler PlatformPlugged;
-
         event EventHandler PlatformOnlineCalibrationStarted;
 
         event EventHandler PlatformOnlineCalibrationStopped;
-
-        event EventHandler ToolMeasurementStarted;
-
-        event EventHandler ToolMeasurementStoped;
     }
 }
 
@@ -602,8 +578,6 @@ namespace torneTec.BusNavigator.DataFlow.Synchronization
 
     public partial interface IExternalSynchronizationFacade : IDisposable
     {
-        int ConvertTargetTimeStamps(ref long[] timestamps, int count);
-
         void Unadvise();
     }
 

@@ -13,10 +13,6 @@ namespace torneTec.BusNavigator.Internal
 
     public partial interface IValueAccess
     {
-        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
-        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
         bool ReadValue(out object value, string variablePath);
 
         bool WriteValue(object value, string variablePath);
@@ -107,37 +103,20 @@ namespace torneTec.BusNavigator.Internal
 
     public partial interface IMultiPlatformHelper
     {
-        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
-
-        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
-
-        string GetMemberApplicationName(string variablePathWithPlatform);
     }
 
     public partial interface IBusConfigurationEvents
     {
-        void ModifiedStateChanged();
-
         bool IsPlatformOnline(object thePlatform);
-
-        void OnItemSelected(object item);
     }
 
     public partial interface IBusConfigurationReplayEvents
     {
         bool AddReplay(IReplay item);
 
-        bool IsReplayRunning(IReplay item);
-
-        bool RemoveReplay(IReplay item);
-
         void ReplayConfigurationChanged(IReplay item);
 
         void ReplayConfigurationChanging(IReplay item);
-
-        bool ReplayDisabled(IReplay item);
-
-        bool ReplayEnabled(IReplay item);
     }
 
     public partial interface IMonitoringConfigurationProvider
@@ -332,7 +311,6 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     {
         Decimal,
         Hex,
-        Dec,
     }
 }
 

@@ -48,7 +48,6 @@ namespace torneTec.BusNavigator.MonitoringControl
 
     public partial interface IDefaultSettings
     {
-        void SetDefaultSettings(ViewSettings defaultSettings);
     }
 
     /// <summary>The column layout and modes of a monitor view.</summary>
@@ -232,11 +231,6 @@ namespace torneTec.BusNavigator.MonitoringControl
         public void CollapseIndex(int index) { }
 
         public void Dispose() { this.Disposed = true; }
-
-        /// <summary>The user pressed start/stop in the window (the host's part).</summary>
-        public void RaiseStateChangedRequest(MonitorState newState) { this.StateChangedRequest?.Invoke(this, new StateChangedRequestEventArgs(newState)); }
-
-        public void RaiseViewSettingChanged() { this.ViewSettingChanged?.Invoke(this, EventArgs.Empty); }
     }
 }
 
@@ -247,7 +241,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Control.DecodingControl.Decode
 
     public partial interface IVariableFrameworkAccessDescriptionPart : IVariableFrameworkAccess
     {
-        IVariableDescriptionContainerPart DescriptionContainerPart { get; }
     }
 }
 

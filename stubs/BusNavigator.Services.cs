@@ -110,29 +110,15 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessageService
     {
-        DialogResultCode AddToLogFile(int messageCode, Severity severity, string[] messageParameter);
-
         DialogResultCode AddToLogView(int messageCode, Severity severity, string[] messageParameter);
 
-        DialogResultCode CommitMessage(IErrorMessage errorMessage);
-
         DialogResultCode CommitMessage(BaseMessage message);
-
-        IErrorMessage CreateMessage();
 
         DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter, bool suppressException);
 
         DialogResultCode ShowError(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
 
-        void ShowHelp(int windowHandle, int helpId);
-
-        void ShowHelp(string helpId);
-
-        DialogResultCode ShowInformation(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
-
         DialogResultCode ShowQuestion(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
-
-        DialogResultCode ShowWarning(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
     }
 
     public partial class ErrorMessageServiceException : Exception
@@ -145,7 +131,6 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessage
     {
-
         IErrorMessage Parent { get; set; }
     }
 }
@@ -205,7 +190,5 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
         event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
 
         Guid AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o);
-
-        void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
     }
 }

@@ -10,8 +10,6 @@ namespace torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.V
     {
         IBusStatisticFeatureValidator GetBusStatisticValidator(IMonitor monitor);
 
-        IBusStatisticFeatureValidator GetBusStatisticValidator(ILogging logger);
-
         ICanFdFeatureValidator GetCanFdValidator(IMonitor monitor);
 
         ICanFdFeatureValidator GetCanFdValidator(ILogging logger);

@@ -281,7 +281,6 @@ namespace torneTec.Common.BasicVarDesc
         object Parent { get; }
         VDByteOrderConstants ByteOrder { get; set; }
         LimitInfo LimitInfo { get; }
-        VDAccessibilityConstants Accessibility { get; set; }
         uint BitOffset { get; set; }
         uint BitCount { get; set; }
         uint FlagsBitfield { get; set; }
@@ -315,9 +314,7 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDDependentSignal
     {
         string Name { get; set; }
-        VDVariableTypeConstants ComponentType { get; set; }
         VDDependentSignalTypes Type { get; set; }
-        VDDependentSignalConversionModes ConversionMode { get; set; }
         object Value { get; set; }
         int Temporary { get; set; }
         IVDVariable Parent { get; }
@@ -350,7 +347,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface FormulaParameter
     {
         string Name { get; set; }
-        int Size { get; set; }
         int Temporary { get; set; }
     }
 
@@ -387,8 +383,6 @@ namespace torneTec.Common.BasicVarDesc
         string Name { get; set; }
         string Description { get; set; }
         torneTec.Common.DataTypes.BaseType BaseType { get; set; }
-        uint DepositBitfield { get; set; }
-        VDAlignmentConstants Alignment { get; set; }
         uint SizeInBytes { get; }
         ValidationResults Validate(VDValidationLevelConstants level);
     }
@@ -755,7 +749,6 @@ namespace torneTec.Common.BasicVarDesc
     public enum VDOperationEventsConstants
     {
         VD_OPERATION_IMPORT,
-        VD_OPERATION_EXPORT,
     }
 
     public enum VDDatabaseTypeConstants
@@ -830,27 +823,16 @@ namespace torneTec.Common.BasicVarDesc
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A01")]
     public partial interface _IVDDatabaseManagerEvents
     {
-        void OnNewDatabase(Database pDatabase);
-
-        void OnOpenDatabase(Database pDatabase);
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A02")]
     public partial interface _IVDDatabaseEvents
     {
-        void OnClose();
-
-        void OnOpen();
-
-        void OnSave();
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A03")]
     public partial interface _IVDDatabaseConversionEvents
     {
-        void OnBeginConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
-
-        void OnEndConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
     }
 
     public partial interface IVDVariableDescription

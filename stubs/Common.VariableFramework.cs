@@ -516,7 +516,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IVariableDescriptionContainerPart
     {
-
         IContainerPartFormatSpecificData FormatSpecificData { get; }
     }
 
@@ -547,19 +546,16 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IBusEthernetChannel : IBusChannel
     {
-
         IEnumerable<IBusStaticSocketConnection> StaticSocketConnections { get; }
     }
 
     public partial interface IBusStaticSocketConnection
     {
-
         IBusEthernetChannel EthernetChannel { get; }
     }
 
     public partial interface IBusApplicationEndpoint
     {
-
         IEnumerable<IBusServiceInstance> LocalServiceInstances { get; }
 
         IEnumerable<IBusServiceInstance> RemoteServiceInstances { get; }
@@ -572,13 +568,11 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
     {
-
         bool? IsAnyIpv4Address { get; }
     }
 
     public partial interface IBusIpv6Configuration : IBusNetworkEndpointAddress
     {
-
         bool? IsAnyIpv6Address { get; }
     }
 
@@ -650,11 +644,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface IBusMethod
     {
         string ShortName { get; }
-    }
-
-    public partial interface IFormatSpecificData
-    {
-        ISdfVariableDescriptionContainerPartData SdfData { get; }
     }
 
     public partial interface IVariableDescriptionContainer

@@ -43,15 +43,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
 
         event PropertyChangedEventHandler OptionChanged;
     }
-
-    public partial interface IExperiment
-    {
-        IDictionary<string, IPlatform> Platforms { get; }
-
-        string GetPlatformIdOfVariableDescription(IVDVariableDescription variableDescription);
-
-        IVDVariableDescription GetActiveLegacyVariableDescriptionOfPlatform(string platformId);
-    }
 }
 
 namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
@@ -63,13 +54,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
         string Name { get; }
 
         IVDVariableDescription VarDescWrapper { get; }
-    }
-
-    public partial interface IPlatform
-    {
-        string Id { get; }
-
-        IDictionary<string, IVariableDescription> VariableDescriptions { get; }
     }
 
     public partial interface IVariableDescription

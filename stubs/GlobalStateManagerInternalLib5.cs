@@ -24,9 +24,6 @@ namespace torneTec.GlobalStateManagerInternalLib5
 
     public partial interface IGlobalStateDataSink
     {
-        void OnPreStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
-        void OnStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
-        void OnPostStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
     }
 
     public partial interface IGlobalNotifyCCPoint
@@ -79,15 +76,6 @@ namespace torneTec.GlobalStateManagerInternalLib5
             {
                 sink.OnGlobalNotify(notifyId, param1, param2, param3);
             }
-        }
-
-        /// <summary>Runs the pre, main and post phase of a state change on every advised sink.</summary>
-        public void RaiseStateChange(int stateId, int newValue, int oldValue)
-        {
-            var sinks = ByPriority(stateSinks.Values);
-            sinks.ForEach(sink => sink.OnPreStateChange(stateId, newValue, oldValue, null, null, null));
-            sinks.ForEach(sink => sink.OnStateChange(stateId, newValue, oldValue, null, null, null));
-            sinks.ForEach(sink => sink.OnPostStateChange(stateId, newValue, oldValue, null, null, null));
         }
 
         private static List<T> ByPriority<T>(IEnumerable<KeyValuePair<int, T>> sinks)

@@ -53,7 +53,6 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
         ScalexioVirtualECUOnPC = 58,
         Simulator = 22,
         SimulatorPro = 59,
-        TORNETEC = 60,
         TORNETEC_PLATFORMTYPE_VEOS_LE = 61,
         SCALEXIO = Scalexio,
     }
@@ -211,9 +210,6 @@ namespace torneTec.InterfaceDefinitions.PlatformManagement
     /// <summary>Raised by a platform that fails to go online.</summary>
     public partial class InterfaceException : System.Exception
     {
-        public InterfaceException(string message) : base(message)
-        {
-        }
     }
 }
 

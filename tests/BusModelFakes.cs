@@ -176,7 +176,6 @@ namespace Tests.BusModel
     public class Identifiers : IUniqueObjectIdentifierService
     {
         Guid IUniqueObjectIdentifierService.AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o) { throw new System.NotSupportedException(); }
-        void IUniqueObjectIdentifierService.UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g) { throw new System.NotSupportedException(); }
         public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierAdvised;
         public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
         public void RaiseAdvised(IBnUniqueIdentifier o) => UniqueObjectIdentifierAdvised?.Invoke(this, new UniqueObjectIdentifierEventHandlerArgs(o));

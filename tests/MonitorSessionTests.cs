@@ -108,8 +108,6 @@ namespace Tests
 
         private class Values : IValueAccess
         {
-            void IValueAccess.AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath) { throw new System.NotSupportedException(); }
-            void IValueAccess.RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath) { throw new System.NotSupportedException(); }
             public Dictionary<string, object> Stored { get; } = new Dictionary<string, object>();
             public List<string> Writes { get; } = new List<string>();
             public bool ReadValue(out object value, string path) => Stored.TryGetValue(path, out value);
