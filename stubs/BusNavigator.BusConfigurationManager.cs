@@ -314,13 +314,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         long BitLength { get; }
         FxByteOrderConstants ByteOrder { get; }
         FxVariableDataType BaseDataType { get; }
-        string Unit { get; }
     }
 
     public partial interface IFxScaling : IFxObject
     {
         ScalingType ConversionType { get; }
-        string Unit { get; }
     }
 
     public partial interface IFxLinearScaling : IFxScaling
@@ -331,7 +329,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxMultiScaling : IFxScaling
     {
-        List<IFxMultiScalingEntry> Scalings { get; }
     }
 
     public partial interface IFxMultiScalingEntry : IFxObject

@@ -595,8 +595,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
 
     public partial interface IProgressBarWindow
     {
-        bool IsIndeterminate { get; set; }
-
         string StatusText { get; set; }
 
         string Title { get; set; }

@@ -528,7 +528,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
 
     public partial interface ISynchronizationSupport
     {
-        void Unadvise();
     }
 
     public partial interface IPlatform
@@ -578,7 +577,6 @@ namespace torneTec.BusNavigator.DataFlow.Synchronization
 
     public partial interface IExternalSynchronizationFacade : IDisposable
     {
-        void Unadvise();
     }
 
     public partial interface ITimeStampConverter

@@ -113,10 +113,6 @@ namespace torneTec.BusNavigator.Internal
     public partial interface IBusConfigurationReplayEvents
     {
         bool AddReplay(IReplay item);
-
-        void ReplayConfigurationChanged(IReplay item);
-
-        void ReplayConfigurationChanging(IReplay item);
     }
 
     public partial interface IMonitoringConfigurationProvider

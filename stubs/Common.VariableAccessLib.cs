@@ -134,8 +134,6 @@ namespace torneTec.Common.VariableAccessLib
 
             internal Variable Variable { get; }
 
-            public string DeviceName => Variable.DeviceName;
-
             public string VariableName => Variable.VariableName;
 
             public string RasterName { get; }

@@ -75,13 +75,7 @@ namespace torneTec.ProjectExperimentInternalLib5
 
     public partial interface IDSNavigatorItem
     {
-        int Modified { get; set; }
-
         IDSNavigatorItem Parent { get; }
-
-        NavigatorItems GetItems(IDSNavigatorItem filter, int searchMode, int options);
-
-        NavigatorItems GetChildren();
     }
 
     public partial interface IDSNavigatorItems : IEnumerable
