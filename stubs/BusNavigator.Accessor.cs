@@ -222,11 +222,8 @@ namespace torneTec.BusNavigator.Accessor
         public ObjectModelEventHandlerArgs(object parent, object changedObject)
         {
             this.Parent = parent;
-            this.ChangedObject = changedObject;
         }
 
         public object Parent { get; }
-
-        public object ChangedObject { get; }
     }
 }

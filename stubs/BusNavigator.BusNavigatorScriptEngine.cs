@@ -54,11 +54,8 @@ namespace torneTec.BusNavigator.BusNavigatorScriptEngine.PcInterfaceReplay.Repla
     {
         public PcInterfaceReplayManager(ReplayDeviceInfoProvider deviceInfoProvider, IMessageHandler messageHandler)
         {
-            this.DeviceInfoProvider = deviceInfoProvider;
             this.MessageHandler = messageHandler;
         }
-
-        public ReplayDeviceInfoProvider DeviceInfoProvider { get; }
 
         public IMessageHandler MessageHandler { get; }
 
@@ -78,11 +75,8 @@ namespace torneTec.BusNavigator.BusNavigatorScriptEngine.PcInterfaceReplay.Util
     {
         public ReplayDeviceInfoProvider(torneTec.InterfaceDefinitions.PlatformManagement.IExperimentPlatformAccess platformAccess, DiagnosticWriter diagnosticWriter)
         {
-            this.PlatformAccess = platformAccess;
             this.DiagnosticWriter = diagnosticWriter;
         }
-
-        public torneTec.InterfaceDefinitions.PlatformManagement.IExperimentPlatformAccess PlatformAccess { get; }
 
         public DiagnosticWriter DiagnosticWriter { get; }
     }
@@ -111,12 +105,9 @@ namespace torneTec.BusNavigator.BusNavigatorScriptEngine.ReplayScriptEngine
     {
         public IBusNavigatorScriptEngineSettings Settings { get; private set; }
 
-        public IMultiPlatformHelper PlatformHelper { get; private set; }
-
         public void InitScriptEngine(IBusNavigatorScriptEngineSettings settings, IMultiPlatformHelper platformHelper)
         {
             this.Settings = settings;
-            this.PlatformHelper = platformHelper;
         }
     }
 }

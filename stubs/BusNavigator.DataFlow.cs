@@ -325,7 +325,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             this.InterfaceName = interfaceName;
             this.ChannelIdentifier = channelIdentifier;
             this.InterfaceSerialNumber = interfaceSerialNumber;
-            this.IsCanFd = isCanFd;
         }
 
         public string VendorName { get; }
@@ -335,8 +334,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         public string ChannelIdentifier { get; }
 
         public string InterfaceSerialNumber { get; }
-
-        public bool IsCanFd { get; }
 
         public string IpAddress { get; set; }
     }
@@ -386,27 +383,18 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         public DTAConnectionIdentifier(PlatformInfo platformInfo, string storageFolder, int taskId, double offset, List<CaptureVariablesUnit> units, BusType busType, Func<bool> timeSyncEnabled)
         {
             this.Info = platformInfo;
-            this.StorageFolder = storageFolder;
             this.TaskId = taskId;
             this.Offset = offset;
-            this.Units = units;
             this.BusType = busType;
-            this.TimeSyncEnabled = timeSyncEnabled;
         }
 
         public PlatformInfo Info { get; }
-
-        public string StorageFolder { get; }
 
         public int TaskId { get; }
 
         public double Offset { get; }
 
-        public List<CaptureVariablesUnit> Units { get; }
-
         public BusType BusType { get; }
-
-        public Func<bool> TimeSyncEnabled { get; }
 
         public enum PlatformType
         {
@@ -441,7 +429,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
                 this.Service = service;
                 this.Data = data;
                 this.ProcessorInfo = processorInfo;
-                this.TimeStamp = timeStamp;
             }
 
             public CaptureVariable Id { get; }
@@ -451,8 +438,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             public IEnumerable<CaptureVariable> Data { get; }
 
             public ProcessorInfo ProcessorInfo { get; }
-
-            public CaptureVariable TimeStamp { get; }
         }
 
         public partial class PlatformInfo
@@ -460,18 +445,9 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             public PlatformInfo(PlatformType platformType, bool isEcuSyncGroupMember, string ecuId, bool hardwareTimeAvailable)
             {
                 this.Type = platformType;
-                this.IsEcuSyncGroupMember = isEcuSyncGroupMember;
-                this.EcuId = ecuId;
-                this.HardwareTimeAvailable = hardwareTimeAvailable;
             }
 
             public PlatformType Type { get; }
-
-            public bool IsEcuSyncGroupMember { get; }
-
-            public string EcuId { get; }
-
-            public bool HardwareTimeAvailable { get; }
         }
     }
 
@@ -481,38 +457,23 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         {
             this.ControllerId = controllerId;
             this.ControllerEnablePath = controllerEnablePath;
-            this.TimeCapture = timeCapture;
         }
 
         public int ControllerId { get; }
 
         public string ControllerEnablePath { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable TimeCapture { get; }
     }
 
     public partial class ProcessorInfo
     {
         public ProcessorInfo(int processorIndex, string applicationName, IEnumerable<ControllerInfo> controllerInfos, DTAConnectionIdentifier.CaptureVariable currentTime, DTAConnectionIdentifier.CaptureVariable sumOfResetTime, bool isMaster, double factor)
         {
-            this.ProcessorIndex = processorIndex;
-            this.ApplicationName = applicationName;
             this.ControllerInfos = controllerInfos;
-            this.CurrentTime = currentTime;
-            this.SumOfResetTime = sumOfResetTime;
             this.IsMaster = isMaster;
             this.Factor = factor;
         }
 
-        public int ProcessorIndex { get; }
-
-        public string ApplicationName { get; }
-
         public IEnumerable<ControllerInfo> ControllerInfos { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable CurrentTime { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable SumOfResetTime { get; }
 
         public bool IsMaster { get; }
 

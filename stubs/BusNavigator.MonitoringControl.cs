@@ -309,8 +309,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
 
         public bool Stopped { get; private set; }
 
-        public bool Cancelled { get; private set; }
-
         public bool Disposed { get; private set; }
 
         public void Configure(string name, BusType busType, TimeSpan duration, bool appendToFile, string logFilePath, Tuple<DateTime, long> syncTimeStart, bool absoluteTime,
@@ -345,7 +343,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
 
         public void CancelLoggerTask()
         {
-            Cancelled = true;
         }
 
         public void Dispose()
@@ -374,13 +371,10 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
     /// <summary>Feeds datagrams of type T into a logger sink; records its sink and whether it runs.</summary>
     public partial class OuterLoggerAdapter<T> : IOuterLoggerAdapter
     {
-        public ILoggerSink Sink { get; private set; }
-
         public bool Running { get; private set; }
 
         public void Accept(ILoggerSink sink)
         {
-            Sink = sink;
         }
 
         public IDataSink<TDatagram> GetDatagramSink<TDatagram>()

@@ -111,8 +111,6 @@ namespace torneTec.ControlDesk.ProgressBar
 
         public List<string> Log { get; } = new List<string>();
 
-        public bool IsClosed { get; private set; }
-
         public IProgressContext GetContext()
         {
             return context;
@@ -120,7 +118,6 @@ namespace torneTec.ControlDesk.ProgressBar
 
         public void SafeClose()
         {
-            IsClosed = true;
             Log.Add("Closed");
         }
     }

@@ -11,12 +11,9 @@ namespace torneTec.ControlDesk.VirtualTreeListControl.ColumnModel
         public IconInformation(string iconName, string toolTip)
         {
             IconName = iconName;
-            ToolTip = toolTip;
         }
 
         public string IconName { get; }
-
-        public string ToolTip { get; }
 
         public int CompareTo(object obj)
         {

@@ -385,21 +385,6 @@ namespace torneTec.ToolAutomation.ControlDeskNG.Internal
         public BnBusNavigator(IBusNavigator navigator, IBusAccessManager manager, BnGeneralSettings generalSettings, BnLayoutGenerationSettings layoutGenerationSettings, BnCANSettings canSettings, BnLINSettings linSettings, BnEthernetSettings ethernetSettings)
             : base(navigator, manager)
         {
-            this.GeneralSettings = generalSettings;
-            this.LayoutGenerationSettings = layoutGenerationSettings;
-            this.CANSettings = canSettings;
-            this.LINSettings = linSettings;
-            this.EthernetSettings = ethernetSettings;
         }
-
-        public BnGeneralSettings GeneralSettings { get; }
-
-        public BnLayoutGenerationSettings LayoutGenerationSettings { get; }
-
-        public BnCANSettings CANSettings { get; }
-
-        public BnLINSettings LINSettings { get; }
-
-        public BnEthernetSettings EthernetSettings { get; }
     }
 }
