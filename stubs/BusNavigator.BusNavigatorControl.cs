@@ -7,13 +7,11 @@ using torneTec.BusNavigator.Internal;
 namespace torneTec.BusNavigator.BusNavigatorControl
 {
     /// <summary>
-    /// The host's navigator control: records the configurations shown (with their callbacks), the
-    /// context menu provider and each call, so a test can read what the adapter asked of it.
+    /// The host's navigator control: records the configurations shown (with their callbacks) and the
+    /// context menu provider, so a test can read what the adapter asked of it.
     /// </summary>
     public partial class BusNavigatorControl : System.ComponentModel.Component
     {
-        public List<string> Calls { get; } = new List<string>();
-
         public List<KeyValuePair<IBnBusNavigatorControlEvents, IBnBusConfiguration>> Configurations { get; } = new List<KeyValuePair<IBnBusNavigatorControlEvents, IBnBusConfiguration>>();
 
         public IBnContextMenuProvider ContextMenuProvider { get; private set; }
@@ -22,25 +20,21 @@ namespace torneTec.BusNavigator.BusNavigatorControl
 
         public void AddBusConfiguration(IBnBusNavigatorControlEvents callback, IBnBusConfiguration configuration)
         {
-            Calls.Add(nameof(AddBusConfiguration));
             Configurations.Add(new KeyValuePair<IBnBusNavigatorControlEvents, IBnBusConfiguration>(callback, configuration));
         }
 
         public void RemoveBusConfiguration(IBnBusConfiguration configuration)
         {
-            Calls.Add(nameof(RemoveBusConfiguration));
             Configurations.RemoveAll(c => c.Value == configuration);
         }
 
         public void SetContextMenuProvider(IBnContextMenuProvider provider)
         {
-            Calls.Add(nameof(SetContextMenuProvider));
             ContextMenuProvider = provider;
         }
 
         public IntPtr GetWindowHandle()
         {
-            Calls.Add(nameof(GetWindowHandle));
             return WindowHandle;
         }
     }

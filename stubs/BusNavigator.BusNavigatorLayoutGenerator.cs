@@ -39,7 +39,7 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
     }
 
     /// <summary>
-    /// The host's layout generator: records each layout and locate request; a generated layout is the request itself.
+    /// The host's layout generator: a generated layout is the request itself.
     /// </summary>
     public partial class BusNavigatorLayoutGenerator
     {
@@ -50,14 +50,9 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
             return instance;
         }
 
-        /// <summary>The requests in the order they came: (what, item).</summary>
-        public List<KeyValuePair<string, object>> Requests { get; } = new List<KeyValuePair<string, object>>();
-
         private object Record(string request, object item)
         {
-            var entry = new KeyValuePair<string, object>(request, item);
-            Requests.Add(entry);
-            return entry;
+            return new KeyValuePair<string, object>(request, item);
         }
 
         public object GenerateTXView(object item) => Record("TX", item);
@@ -85,7 +80,7 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator2
     }
 
     /// <summary>
-    /// The host's XML-driven layout generator: records each request; a generated layout is the request itself.
+    /// The host's XML-driven layout generator: a generated layout is the request itself.
     /// </summary>
     public partial class BusNavigatorLayoutGenerator : IBusNavigatorLayoutGenerator
     {
@@ -96,13 +91,9 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator2
             return instance;
         }
 
-        public List<KeyValuePair<IBnObject, ILayoutInfo>> Requests { get; } = new List<KeyValuePair<IBnObject, ILayoutInfo>>();
-
         public object GenerateLayoutFromXml(IBnObject currentObject, ILayoutInfo layoutInfo)
         {
-            var entry = new KeyValuePair<IBnObject, ILayoutInfo>(currentObject, layoutInfo);
-            Requests.Add(entry);
-            return entry;
+            return new KeyValuePair<IBnObject, ILayoutInfo>(currentObject, layoutInfo);
         }
     }
 }

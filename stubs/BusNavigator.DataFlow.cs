@@ -49,8 +49,6 @@ namespace torneTec.BusNavigator.DataFlow
 
         public static DataAquisitionService GetInstance() { return instance; }
 
-        public List<string> Calls { get; } = new List<string>();
-
         public Dictionary<IMonitoringClient, IFilterRules> StartedClients { get; } = new Dictionary<IMonitoringClient, IFilterRules>();
 
         public Dictionary<IMonitoringClient, string> CaptureFilters { get; } = new Dictionary<IMonitoringClient, string>();
@@ -59,26 +57,22 @@ namespace torneTec.BusNavigator.DataFlow
 
         public bool AddMonitoringClient(IPlatform platform, IMonitoringClient client, string uniquePlatformKey, object userObject)
         {
-            this.Calls.Add("Add:" + uniquePlatformKey);
             this.Clients[client] = platform;
             return true;
         }
 
         public bool RemoveMonitoringClient(IMonitoringClient client)
         {
-            this.Calls.Add("Remove");
             return this.Clients.Remove(client);
         }
 
         public void StartMonitor(IMonitoringClient client, IFilterRules filter)
         {
-            this.Calls.Add("Start");
             this.StartedClients[client] = filter;
         }
 
         public void StopMonitor(IMonitoringClient client)
         {
-            this.Calls.Add("Stop");
             this.StartedClients.Remove(client);
         }
 

@@ -9,15 +9,12 @@ namespace torneTec.Common.Help
     }
 
     /// <summary>
-    /// The host's help desk as a plain recorder of the help topics it was asked to open.
+    /// The host's help desk: opens nothing.
     /// </summary>
     public partial class HelpDesk : IHelpDesk
     {
-        public List<string> Opened { get; } = new List<string>();
-
         public void Open(string helpFile, string helpId)
         {
-            Opened.Add(helpId);
         }
     }
 }

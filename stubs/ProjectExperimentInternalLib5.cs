@@ -242,17 +242,14 @@ namespace torneTec.ProjectExperimentInternalLib5
     }
 
     /// <summary>
-    /// The host's project manager: holds the registered components and the active project, and makes new navigator items.
+    /// The host's project manager: holds the active project and makes new navigator items.
     /// </summary>
     public partial class ProjectManager : ConnectionPointContainer, IDSProjectManager, IDSComponentSupport
     {
-        public Dictionary<string, object> Components { get; } = new Dictionary<string, object>();
-
         public Project ActiveProject { get; set; }
 
         public void AddComponent(string componentName, object component)
         {
-            Components[componentName] = component;
         }
 
         public IDSProject GetActiveProject()
