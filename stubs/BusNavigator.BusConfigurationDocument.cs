@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationDocument: the bus configuration helpers.
+// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationDocument: the configuration helpers, the internal document interfaces and the base configuration model.
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;

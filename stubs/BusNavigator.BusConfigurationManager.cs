@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationManager: the serialisable (V4) monitoring settings and column sets.
+// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationManager: the bus configuration manager, the FlexRay variable description interfaces and the serialisable (V2, V4) monitoring settings and column sets.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;

@@ -424,6 +424,13 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
     }
 }
 
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
+{
+    public partial class LogFileSuccessInfo
+    {
+    }
+}
+
 namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
 {
     using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;

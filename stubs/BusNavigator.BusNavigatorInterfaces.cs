@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorInterfaces: the automation option objects.
+// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorInterfaces: the automation option objects and the bus navigator's configurations.
 
 namespace torneTec.BusNavigator.BusNavigatorInterfaces.Automation.Internal
 {

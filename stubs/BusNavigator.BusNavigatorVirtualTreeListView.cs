@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorVirtualTreeListView: the monitor's tree list view enums.
+// Stand-in for the host application's library torneTec.BusNavigator.BusNavigatorVirtualTreeListView: the monitor's tree list view enums and its column source.
 
 namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView
 {
@@ -19,5 +19,17 @@ namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel
         None,
         Ascending,
         Descending,
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.Interfaces
+{
+    using System.Collections.Generic;
+
+    public partial interface IColumnSource
+    {
+        IEnumerable<int> DefaultProperties { get; }
+
+        string GetDisplayStringForProperty(int propertyId);
     }
 }

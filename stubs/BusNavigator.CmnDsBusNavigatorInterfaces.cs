@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.CmnDsBusNavigatorInterfaces.
+// Stand-in for the host application's library torneTec.BusNavigator.CmnDsBusNavigatorInterfaces: the update reasons.
 
 namespace torneTec.BusNavigator.CmnDsBusNavigatorInterfaces
 {

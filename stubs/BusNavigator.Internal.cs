@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.Internal: the monitoring view settings model.
+// Stand-in for the host application's library torneTec.BusNavigator.Internal: the internal interfaces (errors, value access, monitoring configuration, navigator events), the monitoring view settings model and the option updaters.
 using System.Collections.Generic;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Services.ErrorService;

@@ -1,28 +1,9 @@
-// Stand-in for the host application's library torneTec.BusNavigator.MonitoringControl: the monitor's decoders.
+// Stand-in for the host application's library torneTec.BusNavigator.MonitoringControl: the monitor and logger controls, their settings and the signal decoder's access.
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView;
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
-{
-    public partial class LogFileSuccessInfo
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.Interfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface IColumnSource
-    {
-        IEnumerable<int> DefaultProperties { get; }
-
-        string GetDisplayStringForProperty(int propertyId);
-    }
-}
 
 namespace torneTec.BusNavigator.MonitoringControl
 {
@@ -396,26 +377,5 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
         {
             Running = false;
         }
-    }
-}
-
-namespace torneTec.BusNavigator.VirtualTreeListViewInterfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface ILineData
-    {
-        string[] Values { get; }
-    }
-
-    public partial interface IDisplayFormatConfiguration
-    {
-    }
-
-    public partial interface ITableModel
-    {
-        int Count { get; }
-
-        List<ILineData> GetLineData(int startIndex, int endIndex, List<int> properties, IDisplayFormatConfiguration displayFormatConfiguration);
     }
 }

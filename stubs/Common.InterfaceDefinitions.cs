@@ -1,4 +1,12 @@
-// Stand-in for the host application's library torneTec.Common.InterfaceDefinitions: the device interfaces.
+// Stand-in for the host application's library torneTec.Common.InterfaceDefinitions: the local experiment settings and the device interfaces.
+
+namespace torneTec.Common.InterfaceDefinitions
+{
+    public partial interface IDSLocalExperimentSettings
+    {
+        object Stream { get; }
+    }
+}
 
 namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
 {

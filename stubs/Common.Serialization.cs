@@ -1,12 +1,4 @@
-// Stand-in for the host application's library torneTec.Common.Serialization (+InterfaceDefinitions): section-based settings streams.
-
-namespace torneTec.Common.InterfaceDefinitions
-{
-    public partial interface IDSLocalExperimentSettings
-    {
-        object Stream { get; }
-    }
-}
+// Stand-in for the host application's library torneTec.Common.Serialization: section-based settings streams.
 
 namespace torneTec.Common.Serialization
 {

@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.InterfaceDefinitions: platform management and hardware interface definitions.
+// Stand-in for the host application's library torneTec.InterfaceDefinitions.CDNGPlatformManagement: the hardware interfaces.
 using System.Collections.Generic;
 
 namespace torneTec.InterfaceDefinitions.CDNGPlatformManagement.HardwareInterface
