@@ -477,8 +477,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     public partial interface IDataAquisitionSupport
     {
         ConnectionIdentifier ConnectionIdentifer { get; }
-
-        PlatformType PlatformType { get; }
     }
 
     public partial interface ISynchronizationSupport
@@ -488,10 +486,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     public partial interface IPlatform
     {
         BusType BusType { get; }
-
-        IDataAquisitionSupport DataAquisitionSupport { get; }
-
-        PlatformType PlatformType { get; }
 
         event EventHandler PlatformConnected;
 
