@@ -121,7 +121,6 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
     /// </summary>
     public static partial class ConfigurationHelper
     {
-
         public static T GetFirstParent<T>(this object o) where T : class
         {
             return GetParent<T>(o);

@@ -64,7 +64,6 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
         public object GenerateManipulationView(object item) => Record("Manipulation", item);
 
         public object GenerateView(object item, int layoutType = 0) => Record("View" + layoutType, item);
-
     }
 }
 

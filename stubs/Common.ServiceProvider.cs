@@ -67,44 +67,4 @@ namespace torneTec.Common.ServiceProvider
             public object Service { get; }
         }
     }
-
-    /// <summary>
-    /// The application's service registry: one process-wide dictionary from service type to service. The host
-    /// registers its services with <see cref="AddService"/>.
-    /// </summary>
-    public partial class ServiceProvider
-    {
-
-    }
-
-    public partial class SpService : ISpService
-    {
-        public SpService(object service)
-        {
-            Service = service;
-        }
-
-        public object Service { get; }
-    }
-
-    /// <summary>
-    /// The host's service provider: one process-wide dictionary from service type to service.
-    /// </summary>
-    public partial class ServiceProvider
-    {
-        private static readonly Dictionary<Type, ISpService> registered = new Dictionary<Type, ISpService>();
-
-    }
-
-    /// <summary>
-    /// The application's service registry: one process-wide dictionary from service type to service.
-    /// </summary>
-    public partial class ServiceProvider
-    {
-
-        private partial class SpService : ISpService
-        {
-
-        }
-    }
 }
