@@ -382,6 +382,7 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
         }
     }
 
+    /// <summary>One XmlSerializer per type, made on first request.</summary>
     public partial class XMLSerializerCache
     {
         private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
@@ -400,18 +401,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
                 return serializer;
             }
         }
-    }
-
-    /// <summary>One XmlSerializer per type, made on first request.</summary>
-    public partial class XMLSerializerCache
-    {
-    }
-
-    /// <summary>
-    /// One XmlSerializer per type, made on first request.
-    /// </summary>
-    public partial class XMLSerializerCache
-    {
     }
 
     public static partial class PropertyHelper

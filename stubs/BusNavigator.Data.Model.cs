@@ -26,6 +26,7 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
         string UniqueObjectIdentifier { get; set; }
     }
 
+    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
     public partial interface IBnObject
     {
         object Parent { get; }
@@ -39,11 +40,6 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
     public partial interface IBusConfigurationBase
     {
         string ID { get; }
-    }
-
-    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
-    public partial interface IBnObject
-    {
     }
 
     public partial interface IBusConfigurationBase
@@ -331,6 +327,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     {
     }
 
+    /// <summary>Marks a controller that belongs to a bus manager.</summary>
     public partial interface IBmIdentifier
     {
         string BmIdentifier { get; }
@@ -399,11 +396,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     }
 
     public partial interface IBmFrameGatewayFilter : IBnObject, IBnNamedObject, IBmIdentifier
-    {
-    }
-
-    /// <summary>Marks a controller that belongs to a bus manager.</summary>
-    public partial interface IBmIdentifier
     {
     }
 

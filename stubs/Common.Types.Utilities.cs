@@ -12,11 +12,4 @@ namespace torneTec.Common.Types.Utilities
             return new torneTec.Common.ServiceProvider.ServiceProvider().GetService<T>();
         }
     }
-
-    /// <summary>
-    /// Static access to the application's service provider.
-    /// </summary>
-    public static partial class ServiceAccess
-    {
-    }
 }
