@@ -349,7 +349,7 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
         void Stop();
     }
 
-    /// <summary>Feeds datagrams of type T into a logger sink; records its sink and whether it runs.</summary>
+    /// <summary>Feeds datagrams of type T into a logger sink; records whether it runs.</summary>
     public partial class OuterLoggerAdapter<T> : IOuterLoggerAdapter
     {
         public bool Running { get; private set; }

@@ -40,7 +40,7 @@ namespace torneTec.GlobalStateManagerInternalLib5
 
     /// <summary>
     /// The host's global state manager: keeps the advised sinks by cookie and calls them, highest priority
-    /// first, when the host's part raises a notification or a state change.
+    /// first, when the host's part raises a notification.
     /// </summary>
     public partial class GlobalStateManager : IGlobalNotifyCCPoint, IGlobalStateCCPoint
     {
