@@ -15,10 +15,6 @@ namespace torneTec.BusNavigator.Accessor
         object GetItem(string serializationInfo, params object[] privileged);
     }
 
-    public partial interface IItemAccessor
-    {
-    }
-
     public partial interface ISerializationInfo
     {
         string SerializationString { get; }
@@ -178,10 +174,6 @@ namespace torneTec.BusNavigator.Accessor
     {
     }
 
-    public partial interface ISerializationInfo
-    {
-    }
-
     public partial interface IObjectModelEventSupport
     {
         event ObjectModelEventHandler ObjectAdded;
@@ -230,11 +222,8 @@ namespace torneTec.BusNavigator.Accessor
         public ObjectModelEventHandlerArgs(object parent, object changedObject)
         {
             this.Parent = parent;
-            this.ChangedObject = changedObject;
         }
 
         public object Parent { get; }
-
-        public object ChangedObject { get; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationManager: the serialisable (V4) monitoring settings and column sets.
+// Stand-in for the host application's library torneTec.BusNavigator.BusConfigurationManager: the bus configuration manager, the FlexRay variable description interfaces and the serialisable (V2, V4) monitoring settings and column sets.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
@@ -191,14 +191,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxCluster : IFxObject
     {
         Dictionary<string, IFxNetworkNode> NetworkNodes { get; }
-        string ProtocolVersion { get; }
-        long? MaxFrameLength { get; }
         bool? IsHighLowBitOrder { get; }
         FxEBitCountingPolicy? BitCountingPolicy { get; }
         FxBusClusterTypeConstants ClusterType { get; }
-        FxEProtocol? Protocol { get; }
         long? Speed { get; }
-        long? CanFdBaudrate { get; }
     }
 
     public partial interface IFxNetworkNode : IFxObject
@@ -213,14 +209,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxFlexRayController : IFxController
     {
-        int PKeySlotId { get; }
-        bool PKeySlotUsedForStartup { get; }
-        bool PKeySlotUsedForSync { get; }
     }
 
     public partial interface IFxChannel : IFxObject
     {
-        Dictionary<string, IFxIPdu> Pdus { get; }
         Dictionary<string, IFxFrame> Frames { get; }
         Dictionary<string, IFxFrame> FramesRx { get; }
         Dictionary<string, IFxFrame> FramesTx { get; }
@@ -229,13 +221,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxEthernetChannel : IFxChannel
     {
         uint? VlanIdentifier { get; }
-        IFxDirectionGroup Receiving { get; }
         IFxDirectionGroup Sending { get; }
     }
 
     public partial interface IFxFlexRayChannel : IFxChannel
     {
-        string ChannelName { get; }
     }
 
     public partial interface IFxDirectionGroup : IFxObject
@@ -246,9 +236,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxSocket : IFxObject
     {
-        Dictionary<string, IFxSocket> Sockets { get; }
         Enums.SocketType SocketType { get; }
-        Dictionary<string, IFxIPdu> Pdus { get; }
         IFxSocketSettings SocketSettings { get; }
     }
 
@@ -257,21 +245,13 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         FxAddressingType? AddressingType { get; }
         FxTransportProtocolType? TransportProtocolType { get; }
         uint? PortNumber { get; }
-        bool? IsPortNumberDynamicallyAssigned { get; }
         string IpAddress { get; }
-        FxIpv6AddressSource? Ipv6AddressSource { get; }
-        FxIpv4AddressSource? Ipv4AddressSource { get; }
-        string NetworkMask { get; }
-        string DefaultGateway { get; }
-        uint? IpAddressPrefixLength { get; }
         FxAddressFamily AddressFamily { get; }
     }
 
     public partial interface IFxFrame : IFxObject
     {
-        bool GenericRawByteAccessAvailable { get; }
         Direction Direction { get; }
-        FrameSchedule FrameSchedule { get; }
         long PayloadLength { get; }
         long Identifier { get; }
         IFxFrameTriggering Triggering { get; }
@@ -280,31 +260,22 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxLinFrame : IFxFrame
     {
-        FxELINFrameType FrameType { get; }
     }
 
     public partial interface IFxFrameTriggering : IFxObject
     {
-        IBusFrameTriggering FrameTriggering { get; }
     }
 
     public partial interface IFxCanFrameTriggering : IFxFrameTriggering
     {
-        bool ExtendedAddressing { get; }
-        int LowerId { get; }
-        int UpperId { get; }
-        bool TxBitRateSwitch { get; }
-        FxECanFrameTxBehavior CanFrameTxBehavior { get; }
     }
 
     public partial interface IFxLinFrameTriggering : IFxFrameTriggering
     {
-        FxELINChecksumType ChecksumType { get; }
     }
 
     public partial interface IFxFlexRayFrameTriggering : IFxFrameTriggering
     {
-        Dictionary<string, IFxTiming> AbsolutelyScheduledTimings { get; }
     }
 
     public partial interface IFxTiming : IFxObject
@@ -319,8 +290,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     {
         string UniquePath { get; }
         Direction Direction { get; }
-        long PayloadLength { get; }
-        int StartBitPosition { get; }
         FxEEndianness Endianness { get; }
         FxBusMultiplexTypeConstants MultiplexType { get; }
         uint UpdateBitPosition { get; }
@@ -345,13 +314,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         long BitLength { get; }
         FxByteOrderConstants ByteOrder { get; }
         FxVariableDataType BaseDataType { get; }
-        string Unit { get; }
     }
 
     public partial interface IFxScaling : IFxObject
     {
         ScalingType ConversionType { get; }
-        string Unit { get; }
     }
 
     public partial interface IFxLinearScaling : IFxScaling
@@ -362,14 +329,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxMultiScaling : IFxScaling
     {
-        List<IFxMultiScalingEntry> Scalings { get; }
     }
 
     public partial interface IFxMultiScalingEntry : IFxObject
     {
-        double LowerLimit { get; }
         IFxScaling Scaling { get; }
-        double UpperLimit { get; }
     }
 
     public partial interface IFxNumericTableScaling : IFxScaling
@@ -385,7 +349,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableScaling : IFxScaling
     {
-        string DefaultValue { get; }
         List<IFxVerbalTableEntry> Table { get; }
     }
 
@@ -397,14 +360,10 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableRangeScaling : IFxScaling
     {
-        List<IFxVerbalTableRangeEntry> Table { get; }
     }
 
     public partial interface IFxVerbalTableRangeEntry : IFxObject
     {
-        double MaxValue { get; }
-        double MinValue { get; }
-        string OutValue { get; }
     }
 
     public partial interface ISystem
@@ -774,14 +733,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         public string UniqueObjectIdentifier { get; set; }
     }
 
-    public partial class BNVSerialization
-    {
-    }
-
-    public partial class Monitor
-    {
-    }
-
     public enum ProtocolType
     {
         Can,
@@ -790,18 +741,6 @@ namespace torneTec.BusNavigator.BusConfigurationManager.SerializationV4
         Eth,
         Standard,
         SomeIp,
-    }
-
-    public partial class BNVSerialization
-    {
-    }
-
-    public partial class Monitor
-    {
-    }
-
-    public partial class MonitoringViewSettings
-    {
     }
 
     public partial class MonitoringViewDefaultSetting

@@ -382,6 +382,7 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
         }
     }
 
+    /// <summary>One XmlSerializer per type, made on first request.</summary>
     public partial class XMLSerializerCache
     {
         private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
@@ -402,20 +403,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
         }
     }
 
-    /// <summary>One XmlSerializer per type, made on first request.</summary>
-    public partial class XMLSerializerCache
-    {
-
-    }
-
-    /// <summary>
-    /// One XmlSerializer per type, made on first request.
-    /// </summary>
-    public partial class XMLSerializerCache
-    {
-
-    }
-
     public static partial class PropertyHelper
     {
         /// <summary>The column names a monitor of the bus type can show.</summary>
@@ -423,6 +410,13 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
         {
             return Enum.GetNames(typeof(MonitorColumnProperty));
         }
+    }
+}
+
+namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
+{
+    public partial class LogFileSuccessInfo
+    {
     }
 }
 
@@ -452,50 +446,23 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
 
     public partial interface IApplicationAccessProvider
     {
-        bool LayoutFileExistsInActiveExperiment(string name);
-
-        object GetAutomationDocument(object document);
-
-        IBnvLayoutManagement LayoutManagement { get; set; }
-
         string ApplicationVersionIdentifier { get; }
     }
 
     public partial interface IBnvLayoutManagement
     {
-        torneTec.Visualization.Layouter.ILayoutDocument AddLayout(string layoutName);
-
-        IList<torneTec.Visualization.Layouter.ILayoutDocument> GetLayoutsByAccessor(torneTec.BusNavigator.Accessor.ISerializationInfo accessor);
-
-        torneTec.Visualization.Automation.Internal.ITabbedArrayInstrumentInternal CreateInstrument(object instrumentContainer, string instrumentType, string name, System.Drawing.Rectangle rect);
     }
 
     public partial interface INameResolutionProviderService
     {
-        Dictionary<string, string> GetMappings(string file);
-
-        IEnumerable<string> Warnings { get; }
     }
 
     public partial interface IPlatformInfoService
     {
-        bool IsCanFdEnabled(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject context);
-
-        string GetMemberApplicationNameByPlatformDisplayName(string platformDisplayName);
     }
 
     public partial interface ITimeCursorService
     {
-        event torneTec.Common.Visualization.SyncCursorPosEventHandler TimeCursorPositionChanged;
-
-        event TimeCursorStateChangedEventHandler TimeCursorStateChanged;
-
-        bool IsTimeCursorEnabled { get; }
-
-        bool IsTimeCursorPosValid(double measurementTime);
-
-        double TimeCursorPosition { get; set; }
-
         void Disconnect();
     }
 
@@ -527,10 +494,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
             bool suppressErrors = false);
     }
 
-    public partial interface IVisualizationInfoService
-    {
-    }
-
     public enum UserObject
     {
         Monitor,
@@ -546,9 +509,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationSe
     /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
     public partial interface IConfigurationService
     {
-        event ConfigurationEventHandler ConfigurationAdded;
-
-        event ConfigurationEventHandler ConfigurationRemoved;
     }
 }
 
@@ -593,10 +553,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
 
         ILoggerAccessService LoggerAccessService { get; }
 
-        IReplayAccessService ReplayAccessService { get; }
-
-        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
-
         void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
 
         void UserObjectRemoved(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
@@ -637,13 +593,9 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
 
     public partial interface IProgressBarWindow
     {
-        bool IsIndeterminate { get; set; }
-
         string StatusText { get; set; }
 
         string Title { get; set; }
-
-        double Minimum { get; }
 
         double Maximum { get; }
 
@@ -653,8 +605,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
     public partial interface IProgressWindowFactory
     {
         IProgressBarWindow CreateAndShow(double minimum = 0, double maximum = 100, bool isAutomated = false);
-
-        IProgressBarWindow CreateAndShowIndeterminate(bool isAutomated = false);
 
         IProgressBarWindow WrapExistingContext(torneTec.ControlDesk.ProgressBar.IProgressContext existingContext);
     }
@@ -677,15 +627,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService
 
     public partial interface IResourceService
     {
-        System.Drawing.Image GetIconByName(string resourceName);
-
-        System.Drawing.Image GetMessageIcon(MessageIconParams messageIconParams);
-
-        System.Drawing.Image GetSignalIcon(SignalIconParams signalIconParams);
-
-        string GetMessageIconName(MessageIconParams messageIconParams);
-
-        string GetSignalIconName(SignalIconParams signalIconParams);
     }
 
     public partial class MessageIconParams
@@ -741,7 +682,6 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoa
 
     public partial interface IVariableClipBoardService
     {
-        IDataObject FillClipBoardWithSignals(Dictionary<torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.IBmPhysicalSignal, List<torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable>> signalAndVariables);
     }
 }
 
@@ -758,24 +698,12 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoSer
 
     public partial interface IVariableInfoService
     {
-        List<KeyValuePair<double, string>> GetValueNamePairs(IVariable variable);
-
         torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework.IVariableFrameworkAccess CreateVariableFrameworkAccess(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject busNavigatorObject);
-
-        bool HasTrcUnit(IVariable variable);
-
-        bool IsMeasurement(IVariable variable);
-
-        IEthernetSocketConnectionDetails GetEthernetSocketConnectionDetails(torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet.IEthernetMessage ethernetMessage);
     }
 
     public partial interface IEthernetSocketConnectionDetails
     {
         string HeaderId { get; }
-
-        string VLanId { get; }
-
-        string TransportLayer { get; }
 
         NetworkMember Server { get; }
 

@@ -26,21 +26,10 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
         string UniqueObjectIdentifier { get; set; }
     }
 
+    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
     public partial interface IBnObject
     {
         object Parent { get; }
-    }
-
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnObject
-    {
     }
 
     public partial interface IBnNamedObject
@@ -48,22 +37,9 @@ namespace torneTec.BusNavigator.Data.Model.Base.Interfaces
         string Name { get; }
     }
 
-    public partial interface IBnUniqueIdentifier
-    {
-    }
-
     public partial interface IBusConfigurationBase
     {
         string ID { get; }
-    }
-
-    /// <summary>A node of the bus data model; the stand-in's parent walk follows Parent.</summary>
-    public partial interface IBnObject
-    {
-    }
-
-    public partial interface IBnObject
-    {
     }
 
     public partial interface IBusConfigurationBase
@@ -330,10 +306,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
         BusType BusType { get; }
     }
 
-    public partial interface IController : IBnObject
-    {
-    }
-
     public partial interface IGatewayController
     {
         IController Controller { get; }
@@ -347,19 +319,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces
 
         IGatewayController GatewayController2 { get; }
     }
-
-    public partial interface IMessage
-    {
-
-    }
-
-    public partial interface IMessages : IEnumerable<IMessage>
-    {
-    }
-
-    public partial interface ICommunicationMatrix
-    {
-    }
 }
 
 namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
@@ -368,10 +327,7 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     {
     }
 
-    public partial interface IBmIdentifier
-    {
-    }
-
+    /// <summary>Marks a controller that belongs to a bus manager.</summary>
     public partial interface IBmIdentifier
     {
         string BmIdentifier { get; }
@@ -443,36 +399,11 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager
     {
     }
 
-    /// <summary>Marks a controller that belongs to a bus manager.</summary>
-    public partial interface IBmIdentifier
-    {
-    }
-
-    public partial interface IBmMessage
-    {
-    }
-
     public partial interface IBmCommunicationMatrix
     {
     }
 
-    public partial interface IBmFrameGateway
-    {
-    }
-
-    public partial interface IBmFrameGatewayFilter
-    {
-    }
-
     public partial interface IBmNetworkNode
-    {
-    }
-
-    public partial interface IBmPhysicalSignal
-    {
-    }
-
-    public partial interface IBmSignalGroup
     {
     }
 }
@@ -537,26 +468,6 @@ namespace torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.Ethernet
     public partial interface IBmEthernetGlobalTimeDomain : IBnObject, IBnNamedObject, IBmIdentifier
     {
         GlobalTimeDomainRole Role { get; }
-    }
-
-    public partial interface IBmEthernetService
-    {
-    }
-
-    public partial interface IBmEthernetEvent
-    {
-    }
-
-    public partial interface IBmEthernetMethod
-    {
-    }
-
-    public partial interface IBmEthernetParameter
-    {
-    }
-
-    public partial interface IBmEthernetGlobalTimeDomain
-    {
     }
 }
 
@@ -716,10 +627,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
         IBusConfigurations Configurations { get; }
     }
 
-    public partial interface IProcessor
-    {
-    }
-
     public partial interface IProcessor : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject
     {
         string PlatformName { get; }
@@ -752,13 +659,11 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 
     public partial interface IBusConfigurations : System.Collections.IEnumerable
     {
-
     }
 
     public partial interface IProcessor : IBnObject, IBnNamedObject
     {
         string ID { get; }
-
     }
 
     public partial interface IProcessors : IBnObject, IEnumerable<IProcessor>
@@ -767,7 +672,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
 
     public partial interface IHardware : IBnObject, IBnNamedObject
     {
-
         IControllers Controllers { get; }
 
         IMonitoringFilters Filters { get; }
@@ -786,15 +690,6 @@ namespace torneTec.BusNavigator.Data.Model.Configuration.Interfaces
     public partial interface IProcessor : IBnObject
     {
         string PlatformDisplayName { get; }
-
-    }
-
-    public partial interface IProcessor
-    {
-    }
-
-    public partial interface IHardware
-    {
     }
 
     public partial interface IProcessor
@@ -827,11 +722,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
 
     public static partial class BnObjectExtensions
     {
-    }
-
-    public static partial class BnObjectExtensions
-    {
-
         public static bool IsBelowBusManagerController(this IBnObject obj)
         {
             return obj.GetParent<IBmIdentifier>() != null;
@@ -841,23 +731,10 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
         {
             return obj.GetParent<IMonitoringFilter>() is IBnObject filter && filter.IsBelowBusManagerController();
         }
-
-        /// <summary>
-        /// The bus type of the hardware the object is or sits below.
-        /// </summary>
-        public static BusType GetBusType(this IBnObject obj)
-        {
-            return (obj as IHardware ?? obj.GetParent<IHardware>())?.BusType ?? default(BusType);
-        }
     }
 
     public static partial class BnObjectExtensions
     {
-    }
-
-    public static partial class BnObjectExtensions
-    {
-
         public static T GetFirstParent<T>(this IBnObject bnObject) where T : class
         {
             return bnObject.GetParent<T>();
@@ -868,15 +745,6 @@ namespace torneTec.BusNavigator.Data.Model.Extensions
         {
             return bnObject.GetParent<IController>()?.BusType == BusType.CanFd;
         }
-
-        public static IBnObject GetBusObject(this IMonitoringConfigurationProvider provider)
-        {
-            return provider as IBnObject;
-        }
-    }
-
-    public static partial class BnObjectExtensions
-    {
     }
 }
 
@@ -886,10 +754,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
     using System.Collections.Generic;
     using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-
-    public partial interface IBusConfiguration
-    {
-    }
 
     public partial interface IBusConfiguration : IBnObject
     {
@@ -915,24 +779,11 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         string RasterName { get; }
     }
 
-    public partial interface IBusConfiguration
-    {
-    }
-
-    public partial interface IBusConfiguration
-    {
-
-    }
-
     public partial interface ILoggerSupport
     {
     }
 
     public partial interface IMonitoringFilterSupport
-    {
-    }
-
-    public partial interface IMonitorSupport
     {
     }
 
@@ -952,7 +803,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
         ILoggings Loggings { get; }
 
         IMonitors Monitors { get; }
-
     }
 
     public partial interface IMonitoringFilter : IBnObject, IBnNamedObject
@@ -995,12 +845,6 @@ namespace torneTec.BusNavigator.Data.Model.Features.Interfaces
     public partial interface IBusConfiguration : IBnObject
     {
         string PlatformName { get; }
-
-    }
-
-    public partial interface IBusConfiguration
-    {
-
     }
 
     public partial interface IHostMonitoringOptions
@@ -1112,7 +956,6 @@ namespace torneTec.BusNavigator.Data.Model.UserObjects.Interfaces
     public enum RingBufferMode
     {
         Cyclic,
-        Linear,
     }
 
     /// <summary>The monitor window's own serialised settings.</summary>

@@ -49,8 +49,6 @@ namespace torneTec.BusNavigator.DataFlow
 
         public static DataAquisitionService GetInstance() { return instance; }
 
-        public List<string> Calls { get; } = new List<string>();
-
         public Dictionary<IMonitoringClient, IFilterRules> StartedClients { get; } = new Dictionary<IMonitoringClient, IFilterRules>();
 
         public Dictionary<IMonitoringClient, string> CaptureFilters { get; } = new Dictionary<IMonitoringClient, string>();
@@ -59,26 +57,22 @@ namespace torneTec.BusNavigator.DataFlow
 
         public bool AddMonitoringClient(IPlatform platform, IMonitoringClient client, string uniquePlatformKey, object userObject)
         {
-            this.Calls.Add("Add:" + uniquePlatformKey);
             this.Clients[client] = platform;
             return true;
         }
 
         public bool RemoveMonitoringClient(IMonitoringClient client)
         {
-            this.Calls.Add("Remove");
             return this.Clients.Remove(client);
         }
 
         public void StartMonitor(IMonitoringClient client, IFilterRules filter)
         {
-            this.Calls.Add("Start");
             this.StartedClients[client] = filter;
         }
 
         public void StopMonitor(IMonitoringClient client)
         {
-            this.Calls.Add("Stop");
             this.StartedClients.Remove(client);
         }
 
@@ -325,7 +319,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             this.InterfaceName = interfaceName;
             this.ChannelIdentifier = channelIdentifier;
             this.InterfaceSerialNumber = interfaceSerialNumber;
-            this.IsCanFd = isCanFd;
         }
 
         public string VendorName { get; }
@@ -335,8 +328,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         public string ChannelIdentifier { get; }
 
         public string InterfaceSerialNumber { get; }
-
-        public bool IsCanFd { get; }
 
         public string IpAddress { get; set; }
     }
@@ -386,27 +377,18 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         public DTAConnectionIdentifier(PlatformInfo platformInfo, string storageFolder, int taskId, double offset, List<CaptureVariablesUnit> units, BusType busType, Func<bool> timeSyncEnabled)
         {
             this.Info = platformInfo;
-            this.StorageFolder = storageFolder;
             this.TaskId = taskId;
             this.Offset = offset;
-            this.Units = units;
             this.BusType = busType;
-            this.TimeSyncEnabled = timeSyncEnabled;
         }
 
         public PlatformInfo Info { get; }
-
-        public string StorageFolder { get; }
 
         public int TaskId { get; }
 
         public double Offset { get; }
 
-        public List<CaptureVariablesUnit> Units { get; }
-
         public BusType BusType { get; }
-
-        public Func<bool> TimeSyncEnabled { get; }
 
         public enum PlatformType
         {
@@ -441,7 +423,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
                 this.Service = service;
                 this.Data = data;
                 this.ProcessorInfo = processorInfo;
-                this.TimeStamp = timeStamp;
             }
 
             public CaptureVariable Id { get; }
@@ -451,8 +432,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             public IEnumerable<CaptureVariable> Data { get; }
 
             public ProcessorInfo ProcessorInfo { get; }
-
-            public CaptureVariable TimeStamp { get; }
         }
 
         public partial class PlatformInfo
@@ -460,18 +439,9 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             public PlatformInfo(PlatformType platformType, bool isEcuSyncGroupMember, string ecuId, bool hardwareTimeAvailable)
             {
                 this.Type = platformType;
-                this.IsEcuSyncGroupMember = isEcuSyncGroupMember;
-                this.EcuId = ecuId;
-                this.HardwareTimeAvailable = hardwareTimeAvailable;
             }
 
             public PlatformType Type { get; }
-
-            public bool IsEcuSyncGroupMember { get; }
-
-            public string EcuId { get; }
-
-            public bool HardwareTimeAvailable { get; }
         }
     }
 
@@ -481,38 +451,23 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         {
             this.ControllerId = controllerId;
             this.ControllerEnablePath = controllerEnablePath;
-            this.TimeCapture = timeCapture;
         }
 
         public int ControllerId { get; }
 
         public string ControllerEnablePath { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable TimeCapture { get; }
     }
 
     public partial class ProcessorInfo
     {
         public ProcessorInfo(int processorIndex, string applicationName, IEnumerable<ControllerInfo> controllerInfos, DTAConnectionIdentifier.CaptureVariable currentTime, DTAConnectionIdentifier.CaptureVariable sumOfResetTime, bool isMaster, double factor)
         {
-            this.ProcessorIndex = processorIndex;
-            this.ApplicationName = applicationName;
             this.ControllerInfos = controllerInfos;
-            this.CurrentTime = currentTime;
-            this.SumOfResetTime = sumOfResetTime;
             this.IsMaster = isMaster;
             this.Factor = factor;
         }
 
-        public int ProcessorIndex { get; }
-
-        public string ApplicationName { get; }
-
         public IEnumerable<ControllerInfo> ControllerInfos { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable CurrentTime { get; }
-
-        public DTAConnectionIdentifier.CaptureVariable SumOfResetTime { get; }
 
         public bool IsMaster { get; }
 
@@ -522,54 +477,23 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     public partial interface IDataAquisitionSupport
     {
         ConnectionIdentifier ConnectionIdentifer { get; }
-
-        long MeasurementStartHostTime { get; }
-
-        long MeasurementStartTargetTime { get; }
-
-        string PlatformDisplayName { get; }
-
-        PlatformType PlatformType { get; }
-
-        ISynchronizationSupport SyncSupport { get; }
     }
 
     public partial interface ISynchronizationSupport
     {
-        torneTec.BusNavigator.DataFlow.Synchronization.IExternalSynchronizationFacade GetSynchronizationClock(int serviceId, string controllerPath, torneTec.BusNavigator.DataFlow.BusInterface.IInterface myInterface);
-
-        int AdviseForEarlySynchronization();
-
-        int UnadviseForEarlySynchronization();
-
-        bool SynchronizationSupported { get; }
-
-        void Unadvise();
     }
 
     public partial interface IPlatform
     {
         BusType BusType { get; }
 
-        IDataAquisitionSupport DataAquisitionSupport { get; }
-
-        PlatformType PlatformType { get; }
-
         event EventHandler PlatformConnected;
 
         event EventHandler PlatformDisconnected;
 
-        event EventHandler PlatformUnplugged;
-
-        event EventHandler PlatformPlugged;
-
         event EventHandler PlatformOnlineCalibrationStarted;
 
         event EventHandler PlatformOnlineCalibrationStopped;
-
-        event EventHandler ToolMeasurementStarted;
-
-        event EventHandler ToolMeasurementStoped;
     }
 }
 
@@ -602,9 +526,6 @@ namespace torneTec.BusNavigator.DataFlow.Synchronization
 
     public partial interface IExternalSynchronizationFacade : IDisposable
     {
-        int ConvertTargetTimeStamps(ref long[] timestamps, int count);
-
-        void Unadvise();
     }
 
     public partial interface ITimeStampConverter

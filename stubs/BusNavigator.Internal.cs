@@ -1,4 +1,4 @@
-// Stand-in for the host application's library torneTec.BusNavigator.Internal: the monitoring view settings model.
+// Stand-in for the host application's library torneTec.BusNavigator.Internal: the internal interfaces (errors, value access, monitoring configuration, navigator events), the monitoring view settings model and the option updaters.
 using System.Collections.Generic;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Services.ErrorService;
@@ -13,10 +13,6 @@ namespace torneTec.BusNavigator.Internal
 
     public partial interface IValueAccess
     {
-        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
-        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
-
         bool ReadValue(out object value, string variablePath);
 
         bool WriteValue(object value, string variablePath);
@@ -101,48 +97,22 @@ namespace torneTec.BusNavigator.Internal
         string ControllerEnablePath { get; }
     }
 
-    public partial interface IValueAccess
-    {
-
-    }
-
     public partial interface ILayoutGenerator
     {
     }
 
     public partial interface IMultiPlatformHelper
     {
-        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
-
-        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
-
-        string GetMemberApplicationName(string variablePathWithPlatform);
     }
 
     public partial interface IBusConfigurationEvents
     {
-        void ModifiedStateChanged();
-
         bool IsPlatformOnline(object thePlatform);
-
-        void OnItemSelected(object item);
     }
 
     public partial interface IBusConfigurationReplayEvents
     {
         bool AddReplay(IReplay item);
-
-        bool IsReplayRunning(IReplay item);
-
-        bool RemoveReplay(IReplay item);
-
-        void ReplayConfigurationChanged(IReplay item);
-
-        void ReplayConfigurationChanging(IReplay item);
-
-        bool ReplayDisabled(IReplay item);
-
-        bool ReplayEnabled(IReplay item);
     }
 
     public partial interface IMonitoringConfigurationProvider
@@ -337,16 +307,11 @@ namespace torneTec.BusNavigator.Internal.MonitoringViewSettings
     {
         Decimal,
         Hex,
-        Dec,
     }
 }
 
 namespace torneTec.BusNavigator.Internal.Options
 {
-    public partial interface IBusNavigatorOptionsUpdater
-    {
-    }
-
     public partial interface IBusNavigatorOptionsUpdater
     {
         IGeneralOptionsUpdater GeneralOptionsUpdater { get; }

@@ -1,28 +1,9 @@
-// Stand-in for the host application's library torneTec.BusNavigator.MonitoringControl: the monitor's decoders.
+// Stand-in for the host application's library torneTec.BusNavigator.MonitoringControl: the monitor and logger controls, their settings and the signal decoder's access.
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView.DataModel;
 using torneTec.BusNavigator.BusNavigatorVirtualTreeListView;
-
-namespace torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo
-{
-    public partial class LogFileSuccessInfo
-    {
-    }
-}
-
-namespace torneTec.BusNavigator.BusNavigatorVirtualTreeListView.Interfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface IColumnSource
-    {
-        IEnumerable<int> DefaultProperties { get; }
-
-        string GetDisplayStringForProperty(int propertyId);
-    }
-}
 
 namespace torneTec.BusNavigator.MonitoringControl
 {
@@ -48,7 +29,6 @@ namespace torneTec.BusNavigator.MonitoringControl
 
     public partial interface IDefaultSettings
     {
-        void SetDefaultSettings(ViewSettings defaultSettings);
     }
 
     /// <summary>The column layout and modes of a monitor view.</summary>
@@ -232,11 +212,6 @@ namespace torneTec.BusNavigator.MonitoringControl
         public void CollapseIndex(int index) { }
 
         public void Dispose() { this.Disposed = true; }
-
-        /// <summary>The user pressed start/stop in the window (the host's part).</summary>
-        public void RaiseStateChangedRequest(MonitorState newState) { this.StateChangedRequest?.Invoke(this, new StateChangedRequestEventArgs(newState)); }
-
-        public void RaiseViewSettingChanged() { this.ViewSettingChanged?.Invoke(this, EventArgs.Empty); }
     }
 }
 
@@ -247,7 +222,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Control.DecodingControl.Decode
 
     public partial interface IVariableFrameworkAccessDescriptionPart : IVariableFrameworkAccess
     {
-        IVariableDescriptionContainerPart DescriptionContainerPart { get; }
     }
 }
 
@@ -316,8 +290,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
 
         public bool Stopped { get; private set; }
 
-        public bool Cancelled { get; private set; }
-
         public bool Disposed { get; private set; }
 
         public void Configure(string name, BusType busType, TimeSpan duration, bool appendToFile, string logFilePath, Tuple<DateTime, long> syncTimeStart, bool absoluteTime,
@@ -352,7 +324,6 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
 
         public void CancelLoggerTask()
         {
-            Cancelled = true;
         }
 
         public void Dispose()
@@ -378,16 +349,13 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
         void Stop();
     }
 
-    /// <summary>Feeds datagrams of type T into a logger sink; records its sink and whether it runs.</summary>
+    /// <summary>Feeds datagrams of type T into a logger sink; records whether it runs.</summary>
     public partial class OuterLoggerAdapter<T> : IOuterLoggerAdapter
     {
-        public ILoggerSink Sink { get; private set; }
-
         public bool Running { get; private set; }
 
         public void Accept(ILoggerSink sink)
         {
-            Sink = sink;
         }
 
         public IDataSink<TDatagram> GetDatagramSink<TDatagram>()
@@ -409,26 +377,5 @@ namespace torneTec.BusNavigator.MonitoringControl.Logger
         {
             Running = false;
         }
-    }
-}
-
-namespace torneTec.BusNavigator.VirtualTreeListViewInterfaces
-{
-    using System.Collections.Generic;
-
-    public partial interface ILineData
-    {
-        string[] Values { get; }
-    }
-
-    public partial interface IDisplayFormatConfiguration
-    {
-    }
-
-    public partial interface ITableModel
-    {
-        int Count { get; }
-
-        List<ILineData> GetLineData(int startIndex, int endIndex, List<int> properties, IDisplayFormatConfiguration displayFormatConfiguration);
     }
 }

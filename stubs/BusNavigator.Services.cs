@@ -34,15 +34,6 @@ namespace torneTec.BusNavigator.Services.ConfigurationService
 
         IBusConfiguration GetBusConfigWrapperByBusConfiguration(IBusConfiguration busConfiguration);
     }
-
-    public partial interface IConfigurationService
-    {
-    }
-
-    public partial class ConfigurationEventHandlerArgs : EventArgs
-    {
-
-    }
 }
 
 namespace torneTec.BusNavigator.Services.ErrorService
@@ -66,10 +57,6 @@ namespace torneTec.BusNavigator.Services.ErrorService
         FunctionFailed,
         NotSupported,
         MessageNotConfigured,
-    }
-
-    public partial interface IErrorMessageService
-    {
     }
 
     public enum Severity
@@ -123,29 +110,15 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessageService
     {
-        DialogResultCode AddToLogFile(int messageCode, Severity severity, string[] messageParameter);
-
         DialogResultCode AddToLogView(int messageCode, Severity severity, string[] messageParameter);
 
-        DialogResultCode CommitMessage(IErrorMessage errorMessage);
-
         DialogResultCode CommitMessage(BaseMessage message);
-
-        IErrorMessage CreateMessage();
 
         DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter, bool suppressException);
 
         DialogResultCode ShowError(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
 
-        void ShowHelp(int windowHandle, int helpId);
-
-        void ShowHelp(string helpId);
-
-        DialogResultCode ShowInformation(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
-
         DialogResultCode ShowQuestion(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
-
-        DialogResultCode ShowWarning(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
     }
 
     public partial class ErrorMessageServiceException : Exception
@@ -158,21 +131,7 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessage
     {
-
         IErrorMessage Parent { get; set; }
-    }
-
-    public partial interface IErrorMessageService
-    {
-    }
-
-    public partial interface IErrorMessageService
-    {
-
-    }
-
-    public partial class ErrorMessageServiceException : Exception
-    {
     }
 }
 
@@ -233,10 +192,5 @@ namespace torneTec.BusNavigator.Services.UniqueObjectIdentifierService
         Guid AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o);
 
         void UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g);
-    }
-
-    public partial interface IUniqueObjectIdentifierService
-    {
-
     }
 }

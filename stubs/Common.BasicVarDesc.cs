@@ -66,10 +66,6 @@ namespace torneTec.Common.BasicVarDesc
         string FilePathName { get; set; }
     }
 
-    public partial interface IVDVariables
-    {
-    }
-
     public partial interface IVDVariable
     {
         IVDVariableAddressInfo AddressInfo { get; }
@@ -104,10 +100,6 @@ namespace torneTec.Common.BasicVarDesc
         object UnitSafe { get; }
     }
 
-    public partial interface IVDScaling
-    {
-    }
-
     public partial interface IVDVerbalTableScaling : IVDScaling
     {
         IVDVerbalTable Table { get; }
@@ -134,10 +126,6 @@ namespace torneTec.Common.BasicVarDesc
         IVDCollection Measurements { get; }
     }
 
-    public partial interface IVDScalar : IVDVariable
-    {
-    }
-
     public partial interface IVDMeasurement : IVDVariable
     {
     }
@@ -150,10 +138,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDBlockGroup
     {
         IVDBlockGroups SubGroups { get; }
-    }
-
-    public partial interface IVDBlockGroups
-    {
     }
 
     public partial interface IVDDeviceInfos : IEnumerable
@@ -229,22 +213,6 @@ namespace torneTec.Common.BasicVarDesc
         VD_VALIDATION_LEVEL_DIAGNOSTIC,
     }
 
-    public partial interface IVDRelatedFile
-    {
-    }
-
-    public partial interface IVDDeviceInfo
-    {
-    }
-
-    public partial interface IVDVariableAddressInfo
-    {
-    }
-
-    public partial interface IVDVariableDescriptionGroup
-    {
-    }
-
     public partial interface IVDValidationResult
     {
         string PropertyName { get; }
@@ -262,10 +230,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDUserData
     {
         void SetCustomProperty(string name, object value);
-    }
-
-    public partial interface IVDInformation
-    {
     }
 
     public partial interface IVDVariableDescription
@@ -317,7 +281,6 @@ namespace torneTec.Common.BasicVarDesc
         object Parent { get; }
         VDByteOrderConstants ByteOrder { get; set; }
         LimitInfo LimitInfo { get; }
-        VDAccessibilityConstants Accessibility { get; set; }
         uint BitOffset { get; set; }
         uint BitCount { get; set; }
         uint FlagsBitfield { get; set; }
@@ -351,9 +314,7 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface IVDDependentSignal
     {
         string Name { get; set; }
-        VDVariableTypeConstants ComponentType { get; set; }
         VDDependentSignalTypes Type { get; set; }
-        VDDependentSignalConversionModes ConversionMode { get; set; }
         object Value { get; set; }
         int Temporary { get; set; }
         IVDVariable Parent { get; }
@@ -386,7 +347,6 @@ namespace torneTec.Common.BasicVarDesc
     public partial interface FormulaParameter
     {
         string Name { get; set; }
-        int Size { get; set; }
         int Temporary { get; set; }
     }
 
@@ -423,8 +383,6 @@ namespace torneTec.Common.BasicVarDesc
         string Name { get; set; }
         string Description { get; set; }
         torneTec.Common.DataTypes.BaseType BaseType { get; set; }
-        uint DepositBitfield { get; set; }
-        VDAlignmentConstants Alignment { get; set; }
         uint SizeInBytes { get; }
         ValidationResults Validate(VDValidationLevelConstants level);
     }
@@ -788,71 +746,9 @@ namespace torneTec.Common.BasicVarDesc
         }
     }
 
-    public partial interface IVDVariableDescription
-    {
-    }
-
-    public partial interface IVDVariableDescription
-    {
-
-    }
-
-    public partial interface IVDVariableDescriptionGroup
-    {
-    }
-
-    public partial interface IVDInformation
-    {
-    }
-
-    public partial interface IVDRelatedFile
-    {
-
-    }
-
-    public partial interface IVDVariables
-    {
-    }
-
-    public partial interface IVDBlockGroups
-    {
-    }
-
-    public partial interface IVDBlockGroup
-    {
-    }
-
-    public partial interface IVDVariable
-    {
-
-    }
-
-    public partial interface IVDTypedef
-    {
-    }
-
-    public partial interface IVDVariableAddressInfo
-    {
-
-    }
-
-    public partial interface IVDDeviceInfo
-    {
-
-    }
-
-    public partial interface IVDVariableDescription
-    {
-    }
-
-    public partial interface IVDInformation
-    {
-    }
-
     public enum VDOperationEventsConstants
     {
         VD_OPERATION_IMPORT,
-        VD_OPERATION_EXPORT,
     }
 
     public enum VDDatabaseTypeConstants
@@ -927,27 +823,16 @@ namespace torneTec.Common.BasicVarDesc
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A01")]
     public partial interface _IVDDatabaseManagerEvents
     {
-        void OnNewDatabase(Database pDatabase);
-
-        void OnOpenDatabase(Database pDatabase);
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A02")]
     public partial interface _IVDDatabaseEvents
     {
-        void OnClose();
-
-        void OnOpen();
-
-        void OnSave();
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A03")]
     public partial interface _IVDDatabaseConversionEvents
     {
-        void OnBeginConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
-
-        void OnEndConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
     }
 
     public partial interface IVDVariableDescription

@@ -134,8 +134,6 @@ namespace torneTec.Common.VariableAccessLib
 
             internal Variable Variable { get; }
 
-            public string DeviceName => Variable.DeviceName;
-
             public string VariableName => Variable.VariableName;
 
             public string RasterName { get; }
@@ -223,22 +221,5 @@ namespace torneTec.Common.VariableAccessLib
 
         public IVaVariableInfo GetVariableInfo(string trcPath) =>
             variables.TryGetValue(trcPath, out var variable) ? new VariableInfo(variable, null) : null;
-    }
-
-    public partial interface IVaVariableAccessManager
-    {
-
-    }
-
-    public partial interface IVaDeviceVariableInfoCreation
-    {
-    }
-
-    public partial interface IVaVariableInfo
-    {
-    }
-
-    public partial interface IVaVariableInfos
-    {
     }
 }

@@ -388,10 +388,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         IList<IBusNetworkEndpointAddress> NetworkEndpointAddresses { get; }
     }
 
-    public partial interface IBusNetworkEndpointAddress
-    {
-    }
-
     public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
     {
         string Ipv4Address { get; }
@@ -409,14 +405,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     }
 
     public partial interface IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusUdpTp : IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusTcpTp : IBusTransportProtocolConfiguration
     {
     }
 
@@ -528,7 +516,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IVariableDescriptionContainerPart
     {
-
         IContainerPartFormatSpecificData FormatSpecificData { get; }
     }
 
@@ -547,28 +534,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         double Period { get; }
     }
 
-    public partial interface IGroup
-    {
-
-    }
-
-    public partial interface IGroupFormatSpecificData
-    {
-    }
-
-    public partial interface IBusGroupData
-    {
-
-    }
-
-    public partial interface IBusData
-    {
-    }
-
-    public partial interface IBusModelReference
-    {
-    }
-
     public partial interface IBusSocketConnectionIpduIdentifier
     {
         uint? HeaderId { get; }
@@ -579,36 +544,21 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
         IEnumerable<IBusChannel> Channels { get; }
     }
 
-    public partial interface IBusChannel
-    {
-    }
-
     public partial interface IBusEthernetChannel : IBusChannel
     {
-
         IEnumerable<IBusStaticSocketConnection> StaticSocketConnections { get; }
-    }
-
-    public partial interface IBusVlan
-    {
     }
 
     public partial interface IBusStaticSocketConnection
     {
-
         IBusEthernetChannel EthernetChannel { get; }
     }
 
     public partial interface IBusApplicationEndpoint
     {
-
         IEnumerable<IBusServiceInstance> LocalServiceInstances { get; }
 
         IEnumerable<IBusServiceInstance> RemoteServiceInstances { get; }
-    }
-
-    public partial interface IBusNetworkEndpoint
-    {
     }
 
     public partial interface IBusNetworkEndpointAddress
@@ -618,22 +568,12 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
 
     public partial interface IBusIpv4Configuration : IBusNetworkEndpointAddress
     {
-
         bool? IsAnyIpv4Address { get; }
     }
 
     public partial interface IBusIpv6Configuration : IBusNetworkEndpointAddress
     {
-
         bool? IsAnyIpv6Address { get; }
-    }
-
-    public partial interface IBusTransportProtocolConfiguration
-    {
-    }
-
-    public partial interface IBusTpPort
-    {
     }
 
     public partial interface IBusTcpTp : IBusTransportProtocolConfiguration
@@ -704,48 +644,6 @@ namespace torneTec.Common.VariableFramework.VariableDescriptionModel
     public partial interface IBusMethod
     {
         string ShortName { get; }
-    }
-
-    public partial interface IGroup
-    {
-    }
-
-    public partial interface ISamplingPeriod
-    {
-    }
-
-    public partial interface ISdfVariableDescriptionContainerPartData
-    {
-    }
-
-    public partial interface IFormatSpecificData
-    {
-        ISdfVariableDescriptionContainerPartData SdfData { get; }
-    }
-
-    public partial interface IVariableDescriptionContainerPart
-    {
-    }
-
-    public partial interface IGroup
-    {
-    }
-
-    public partial interface IVariableDescriptionContainerPart
-    {
-
-    }
-
-    public partial interface IFormatSpecificData
-    {
-    }
-
-    public partial interface ISdfVariableDescriptionContainerPartData
-    {
-    }
-
-    public partial interface ISamplingPeriod
-    {
     }
 
     public partial interface IVariableDescriptionContainer

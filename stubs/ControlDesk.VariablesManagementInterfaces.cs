@@ -43,24 +43,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces
 
         event PropertyChangedEventHandler OptionChanged;
     }
-
-    public partial interface IVariablesManagement
-    {
-
-    }
-
-    public partial interface IExperiment
-    {
-        IDictionary<string, IPlatform> Platforms { get; }
-
-        string GetPlatformIdOfVariableDescription(IVDVariableDescription variableDescription);
-
-        IVDVariableDescription GetActiveLegacyVariableDescriptionOfPlatform(string platformId);
-    }
-
-    public partial interface IVarDescWrapperConverter
-    {
-    }
 }
 
 namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
@@ -72,18 +54,6 @@ namespace torneTec.ControlDesk.VariablesManagementInterfaces.Model
         string Name { get; }
 
         IVDVariableDescription VarDescWrapper { get; }
-    }
-
-    public partial interface IPlatform
-    {
-        string Id { get; }
-
-        IDictionary<string, IVariableDescription> VariableDescriptions { get; }
-    }
-
-    public partial interface IVariableDescription
-    {
-
     }
 
     public partial interface IVariableDescription
