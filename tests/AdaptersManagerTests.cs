@@ -292,12 +292,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         // J10
         [Fact]
-        public void GlobalStateNotificationsReachTheEventSourceOncePerStep()
+        public void GlobalStateNotificationsReachTheHandlerOncePerStep()
         {
             var seen = new List<string>();
-            var source = Adapter.Instance.EventSourceBase;
-            source.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
-            source.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
+            var handler = new torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers.GlobalStateManagerEventHandler();
+            handler.Connect();
+            handler.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
+            handler.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
             var description = HostObject.Of<IVDVariableDescription>();
 
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
@@ -305,6 +306,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            handler.Disconnect();
 
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
         }
