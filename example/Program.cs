@@ -24,6 +24,7 @@ using torneTec.ControlDeskSequenceController;
 using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
+using torneTec.GlobalStateManagerInternalLib5;
 using torneTec.ProjectExperimentInternalLib5;
 using BusType = torneTec.ToolAutomation.ControlDeskNG.BusType;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
@@ -102,6 +103,9 @@ namespace HostExample
             host.AddService(typeof(ISequenceController), controller);
             host.AddService(typeof(IExperimentPlatformAccess), platformAccess);
             host.AddService(typeof(IDSProjectManager), projectManager);
+            var globalStateManager = new GlobalStateManager();
+            host.AddService(typeof(IGlobalNotifyCCPoint), globalStateManager);
+            host.AddService(typeof(IGlobalStateCCPoint), globalStateManager);
             host.AddService(typeof(IDSLocalExperimentSettings), Host.Of<IDSLocalExperimentSettings>(new { }));
             host.AddService(typeof(IPlatformNameProvider), Host.Of<IPlatformNameProvider>(new { GetPlatformDisplayName = (Func<object[], object>)(a => a[0]) }, typeof(IPlatformNameProviderEvents)));
             host.AddService(typeof(IProgressWindowFactory), new ProgressWindowFactory());

@@ -13,6 +13,7 @@ using torneTec.ControlDeskSequenceController;
 using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.ProjectExperimentInternalLib5;
+using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 using SerializationV4 = torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
@@ -30,6 +31,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly SettingsStream stream = new SettingsStream();
         private readonly EventSourceBase source = new EventSourceBase();
         private readonly ProjectManager projectManager = new ProjectManager();
+        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly Experiment experiment = new Experiment { DisplayName = "Exp1", Type = 2 };
 
         public LifecycleEventTests()
@@ -39,6 +41,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.AddService(typeof(IExperimentPlatformAccess), platformAccess);
             host.AddService(typeof(IDSLocalExperimentSettings), new LocalSettings { Stream = stream });
             host.AddService(typeof(IDSProjectManager), projectManager);
+            host.AddService(typeof(IGlobalNotifyCCPoint), globalStateManager);
+            host.AddService(typeof(IGlobalStateCCPoint), globalStateManager);
             projectManager.ActiveProject = new Project { ActiveExperiment = experiment };
             projectManager.ActiveProject.Experiments.Add(experiment);
             source.Connect();
@@ -52,6 +56,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.RemoveService(typeof(IExperimentPlatformAccess));
             host.RemoveService(typeof(IDSLocalExperimentSettings));
             host.RemoveService(typeof(IDSProjectManager));
+            host.RemoveService(typeof(IGlobalNotifyCCPoint));
+            host.RemoveService(typeof(IGlobalStateCCPoint));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILocalExperimentSettingsService));
         }
 

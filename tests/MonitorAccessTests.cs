@@ -33,6 +33,7 @@ using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.PlatformManagement.Automation;
+using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 using ModelBus = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
@@ -58,6 +59,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
         private readonly AdaptersManager manager = new AdaptersManager();
         private readonly ILoggerMonitorReplayService service;
+        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
 
         public MonitorAccessTests()
         {
@@ -69,6 +71,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
             host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>());
             host.AddService(typeof(IVaVariableAccessManager), variables);
+            host.AddService(typeof(IGlobalNotifyCCPoint), globalStateManager);
+            host.AddService(typeof(IGlobalStateCCPoint), globalStateManager);
             host.AddService(typeof(IExperimentPlatformAccess), HostObject.Of<IExperimentPlatformAccess>(new { GetPlatform = (Func<string, IPlatformObject>)(name => platforms[name]) }));
             variables.AddVariable("MABX", "Model Root/Monitoring_Enable", 0);
             variables.AddVariable("MABX", "Model Root/TimeStamp_Enable", 0);
@@ -81,7 +85,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             manager.InitializationCompleted();
             manager.DeInitialize();
-            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess) })
+            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint) })
             {
                 host.RemoveService(type);
             }

@@ -23,6 +23,7 @@ using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.ProjectExperimentInternalLib5;
+using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
@@ -35,10 +36,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
     [Collection("Host")]
     public class PlatformConfigurationTests : IDisposable
     {
+        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
+
         private static readonly Type[] HostTypes =
         {
             typeof(ISequenceController), typeof(IExperimentPlatformAccess), typeof(IDSLocalExperimentSettings), typeof(IDSProjectManager),
             typeof(IPlatformNameProvider), typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement),
+            typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint),
         };
 
         private readonly string dir = Path.Combine(Path.GetTempPath(), "bn-platform-" + Guid.NewGuid());
@@ -68,6 +72,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 controller, platformAccess, HostObject.Of<IDSLocalExperimentSettings>(), projectManager, names,
                 HostObject.Of<IHelpDesk>(), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }),
                 HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
+                globalStateManager, globalStateManager,
             };
             for (int i = 0; i < HostTypes.Length; i++)
             {

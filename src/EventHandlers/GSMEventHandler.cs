@@ -50,9 +50,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
             // object implements.
             Guid guidNotify = typeof(IGlobalNotifyDataSink).GUID;
             ccGN = ServiceProviderHelper.GetService<IGlobalNotifyCCPoint>();
-            // The returned cookie is kept so Disconnect can end exactly this subscription. Without a
-            // global state manager nothing is advised, like the other handlers of EventSourceBase.
-            ccGN?.AdviseForNotification(ref guidNotify, this, -1, (int)_gsmPriorityLevel, out notifyCookie);
+            // The returned cookie is kept so Disconnect can end exactly this subscription.
+            ccGN.AdviseForNotification(ref guidNotify, this, -1, (int)_gsmPriorityLevel, out notifyCookie);
             #endregion
 
             #region State changed
@@ -60,23 +59,23 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
             ccGS = ServiceProviderHelper.GetService<IGlobalStateCCPoint>();
             // The state subscription passes a fixed 25000 rather than the constructor's priority
             // level.
-            ccGS?.AdviseForState(ref guidState, this, -1, 25000, out stateCookie);
+            ccGS.AdviseForState(ref guidState, this, -1, 25000, out stateCookie);
             #endregion
         }
 
         /// <summary>
-        /// Without a global state manager (or before Connect) there is nothing to unadvise. Each
-        /// point is cleared after unadvising so that a stale reference is not reused.
+        /// Calling this before Connect, or twice, dereferences a null connection point and throws.
+        /// Each point is cleared after unadvising so that a stale reference is not reused.
         /// </summary>
         public void Disconnect()
         {
             #region Variable description notify
-            ccGN?.UnadviseNotification(notifyCookie);
+            ccGN.UnadviseNotification(notifyCookie);
             ccGN = null;
             #endregion
 
             #region State notify
-            ccGS?.UnadviseState(stateCookie);
+            ccGS.UnadviseState(stateCookie);
             ccGS = null;
             #endregion
         }
