@@ -382,25 +382,10 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Helper
         }
     }
 
-    /// <summary>One XmlSerializer per type, made on first request.</summary>
-    public partial class XMLSerializerCache
+    /// <summary>The same serializer cache as the bus configuration document's, under this namespace.</summary>
+    public partial class XMLSerializerCache : torneTec.BusNavigator.BusConfigurationDocument.XMLSerializerCache
     {
-        private readonly Dictionary<Type, XmlSerializer> serializers = new Dictionary<Type, XmlSerializer>();
-
-        public static XMLSerializerCache Instance { get; } = new XMLSerializerCache();
-
-        public XmlSerializer GetSerializer(Type type)
-        {
-            lock (serializers)
-            {
-                if (!serializers.TryGetValue(type, out var serializer))
-                {
-                    serializer = new XmlSerializer(type);
-                    serializers.Add(type, serializer);
-                }
-                return serializer;
-            }
-        }
+        public static new XMLSerializerCache Instance { get; } = new XMLSerializerCache();
     }
 
     public static partial class PropertyHelper
