@@ -52,6 +52,10 @@ namespace torneTec.Common.MessageHandler
 
     public partial class BaseMessage
     {
+        protected BaseMessage()
+        {
+        }
+
         public BaseMessage(Severity severity)
         {
             Severity = severity;

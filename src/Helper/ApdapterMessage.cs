@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using torneTec.Common.MessageHandler;
-using torneTec.Runtime.InterfaceDefinitions;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Models;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
 {

@@ -23,6 +23,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         #endregion
 
         #region Constructor
+        protected BnPlatformBase()
+        {
+        }
+
         protected BnPlatformBase(BnExperiment experiment, string name, SystemType systemType, IInternalVariableDescription linkedVariableDescription)
         {
             this.BnExperiment = experiment;

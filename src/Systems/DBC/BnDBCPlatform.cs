@@ -1,10 +1,7 @@
 using torneTec.BusNavigator.CmnDsBusNavigatorInterfaces;
-using torneTec.GlobalStateManagerLib5;
 using System.Windows.Forms;
 using System.Resources; 
 using System.Xml.Serialization;
-using DEVICELib;
-using torneTec.BusNavigator.Helper;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 
@@ -13,7 +10,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
     /// <summary>
     /// This class describes a DBC platform
     /// </summary>
-    public class BnDBCPlatform : BnPlatformBase
+    internal class BnDBCPlatform : BnPlatformBase
     {
         #region Definition
 

@@ -49,6 +49,16 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.FlexRay
             get { return _bnInternalVariableDescription.PlatformName; }
         }
 
+        public string PlatformDisplayName
+        {
+            get { return _bnInternalVariableDescription.PlatformDisplayName; }
+        }
+
+        public int ServiceId
+        {
+            get { return _bnInternalVariableDescription.ServiceId; }
+        }
+
         public void Delete()
         {
             _bnInternalVariableDescription.Delete();

@@ -1,10 +1,7 @@
 using torneTec.BusNavigator.CmnDsBusNavigatorInterfaces;
-using torneTec.GlobalStateManagerLib5;
 using System.Windows.Forms;
 using System.Resources; 
 using System.Xml.Serialization;
-using DEVICELib;
-using torneTec.BusNavigator.Helper;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 

@@ -79,6 +79,22 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.MP
             }
         }
 
+        public string PlatformDisplayName
+        {
+            get
+            {
+                return _bnInternalVariableDescription.PlatformDisplayName;
+            }
+        }
+
+        public int ServiceId
+        {
+            get
+            {
+                return _bnInternalVariableDescription.ServiceId;
+            }
+        }
+
         public void Delete()
         {
             _bnInternalVariableDescription.Delete();

@@ -7,7 +7,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.SP
     /// <summary>
     /// Adds only the linked-variable description to what BnPlatformBase provides.
     /// </summary>
-    public class BnSPPlatform : BnPlatformBase
+    internal class BnSPPlatform : BnPlatformBase
     {
         protected BnSPLinkedVariableDescription bnSpLinkedVariableDescription;
 

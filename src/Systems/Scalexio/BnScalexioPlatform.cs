@@ -4,7 +4,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.Scalexi
   /// Platform type that carries its own linked-variable description on top of the shared platform
   /// base.
   /// </summary>
-  public class BnScalexioPlatform : BnPlatformBase
+  internal class BnScalexioPlatform : BnPlatformBase
   {
     protected BnScalexioLinkedVariableDescription bnScalexioLinkedVariableDescription;
 
