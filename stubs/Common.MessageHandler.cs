@@ -19,10 +19,6 @@ namespace torneTec.Common.MessageHandler
     public enum DialogFormat
     {
         OK,
-        OKOnly,
-        MessageBox,
-        Old,
-        MessageLink,
         None,
         CancelOK,
         RetryCancel,
@@ -34,6 +30,10 @@ namespace torneTec.Common.MessageHandler
         AddToLogViewerOnly,
         AddToLogFileAndViewer,
         Ok = OK,
+        OKOnly = OK,
+        MessageBox = OK,
+        Old = OK,
+        MessageLink = OK,
         OkCancel = CancelOK,
     }
 

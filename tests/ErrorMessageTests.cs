@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Messages;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.Common.Help;
@@ -51,6 +52,10 @@ namespace Tests
             Assert.Equal(new object[] { "Monitor 1", "", "" }, message.Parameters);
             Assert.Same(message, Assert.Single(handler.Displayed));
             Assert.Equal(DialogResultCode.Yes, result);
+
+            // A catalogue message is shown in its own format.
+            Assert.Equal(DialogResultCode.Yes, errors.CommitMessage(new IDS_NO_TX_MESSAGES_AVAILABLE()));
+            Assert.Equal(7, handler.Displayed[1].MessageCode);
         }
 
         [Fact]

@@ -7,10 +7,14 @@ using System.Text;
 using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Helper;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Properties;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.GlobalSettingsService;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
+using torneTec.Common.Help;
+using torneTec.Common.MessageHandler;
 using Xunit;
 using BusType = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
 
@@ -20,14 +24,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
     public class GlobalSettingsServiceTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "gss" + Guid.NewGuid().ToString("N"));
-        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
+        private readonly RecordingMessageHandler handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
         private readonly GlobalSettingsService service = new GlobalSettingsService();
 
         public GlobalSettingsServiceTests()
         {
             Directory.CreateDirectory(dir);
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            new BusNavigatorServiceProvider().TryAddService(errors, typeof(IErrorMessageService));
+            // The adapter's own error service, created as Adapter.Init does.
+            new ErrorMessageService(handler, new HelpDesk(), () => false);
         }
 
         public void Dispose()
@@ -100,7 +105,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { "g1", "Mine" }, new[] { set.Guid, set.Name });
             Assert.Equal(exported.Columns.Select(c => Tuple.Create(c.ID, c.Width, c.IsConfigured, c.SortOrder)),
                 set.Columns.Select(c => Tuple.Create(c.ID, c.Width, c.IsConfigured, c.SortOrder)));
-            Assert.Empty(HostObject.CallsOf(errors));
+            Assert.Empty(handler.Submitted);
         }
 
         [Fact]
@@ -113,10 +118,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(service.ReadColumnSetsFromFile(BusType.Can, path, out var imported));
 
             Assert.Null(imported);
-            var call = Assert.Single(HostObject.CallsOf(errors));
-            Assert.Equal((int)CommonError.Success, call.Item2[0]);
-            Assert.Equal(Severity.Warning, call.Item2[1]);
-            Assert.False(string.IsNullOrEmpty(((string[])call.Item2[3])[0]));
+            var message = Assert.Single(handler.Submitted);
+            Assert.Equal(((int)CommonError.Success, torneTec.Common.MessageHandler.Severity.Warning), (message.MessageCode, message.Severity));
+            Assert.Equal(new object[] { Resources.GlobalSettingsServiceReadColumnSetsFromFileUnsupportedFile, "", "" }, message.Parameters);
+            Assert.Same(message, Assert.Single(handler.Displayed));
         }
 
         [Fact]
@@ -133,7 +138,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             File.WriteAllText(path, $"{xml}{Environment.NewLine}<SHA1>{Sha1(xml)}</SHA1>", Encoding.Unicode);
 
             Assert.False(service.ReadColumnSetsFromFile(BusType.Can, path, out _));
-            Assert.Equal((int)CommonError.WrongProtocolType, Assert.Single(HostObject.CallsOf(errors)).Item2[0]);
+            Assert.Equal((int)CommonError.WrongProtocolType, Assert.Single(handler.Submitted).MessageCode);
         }
     }
 }

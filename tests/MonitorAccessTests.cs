@@ -9,6 +9,7 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
@@ -28,6 +29,7 @@ using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.Common.FrameComponent;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.Help;
+using torneTec.Common.MessageHandler;
 using torneTec.Common.VariableAccessLib;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
@@ -54,19 +56,18 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private const string TimeStampPath = "MABX()//Model Root/TimeStamp_Enable";
         private readonly AdapterServices adapterServices;
         private readonly HostServices host = new HostServices();
-        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
         private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
         private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
         private readonly AdaptersManager manager = new AdaptersManager();
         private readonly ILoggerMonitorReplayService service;
         private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
+        private readonly RecordingMessageHandler handler;
 
         public MonitorAccessTests()
         {
             new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
             new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
             adapterServices = new AdapterServices();
-            new BusNavigatorServiceProvider().TryAddService(errors, typeof(IErrorMessageService));
             host.AddService(typeof(IHelpDesk), HostObject.Of<IHelpDesk>());
             host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
             host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>());
@@ -79,6 +80,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
             manager.EnableTimeSyncMonitoring = true;
             service = BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>();
+            handler = (RecordingMessageHandler)((ErrorMessageService)BusNavigatorServiceProvider.GetService<IErrorMessageService>()).MessageHandler;
         }
 
         public void Dispose()
@@ -128,7 +130,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(acquisition.Clients.ContainsKey(client));
             Assert.True(control.Disposed);
             Assert.Equal((long)control.Handle, (long)Assert.Single(closed).Handle);
-            Assert.Empty(HostObject.CallsOf(errors));
+            Assert.Empty(handler.Submitted);
         }
 
         [Fact]
@@ -171,7 +173,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
             service.UserObjectAdded(HostObject.Of<IReplay>(), UserObject.Replay);
             Assert.Equal(clients, DataAquisitionService.GetInstance().Clients.Count);
-            Assert.Empty(HostObject.CallsOf(errors));
+            Assert.Empty(handler.Submitted);
         }
 
         [Fact]
@@ -180,8 +182,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var monitor = ModelObject<IMonitor>("Ghost", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
 
             Assert.False(service.MonitorAccessService.MonitorRemoved(monitor));
-            var shown = Assert.Single(HostObject.CallsOf(errors), c => c.Item1 == "Show").Item2;
-            Assert.Equal((int)CommonError.InternalError, shown[0]);
+            var message = Assert.Single(handler.Submitted);
+            Assert.Equal(((int)CommonError.InternalError, torneTec.Common.MessageHandler.Severity.Error), (message.MessageCode, message.Severity));
+            Assert.NotEmpty((string)message.Parameters[0]);
+            Assert.Same(message, Assert.Single(handler.Displayed));
 
             // A window handle that no monitor owns closes nothing and counts as closed.
             Assert.True(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Validators;
@@ -14,6 +15,8 @@ using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ErrorService;
+using torneTec.Common.Help;
+using torneTec.Common.MessageHandler;
 using BusNavigatorConfigurationAdapter.Tests;
 using Xunit;
 
@@ -24,7 +27,7 @@ namespace Tests
     public class MonitorSessionTests : IDisposable
     {
         private readonly Values values = new Values();
-        private readonly IErrorMessageService errors = HostObject.Of<IErrorMessageService>();
+        private readonly RecordingMessageHandler handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
         private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
 
         public MonitorSessionTests()
@@ -32,7 +35,8 @@ namespace Tests
             provider.TryRemoveService(typeof(IValueAccess));
             provider.TryRemoveService(typeof(IErrorMessageService));
             provider.TryAddService(values, typeof(IValueAccess));
-            provider.TryAddService(errors, typeof(IErrorMessageService));
+            // The adapter's own error service, created as Adapter.Init does.
+            new ErrorMessageService(handler, new HelpDesk(), () => false);
         }
 
         public void Dispose()
@@ -83,9 +87,10 @@ namespace Tests
             Assert.False(MonitoringVariableHelper.IncrementEnableVariables(session));
 
             Assert.Equal(new[] { "Dev()://En=1" }, values.Writes);
-            var shown = Assert.Single(HostObject.CallsOf(errors), c => c.Item1 == "Show").Item2;
-            Assert.Equal((int)CommonError.FunctionFailed, shown[0]);
-            Assert.Contains("Dev()://Missing", string.Join(" ", (string[])shown[3]));
+            var message = Assert.Single(handler.Submitted);
+            Assert.Equal((int)CommonError.FunctionFailed, message.MessageCode);
+            Assert.Contains("Dev()://Missing", string.Join(" ", message.Parameters));
+            Assert.Same(message, Assert.Single(handler.Displayed));
         }
 
         private class Values : IValueAccess
