@@ -369,8 +369,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
         {
             busConfigurationManagerRef.SetPlatformDisplayName(id, oldDisplayName, newDisplayName);
             // This goes through the BusConfigurationEventHandler property, which is null before
-            // Connect and after Disconnect. The call is only valid while connected.
-            BusConfigurationEventHandler.InterfaceReplayManager.PlatformDisplayName = newDisplayName;
+            // Connect and after Disconnect. The call is only valid while connected. Every platform
+            // hears every rename; only its own renames its replay.
+            if (id == platform.Name)
+            {
+                BusConfigurationEventHandler.InterfaceReplayManager.PlatformDisplayName = newDisplayName;
+            }
         }
     }
 }

@@ -204,13 +204,27 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
-        public void RenamingThePlatformRenamesItInItsConfiguration()
+        public void ARenamedPlatformReloadsUnderItsNewDisplayNameAndTheOtherReplayKeepsItsOwn()
         {
-            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var displayNames = new Dictionary<string, string> { ["Can1"] = "Front CAN", ["SP1"] = "SP Rack" };
+            HostObject.MembersOf(names)["GetPlatformDisplayName"] = (Func<string, string>)(id => displayNames[id]);
+            var can = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            AddPlatform("SP1", PfmPlatformType.SimulatorPro);
+            WriteSdf("system.sdf", "RTP1=masterA\n[masterA]\nType=DS1202\nFile=appA.x86\n", "appA_RTICANMM.cancfg");
+            var description = AddDescription("SP1", "SpDesc", "system.sdf", updating: false, container: Container(Part("appA.trc", "CAN")));
+            var sp = Configurations().Single(c => c.PlatformName == "SP1");
 
-            HostObject.Raise(names, "PlatformRenamed", "Can1", "Can1", "Front CAN");
+            displayNames["SP1"] = "HIL Rack";
+            HostObject.Raise(names, "PlatformRenamed", "SP1", "SP Rack", "HIL Rack");
+            var context = new CSCContext { PlatformId = "SP1", OldVariableDescription = description, NewVariableDescription = description, ProgressBarContext = new ProgressContext { Maximum = 100 } };
+            controller.RaiseStep(SequenceTypes.ReloadVariableDescription, "PrepareReloadVariableDescription", context);
+            controller.RaiseStep(SequenceTypes.ReloadVariableDescription, "VariableDescriptionReloaded", context);
 
-            Assert.Equal("Can1|Can1|Front CAN", bus.ConfigurationCalls.Last().Value);
+            Assert.Equal("SP1|SP Rack|HIL Rack", sp.ConfigurationCalls.Single(c => c.Key == "SetPlatformDisplayName").Value);
+            var reloaded = Document(sp.ConfigurationCalls.Last(c => c.Key.StartsWith("Update")).Value);
+            Assert.Equal(new[] { "HIL Rack", "HIL Rack" }, new[] { reloaded.MainPlatformDisplayName, reloaded.Processor.Single().PlatformDisplayName });
+            var canWrapper = BusNavigatorServiceProvider.GetService<IInternalConfigurationService>().GetBusconfigurationBusConfiguration(can);
+            Assert.Equal("Front CAN", canWrapper.BusConfigurationEventHandler.InterfaceReplayManager.PlatformDisplayName);
         }
 
         [Fact]

@@ -416,8 +416,8 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
         processor.PlatformDisplayName = processorPlatformDisplayName;
         processor.ServiceId = PlatformManagementHelper.GetServiceId(processor.PlatformName);
 
-        // The platform is looked up by display name, not by platform name.
-        IPlatformObject platformObj = PlatformManagementHelper.GetPlatformByName(processorPlatformDisplayName);
+        // The platform is looked up by its name (id), which a rename leaves as it is.
+        IPlatformObject platformObj = PlatformManagementHelper.GetPlatformByName(processor.PlatformName);
         processor.ApplicationProcessName =
             VariableDescriptionHelper.GetMemberApplicationNameForPlatform(platformObj);
     }
