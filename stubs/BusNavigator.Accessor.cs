@@ -8,11 +8,33 @@ namespace torneTec.BusNavigator.Accessor
 
     public partial interface IBusAccessManager
     {
+        object CreateAutomationFacade(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject busNavigatorObject);
+
+        IObjectModelEventSupport EventSupport { get; }
+
+        string CreateConnectionString(torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable variable);
+
+        string CreateConnectionString(string platformName, string trcPath);
+
         IDataObject CreateClipBoardObject();
 
         IItemAccessor GetAccessor(object item);
 
+        IEnumerable<IItemAccessor> GetAccessors<T>(IDataObject container);
+
+        void SetAccessors<T>(IDataObject container, IEnumerable<T> items);
+
         object GetItem(string serializationInfo, params object[] privileged);
+
+        string GetSerializationInfo(object item);
+
+        IItemAccessor GetAccessor(string key);
+
+        IBnNode RootNode { get; }
+
+        IEnumerable<Property> AvailableProperties { get; }
+
+        Func<object, IComparable> GetPropertyGetter(Property property);
     }
 
     public partial interface ISerializationInfo
@@ -157,6 +179,10 @@ namespace torneTec.BusNavigator.Accessor
     {
         string GetKey(int version);
 
+        ObjectType GetObjectType(int version);
+
+        IBnVersionedNode GetParent(int version);
+
         IEnumerable<IBnVersionedNode> GetChildren(int version);
     }
 
@@ -168,10 +194,17 @@ namespace torneTec.BusNavigator.Accessor
     public partial interface IItemAccessor
     {
         object Item { get; }
+
+        event EventHandler ItemChanged;
+
+        string DisplayString { get; }
     }
 
     public partial interface IItemAccessors<I> : IEnumerable<I>
     {
+        int Count { get; }
+
+        I this[int index] { get; }
     }
 
     public partial interface IObjectModelEventSupport

@@ -175,6 +175,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces
 {
     public partial interface IErrorMessageDisplayer
     {
+        torneTec.BusNavigator.Services.ErrorService.IErrorMessageService ErrorMessageService { get; }
     }
 }
 
@@ -194,7 +195,11 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         bool? IsHighLowBitOrder { get; }
         FxEBitCountingPolicy? BitCountingPolicy { get; }
         FxBusClusterTypeConstants ClusterType { get; }
+        string ProtocolVersion { get; }
+        long? MaxFrameLength { get; }
         long? Speed { get; }
+        FxEProtocol? Protocol { get; }
+        long? CanFdBaudrate { get; }
     }
 
     public partial interface IFxNetworkNode : IFxObject
@@ -209,10 +214,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxFlexRayController : IFxController
     {
+        int PKeySlotId { get; }
+        bool PKeySlotUsedForStartup { get; }
+        bool PKeySlotUsedForSync { get; }
     }
 
     public partial interface IFxChannel : IFxObject
     {
+        Dictionary<string, IFxIPdu> Pdus { get; }
         Dictionary<string, IFxFrame> Frames { get; }
         Dictionary<string, IFxFrame> FramesRx { get; }
         Dictionary<string, IFxFrame> FramesTx { get; }
@@ -221,11 +230,13 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     public partial interface IFxEthernetChannel : IFxChannel
     {
         uint? VlanIdentifier { get; }
+        IFxDirectionGroup Receiving { get; }
         IFxDirectionGroup Sending { get; }
     }
 
     public partial interface IFxFlexRayChannel : IFxChannel
     {
+        string ChannelName { get; }
     }
 
     public partial interface IFxDirectionGroup : IFxObject
@@ -236,7 +247,9 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxSocket : IFxObject
     {
+        Dictionary<string, IFxSocket> Sockets { get; }
         Enums.SocketType SocketType { get; }
+        Dictionary<string, IFxIPdu> Pdus { get; }
         IFxSocketSettings SocketSettings { get; }
     }
 
@@ -245,13 +258,21 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         FxAddressingType? AddressingType { get; }
         FxTransportProtocolType? TransportProtocolType { get; }
         uint? PortNumber { get; }
+        bool? IsPortNumberDynamicallyAssigned { get; }
         string IpAddress { get; }
+        FxIpv6AddressSource? Ipv6AddressSource { get; }
+        FxIpv4AddressSource? Ipv4AddressSource { get; }
+        string NetworkMask { get; }
+        string DefaultGateway { get; }
+        uint? IpAddressPrefixLength { get; }
         FxAddressFamily AddressFamily { get; }
     }
 
     public partial interface IFxFrame : IFxObject
     {
+        bool GenericRawByteAccessAvailable { get; }
         Direction Direction { get; }
+        FrameSchedule FrameSchedule { get; }
         long PayloadLength { get; }
         long Identifier { get; }
         IFxFrameTriggering Triggering { get; }
@@ -260,22 +281,31 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxLinFrame : IFxFrame
     {
+        FxELINFrameType FrameType { get; }
     }
 
     public partial interface IFxFrameTriggering : IFxObject
     {
+        IBusFrameTriggering FrameTriggering { get; }
     }
 
     public partial interface IFxCanFrameTriggering : IFxFrameTriggering
     {
+        bool ExtendedAddressing { get; }
+        int LowerId { get; }
+        int UpperId { get; }
+        bool TxBitRateSwitch { get; }
+        FxECanFrameTxBehavior CanFrameTxBehavior { get; }
     }
 
     public partial interface IFxLinFrameTriggering : IFxFrameTriggering
     {
+        FxELINChecksumType ChecksumType { get; }
     }
 
     public partial interface IFxFlexRayFrameTriggering : IFxFrameTriggering
     {
+        Dictionary<string, IFxTiming> AbsolutelyScheduledTimings { get; }
     }
 
     public partial interface IFxTiming : IFxObject
@@ -290,6 +320,8 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
     {
         string UniquePath { get; }
         Direction Direction { get; }
+        long PayloadLength { get; }
+        int StartBitPosition { get; }
         FxEEndianness Endianness { get; }
         FxBusMultiplexTypeConstants MultiplexType { get; }
         uint UpdateBitPosition { get; }
@@ -314,11 +346,13 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
         long BitLength { get; }
         FxByteOrderConstants ByteOrder { get; }
         FxVariableDataType BaseDataType { get; }
+        string Unit { get; }
     }
 
     public partial interface IFxScaling : IFxObject
     {
         ScalingType ConversionType { get; }
+        string Unit { get; }
     }
 
     public partial interface IFxLinearScaling : IFxScaling
@@ -329,11 +363,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxMultiScaling : IFxScaling
     {
+        List<IFxMultiScalingEntry> Scalings { get; }
     }
 
     public partial interface IFxMultiScalingEntry : IFxObject
     {
+        double LowerLimit { get; }
         IFxScaling Scaling { get; }
+        double UpperLimit { get; }
     }
 
     public partial interface IFxNumericTableScaling : IFxScaling
@@ -349,6 +386,7 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableScaling : IFxScaling
     {
+        string DefaultValue { get; }
         List<IFxVerbalTableEntry> Table { get; }
     }
 
@@ -360,10 +398,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariab
 
     public partial interface IFxVerbalTableRangeScaling : IFxScaling
     {
+        List<IFxVerbalTableRangeEntry> Table { get; }
     }
 
     public partial interface IFxVerbalTableRangeEntry : IFxObject
     {
+        double MaxValue { get; }
+        double MinValue { get; }
+        string OutValue { get; }
     }
 
     public partial interface ISystem

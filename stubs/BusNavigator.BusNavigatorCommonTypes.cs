@@ -416,7 +416,21 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
     /// </summary>
     public partial interface ILayoutGenerationOptionsProvider
     {
+        string GatewayLayoutNameMacro { get; }
+
+        string InspectionLayoutNameMacro { get; }
+
+        string ManipulationLayoutNameMacro { get; }
+
+        string CompactLayoutNameMacro { get; }
+
         string RxLayoutNameMacro { get; }
+
+        string StatusLayoutNameMacro { get; }
+
+        string TxLayoutNameMacro { get; }
+
+        string CustomFolderPath { get; }
 
         bool EnableWidthAdjustment { get; }
 
@@ -425,30 +439,59 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
         int MinimumInstrumentHeight { get; }
 
         int MinimumInstrumentWidth { get; }
+
+        bool IncludeAllSignalsInRxLayouts { get; }
     }
 
     public delegate void TimeCursorStateChangedEventHandler(object sender, bool enabled);
 
     public partial interface IApplicationAccessProvider
     {
+        bool LayoutFileExistsInActiveExperiment(string name);
+
+        object GetAutomationDocument(object document);
+
+        IBnvLayoutManagement LayoutManagement { get; }
+
         string ApplicationVersionIdentifier { get; }
     }
 
     public partial interface IBnvLayoutManagement
     {
+        torneTec.Visualization.Layouter.ILayoutDocument AddLayout(string layoutName);
+
+        IList<torneTec.Visualization.Layouter.ILayoutDocument> GetLayoutsByAccessor(ISerializationInfo acc);
+
+        torneTec.Visualization.Automation.Internal.ITabbedArrayInstrumentInternal CreateInstrument(object instrumentContainer, string instrumentType, string name, System.Drawing.Rectangle rect);
     }
 
     public partial interface INameResolutionProviderService
     {
+        Dictionary<string, string> GetMappings(string file);
+
+        IEnumerable<string> Warnings { get; }
     }
 
     public partial interface IPlatformInfoService
     {
+        bool IsCanFdEnabled(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject context);
+
+        string GetMemberApplicationNameByPlatformDisplayName(string platformDisplayName);
     }
 
     public partial interface ITimeCursorService
     {
+        event torneTec.Common.Visualization.SyncCursorPosEventHandler TimeCursorPositionChanged;
+
+        event TimeCursorStateChangedEventHandler TimeCursorStateChanged;
+
         void Disconnect();
+
+        bool IsTimeCursorEnabled { get; }
+
+        bool IsTimeCursorPosValid(double measurementTime);
+
+        double TimeCursorPosition { get; set; }
     }
 
     public partial interface IVisualizationInfoService
@@ -462,13 +505,61 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services
 
     public partial interface IExperimentalMessagesService
     {
+        bool AddMessageInternal(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool RemoveMessageInternal(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool ActivateMessageInternal(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool DeActivateMessageInternal(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool AddSourceFile(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix, string originalPath, out string targetpath);
+
+        bool RemoveSourceFile(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix, string path);
+
+        bool AddUDBBInternal(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool RemoveUDBBInternal(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool ActivateUDBBInternal(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool DeActivateUDBBInternal(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool ActivateUDBB(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool AddUDBB(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool DeActivateUDBB(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool RemoveUDBB(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool AddMessage(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool RemoveMessage(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool UpdateMessage(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool ActivateMessage(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
+        bool DeActivateMessage(torneTec.BusNavigator.Automation.Internal.IBnMessage message);
+
         bool WriteValueToVariable(object valueToWrite, string trcPath);
 
         bool ReadValueFromVariable(string trcPath, out object readValue);
+
+        bool AreExperimentalMessagesAvailable(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
+
+        bool ResetFreeRawMessages(torneTec.BusNavigator.Automation.Internal.IBnCommunicationMatrix communicatonMatrix);
     }
 
     public partial interface IBusNavigatorFeatureAvailability
     {
+        void CheckFeatureStart(bool supressFollowingErrors);
+
+        void CheckFeatureEnd(bool supressSupportedError, bool supressLicenseError, ref bool supported, ref bool license);
+
+        void CheckFeatureEnd(bool supressError);
+
         bool CheckFeaturePlatformLayout(object platformObject, torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType);
     }
 
@@ -494,6 +585,9 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ConfigurationSe
     /// <summary>The host's registry interface seen by the automation side: it only tells of changes.</summary>
     public partial interface IConfigurationService
     {
+        event ConfigurationEventHandler ConfigurationAdded;
+
+        event ConfigurationEventHandler ConfigurationRemoved;
     }
 }
 
@@ -507,6 +601,26 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
         bool MonitorAdded(IMonitor monitor);
 
         bool MonitorRemoved(IMonitor monitor);
+
+        uint GetMonitoringTaskId(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject monitor, torneTec.BusNavigator.Data.Model.Bus.Enums.BusType busType);
+
+        bool MonitorStopped(IMonitor monitor);
+
+        bool MonitorStarted(IMonitor monitor);
+
+        void ResyncFromControl(IMonitor monitor);
+
+        bool HighlightMonitoringView(IMonitor monitor);
+
+        bool LoadMonitoringData(IMonitor monitor, string filePath, int sectionIndex);
+
+        torneTec.BusNavigator.BusNavigatorCommonTypes.LogFile.LogFileSuccessInfo.LogFileSuccessInfo SaveMonitoringData(IMonitor monitor, string filePath, bool useSyncTime, bool exportBusStatistics);
+
+        void Expand(IMonitor monitor, uint index);
+
+        void Collapse(IMonitor monitor, uint index);
+
+        (List<string[]> lineData, List<string> columnNames) GetLineData(IMonitor monitor, uint startIndex, uint length);
     }
 
     public partial interface ILoggerAccessService
@@ -514,6 +628,14 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
         bool LoggerAdded(ILogging logging);
 
         bool LoggerRemoved(ILogging logging);
+
+        bool LoggerActivated(ILogging logging);
+
+        bool LoggerDeactivated(ILogging logging);
+
+        bool LoggerStopped(ILogging logging);
+
+        bool LoggerStarted(ILogging logging);
     }
 
     public partial interface IReplayAccessService
@@ -521,6 +643,14 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
         bool ReplayAdded(IReplay replay);
 
         bool ReplayRemoved(IReplay replay);
+
+        bool ReplayStarted(IReplay replay);
+
+        bool ReplayStopped(IReplay replay);
+
+        bool ReplayActivated(IReplay replay);
+
+        bool ReplayDeactivated(IReplay replay);
     }
 
     public partial interface ITimeSynchronizationProvider
@@ -537,6 +667,10 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService
         IMonitorAccessService MonitorAccessService { get; }
 
         ILoggerAccessService LoggerAccessService { get; }
+
+        IReplayAccessService ReplayAccessService { get; }
+
+        torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.Validators.IContextValidatorFactory GetFeatureValidatorFactory();
 
         void UserObjectAdded(torneTec.BusNavigator.Data.Model.UserObjects.Interfaces.IUserObject userObject, Services.UserObject type);
 
@@ -578,9 +712,13 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
 
     public partial interface IProgressBarWindow
     {
+        bool IsIndeterminate { get; set; }
+
         string StatusText { get; set; }
 
         string Title { get; set; }
+
+        double Minimum { get; }
 
         double Maximum { get; }
 
@@ -590,6 +728,8 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarServ
     public partial interface IProgressWindowFactory
     {
         IProgressBarWindow CreateAndShow(double minimum = 0, double maximum = 100, bool isAutomated = false);
+
+        IProgressBarWindow CreateAndShowIndeterminate(bool isAutomated = false);
 
         IProgressBarWindow WrapExistingContext(torneTec.ControlDesk.ProgressBar.IProgressContext existingContext);
     }
@@ -612,6 +752,15 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService
 
     public partial interface IResourceService
     {
+        System.Drawing.Image GetIconByName(string resourceName);
+
+        System.Drawing.Image GetMessageIcon(MessageIconParams messageIconParams);
+
+        System.Drawing.Image GetSignalIcon(SignalIconParams signalIconParams);
+
+        string GetMessageIconName(MessageIconParams messageIconParams);
+
+        string GetSignalIconName(SignalIconParams signalIconParams);
     }
 
     public partial class MessageIconParams
@@ -667,6 +816,7 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoa
 
     public partial interface IVariableClipBoardService
     {
+        IDataObject FillClipBoardWithSignals(Dictionary<torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager.IBmPhysicalSignal, List<torneTec.BusNavigator.Data.Model.Features.Interfaces.IVariable>> signalAndVariables);
     }
 }
 
@@ -683,7 +833,17 @@ namespace torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableInfoSer
 
     public partial interface IVariableInfoService
     {
+        List<KeyValuePair<double, string>> GetValueNamePairs(IVariable variable);
+
         torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.VariableFramework.IVariableFrameworkAccess CreateVariableFrameworkAccess(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject busNavigatorObject);
+
+        bool HasTrcUnit(IVariable variable);
+
+        int GetSizeOfArrayVariable(IVariable variable);
+
+        bool IsMeasurement(IVariable variable);
+
+        IEthernetSocketConnectionDetails GetEthernetSocketConnectionDetails(torneTec.BusNavigator.Data.Model.Bus.Interfaces.Ethernet.IEthernetMessage ethernetMessage);
     }
 
     public partial interface IEthernetSocketConnectionDetails

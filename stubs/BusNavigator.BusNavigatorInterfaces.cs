@@ -56,5 +56,6 @@ namespace torneTec.BusNavigator.BusNavigatorInterfaces.Interfaces
     /// <summary>The automation root of the bus navigator.</summary>
     public partial interface IBusNavigator
     {
+        IBusConfigurations Configurations { get; }
     }
 }

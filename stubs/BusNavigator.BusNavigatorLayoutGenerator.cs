@@ -7,6 +7,13 @@ namespace torneTec.BusNavigator.BusNavigatorLayoutGenerator
 {
     public partial interface ILayoutMacroProvider
     {
+        string GatewayLayoutNameMacro { get; set; }
+
+        string RxLayoutNameMacro { get; set; }
+
+        string StatusLayoutNameMacro { get; set; }
+
+        string TxLayoutNameMacro { get; set; }
     }
 
     /// <summary>

@@ -4,5 +4,10 @@ namespace torneTec.BusNavigator.BusNavigatorPropertySupport.Interfaces
 {
     public partial interface IPropertyGridService
     {
+        void Clear();
+
+        void ShowObject(object obj, bool ensureVisibility = false);
+
+        object GetCurrentlyShownObject();
     }
 }

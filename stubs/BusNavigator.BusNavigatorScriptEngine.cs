@@ -8,6 +8,8 @@ namespace torneTec.BusNavigator.BusNavigatorScriptEngine.Interfaces
     public partial interface IBusNavigatorScriptEngineSettings
     {
         string BoardName { get; }
+
+        double SamplingRate { get; }
     }
 
     public partial interface IBusNavigatorScriptEngine

@@ -21,6 +21,11 @@ namespace torneTec.BusNavigator.DataFlow
     /// <summary>A monitor or logger client of the data acquisition.</summary>
     public partial interface IMonitoringClient
     {
+        bool Equals(IMonitoringClient other);
+
+        IDataSink<T> GetDatagramSink<T>();
+
+        IDataSink<torneTec.BusNavigator.BusNavigatorCommonTypes.Flow.MonitoringEvent> GetEventSink();
     }
 
     /// <summary>A raw performance counter value.</summary>
@@ -477,23 +482,54 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
     public partial interface IDataAquisitionSupport
     {
         ConnectionIdentifier ConnectionIdentifer { get; }
+
+        long MeasurementStartHostTime { get; }
+
+        long MeasurementStartTargetTime { get; }
+
+        string PlatformDisplayName { get; }
+
+        PlatformType PlatformType { get; }
+
+        ISynchronizationSupport SyncSupport { get; }
     }
 
     public partial interface ISynchronizationSupport
     {
+        torneTec.BusNavigator.DataFlow.Synchronization.IExternalSynchronizationFacade GetSynchronizationClock(int serviceId, string controllerPath, torneTec.BusNavigator.DataFlow.BusInterface.IInterface myInterface);
+
+        int AdviseForEarlySynchronization();
+
+        int UnadviseForEarlySynchronization();
+
+        bool SynchronizationSupported { get; }
+
+        void Unadvise();
     }
 
     public partial interface IPlatform
     {
-        BusType BusType { get; }
-
         event EventHandler PlatformConnected;
 
         event EventHandler PlatformDisconnected;
 
+        event EventHandler PlatformUnplugged;
+
+        event EventHandler PlatformPlugged;
+
         event EventHandler PlatformOnlineCalibrationStarted;
 
         event EventHandler PlatformOnlineCalibrationStopped;
+
+        event EventHandler ToolMeasurementStarted;
+
+        event EventHandler ToolMeasurementStoped;
+
+        BusType BusType { get; }
+
+        IDataAquisitionSupport DataAquisitionSupport { get; }
+
+        PlatformType PlatformType { get; }
     }
 }
 
@@ -526,6 +562,9 @@ namespace torneTec.BusNavigator.DataFlow.Synchronization
 
     public partial interface IExternalSynchronizationFacade : IDisposable
     {
+        int ConvertTargetTimeStamps(ref long[] timestamps, int count);
+
+        void Unadvise();
     }
 
     public partial interface ITimeStampConverter

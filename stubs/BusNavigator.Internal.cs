@@ -13,6 +13,10 @@ namespace torneTec.BusNavigator.Internal
 
     public partial interface IValueAccess
     {
+        void AddVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
+        void RemoveVariableWatcher(IValueChangedReceiver valueChangedReceiver, string variablePath);
+
         bool ReadValue(out object value, string variablePath);
 
         bool WriteValue(object value, string variablePath);
@@ -99,20 +103,50 @@ namespace torneTec.BusNavigator.Internal
 
     public partial interface ILayoutGenerator
     {
+        object GenerateTxView(object item);
+
+        object GenerateInspectionView(object item);
+
+        object GenerateManipulationView(object item);
+
+        object GenerateView(object item, int layoutType = 0);
+
+        void Locate(object item);
+
+        object GenerateRxView(object item);
+
+        object GenerateDynamicLayout(torneTec.BusNavigator.Data.Model.Base.Interfaces.IBnObject currentObject, torneTec.BusNavigator.BusNavigatorLayoutGenerator2.ILayoutInfo dynamicLayoutInfo);
     }
 
     public partial interface IMultiPlatformHelper
     {
+        string GetBoardName(string variablePathWithPlatform, out string variablePathNorm);
+
+        bool GetPlatformInformation(string variablePathWithPlatform, out double sampleTime, out bool isMpSystem, out string scalexioIpAddress, out bool isScalexio);
+
+        string GetMemberApplicationName(string variablePathWithPlatform);
     }
 
     public partial interface IBusConfigurationEvents
     {
+        void ModifiedStateChanged();
+
         bool IsPlatformOnline(object thePlatform);
+
+        void OnItemSelected(object item);
     }
 
     public partial interface IBusConfigurationReplayEvents
     {
         bool AddReplay(IReplay item);
+
+        bool IsReplayRunning(IReplay item);
+
+        bool RemoveReplay(IReplay item);
+
+        bool ReplayDisabled(IReplay item);
+
+        bool ReplayEnabled(IReplay item);
     }
 
     public partial interface IMonitoringConfigurationProvider
@@ -153,6 +187,7 @@ namespace torneTec.BusNavigator.Internal
     /// <summary>A context menu provider the navigator control accepts.</summary>
     public partial interface IBnContextMenuProvider
     {
+        System.Windows.Forms.ContextMenuStrip GetContextMenu(object item, object container);
     }
 }
 

@@ -29,6 +29,9 @@ namespace torneTec.BusNavigator.MonitoringControl
 
     public partial interface IDefaultSettings
     {
+        void SetDefaultSettings(ViewSettings defaultSettings);
+
+        ViewSettings DefaultSettings { get; }
     }
 
     /// <summary>The column layout and modes of a monitor view.</summary>
@@ -222,6 +225,7 @@ namespace torneTec.BusNavigator.MonitoringControl.Control.DecodingControl.Decode
 
     public partial interface IVariableFrameworkAccessDescriptionPart : IVariableFrameworkAccess
     {
+        IVariableDescriptionContainerPart DescriptionContainerPart { get; }
     }
 }
 

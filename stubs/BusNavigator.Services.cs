@@ -110,15 +110,29 @@ namespace torneTec.BusNavigator.Services.ErrorService
 
     public partial interface IErrorMessageService
     {
+        DialogResultCode AddToLogFile(int messageCode, Severity severity, string[] messageParameter);
+
         DialogResultCode AddToLogView(int messageCode, Severity severity, string[] messageParameter);
 
+        DialogResultCode CommitMessage(IErrorMessage errorMessage);
+
         DialogResultCode CommitMessage(BaseMessage message);
+
+        IErrorMessage CreateMessage();
 
         DialogResultCode Show(int messageCode, Severity severity, DialogFormat dlgFormat, string[] messageParamenter, bool suppressException);
 
         DialogResultCode ShowError(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
 
+        void ShowHelp(int windowHandle, int helpId);
+
+        void ShowHelp(string helpId);
+
+        DialogResultCode ShowInformation(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+
         DialogResultCode ShowQuestion(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
+
+        DialogResultCode ShowWarning(int messageCode, DialogFormat dlgFormat, string[] messageParameter);
     }
 
     public partial class ErrorMessageServiceException : Exception
@@ -155,9 +169,37 @@ namespace torneTec.BusNavigator.Services.GlobalSettingsService
 
     public partial interface IGlobalSettingsService
     {
+        bool EnableDelayedLoad { get; }
+
         IMonitorDefaultSettings MonitorDefaultSettings { get; set; }
 
+        IEnumerable<ushort> DefaultSomeIpPorts { get; }
+
+        bool AlwaysShowExternalDecoderDisclaimer { get; set; }
+
+        IEnumerable<Tuple<string, string>> PredefinedEthernetFilters { get; }
+
+        IEnumerable<Tuple<string, string>> CustomEthernetFilters { get; set; }
+
+        event EventHandler<string> ColumnSetDefaultGuidChanged;
+
+        event EventHandler<ColumnSetNameEventArgs> ColumnSetRenamed;
+
         void SetMonitoringViewDefaultSettingsByXml(string value);
+
+        IObservableList<IColumnSet> GetColumnSets(BusType busType);
+
+        void SetColumnSets(BusType busType, IObservableList<IColumnSet> addColumnSets, string guidOfDefaultColumnSet);
+
+        bool ReadColumnSetsFromFile(BusType busType, string filePath, out IList<IColumnSet> columnSets);
+
+        void WriteColumnSetsToFile(BusType busType, string filePath, IList<IColumnSet> columnSets);
+
+        void SetColumnSet(BusType busType, IColumnSet newColumnSet);
+
+        string GetDefaultGuid(BusType busType);
+
+        void SetDefaultGuid(BusType busType, string guidOfNewDefault);
     }
 }
 
@@ -165,7 +207,13 @@ namespace torneTec.BusNavigator.Services.LocalExperimentSettingsService
 {
     public partial interface ILocalExperimentSettingsService
     {
+        bool HideWindows { get; }
+
+        Dictionary<string, string> WindowPlacements { get; set; }
+
         void SetWindowPlacement(string key, string placement);
+
+        void RemoveWindowPlacement(string key);
     }
 }
 

@@ -10,6 +10,8 @@ namespace torneTec.BusNavigatorBusNavigatorCommonTypes.Services.MonitorService.V
     {
         IBusStatisticFeatureValidator GetBusStatisticValidator(IMonitor monitor);
 
+        IBusStatisticFeatureValidator GetBusStatisticValidator(ILogging logger);
+
         ICanFdFeatureValidator GetCanFdValidator(IMonitor monitor);
 
         ICanFdFeatureValidator GetCanFdValidator(ILogging logger);

@@ -88,5 +88,14 @@ namespace torneTec.ControlDesk.BusDecoder.Formatter.FrameIdentifierBased.SomeIP.
 
     public partial interface IVariableFrameworkAccess
     {
+        string GetServiceName<T>(T value, IFrameIdentifier frameIdentifier);
+
+        string GetSomeIpServiceName(ushort serviceId, IFrameIdentifier frameIdentifier);
+
+        string GetEventName(ushort eventId, IFrameIdentifier frameIdentifier);
+
+        string GetMethodName(ushort methodId, IFrameIdentifier frameIdentifier);
+
+        string GetEventGroupName(ushort eventGroupId, IFrameIdentifier frameIdentifier);
     }
 }

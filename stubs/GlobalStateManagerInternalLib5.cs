@@ -24,6 +24,11 @@ namespace torneTec.GlobalStateManagerInternalLib5
 
     public partial interface IGlobalStateDataSink
     {
+        void OnPreStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
+
+        void OnStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
+
+        void OnPostStateChange(int StateID, int NewValue, int OldValue, object Param1, object Param2, object Param3);
     }
 
     public partial interface IGlobalNotifyCCPoint

@@ -137,16 +137,50 @@ namespace torneTec.ProjectExperimentInternalLib5
     /// <summary>The component interface the project manager calls on each registered component.</summary>
     public partial interface IDSProjectExperimentSupport6
     {
+        int CanHandleFile(string fileName, IDSNavigatorItem parentItem);
+        int InsertItem(IDSNavigatorItem item, IDSNavigatorItem parentItem, int flags);
+        int RemoveItem(IDSNavigatorItem item);
+        void ReloadItemData(IDSNavigatorItem item);
+        void ProvideCommands(IDSNavigatorItem item, out IStrings commands, out IStrings ds, out ILongs keys, out string Default);
+        void Command(IDSNavigatorItem item, string commandId);
+        IStrings QueryImplicitlyDependentFiles(IDSNavigatorItem item);
+        void SaveItemData(IDSNavigatorItem item);
+        int ReleaseFileForExternalUse(string fileName);
+        void SaveExperimentInformation(IDSSerialize stream);
+        void ReadExperimentInformation(IDSSerialize stream);
+        void SaveProjectInformation(IDSSerialize stream);
+        void ReadProjectInformation(IDSSerialize stream);
+        void GetReportContentProviders(out IStrings displayNames, out IStrings settings);
+        string EditReportSettings(string displayName);
+        void CreateReport(string displayName, IDSReportCollector reportStream);
+        void ProvideWizardPages(WizardType purpose, out IUnknowns ppgObjects, out ILongs priorities);
+        void ProvideCommandsMultipleItems(IUnknowns items, out IStrings commands, out IStrings ds, out ILongs keys, out string Default);
+        void CommandMultipleItems(IUnknowns items, string commandId);
+        int UpdateItem(IDSNavigatorItem item);
+        ArtifactHandlingType AddArtifacts(IDSNavigatorItem item);
+        MissingFileHandlingType HandleMissingFile(IDSNavigatorItem item);
+        void ActivateItemByName(string itemName);
+        string[] GetOpenDocumentKeys();
     }
 
     public partial interface IDSExportImportEvents
     {
+        void PrepareSelectionList(IDSNavigatorItem rootItem, NavigatorItems selectedItems);
+        int FinalizeItemList(IDSNavigatorItem rootItem, NavigatorItems selectedItems);
+        int PreImportItem(IDSNavigatorItem item);
+        int PostImportItem(IDSNavigatorItem item);
+        void SaveExportInformation(IDSNavigatorItem rootItem, IDSSerialize stream);
         void ReadExportInformation(IDSNavigatorItem rootItem, IDSSerialize stream);
     }
 
     public partial interface IDSNavigatorItemEvents
     {
+        void ItemSelected(IDSNavigatorItem item, int selectedCount);
         void ItemChanged(IDSNavigatorItem item, string property);
+        void ItemClicked(IDSNavigatorItem item, int firstSelection);
+        void ItemVisible(IDSNavigatorItem item, int visible);
+        void ItemExpanded(IDSNavigatorItem item, TreeExpandOptions expandAction);
+        int ItemVisibilityChanging(IDSNavigatorItem item, int visible);
     }
 
     public partial interface IDSNavigatorItemEvents2 : IDSNavigatorItemEvents

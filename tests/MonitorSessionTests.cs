@@ -94,6 +94,8 @@ namespace Tests
             public List<string> Writes { get; } = new List<string>();
             public bool ReadValue(out object value, string path) => Stored.TryGetValue(path, out value);
             public bool WriteValue(object value, string path) { Writes.Add($"{path}={value}"); Stored[path] = value; return true; }
+            public void AddVariableWatcher(IValueChangedReceiver receiver, string path) => throw new NotSupportedException();
+            public void RemoveVariableWatcher(IValueChangedReceiver receiver, string path) => throw new NotSupportedException();
         }
 
         private class ControllerInfo : IMonitoringControllerInfo
