@@ -385,6 +385,7 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
             this.TaskId = taskId;
             this.Offset = offset;
             this.BusType = busType;
+            this.TimeSyncEnabled = timeSyncEnabled;
         }
 
         public PlatformInfo Info { get; }
@@ -394,6 +395,9 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         public double Offset { get; }
 
         public BusType BusType { get; }
+
+        /// <summary>The adapter's time synchronisation switch; data acquisition asks it when it uses the identifier.</summary>
+        public Func<bool> TimeSyncEnabled { get; }
 
         public enum PlatformType
         {

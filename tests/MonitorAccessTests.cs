@@ -10,7 +10,6 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
@@ -19,6 +18,7 @@ using torneTec.BusNavigator.DataFlow.Data;
 using torneTec.BusNavigator.DataFlow.Data.CAN;
 using torneTec.BusNavigator.DataFlow.Data.Common;
 using torneTec.BusNavigator.DataFlow.Data.LIN;
+using torneTec.BusNavigator.DataFlow.PlatformManagement;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.MonitoringControl;
@@ -27,12 +27,14 @@ using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.Common.FrameComponent;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
+using torneTec.Common.BasicVarDesc;
 using torneTec.Common.Help;
 using torneTec.Common.VariableAccessLib;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.PlatformManagement.Automation;
+using torneTec.ProjectExperimentInternalLib5;
 using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
@@ -85,7 +87,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             manager.InitializationCompleted();
             manager.DeInitialize();
-            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint) })
+            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint), typeof(IDSProjectManager) })
             {
                 host.RemoveService(type);
             }
@@ -100,9 +102,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var closed = new List<MonitoringViewEventArgs>();
             manager.OpenMonitoringView += e => opened.Add(e);
             manager.CloseMonitoringView += e => closed.Add(e);
-            var monitor = ModelObject<IMonitor>("Monitor 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
+            var monitor = ModelObject<IMonitor>("Monitor 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox, typeof(IPlatformInformation)), typeof(IMonitorInternal));
+            DescribeCaptureVariables(monitor, "MABX");
             var acquisition = DataAquisitionService.GetInstance();
-            var access = (MonitorAccessService)service.MonitorAccessService;
+            var access = service.MonitorAccessService;
 
             service.UserObjectAdded(monitor, UserObject.Monitor);
             var client = acquisition.Clients.Keys.OfType<MonitoringClient>().Single(c => c.Monitor == monitor);
@@ -117,6 +120,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(string.Empty, acquisition.CaptureFilters[client]);
             Assert.Equal((1, 1), (Value("MABX//Model Root/Monitoring_Enable"), Value("MABX//Model Root/TimeStamp_Enable")));
 
+            // The host's data acquisition reads the connection of the platform the client came with
+            // and asks the identifier's time-sync delegate, which follows the adapter's switch.
+            var identifier = Assert.IsType<DTAConnectionIdentifier>(acquisition.Clients[client].DataAquisitionSupport.ConnectionIdentifer.Identifier);
+            Assert.True(identifier.TimeSyncEnabled());
+
             Assert.True(access.MonitorStopped(monitor));
             Assert.False(acquisition.StartedClients.ContainsKey(client));
             Assert.Equal("MonitorStart MonitorStop", string.Join(" ", control.States));
@@ -128,6 +136,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(acquisition.Clients.ContainsKey(client));
             Assert.True(control.Disposed);
             Assert.Equal((long)control.Handle, (long)Assert.Single(closed).Handle);
+            manager.EnableTimeSyncMonitoring = false;
+            Assert.False(identifier.TimeSyncEnabled());
             Assert.Empty(HostObject.CallsOf(errors));
         }
 
@@ -136,7 +146,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var options = HostObject.Of<IHostLoggingOptions>(new { Duration = 12.5, OverwriteEnabled = false, LogFileFullPath = @"C:\logs\bus.asc" });
             var logging = ModelObject<ILogging>("Logger 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IBnObject), options);
-            var access = (LoggerAccessService)service.LoggerAccessService;
+            var access = service.LoggerAccessService;
 
             service.UserObjectAdded(logging, UserObject.Logger);
             Assert.True(access.LoggerActivated(logging));
@@ -160,7 +170,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var monitor = ModelObject<IMonitor>("Monitor 2", BusConfiguration("Device", PfmPlatformType.PlugInUnit), typeof(IMonitorInternal));
             var properties = new Dictionary<string, object> { ["CANInterface_InterfaceName__ForConnect"] = "USB", ["CANInterface_ChannelIdentifier__ForConnect"] = "Ch 2" };
             HostObject.MembersOf(platforms["Device"])["PoInternalInterfaces"] = HostObject.Of<IDeviceProperties>(new { GetPropertyValue = (Func<string, object>)(name => properties.TryGetValue(name, out var value) ? value : null) });
-            var access = (MonitorAccessService)service.MonitorAccessService;
+            var access = service.MonitorAccessService;
             var clients = DataAquisitionService.GetInstance().Clients.Count;
 
             Assert.True(access.MonitorAdded(monitor));
@@ -193,7 +203,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         // ---- the host's data model, as multi-interface fakes ----
 
-        private IBnObject BusConfiguration(string platformName, PfmPlatformType type)
+        private IBnObject BusConfiguration(string platformName, PfmPlatformType type, params Type[] platformTypes)
         {
             var states = new Dictionary<PlatformStates, object>
             {
@@ -201,12 +211,35 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 [PlatformStates.CalibrationState] = PlatformCalibrationState.Online,
                 [PlatformStates.MeasurementState] = MeasurementState.Stopped,
             };
-            platforms[platformName] = HostObject.Of<IPlatformObject>(new { ProvidedPlatformType = type, PoExperimentName = platformName, GetPlatformState = (Func<PlatformStates, object>)(s => states[s]) }, typeof(IBasePlatform));
+            platforms[platformName] = HostObject.Of<IPlatformObject>(new { ProvidedPlatformType = type, PoExperimentName = platformName, GetPlatformState = (Func<PlatformStates, object>)(s => states[s]) }, platformTypes.Concat(new[] { typeof(IBasePlatform) }).ToArray());
             var configuration = HostObject.Of<IBusConfiguration>(new { PlatformName = platformName, SystemName = platformName, Name = "Bus", ObjectModelEvents = HostObject.Of<IObjectModelEventSupport>() }, typeof(IBusConfigurationInternal), typeof(IMonitorSupport));
             BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
             Func<IMonitor, bool> remove = m => service.MonitorAccessService.MonitorRemoved(m);
             HostObject.MembersOf(configuration)["Monitors"] = HostObject.Of<IMonitors>(new { Remove = remove });
             return configuration;
+        }
+
+        /// <summary>
+        /// The host's variable description of the platform, with the id and service capture variables
+        /// the monitor's group names, and its project item.
+        /// </summary>
+        private void DescribeCaptureVariables(IMonitor monitor, string platformName)
+        {
+            var description = new VariableDescriptionClass(platformName + "_VD");
+            foreach (var name in new[] { "Id", "Service" })
+            {
+                description.RootNode.Variables.Add(new ScalarClass { Name = name, Typedef = new TypedefClass(), AddressInfo = HostObject.Of<IVDVariableAddressInfo>(new { AddressSafe = 0x40, AddressOffsetSafe = 0 }) });
+            }
+
+            var experiment = HostObject.Of<IVmExperiment>(new { GetActiveLegacyVariableDescriptionOfPlatform = (Func<string, IVDVariableDescription>)(id => description), GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => platformName) });
+            host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>(new { ActiveExperiment = experiment }));
+            var projects = new ProjectManager { ActiveProject = new Project { ActiveExperiment = new Experiment() } };
+            projects.ActiveProject.ActiveExperiment.Add(new NavigatorItem { Type = 7, DisplayName = description.Information.Name, Name = description.Information.Name, StoragePath = "exp" });
+            host.AddService(typeof(IDSProjectManager), projects);
+            var group = HostObject.MembersOf(((IMonitoringConfigurationProvider)monitor).MonitoringConfig.MonitoringConfigs.Single());
+            (group["IdDescriptor"], group["ServiceDescriptor"], group["PayloadDescriptors"]) = (platformName + "()://Id", platformName + "()://Service", new string[0]);
+            HostObject.MembersOf(platforms[platformName])["PoInternalInterfaces"] = HostObject.Of<_Device>(new { VariableDescription = description });
+            HostObject.MembersOf(platforms[platformName])["GetPlatformInformation"] = (Func<PlatformInformation, object>)(info => "ECU 1");
         }
 
         private static T ModelObject<T>(string name, IBnObject parent, Type internalType, IHostLoggingOptions options = null) where T : class
