@@ -19,7 +19,7 @@ namespace Tests
     public class ErrorMessageTests : IDisposable
     {
         private readonly RecordingMessageHandler handler;
-        private readonly ErrorMessageService service;
+        private readonly IErrorMessageService service;
         private bool automated;
 
         public ErrorMessageTests()

@@ -31,7 +31,7 @@ namespace Tests
         private readonly VaVariableAccessManager values = new VaVariableAccessManager();
         private readonly MeasurementSignalAccess signalList = new MeasurementSignalAccess();
         private readonly CANCommunicationMatrix uddb;
-        private readonly ExperimentalMessagesService service;
+        private readonly IExperimentalMessagesService service;
 
         public ExperimentalMessagesTests()
         {

@@ -120,8 +120,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             settings.SetWindowPlacement("stale", "1,1,1,1");
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
 
-            var placements = (Dictionary<string, string>)settings.GetType().GetProperty("WindowPlacements").GetValue(settings);
-            Assert.Equal(new[] { "monitor-1=10,20,300,200", "monitor-2=0,0,50,50" }, placements.Select(p => p.Key + "=" + p.Value).OrderBy(p => p));
+            Assert.Equal(new[] { "monitor-1=10,20,300,200", "monitor-2=0,0,50,50" }, settings.WindowPlacements.Select(p => p.Key + "=" + p.Value).OrderBy(p => p));
             Assert.Single(loading);
         }
 
