@@ -513,6 +513,8 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
 
     public partial interface IPlatform
     {
+        BusType BusType { get; }
+
         event EventHandler PlatformConnected;
 
         event EventHandler PlatformDisconnected;
@@ -528,8 +530,6 @@ namespace torneTec.BusNavigator.DataFlow.PlatformManagement
         event EventHandler ToolMeasurementStarted;
 
         event EventHandler ToolMeasurementStoped;
-
-        BusType BusType { get; }
 
         IDataAquisitionSupport DataAquisitionSupport { get; }
 
