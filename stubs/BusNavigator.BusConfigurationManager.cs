@@ -154,6 +154,14 @@ namespace torneTec.BusNavigator.BusConfigurationManager
         torneTec.BusNavigator.Internal.SystemType torneTec.BusNavigator.Automation.Internal.IBnBusConfiguration.SystemType => default;
     }
 
+    /// <summary>The manager is a configuration of the host's data model: it has its own ID from creation on.</summary>
+    public partial class BusConfigurationManager : torneTec.BusNavigator.Data.Model.Base.Interfaces.IBusConfigurationBase
+    {
+        public string ID { get; } = Guid.NewGuid().ToString();
+
+        public bool Modified { get; set; }
+    }
+
     /// <summary>The manager is the bus configuration object of the host's document model, whose events the adapter follows.</summary>
     public partial class BusConfigurationManager : torneTec.BusNavigator.BusConfigurationDocument.IBusConfigurationInternal
     {

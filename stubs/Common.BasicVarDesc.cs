@@ -8,6 +8,8 @@ using System;
 namespace torneTec.Common.BasicVarDesc
 {
     using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+    using torneTec.ProjectExperimentInternalLib5;
 
     public enum VDVariableDescriptionTypeConstants
     {
@@ -442,8 +444,10 @@ namespace torneTec.Common.BasicVarDesc
         IVDDeviceInfos IVDVariableDescription.DeviceInfos => DeviceInfos;
     }
 
+    /// <summary>The related files; a walk over them reads a snapshot, so a file added during the walk does not end it.</summary>
     public partial class RelatedFilesClass : List<IVDRelatedFile>, RelatedFiles
     {
+        IEnumerator<IVDRelatedFile> IEnumerable<IVDRelatedFile>.GetEnumerator() => GetRange(0, Count).GetEnumerator();
     }
 
     public partial class DeviceInfosClass : List<IVDDeviceInfo>, IVDDeviceInfos
@@ -815,24 +819,66 @@ namespace torneTec.Common.BasicVarDesc
     {
     }
 
-    /// <summary>The host's database manager; the stand-in offers no connection points.</summary>
-    public partial class DatabaseManagerClass : DatabaseManager
+    /// <summary>
+    /// The host's database manager. There is one per application, so every instance offers the same connection
+    /// points; the host's part raises the manager events.
+    /// </summary>
+    public partial class DatabaseManagerClass : DatabaseManager, IConnectionPointContainer
     {
+        private static readonly ConnectionPointContainer Shared = new ConnectionPointContainer();
+
+        public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP) => Shared.FindConnectionPoint(ref riid, out ppCP);
+
+        public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum) => Shared.EnumConnectionPoints(out ppEnum);
+
+        public void RaiseNewDatabase(Database database) => Shared.Raise<_IVDDatabaseManagerEvents>(s => s.OnNewDatabase(database));
+
+        public void RaiseOpenDatabase(Database database) => Shared.Raise<_IVDDatabaseManagerEvents>(s => s.OnOpenDatabase(database));
+    }
+
+    /// <summary>A database as the host opens it: holds its information; the host's part raises its conversion events.</summary>
+    public partial class DatabaseClass : ConnectionPointContainer, Database
+    {
+        public DatabaseInformationClass Information { get; } = new DatabaseInformationClass();
+
+        IVDDatabaseInformation Database.Information => Information;
+
+        public void RaiseBeginConversion(VDOperationEventsConstants operation, VariableDescription variableDescription, string fileName, object options) =>
+            Raise<_IVDDatabaseConversionEvents>(s => s.OnBeginConversion(operation, variableDescription, fileName, options));
+
+        public void RaiseEndConversion(VDOperationEventsConstants operation, VariableDescription variableDescription, string fileName, object options) =>
+            Raise<_IVDDatabaseConversionEvents>(s => s.OnEndConversion(operation, variableDescription, fileName, options));
+    }
+
+    public partial class DatabaseInformationClass : IVDDatabaseInformation
+    {
+        public VDDatabaseTypeConstants Type { get; set; }
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A01")]
     public partial interface _IVDDatabaseManagerEvents
     {
+        void OnNewDatabase(Database pDatabase);
+
+        void OnOpenDatabase(Database pDatabase);
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A02")]
     public partial interface _IVDDatabaseEvents
     {
+        void OnClose();
+
+        void OnOpen();
+
+        void OnSave();
     }
 
     [Guid("6A3C1E10-0B7D-4C61-9F0E-0D8D9E7F1A03")]
     public partial interface _IVDDatabaseConversionEvents
     {
+        void OnBeginConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
+
+        void OnEndConversion(VDOperationEventsConstants eOperation, VariableDescription piVariableDescription, string bstrFileName, object piOptions);
     }
 
     public partial interface IVDVariableDescription
@@ -840,7 +886,7 @@ namespace torneTec.Common.BasicVarDesc
         object Parent { get; }
     }
 
-    public partial class VariableDescriptionClass
+    public partial class VariableDescriptionClass : VariableDescription
     {
         public object Parent { get; set; }
     }

@@ -2,27 +2,26 @@
 
 namespace torneTec.Common.ManagedResources
 {
-    using System.Collections.Generic;
+    using System.Drawing;
     using System.Globalization;
     using System.Resources;
 
     public partial class Resource
     {
-        /// <summary>The shared resources; the stand-in holds no resources, so every lookup gives null.</summary>
+        /// <summary>The shared resources; the stand-in holds no art, so every lookup gives a blank placeholder image.</summary>
         public static ResourceManager ResourceManager { get; } = new SharedResourceManager();
 
         private class SharedResourceManager : ResourceManager
         {
-            private readonly Dictionary<string, object> objects = new Dictionary<string, object>();
-
             public override object GetObject(string name)
             {
                 return GetObject(name, null);
             }
 
+            /// <summary>A transparent 16x16 image, new on each call like an image read from resources.</summary>
             public override object GetObject(string name, CultureInfo culture)
             {
-                return objects.TryGetValue(name, out var value) ? value : null;
+                return new Bitmap(16, 16);
             }
         }
     }

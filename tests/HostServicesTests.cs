@@ -121,6 +121,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 LINMessageIconParams = new LINMessageIconParams { LinFrameType = LINFrameType.Frame, LinType = LINType.TYPE_SPORADIC, Direction = Direction.RX },
             }));
             Assert.Equal("Ethernet", service.GetMessageIconName(new MessageIconParams { BusType = BusType.Ethernet }));
+            Assert.NotNull(service.GetMessageIcon(new MessageIconParams { BusType = BusType.Ethernet }));
             Assert.Equal("ModeManagerRXSignalInstance", service.GetSignalIconName(new SignalIconParams { IsModeManager = true, Direction = Direction.RX }));
             Assert.Equal("LINError", service.GetMessageIconName(new MessageIconParams
             {

@@ -6,6 +6,7 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.LocalExperimentSettingsService;
+using torneTec.Common.BasicVarDesc;
 using torneTec.Common.InterfaceDefinitions;
 using torneTec.Common.Serialization;
 using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
@@ -188,6 +189,37 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 Assert.True(Guid.TryParse(id, out _), id);
             }
             Directory.Delete(experimentPath, true);
+        }
+
+        // J9: at the end of an SDF import the bus configuration files beside each .trc become related files of the description.
+        [Fact]
+        public void TheEndOfAnSdfImportAddsTheBusConfigurationFilesBesideTheTrcAsRelatedFiles()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "bn-conversion-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            foreach (var file in new[] { "app_RTICANMM.cancfg", "app.lincfg", "app_FRCT.flxcfg", "other.cancfg" })
+            {
+                File.WriteAllText(Path.Combine(dir, file), string.Empty);
+            }
+            VariableDescriptionClass Imported(string creator)
+            {
+                var description = new VariableDescriptionClass("App");
+                ((InformationClass)description.Information).CreatorName = creator;
+                description.RelatedFiles.Add(new RelatedFileClass { FileType = "TRC", FilePathName = Path.Combine(dir, "app.trc"), VariableDescription = description });
+                return description;
+            }
+            var sdf = Imported("SDF");
+            var other = Imported("A2L");
+            var database = new DatabaseClass();
+
+            new DatabaseManagerClass().RaiseOpenDatabase(database);
+            database.RaiseEndConversion(VDOperationEventsConstants.VD_OPERATION_IMPORT, sdf, "system.sdf", null);
+            database.RaiseEndConversion(VDOperationEventsConstants.VD_OPERATION_IMPORT, other, "app.a2l", null);
+
+            Assert.Equal(new[] { "app_RTICANMM.cancfg cancfg BusNavigator", "app.lincfg lincfg BusNavigator", "app_FRCT.flxcfg flxcfg BusNavigator" },
+                sdf.RelatedFiles.Skip(1).Select(f => $"{Path.GetFileName(f.FilePathName)} {f.FileType} {f.CreatedBy}"));
+            Assert.Single(other.RelatedFiles);
+            Directory.Delete(dir, true);
         }
 
         private void Reload(bool replacing, string oldPath, string newPath)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
@@ -26,6 +27,7 @@ using torneTec.ProjectExperimentInternalLib5;
 using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
+using HostModel = Tests.BusModel;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace BusNavigatorConfigurationAdapter.Tests
@@ -240,6 +242,20 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var file = experiment.Descendants().Single(i => i.Name == "BusConfiguration.xml");
             Assert.Equal(new[] { "Can1GenericVarDescBn", backup }, new[] { file.Parent.Name, file.StoragePath });
             Assert.True(Directory.Exists(backup));
+        }
+
+        // J18: an accessor's path reference into a host configuration resolves while the configuration the adapter made
+        // for a platform is in the root before it.
+        [Fact]
+        public void APathReferenceResolvesWithAnAdapterMadeConfigurationInTheRoot()
+        {
+            AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var configuration = new HostModel.Configuration { ID = "Cfg1", Name = "Cfg1" };
+            var processor = new HostModel.Processor { ID = "P1", Name = "P1", Parent = configuration };
+            ((HostModel.Processors)configuration.Processors).Items.Add(processor);
+            BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
+
+            Assert.Same(processor, BusNavigatorServiceProvider.GetService<IBusAccessManager>().GetAccessor(processor).Item);
         }
 
         private BusConfigurationManager AddPlatform(string name, PfmPlatformType type)
