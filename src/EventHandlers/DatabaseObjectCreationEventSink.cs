@@ -130,9 +130,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
                 if (curFile.FileType.Equals("trc", StringComparison.InvariantCultureIgnoreCase))
                 {
                     List<string> filenameList = new List<string>();
-                    // For a bare file name the directory is empty, giving "\app", a root-relative
-                    // path.
-                    string filename = Path.GetDirectoryName(curFile.FilePathName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(curFile.FilePathName);
+                    // Built with a hard-coded backslash. For a bare file name the directory is
+                    // empty, giving "\app", a root-relative path.
+                    string filename = Path.GetDirectoryName(curFile.FilePathName) + "\\" + Path.GetFileNameWithoutExtension(curFile.FilePathName);
 
                     string newFilename = filename + "_RTICANMM.cancfg";
                     if (File.Exists(newFilename))
