@@ -97,7 +97,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         // J1
         [Fact]
-        public void InitializeRegistersTheServicesAndDeInitializeDropsTheOpenProject()
+        public void InitializeRegistersTheServicesAndDeInitializeStopsFollowingTheHostsSequences()
         {
             Assert.NotNull(BusNavigatorServiceProvider.GetService<IErrorMessageService>());
             Assert.NotNull(BusNavigatorServiceProvider.GetService<IConfigurationService>());
@@ -109,12 +109,14 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.NotNull(manager.BusNavigator);
             Assert.Same(manager.BusNavigator, manager.CreateAutomationFacade(null));
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
-            Assert.NotNull(Adapter.Instance.Project);
+            var project = Adapter.Instance.Project;
+            Assert.NotNull(project);
 
             manager.DeInitialize();
             deInitialized = true;
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
 
-            Assert.Null(Adapter.Instance.Project);
+            Assert.Same(project, Adapter.Instance.Project);
         }
 
         // J2: the layout options are read back through the interface the layout generator reads.

@@ -452,9 +452,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
         /// </returns>
         public bool DeInit()
         {
-            // A project still open is cleaned up and dropped while its event source is connected.
-            this.OnProjectToBeClosed(this, EventArgs.Empty);
-
             // DeInit detaches only three of the five handlers that Init attached.
             this.eventSourceBase.ProjectToBeAdded -= this.OnProjectToBeAdded;
             this.eventSourceBase.ProjectClosed -= this.OnProjectClosed;
