@@ -1,4 +1,4 @@
-using torneTec.BusNavigator.BusConfigurationDocument;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.Can;
 
 namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
 {
@@ -13,7 +13,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
         /// Wraps an existing variable description, tagged with the DBC bus type.
         /// </summary>
         public BnDBCVariableDescription(Common.BasicVarDesc.IVDVariableDescription variableDescription)
-            : base(variableDescription, ConfigurationBusType.CAN)
+            : base(variableDescription, BnBusAdapterConst.BusType.DBC)
         {
         }
 
@@ -21,7 +21,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
         /// Creates a description for a platform by name, with the DBC bus type.
         /// </summary>
         public BnDBCVariableDescription(string platformName)
-            : base(platformName, ConfigurationBusType.CAN)
+            : base(platformName, BusNavigatorConfigurationAdapter.Systems.Can.BnBusAdapterConst.BusType.DBC)
         {
         }
 
