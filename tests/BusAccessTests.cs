@@ -44,14 +44,13 @@ namespace Tests
         {
             using (var m = new Model())
             {
-                m.Matrix.UniqueObjectIdentifier = "G-1";
-                m.Identifiers.RaiseAdvised(m.Matrix);
+                Guid identifier = m.Identifiers.AdviseUniqueObjectIdentifier(m.Matrix);
 
                 string reference = m.Manager.GetSerializationInfo(m.Signal);
 
-                Assert.StartsWith("<Accessor Version=\"5\" Identifier=\"G-1\" Type=\"Global\"><Accessor", reference);
+                Assert.StartsWith($"<Accessor Version=\"5\" Identifier=\"{identifier}\" Type=\"Global\"><Accessor", reference);
                 Assert.Same(m.Signal, m.Manager.GetItem(reference));
-                Assert.Same(m.Matrix, m.Manager.GetItem("<Accessor Version=\"3\" Identifier=\"G-1\" Type=\"Global\" />"));
+                Assert.Same(m.Matrix, m.Manager.GetItem($"<Accessor Version=\"3\" Identifier=\"{identifier}\" Type=\"Global\" />"));
                 Assert.Null(m.Manager.GetAccessor("not xml"));
             }
         }
@@ -70,12 +69,12 @@ namespace Tests
                 Assert.Equal(new object[] { m.Message.SubPDUs, m.Message.PhysicalSignals }, m.Manager.GetNode(m.Message).Children.Select(n => n.Object));
                 Assert.Equal("(291, Msg1, None)", m.Manager.GetNode(m.Message).Key);
                 Assert.Equal("7", m.Manager.GetNode(m.Matrix).Key);
-                Assert.Same(m.Root.Configurations, m.Manager.GetNode(m.Config).Parent.Object);
+                Assert.Same(m.Registry.Root.Configurations, m.Manager.GetNode(m.Config).Parent.Object);
             }
         }
 
-        // Slip S1: a filter's parent is looked up among the owner's children by the filters
-        // collection's type; a logging's by the loggings collection's type.
+        // A filter's parent is looked up among the owner's children by the filters collection's
+        // type; a logging's by the loggings collection's type.
         [Fact]
         public void FilterAndLoggingFindTheirCollections()
         {
@@ -118,7 +117,7 @@ namespace Tests
 
                 ((Signals)m.Message.PhysicalSignals).Items.Remove(m.Signal);
                 Assert.Null(accessor.Item);
-                Signal replacement = m.AddSignal("Sig1");
+                Signal replacement = m.AddSignal(new Signal { Name = "Sig1" });
 
                 Assert.Same(replacement, accessor.Item);
             }

@@ -1,24 +1,34 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using BusNavigatorConfigurationAdapter.Tests;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.Help;
+using torneTec.Common.VariableAccessLib;
+using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.GlobalStateManagerInternalLib5;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace Tests.BusModel
 {
-    // A small hand-made bus data model: navigator / configuration / processor / CAN hardware /
-    // controller / matrix / message / signal, as the host's model would hand it to the adapter.
+    // A small hand-made bus data model: configuration / processor / CAN hardware / controller /
+    // matrix / message / signal, as the host's model would hand it to the adapter.
     public class Obj : IBnObject, IBnNamedObject
     {
         public object Parent { get; set; }
@@ -45,30 +55,6 @@ namespace Tests.BusModel
     public class Nodes : Coll<INetworkNode>, INetworkNodes { public Nodes(object p) : base(p) { } }
     public class Messages : Coll<IMessage>, IMessages { public Messages(object p) : base(p) { } }
     public class Signals : Coll<IPhysicalSignal>, IPhysicalSignals { public Signals(object p) : base(p) { } }
-
-    public class Configurations : Coll<IBusConfiguration>, IBusConfigurations
-    {
-        void IBusConfigurations.Add(torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration configuration) { throw new System.NotSupportedException(); }
-        void IBusConfigurations.Remove(torneTec.BusNavigator.Data.Model.Features.Interfaces.IBusConfiguration configuration) { throw new System.NotSupportedException(); }
-        public Configurations(object p) : base(p) { }
-        public int Count => Items.Count;
-        public IBusConfiguration Item(int index) => Items[index];
-        public event ConfigurationEventHandler ConfigurationAdded;
-        public event ConfigurationEventHandler ConfigurationRemoved;
-        public void RaiseAdded(IBusConfiguration c) => ConfigurationAdded?.Invoke(this, new ConfigurationEventHandlerArgs(c));
-        public void RaiseRemoved(IBusConfiguration c) => ConfigurationRemoved?.Invoke(this, new ConfigurationEventHandlerArgs(c));
-    }
-
-    public class Navigator : Obj, IBusNavigator, IConfigurationService
-    {
-        IBusConfiguration IConfigurationService.GetBusConfigWrapperByBusConfiguration(IBusConfiguration busConfiguration) { throw new System.NotSupportedException(); }
-        bool IConfigurationService.AddBusConfiguration(IBusConfiguration busConfiguration) { throw new System.NotSupportedException(); }
-        bool IConfigurationService.RemoveBusConfiguration(IBusConfiguration busConfiguration) { throw new System.NotSupportedException(); }
-        public Navigator() { Configurations = new Configurations(this); }
-        public Configurations Configurations { get; }
-        IBusConfigurations IBusNavigator.Configurations => Configurations;
-        public IBusNavigator Root => this;
-    }
 
     public class Configuration : Obj, IBusConfiguration, IBusConfigurationBase, IBusConfigurationInternal
     {
@@ -173,36 +159,47 @@ namespace Tests.BusModel
         public IHostLoggingOptions HostLoggingOptions { get; set; }
     }
 
-    public class Identifiers : IUniqueObjectIdentifierService
+    public class BmSignal : Signal, IBmPhysicalSignal
     {
-        void IUniqueObjectIdentifierService.UnadviseUniqueObjectIdentifier(IBnUniqueIdentifier o, Guid g) { throw new System.NotSupportedException(); }
-        Guid IUniqueObjectIdentifierService.AdviseUniqueObjectIdentifier(IBnUniqueIdentifier o) { throw new System.NotSupportedException(); }
-        public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierAdvised;
-        public event UniqueObjectIdentifierEventHandler UniqueObjectIdentifierUnadvised;
-        public void RaiseAdvised(IBnUniqueIdentifier o) => UniqueObjectIdentifierAdvised?.Invoke(this, new UniqueObjectIdentifierEventHandlerArgs(o));
     }
 
     /// <summary>
-    /// The model built once per test: one CAN configuration "Cfg1" with a message "Msg1" (0x123)
-    /// carrying a signal "Sig1", registered with the bus navigator's service provider as the host does.
+    /// The host's part, once per test: the adapter started as the host starts it, and one CAN configuration
+    /// "Cfg1" with a message "Msg1" (0x123) carrying a signal "Sig1", registered with the adapter's configuration
+    /// service as the bus manager wrapper registers the configuration of a platform that joins.
     /// </summary>
     public sealed class Model : IDisposable
     {
-        public Navigator Root = new Navigator();
+        private static readonly Type[] HostTypes = { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint) };
+        private readonly AdapterServices adapterServices = new AdapterServices();
+        private readonly AdaptersManager adapter = new AdaptersManager();
+        public VaVariableAccessManager Variables = new VaVariableAccessManager();
+        public IConfigurationService Registry;
+        public IUniqueObjectIdentifierService Identifiers;
+        public BusAccessManager Manager;
         public Configuration Config;
         public Hardware Hardware;
         public Controller Controller;
         public Matrix Matrix;
         public CanMessage Message;
         public Signal Signal;
-        public BusAccessManager Manager;
-        public Identifiers Identifiers = new Identifiers();
-        private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
 
         public Model()
         {
-            Config = new Configuration { ID = "Cfg1", Name = "Cfg1", Parent = Root.Configurations };
-            Root.Configurations.Items.Add(Config);
+            var globalStateManager = new GlobalStateManager();
+            object[] services = { HostObject.Of<IHelpDesk>(), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }), HostObject.Of<IVariablesManagement>(), Variables, globalStateManager, globalStateManager };
+            for (int i = 0; i < HostTypes.Length; i++)
+            {
+                new HostServices().AddService(HostTypes[i], services[i]);
+            }
+
+            adapter.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
+            adapter.InitializationCompleted();
+            Registry = BusNavigatorServiceProvider.GetService<IConfigurationService>();
+            Identifiers = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
+            Manager = (BusAccessManager)BusNavigatorServiceProvider.GetService<IBusAccessManager>();
+
+            Config = new Configuration { ID = "Cfg1", Name = "Cfg1" };
             var processor = new Processor { ID = "P1", Name = "P1", Parent = Config };
             ((Processors)Config.Processors).Items.Add(processor);
             Hardware = new Hardware { BusType = BusType.CAN, Name = "HW", Parent = processor };
@@ -213,29 +210,26 @@ namespace Tests.BusModel
             ((Matrices)Controller.CommunicationMatrices).Items.Add(Matrix);
             Message = new CanMessage { ID = 0x123, Name = "Msg1", MessageFormat = MessageFormat.CAN11, Parent = Matrix };
             ((Messages)Matrix.BusMessages).Items.Add(Message);
-            Signal = AddSignal("Sig1");
-
-            provider.TryRemoveService(typeof(IConfigurationService));
-            provider.TryRemoveService(typeof(IUniqueObjectIdentifierService));
-            provider.TryRemoveService(typeof(IBusAccessManager));
-            provider.TryAddService(Root, typeof(IConfigurationService));
-            provider.TryAddService(Identifiers, typeof(IUniqueObjectIdentifierService));
-            Manager = new BusAccessManager(Root, null);
-            Root.Configurations.RaiseAdded(Config);
+            Signal = AddSignal(new Signal { Name = "Sig1" });
+            Registry.AddBusConfiguration(Config);
         }
 
-        public Signal AddSignal(string name)
+        public T AddSignal<T>(T signal) where T : Signal
         {
-            var signal = new Signal { Name = name, Parent = Message };
+            signal.Parent = Message;
             ((Signals)Message.PhysicalSignals).Items.Add(signal);
             return signal;
         }
 
         public void Dispose()
         {
-            provider.TryRemoveService(typeof(IConfigurationService));
-            provider.TryRemoveService(typeof(IUniqueObjectIdentifierService));
-            provider.TryRemoveService(typeof(IBusAccessManager));
+            adapter.DeInitialize();
+            foreach (var type in HostTypes)
+            {
+                new HostServices().RemoveService(type);
+            }
+
+            adapterServices.Dispose();
         }
     }
 }

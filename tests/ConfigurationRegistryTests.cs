@@ -1,70 +1,64 @@
 using System;
-using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using System.Collections.Generic;
+using Tests.BusModel;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
-using torneTec.BusNavigator.Services.ConfigurationService;
-using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
 using Xunit;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
+    /// <summary>J14: the configuration registry and the unique object identifiers that Adapter.Init creates.</summary>
     [Collection("Host")]
-    public class ConfigurationRegistryTests : IDisposable
+    public class ConfigurationRegistryTests
     {
-        public void Dispose()
-        {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IConfigurationService));
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IUniqueObjectIdentifierService));
-        }
-
         [Fact]
         public void AddedConfigurationIsFoundAndAnnouncedUntilRemoved()
         {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IConfigurationService));
-            new ConfigurationService();
-            IConfigurationService registry = BusNavigatorServiceProvider.GetService<IConfigurationService>();
-            IBusConfiguration added = null, removed = null;
-            registry.Root.Configurations.ConfigurationAdded += (s, e) => added = e.Configuration;
-            registry.Root.Configurations.ConfigurationRemoved += (s, e) => removed = e.Configuration;
-            var configuration = HostObject.Of<IBusConfiguration>();
+            using (var m = new Model())
+            {
+                IBusConfiguration added = null, removed = null;
+                m.Registry.Root.Configurations.ConfigurationAdded += (s, e) => added = e.Configuration;
+                m.Registry.Root.Configurations.ConfigurationRemoved += (s, e) => removed = e.Configuration;
+                var configuration = new Configuration { ID = "Cfg2" };
 
-            Assert.True(registry.AddBusConfiguration(configuration));
+                Assert.True(m.Registry.AddBusConfiguration(configuration));
 
-            Assert.Same(configuration, added);
-            Assert.Same(configuration, registry.GetBusConfigWrapperByBusConfiguration(configuration));
-            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(HostObject.Of<IBusConfiguration>()));
-            Assert.Equal(1, registry.Root.Configurations.Count);
-            Assert.Same(configuration, registry.Root.Configurations.Item(0));
+                Assert.Same(configuration, added);
+                Assert.Same(configuration, m.Registry.GetBusConfigWrapperByBusConfiguration(configuration));
+                Assert.Null(m.Registry.GetBusConfigWrapperByBusConfiguration(new Configuration()));
+                Assert.Equal(2, m.Registry.Root.Configurations.Count);
+                Assert.Same(configuration, m.Registry.Root.Configurations.Item(1));
 
-            Assert.True(registry.RemoveBusConfiguration(configuration));
+                Assert.True(m.Registry.RemoveBusConfiguration(configuration));
 
-            Assert.Same(configuration, removed);
-            Assert.Null(registry.GetBusConfigWrapperByBusConfiguration(configuration));
-            Assert.Equal(0, registry.Root.Configurations.Count);
+                Assert.Same(configuration, removed);
+                Assert.Null(m.Registry.GetBusConfigWrapperByBusConfiguration(configuration));
+                Assert.Same(m.Config, Assert.Single(m.Registry.Root.Configurations));
+            }
         }
 
         [Fact]
         public void UniqueIdentifiersDifferPerObjectStayForOneAndAreClearedOnlyByTheirOwnId()
         {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IUniqueObjectIdentifierService));
-            new UniqueObjectIdentifierService();
-            var service = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
-            var unadvised = new System.Collections.Generic.List<IBnUniqueIdentifier>();
-            service.UniqueObjectIdentifierUnadvised += (s, e) => unadvised.Add(e.AffectedObject);
-            var first = HostObject.Of<IBnUniqueIdentifier>();
+            using (var m = new Model())
+            {
+                var unadvised = new List<IBnUniqueIdentifier>();
+                m.Identifiers.UniqueObjectIdentifierUnadvised += (s, e) => unadvised.Add(e.AffectedObject);
+                var other = new Matrix { Name = "Chassis", Parent = m.Controller };
+                ((Matrices)m.Controller.CommunicationMatrices).Items.Add(other);
 
-            Guid a = service.AdviseUniqueObjectIdentifier(first);
+                Guid a = m.Identifiers.AdviseUniqueObjectIdentifier(m.Matrix);
 
-            Assert.NotEqual(a, service.AdviseUniqueObjectIdentifier(HostObject.Of<IBnUniqueIdentifier>()));
-            Assert.Equal(a, service.AdviseUniqueObjectIdentifier(first));
-            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
-            service.UnadviseUniqueObjectIdentifier(first, Guid.NewGuid());
-            Assert.Empty(unadvised);
-            Assert.Equal(a.ToString(), first.UniqueObjectIdentifier);
-            service.UnadviseUniqueObjectIdentifier(first, a);
-            Assert.Same(first, Assert.Single(unadvised));
-            Assert.Null(first.UniqueObjectIdentifier);
+                Assert.NotEqual(a, m.Identifiers.AdviseUniqueObjectIdentifier(other));
+                Assert.Equal(a, m.Identifiers.AdviseUniqueObjectIdentifier(m.Matrix));
+                Assert.Equal(a.ToString(), m.Matrix.UniqueObjectIdentifier);
+                m.Identifiers.UnadviseUniqueObjectIdentifier(m.Matrix, Guid.NewGuid());
+                Assert.Empty(unadvised);
+                Assert.Equal(a.ToString(), m.Matrix.UniqueObjectIdentifier);
+                m.Identifiers.UnadviseUniqueObjectIdentifier(m.Matrix, a);
+                Assert.Same(m.Matrix, Assert.Single(unadvised));
+                Assert.Null(m.Matrix.UniqueObjectIdentifier);
+            }
         }
     }
 }

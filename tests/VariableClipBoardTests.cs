@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using torneTec.BusNavigator.Accessor;
+using Tests.BusModel;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoardService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableClipBoardService;
@@ -19,56 +19,44 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private static IVariable Variable(string name) =>
             HostObject.Of<IVariable>(new { DeviceName = "Platform1", UniqueVariableName = name, RasterName = "10ms" });
 
-        private static IDataObject Copy(VaVariableAccessManager variables, Dictionary<IBmPhysicalSignal, List<IVariable>> selection)
+        /// <summary>Copies the variables of a bus-manager signal of the model with the service Adapter.Init creates.</summary>
+        private static IDataObject Copy(Model m, params string[] names)
         {
-            // The adapter's bus access manager makes a plain Windows Forms data object.
-            var busAccessManager = HostObject.Of<IBusAccessManager>(new { CreateClipBoardObject = (System.Func<IDataObject>)(() => new DataObject()) });
-            var service = new VariableClipBoardService(busAccessManager, variables);
-            try
-            {
-                return service.FillClipBoardWithSignals(selection);
-            }
-            finally
-            {
-                new BusNavigatorServiceProvider().TryRemoveService(typeof(IVariableClipBoardService));
-            }
+            var signal = m.AddSignal(new BmSignal { Name = "Sig2" });
+            var selection = new Dictionary<IBmPhysicalSignal, List<IVariable>> { { signal, names.Select(Variable).ToList() } };
+            var service = (VariableClipBoardService)BusNavigatorServiceProvider.GetService<IVariableClipBoardService>();
+            return service.FillClipBoardWithSignals(selection);
         }
 
         [Fact]
         public void CopiedVariablesArePastedBackFromTheClipboard()
         {
-            var variables = new VaVariableAccessManager();
-            variables.AddVariable("Platform1", "Speed", 0.0);
-            variables.AddVariable("Platform1", "Torque", 0.0);
-            var selection = new Dictionary<IBmPhysicalSignal, List<IVariable>>
+            using (var m = new Model())
             {
-                { HostObject.Of<IBmPhysicalSignal>(), new List<IVariable> { Variable("Speed"), Variable("Torque") } },
-            };
+                m.Variables.AddVariable("Platform1", "Speed", 0.0);
+                m.Variables.AddVariable("Platform1", "Torque", 0.0);
 
-            IList<IVaVariableInfo> pasted = null;
-            var thread = new Thread(() =>
-            {
-                Clipboard.SetDataObject(Copy(variables, selection), true);
-                pasted = variables.GetVariableInfos(Clipboard.GetDataObject());
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                IList<IVaVariableInfo> pasted = null;
+                var thread = new Thread(() =>
+                {
+                    Clipboard.SetDataObject(Copy(m, "Speed", "Torque"), true);
+                    pasted = m.Variables.GetVariableInfos(Clipboard.GetDataObject());
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                thread.Join();
 
-            Assert.Equal(new[] { "Speed", "Torque" }, pasted.Cast<VaVariableAccessManager.VariableInfo>().Select(info => info.VariableName));
+                Assert.Equal(new[] { "Speed", "Torque" }, pasted.Cast<VaVariableAccessManager.VariableInfo>().Select(info => info.VariableName));
+            }
         }
 
         [Fact]
         public void UnknownVariablesLeaveTheDataObjectEmpty()
         {
-            var selection = new Dictionary<IBmPhysicalSignal, List<IVariable>>
+            using (var m = new Model())
             {
-                { HostObject.Of<IBmPhysicalSignal>(), new List<IVariable> { Variable("Missing") } },
-            };
-
-            var data = Copy(new VaVariableAccessManager(), selection);
-
-            Assert.Empty(data.GetFormats());
+                Assert.Empty(Copy(m, "Missing").GetFormats());
+            }
         }
     }
 }

@@ -9,6 +9,7 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Accessor;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor.Properties;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
@@ -397,9 +398,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 			string text = map[MappingKey.ConfigurationID];
 			// Configurations are matched on their ID string in collection order, and the first
 			// match is returned.
-			for (int count = BusNavigatorServiceProvider.GetService<IConfigurationService>().Root.Configurations.Count, i = 0; i < count; i++)
+			for (int count = Adapter.Instance.ConfigurationService.Root.Configurations.Count, i = 0; i < count; i++)
 			{
-				IBusConfiguration busConfiguration = BusNavigatorServiceProvider.GetService<IConfigurationService>().Root.Configurations.Item(i);
+				IBusConfiguration busConfiguration = Adapter.Instance.ConfigurationService.Root.Configurations.Item(i);
 				if (((IBusConfigurationBase)(object)busConfiguration).ID == text)
 				{
 					return busConfiguration;
