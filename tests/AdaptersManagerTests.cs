@@ -14,6 +14,7 @@ using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Internal;
@@ -215,6 +216,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.NotNull(project);
             controller.RaiseStep(SequenceTypes.LoadProject, "LoadProject", new CSCContext());
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext { Experiment = experiment });
+            // Operator mode is asked of the feature manager, whose stand-in refuses: the load goes on.
+            Assert.Contains(FeatureDefinitionConstants.CdngOperatormode, featureManager.Asked);
             var bnExperiment = ActiveExperiment(project);
             Assert.NotNull(bnExperiment?.ErrorMessageDisplayer);
             controller.RaiseStep(SequenceTypes.LoadExperiment, "PostLoadExperiment", new CSCContext { Experiment = experiment });
@@ -255,23 +258,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { 8, 8, 0, 0 }, new[] { backup.ExtendedFlags, folder.ExtendedFlags, other.ExtendedFlags, busNavigator.ExtendedFlags });
         }
 
-        /// <summary>
-        /// Operator mode is asked of the licence/feature manager, whose stand-in refuses every feature: the
-        /// refusal branch for BNV-only experiments cannot be reached, so the load goes on as outside operator mode.
-        /// </summary>
-        [Fact]
-        public void WithoutOperatorModeFromTheFeatureManagerTheExperimentIsLoaded()
-        {
-            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
-            var context = new CSCContext { Experiment = experiment };
-
-            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", context);
-
-            Assert.Contains(FeatureDefinitionConstants.CdngOperatormode, featureManager.Asked);
-            Assert.True(context.ContinueSequence);
-            Assert.NotNull(ActiveExperiment(Adapter.Instance.Project));
-        }
-
         // J9
         [Fact]
         public void MeasurementStartAndStopReachThePlatformTheBusManagerListensTo()
@@ -297,8 +283,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
         public void GlobalStateNotificationsReachTheHandlerOncePerStep()
         {
             var seen = new List<string>();
-            var handler = new torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers.GlobalStateManagerEventHandler();
-            handler.Connect();
+            var handler = (GlobalStateManagerEventHandler)typeof(EventSourceBase)
+                .GetField("globalStateManagerEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Adapter.Instance.EventSourceBase);
             handler.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
             handler.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
             var description = HostObject.Of<IVDVariableDescription>();
@@ -308,7 +294,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
-            handler.Disconnect();
 
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
         }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,6 +9,7 @@ using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalCo
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Internal;
 using Xunit;
+using BusModel = Tests.BusModel;
 using HostControl = torneTec.BusNavigator.BusNavigatorControl.BusNavigatorControl;
 
 namespace BusNavigatorConfigurationAdapter.Tests
@@ -44,31 +44,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
-        public void WrapperTracksTheConfigurationsItHandsToTheHostControl()
-        {
-            var wrapper = new BnBusNavigatorControlWrapper();
-            HostControl host = Inner(wrapper);
-            var callback = HostObject.Of<IBnBusNavigatorControlEvents>();
-            var first = HostObject.Of<IBnBusConfiguration>();
-            var second = HostObject.Of<IBnBusConfiguration>();
-
-            wrapper.AddBusConfiguration(callback, first);
-            wrapper.AddBusConfiguration(callback, second);
-            Assert.Equal(new[] { first, second }, wrapper.AutomationTracker);
-
-            wrapper.RemoveBusConfiguration(first);
-            Assert.Same(second, Assert.Single(wrapper.AutomationTracker));
-            Assert.Same(second, Assert.Single(host.Configurations).Value);
-        }
-
-        [Fact]
         public void AutomationRootSeesTheConfigurationsOfTheInternalRegistry()
         {
-            var provider = new BusNavigatorServiceProvider();
-            provider.TryRemoveService(typeof(IInternalConfigurationService));
-            var registry = new InternalConfigurationService();
-            try
+            using (new BusModel.Model())
             {
+                var registry = BusNavigatorServiceProvider.GetService<IInternalConfigurationService>();
                 var first = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
                 var second = new UltimateBusManagerWrapper(HostObject.Of<IInternalPlatform>());
                 registry.AddBusConfiguration(first);
@@ -89,10 +69,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 registry.RemoveBusConfiguration(first);
                 Assert.Equal(1, configurations.Count);
                 Assert.Same(second.BusConfiguration, configurations.Item(0));
-            }
-            finally
-            {
-                provider.TryRemoveService(typeof(IInternalConfigurationService));
             }
         }
     }

@@ -106,7 +106,7 @@ namespace Tests
             Assert.Null(Item(new ContextMenuProvider().GetContextMenu(additional, null), "Locate Generated Layouts"));
         }
 
-        // Slip S3: assigning the Tag rebuilds the items; twice must still leave one item.
+        // Assigning the Tag rebuilds the items; twice must still leave one item.
         [Fact]
         public void AssigningTheTagTwiceLeavesOneItem()
         {

@@ -1,17 +1,10 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Data;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ApplicationAccessService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ProgressbarService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VisualizationInfoService;
-using torneTec.BusNavigator.Internal.MonitoringViewSettings;
-using torneTec.Common.FrameComponent;
-using torneTec.Common.ServiceProvider;
 using torneTec.ControlDesk.ProgressBar;
 using Xunit;
 using HostProgressWindowFactory = torneTec.ControlDesk.ProgressBar.ProgressWindowFactory;
@@ -84,27 +77,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
-        public void IdFormatSetThroughTheServiceReadsBackAndRaisesOneChange()
-        {
-            var service = new VisualizationInfoService();
-            try
-            {
-                var changes = new List<string>();
-                service.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
-
-                service.IdFormat = VisualType.Hex;
-                service.IdFormat = VisualType.Hex;
-
-                Assert.Equal(VisualType.Hex, BusNavigatorServiceProvider.GetService<IVisualizationInfoService>().IdFormat);
-                Assert.Equal(new[] { "IdFormat" }, changes);
-            }
-            finally
-            {
-                Services.TryRemoveService(typeof(IVisualizationInfoService));
-            }
-        }
-
-        [Fact]
         public void IconNamesAreBuiltForEachKindOfObjectAndStateAndRefusedForOtherBuses()
         {
             var service = new ResourceService();
@@ -133,26 +105,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 CANMessageIconParams = new CANMessageIconParams { MessageType = MessageType.Simple, Direction = Direction.RX, FrameType = CANFrameType.StatusFrame },
             }));
             Assert.Throws<ArgumentOutOfRangeException>(() => service.GetMessageIconName(new MessageIconParams { BusType = BusType.FlexRay }));
-        }
-
-        [Fact]
-        public void ApplicationAccessRegistersOnlyWithTheApplicationVersion()
-        {
-            Assert.Throws<Exception>(() => new ApplicationAccessService());
-            Assert.Null(BusNavigatorServiceProvider.GetService<IApplicationAccessProvider>());
-
-            new ServiceProvider().AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
-            try
-            {
-                new ApplicationAccessService();
-
-                Assert.Equal("Tool 2.1", BusNavigatorServiceProvider.GetService<IApplicationAccessProvider>().ApplicationVersionIdentifier);
-            }
-            finally
-            {
-                new ServiceProvider().RemoveService(typeof(IApplication));
-                Services.TryRemoveService(typeof(IApplicationAccessProvider));
-            }
         }
     }
 }

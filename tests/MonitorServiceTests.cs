@@ -37,6 +37,8 @@ using ModelProtocol = torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType;
 
 namespace Tests
 {
+    // The logger stand-in's list of created loggers is shared with MonitorAccessTests.
+    [Collection("Host")]
     public class MonitorServiceTests
     {
         // ---- filters built from the monitoring filters (J15) ----

@@ -62,7 +62,7 @@ namespace Tests
             Assert.Equal(ScalingType.Interpolating, numeric.ConversionType);
             Assert.Equal(new[] { (0.0, 10.0), (100.0, 20.0) }, numeric.Table.Select(e => (e.InValue, e.OutValue)));
 
-            // A constant polynomial is linear with factor 0 (it threw before).
+            // A constant polynomial is linear with factor 0.
             var constant = Assert.IsAssignableFrom<IFxLinearScaling>(pdu.Signals["Const"].Scaling);
             Assert.Equal((ScalingType.Linear, 0.0, 3.0), (constant.ConversionType, constant.Factor, constant.Offset));
 
@@ -85,7 +85,7 @@ namespace Tests
 
             Assert.Equal(FxBusMultiplexTypeConstants.fxBusMultiplexType_MultiplexedIPdu, pdu.MultiplexType);
             Assert.Equal((5L, FxBusMultiplexTypeConstants.fxBusMultiplexType_Switched), (pdu.SubIPdus["Sw5"].SwitchCode, pdu.SubIPdus["Sw5"].MultiplexType));
-            // The static part has no switch code and reads 0 (it threw before).
+            // The static part has no switch code and reads 0.
             Assert.Equal((0L, FxBusMultiplexTypeConstants.fxBusMultiplexType_Static), (pdu.SubIPdus["Static"].SwitchCode, pdu.SubIPdus["Static"].MultiplexType));
         }
 
