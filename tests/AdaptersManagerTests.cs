@@ -10,6 +10,7 @@ using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDe
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.NameResolutionProviderService;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
@@ -42,7 +43,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 {
     /// <summary>
     /// The host drives the adapter through AdaptersManager: options, monitoring defaults, facades, and the
-    /// project/experiment lifecycle, measurement and global state notifications through its stand-ins.
+    /// project/experiment lifecycle, measurement and global state notifications through its stand-ins, and name resolution.
     /// </summary>
     [Collection("Host")]
     public class AdaptersManagerTests : IDisposable
@@ -296,6 +297,30 @@ namespace BusNavigatorConfigurationAdapter.Tests
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
 
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
+        }
+
+        // J16: the lines of a routing file that map no MAC to an IP are the warnings of the last read, ten at most.
+        [Fact]
+        public void NameResolutionMapsARoutingFileAndKeepsTheFirstTenWarningsOfTheLastRead()
+        {
+            string file = Path.GetTempFileName();
+            var bad = Enumerable.Range(1, 11).Select(i => "bad line " + i).ToArray();
+            File.WriteAllLines(file, new[] { "00:11:22:33:44:55;10.0.0.1" }.Concat(bad));
+            var service = (NameResolutionProviderService)BusNavigatorServiceProvider.GetService<INameResolutionProviderService>();
+            try
+            {
+                var mapping = Assert.Single(service.GetMappings(file));
+
+                Assert.Equal(("00:11:22:33:44:55", "10.0.0.1"), (mapping.Key, mapping.Value));
+                Assert.Equal(bad.Take(10), service.Warnings);
+                File.WriteAllLines(file, new[] { "66:77:88:99:AA:BB;10.0.0.2" });
+                service.GetMappings(file);
+                Assert.Empty(service.Warnings);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         private static BnExperiment ActiveExperiment(BnProject project)

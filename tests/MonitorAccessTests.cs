@@ -132,6 +132,23 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
+        public void AMonitorRenamedInTheHostsModelRenamesItsWindow()
+        {
+            var renamed = new List<MonitoringViewEventArgs>();
+            manager.MonitoringViewNameChanged += e => renamed.Add(e);
+            var monitor = ModelObject<IMonitor>("Monitor 1", BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), typeof(IMonitorInternal));
+            service.UserObjectAdded(monitor, UserObject.Monitor);
+            var handle = DataAquisitionService.GetInstance().Clients.Keys.OfType<MonitoringClient>().Single(c => c.Monitor == monitor).MonitorControl.Handle;
+
+            HostObject.MembersOf(monitor)["Name"] = "Front monitor";
+            HostObject.Raise(monitor, "MonitorNameChanged", monitor, EventArgs.Empty);
+
+            var rename = Assert.Single(renamed);
+            Assert.Equal(("MABX", "Front monitor", (long)handle), (rename.DeviceName, rename.Caption, (long)rename.Handle));
+            Assert.True(manager.MonitoringWindowClosed("MABX", handle));
+        }
+
+        [Fact]
         public void LoggerActivatedAndStartedGetsPathDurationAndOverwriteFlag()
         {
             var options = HostObject.Of<IHostLoggingOptions>(new { Duration = 12.5, OverwriteEnabled = false, LogFileFullPath = @"C:\logs\bus.asc" });

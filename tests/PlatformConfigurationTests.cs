@@ -6,7 +6,14 @@ using System.Reflection;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.BusNavigatorScriptEngine.ReplayScriptEngine;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.Common.BasicVarDesc;
@@ -26,6 +33,7 @@ using torneTec.ProjectExperimentInternalLib5;
 using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
+using BusModel = Tests.BusModel;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace BusNavigatorConfigurationAdapter.Tests
@@ -240,6 +248,24 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var file = experiment.Descendants().Single(i => i.Name == "BusConfiguration.xml");
             Assert.Equal(new[] { "Can1GenericVarDescBn", backup }, new[] { file.Parent.Name, file.StoragePath });
             Assert.True(Directory.Exists(backup));
+        }
+
+        // J9: a CAN replay goes to the script engine, a FlexRay replay under a bus-manager controller to the interface replay manager.
+        [Fact]
+        public void TheBusManagersReplaysAreRoutedByBusAndController()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var replays = (IBusConfigurationReplayEvents)bus.BusConfigurationEvents;
+            var canController = new BusModel.Controller { Parent = new BusModel.Hardware { BusType = BusType.CAN } };
+            var busManagerController = HostObject.Of<IController>(new { Parent = new BusModel.Hardware { BusType = BusType.FlexRay } }, typeof(IBmIdentifier));
+
+            Assert.True(replays.AddReplay(HostObject.Of<IReplay>(new { Name = "CanReplay", ProtocolType = ProtocolType.CAN, Parent = canController })));
+            Assert.True(replays.AddReplay(HostObject.Of<IReplay>(new { Name = "FlexRayReplay", ProtocolType = ProtocolType.FlexRay, Parent = busManagerController })));
+
+            var handler = (BusConfigurationEventHandler)replays;
+            var engine = (DsBusNavigatorScriptEngine)typeof(BusConfigurationEventHandler).GetField("busNavigatorScriptEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(handler);
+            Assert.Equal(new[] { "Add:CanReplay" }, engine.Calls);
+            Assert.Equal(new[] { "Add:FlexRayReplay" }, handler.InterfaceReplayManager.Calls);
         }
 
         private BusConfigurationManager AddPlatform(string name, PfmPlatformType type)
