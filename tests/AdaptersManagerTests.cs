@@ -10,10 +10,12 @@ using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDe
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.NameResolutionProviderService;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Internal;
@@ -41,7 +43,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 {
     /// <summary>
     /// The host drives the adapter through AdaptersManager: options, monitoring defaults, facades, and the
-    /// project/experiment lifecycle, measurement and global state notifications through its stand-ins.
+    /// project/experiment lifecycle, measurement and global state notifications through its stand-ins, and name resolution.
     /// </summary>
     [Collection("Host")]
     public class AdaptersManagerTests : IDisposable
@@ -97,7 +99,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
 
         // J1
         [Fact]
-        public void InitializeRegistersTheServicesAndDeInitializeDropsTheOpenProject()
+        public void InitializeRegistersTheServicesAndDeInitializeStopsFollowingTheHostsSequences()
         {
             Assert.NotNull(BusNavigatorServiceProvider.GetService<IErrorMessageService>());
             Assert.NotNull(BusNavigatorServiceProvider.GetService<IConfigurationService>());
@@ -109,12 +111,14 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.NotNull(manager.BusNavigator);
             Assert.Same(manager.BusNavigator, manager.CreateAutomationFacade(null));
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
-            Assert.NotNull(Adapter.Instance.Project);
+            var project = Adapter.Instance.Project;
+            Assert.NotNull(project);
 
             manager.DeInitialize();
             deInitialized = true;
+            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
 
-            Assert.Null(Adapter.Instance.Project);
+            Assert.Same(project, Adapter.Instance.Project);
         }
 
         // J2: the layout options are read back through the interface the layout generator reads.
@@ -213,6 +217,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.NotNull(project);
             controller.RaiseStep(SequenceTypes.LoadProject, "LoadProject", new CSCContext());
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext { Experiment = experiment });
+            // Operator mode is asked of the feature manager, whose stand-in refuses: the load goes on.
+            Assert.Contains(FeatureDefinitionConstants.CdngOperatormode, featureManager.Asked);
             var bnExperiment = ActiveExperiment(project);
             Assert.NotNull(bnExperiment?.ErrorMessageDisplayer);
             controller.RaiseStep(SequenceTypes.LoadExperiment, "PostLoadExperiment", new CSCContext { Experiment = experiment });
@@ -253,23 +259,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { 8, 8, 0, 0 }, new[] { backup.ExtendedFlags, folder.ExtendedFlags, other.ExtendedFlags, busNavigator.ExtendedFlags });
         }
 
-        /// <summary>
-        /// Operator mode is asked of the licence/feature manager, whose stand-in refuses every feature: the
-        /// refusal branch for BNV-only experiments cannot be reached, so the load goes on as outside operator mode.
-        /// </summary>
-        [Fact]
-        public void WithoutOperatorModeFromTheFeatureManagerTheExperimentIsLoaded()
-        {
-            controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
-            var context = new CSCContext { Experiment = experiment };
-
-            controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", context);
-
-            Assert.Contains(FeatureDefinitionConstants.CdngOperatormode, featureManager.Asked);
-            Assert.True(context.ContinueSequence);
-            Assert.NotNull(ActiveExperiment(Adapter.Instance.Project));
-        }
-
         // J9
         [Fact]
         public void MeasurementStartAndStopReachThePlatformTheBusManagerListensTo()
@@ -295,8 +284,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
         public void GlobalStateNotificationsReachTheHandlerOncePerStep()
         {
             var seen = new List<string>();
-            var handler = new torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers.GlobalStateManagerEventHandler();
-            handler.Connect();
+            var handler = (GlobalStateManagerEventHandler)typeof(EventSourceBase)
+                .GetField("globalStateManagerEventHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Adapter.Instance.EventSourceBase);
             handler.VariableDescrNewlyCreated += (s, d, device, ok) => seen.Add("created " + device);
             handler.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
             var description = HostObject.Of<IVDVariableDescription>();
@@ -306,9 +295,32 @@ namespace BusNavigatorConfigurationAdapter.Tests
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
             globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
-            handler.Disconnect();
 
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
+        }
+
+        // J16: the lines of a routing file that map no MAC to an IP are the warnings of the last read, ten at most.
+        [Fact]
+        public void NameResolutionMapsARoutingFileAndKeepsTheFirstTenWarningsOfTheLastRead()
+        {
+            string file = Path.GetTempFileName();
+            var bad = Enumerable.Range(1, 11).Select(i => "bad line " + i).ToArray();
+            File.WriteAllLines(file, new[] { "00:11:22:33:44:55;10.0.0.1" }.Concat(bad));
+            var service = (NameResolutionProviderService)BusNavigatorServiceProvider.GetService<INameResolutionProviderService>();
+            try
+            {
+                var mapping = Assert.Single(service.GetMappings(file));
+
+                Assert.Equal(("00:11:22:33:44:55", "10.0.0.1"), (mapping.Key, mapping.Value));
+                Assert.Equal(bad.Take(10), service.Warnings);
+                File.WriteAllLines(file, new[] { "66:77:88:99:AA:BB;10.0.0.2" });
+                service.GetMappings(file);
+                Assert.Empty(service.Warnings);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         private static BnExperiment ActiveExperiment(BnProject project)

@@ -7,7 +7,14 @@ using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
+using torneTec.BusNavigator.BusNavigatorScriptEngine.ReplayScriptEngine;
+using torneTec.BusNavigator.Data.Model.Bus.Enums;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
+using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
+using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.Common.BasicVarDesc;
@@ -27,7 +34,7 @@ using torneTec.ProjectExperimentInternalLib5;
 using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
-using HostModel = Tests.BusModel;
+using BusModel = Tests.BusModel;
 using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace BusNavigatorConfigurationAdapter.Tests
@@ -264,12 +271,30 @@ namespace BusNavigatorConfigurationAdapter.Tests
         public void APathReferenceResolvesWithAnAdapterMadeConfigurationInTheRoot()
         {
             AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
-            var configuration = new HostModel.Configuration { ID = "Cfg1", Name = "Cfg1" };
-            var processor = new HostModel.Processor { ID = "P1", Name = "P1", Parent = configuration };
-            ((HostModel.Processors)configuration.Processors).Items.Add(processor);
+            var configuration = new BusModel.Configuration { ID = "Cfg1", Name = "Cfg1" };
+            var processor = new BusModel.Processor { ID = "P1", Name = "P1", Parent = configuration };
+            ((BusModel.Processors)configuration.Processors).Items.Add(processor);
             BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
 
             Assert.Same(processor, BusNavigatorServiceProvider.GetService<IBusAccessManager>().GetAccessor(processor).Item);
+        }
+
+        // J9: a CAN replay goes to the script engine, a FlexRay replay under a bus-manager controller to the interface replay manager.
+        [Fact]
+        public void TheBusManagersReplaysAreRoutedByBusAndController()
+        {
+            var bus = AddPlatform("Can1", PfmPlatformType.BusTools4dbcEsy);
+            var replays = (IBusConfigurationReplayEvents)bus.BusConfigurationEvents;
+            var canController = new BusModel.Controller { Parent = new BusModel.Hardware { BusType = BusType.CAN } };
+            var busManagerController = HostObject.Of<IController>(new { Parent = new BusModel.Hardware { BusType = BusType.FlexRay } }, typeof(IBmIdentifier));
+
+            Assert.True(replays.AddReplay(HostObject.Of<IReplay>(new { Name = "CanReplay", ProtocolType = ProtocolType.CAN, Parent = canController })));
+            Assert.True(replays.AddReplay(HostObject.Of<IReplay>(new { Name = "FlexRayReplay", ProtocolType = ProtocolType.FlexRay, Parent = busManagerController })));
+
+            var handler = (BusConfigurationEventHandler)replays;
+            var engine = (DsBusNavigatorScriptEngine)typeof(BusConfigurationEventHandler).GetField("busNavigatorScriptEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(handler);
+            Assert.Equal(new[] { "Add:CanReplay" }, engine.Calls);
+            Assert.Equal(new[] { "Add:FlexRayReplay" }, handler.InterfaceReplayManager.Calls);
         }
 
         private BusConfigurationManager AddPlatform(string name, PfmPlatformType type)
