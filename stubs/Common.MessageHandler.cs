@@ -101,9 +101,12 @@ namespace torneTec.Common.MessageHandler
 
     public static partial class MessageHandlerFactory
     {
+        /// <summary>The host's part: the message handler it hands out to every module; without one each module gets a recorder.</summary>
+        public static IMessageHandler Handler { get; set; }
+
         public static IMessageHandler CreateMessageHandler(int mainModuleNumber, int subModuleNumber, string moduleName)
         {
-            return new RecordingMessageHandler(mainModuleNumber, subModuleNumber, moduleName);
+            return Handler ?? new RecordingMessageHandler(mainModuleNumber, subModuleNumber, moduleName);
         }
     }
 
