@@ -10,7 +10,6 @@ using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDe
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.NameResolutionProviderService;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
@@ -20,10 +19,8 @@ using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
-using torneTec.BusNavigator.Internal.Options;
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.FeatureManager;
-using torneTec.Common.FrameComponent;
 using torneTec.Common.Help;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.ControlDesk.VariablesManagementInterfaces.Model;
@@ -35,7 +32,6 @@ using torneTec.ProjectExperimentInternalLib5;
 using Xunit;
 using BusModel = Tests.BusModel;
 using ControlDeskNG = torneTec.ToolAutomation.ControlDeskNG;
-using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 using ModelBusType = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
 using MonitorPlatform = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Platform;
 
@@ -48,53 +44,31 @@ namespace BusNavigatorConfigurationAdapter.Tests
     [Collection("Host")]
     public class AdaptersManagerTests : IDisposable
     {
-        private readonly AdapterServices adapterServices;
-        private readonly Dictionary<Type, object> hostServices = new Dictionary<Type, object>();
         private readonly SequenceController controller = new SequenceController();
         private readonly DSFeatureManager featureManager = new DSFeatureManager();
-        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly Experiment experiment = new Experiment { Name = "Exp1", DisplayName = "Exp1" };
-        private readonly AdaptersManager manager = new AdaptersManager();
-        private bool deInitialized;
+        private readonly AdapterHost host;
+        private readonly AdaptersManager manager;
 
         public AdaptersManagerTests()
         {
-            adapterServices = new AdapterServices();
             var vmExperiment = HostObject.Of<IVmExperiment>(new { GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => "CAN1") });
             var projectManager = new ProjectManager { ActiveProject = new Project { ActiveExperiment = experiment } };
             projectManager.ActiveProject.Experiments.Add(experiment);
-            hostServices[typeof(IHelpDesk)] = HostObject.Of<IHelpDesk>();
-            hostServices[typeof(IApplication)] = HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" });
-            hostServices[typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment });
-            hostServices[typeof(ISequenceController)] = controller;
-            hostServices[typeof(IDSProjectManager)] = projectManager;
-            hostServices[typeof(IDSFeatureManager)] = featureManager;
-            hostServices[typeof(IGlobalNotifyCCPoint)] = globalStateManager;
-            hostServices[typeof(IGlobalStateCCPoint)] = globalStateManager;
-            var host = new HostServices();
-            foreach (var service in hostServices)
+            host = new AdapterHost(new Dictionary<Type, object>
             {
-                host.AddService(service.Key, service.Value);
-            }
-
-            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
-            manager.InitializationCompleted();
+                [typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
+                [typeof(ISequenceController)] = controller,
+                [typeof(IDSProjectManager)] = projectManager,
+                [typeof(IDSFeatureManager)] = featureManager,
+            });
+            manager = host.Manager;
         }
 
         public void Dispose()
         {
-            if (!deInitialized)
-            {
-                manager.LoadBnvConfigurations = true;
-                manager.DeInitialize();
-            }
-
-            var host = new HostServices();
-            foreach (var type in hostServices.Keys)
-            {
-                host.RemoveService(type);
-            }
-            adapterServices.Dispose();
+            manager.LoadBnvConfigurations = true;
+            host.Dispose();
         }
 
         // J1
@@ -114,8 +88,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var project = Adapter.Instance.Project;
             Assert.NotNull(project);
 
-            manager.DeInitialize();
-            deInitialized = true;
+            host.DeInitialize();
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
 
             Assert.Same(project, Adapter.Instance.Project);
@@ -290,11 +263,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
             handler.VariableDescrAdding += (s, d, device, ok) => seen.Add("adding " + device);
             var description = HostObject.Of<IVDVariableDescription>();
 
-            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
-            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 1, description, null);
-            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
-            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
-            globalStateManager.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            host.GlobalState.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            host.GlobalState.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 1, description, null);
+            host.GlobalState.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
+            host.GlobalState.RaiseGlobalNotify((int)GlobalNotifyEvent.CollectorDeviceAction, 6, description, null);
+            host.GlobalState.RaiseGlobalNotify((int)GlobalNotifyEvent.NewlyCreated, null, description, null);
 
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
         }
@@ -306,7 +279,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             string file = Path.GetTempFileName();
             var bad = Enumerable.Range(1, 11).Select(i => "bad line " + i).ToArray();
             File.WriteAllLines(file, new[] { "00:11:22:33:44:55;10.0.0.1" }.Concat(bad));
-            var service = (NameResolutionProviderService)BusNavigatorServiceProvider.GetService<INameResolutionProviderService>();
+            var service = BusNavigatorServiceProvider.GetService<INameResolutionProviderService>();
             try
             {
                 var mapping = Assert.Single(service.GetMappings(file));

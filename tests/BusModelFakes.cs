@@ -5,7 +5,6 @@ using BusNavigatorConfigurationAdapter.Tests;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
@@ -15,15 +14,11 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces.Can;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
-using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.UniqueObjectIdentifierService;
-using torneTec.Common.FrameComponent;
 using torneTec.Common.Help;
 using torneTec.Common.VariableAccessLib;
-using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.GlobalStateManagerInternalLib5;
-using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace Tests.BusModel
 {
@@ -170,13 +165,10 @@ namespace Tests.BusModel
     /// </summary>
     public sealed class Model : IDisposable
     {
-        private static readonly Type[] HostTypes = { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint) };
-        private readonly AdapterServices adapterServices = new AdapterServices();
-        private readonly AdaptersManager adapter = new AdaptersManager();
-        public VaVariableAccessManager Variables = new VaVariableAccessManager();
+        private readonly AdapterHost host = new AdapterHost();
         public IConfigurationService Registry;
         public IUniqueObjectIdentifierService Identifiers;
-        public BusAccessManager Manager;
+        public IBusAccessManager Manager;
         public Configuration Config;
         public Hardware Hardware;
         public Controller Controller;
@@ -184,20 +176,13 @@ namespace Tests.BusModel
         public CanMessage Message;
         public Signal Signal;
 
+        public VaVariableAccessManager Variables => host.Variables;
+
         public Model()
         {
-            var globalStateManager = new GlobalStateManager();
-            object[] services = { HostObject.Of<IHelpDesk>(), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }), HostObject.Of<IVariablesManagement>(), Variables, globalStateManager, globalStateManager };
-            for (int i = 0; i < HostTypes.Length; i++)
-            {
-                new HostServices().AddService(HostTypes[i], services[i]);
-            }
-
-            adapter.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
-            adapter.InitializationCompleted();
             Registry = BusNavigatorServiceProvider.GetService<IConfigurationService>();
             Identifiers = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
-            Manager = (BusAccessManager)BusNavigatorServiceProvider.GetService<IBusAccessManager>();
+            Manager = BusNavigatorServiceProvider.GetService<IBusAccessManager>();
 
             Config = new Configuration { ID = "Cfg1", Name = "Cfg1" };
             var processor = new Processor { ID = "P1", Name = "P1", Parent = Config };
@@ -221,15 +206,6 @@ namespace Tests.BusModel
             return signal;
         }
 
-        public void Dispose()
-        {
-            adapter.DeInitialize();
-            foreach (var type in HostTypes)
-            {
-                new HostServices().RemoveService(type);
-            }
-
-            adapterServices.Dispose();
-        }
+        public void Dispose() => host.Dispose();
     }
 }

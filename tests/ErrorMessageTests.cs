@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Messages;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.Services.ErrorService;
-using torneTec.Common.Help;
+using BusNavigatorConfigurationAdapter.Tests;
+using torneTec.Common.Automation;
 using torneTec.Common.MessageHandler;
 using Xunit;
 using DialogFormat = torneTec.BusNavigator.Services.ErrorService.DialogFormat;
@@ -19,30 +19,19 @@ namespace Tests
     [Collection("Host")]
     public class ErrorMessageTests : IDisposable
     {
-        private readonly RecordingMessageHandler handler;
-        private readonly IErrorMessageService service;
-        private bool automated;
+        private readonly AdapterHost host = new AdapterHost();
+        private readonly IErrorMessageService service = BusNavigatorServiceProvider.GetService<IErrorMessageService>();
 
-        public ErrorMessageTests()
-        {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            // Created as Adapter.Init does.
-            handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
-            service = new ErrorMessageService(handler, new HelpDesk(), () => automated);
-        }
+        private RecordingMessageHandler handler => host.Messages;
 
-        public void Dispose()
-        {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-        }
+        public void Dispose() => host.Dispose();
 
         [Fact]
         public void ShownErrorReachesTheHandlerAndTheUsersAnswerComesBack()
         {
             handler.Answer = torneTec.Common.MessageHandler.DialogResultCode.Yes;
-            var errors = BusNavigatorServiceProvider.GetService<IErrorMessageService>();
 
-            var result = errors.ShowError(2073, DialogFormat.YesNo, new[] { "Monitor 1" });
+            var result = service.ShowError(2073, DialogFormat.YesNo, new[] { "Monitor 1" });
 
             var message = Assert.Single(handler.Submitted);
             Assert.Equal((71, 510, 2073), (message.MainModuleNumber, message.SubModuleNumber, message.MessageCode));
@@ -54,7 +43,7 @@ namespace Tests
             Assert.Equal(DialogResultCode.Yes, result);
 
             // A catalogue message is shown in its own format.
-            Assert.Equal(DialogResultCode.Yes, errors.CommitMessage(new IDS_NO_TX_MESSAGES_AVAILABLE()));
+            Assert.Equal(DialogResultCode.Yes, service.CommitMessage(new IDS_NO_TX_MESSAGES_AVAILABLE()));
             Assert.Equal(7, handler.Displayed[1].MessageCode);
         }
 
@@ -85,7 +74,7 @@ namespace Tests
         [Fact]
         public void AutomationLogsToTheViewerAndAnswersDialogsWithoutShowingThem()
         {
-            automated = true;
+            AutomationFlag.IsAutomated = true;
 
             var result = service.ShowWarning(1004, DialogFormat.CancelOK, new[] { "p" });
 
@@ -99,7 +88,7 @@ namespace Tests
         [Fact]
         public void AutomationThrowsForANonDialogFormatUnlessSuppressed()
         {
-            automated = true;
+            AutomationFlag.IsAutomated = true;
 
             var thrown = Assert.Throws<ErrorMessageServiceException>(
                 () => service.Show(1005, Severity.Error, DialogFormat.AbortRetryIgnore, new[] { "disk full" }));

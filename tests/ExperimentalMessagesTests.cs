@@ -11,10 +11,10 @@ using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experiment
 using torneTec.Common.BasicVarDesc;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.MeasurementConfiguration;
-using torneTec.Common.ServiceProvider;
 using torneTec.Common.VariableAccessLib;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
+using BusNavigatorConfigurationAdapter.Tests;
 using Xunit;
 
 namespace Tests
@@ -28,14 +28,15 @@ namespace Tests
     {
         private const string Db = "Platform/CAN/DB1";
         private readonly VariableDescriptionClass vd = new VariableDescriptionClass("VD1");
-        private readonly VaVariableAccessManager values = new VaVariableAccessManager();
         private readonly MeasurementSignalAccess signalList = new MeasurementSignalAccess();
         private readonly CANCommunicationMatrix uddb;
+        private readonly AdapterHost host;
         private readonly IExperimentalMessagesService service;
 
         public ExperimentalMessagesTests()
         {
             var platform = new FakePlatform { PlatformName = "P1", Device = vd };
+            host = new AdapterHost(new Dictionary<Type, object> { [typeof(IExperimentPlatformAccess)] = platform, [typeof(IMeasurementSignalAccess)] = signalList });
             var db = new CANCommunicationMatrix { Name = "DB1", DataBaseType = DataBaseType.DBC, TRCPrefixGlobalPath = Db, Parent = platform };
             uddb = new CANCommunicationMatrix { Name = "UDDB", DataBaseType = DataBaseType.DBC, Parent = db };
             var dbGroup = Group(Group(Group(vd.RootNode, "Platform"), "CAN"), "DB1");
@@ -52,22 +53,12 @@ namespace Tests
                     }
                 }
             }
-            var provider = new ServiceProvider();
-            provider.AddService(typeof(IExperimentPlatformAccess), platform);
-            provider.AddService(typeof(IVaVariableAccessManager), values);
-            provider.AddService(typeof(IMeasurementSignalAccess), signalList);
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IExperimentalMessagesService));
-            service = new ExperimentalMessagesService();
+            service = BusNavigatorServiceProvider.GetService<IExperimentalMessagesService>();
         }
 
-        public void Dispose()
-        {
-            var provider = new ServiceProvider();
-            provider.RemoveService(typeof(IExperimentPlatformAccess));
-            provider.RemoveService(typeof(IVaVariableAccessManager));
-            provider.RemoveService(typeof(IMeasurementSignalAccess));
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IExperimentalMessagesService));
-        }
+        private VaVariableAccessManager values => host.Variables;
+
+        public void Dispose() => host.Dispose();
 
         private static IVDBlockGroup Group(IVDBlockGroup parent, string name)
         {

@@ -8,12 +8,10 @@ using torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Properties;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.GlobalSettingsService;
 using torneTec.BusNavigator.Internal.MonitoringViewSettings;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.GlobalSettingsService;
-using torneTec.Common.Help;
 using torneTec.Common.MessageHandler;
 using Xunit;
 using BusType = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
@@ -24,21 +22,19 @@ namespace BusNavigatorConfigurationAdapter.Tests
     public class GlobalSettingsServiceTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "gss" + Guid.NewGuid().ToString("N"));
-        private readonly RecordingMessageHandler handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
-        private readonly GlobalSettingsService service = new GlobalSettingsService();
+        private readonly AdapterHost host = new AdapterHost();
+        private readonly IGlobalSettingsService service = BusNavigatorServiceProvider.GetService<IGlobalSettingsService>();
 
         public GlobalSettingsServiceTests()
         {
             Directory.CreateDirectory(dir);
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            // The adapter's own error service, created as Adapter.Init does.
-            new ErrorMessageService(handler, new HelpDesk(), () => false);
         }
+
+        private RecordingMessageHandler handler => host.Messages;
 
         public void Dispose()
         {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IGlobalSettingsService));
+            host.Dispose();
             Directory.Delete(dir, true);
         }
 
@@ -66,10 +62,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var renamed = new List<ColumnSetNameEventArgs>();
             service.ColumnSetRenamed += (s, e) => renamed.Add(e);
-            BusNavigatorServiceProvider.GetService<IGlobalSettingsService>().MonitorDefaultSettings =
+            service.MonitorDefaultSettings =
                 Defaults("g1", Set("g1", "Default", "Time"), Set("g0", "Dropped", "Data")).GetBnInstance();
 
-            BusNavigatorServiceProvider.GetService<IGlobalSettingsService>().SetMonitoringViewDefaultSettingsByXml(
+            service.SetMonitoringViewDefaultSettingsByXml(
                 SerializationHelper.GetXml(Defaults("g2", Set("g1", "Renamed", "Time"), Set("g2", "Second", "Identifier"))));
 
             Assert.Equal(new[] { "Renamed", "Second" }, service.GetColumnSets(BusType.Can).Select(c => c.Name));

@@ -7,6 +7,16 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
+using torneTec.BusNavigator.Internal.Options;
+using torneTec.Common.Automation;
+using torneTec.Common.FrameComponent;
+using torneTec.Common.Help;
+using torneTec.Common.MessageHandler;
+using torneTec.Common.VariableAccessLib;
+using torneTec.ControlDesk.VariablesManagementInterfaces;
+using torneTec.GlobalStateManagerInternalLib5;
+using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
@@ -100,16 +110,75 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
     }
 
-    /// <summary>Removes on Dispose every adapter service registered since it was made.</summary>
-    internal sealed class AdapterServices : IDisposable
+    /// <summary>
+    /// The host's part around one adapter: registers the host's services (help desk, application, variables management,
+    /// variable access, global state manager, and those a test gives or adds) and its message handler, then starts the
+    /// adapter through AdaptersManager as the host does. Dispose shuts it down, takes the host's services away and
+    /// drops the adapter services registered since, so the next test starts as a fresh process would.
+    /// </summary>
+    internal sealed class AdapterHost : IDisposable
     {
         private static readonly Dictionary<Type, object> Registered = (Dictionary<Type, object>)typeof(BusNavigatorServiceProvider)
             .GetField("services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         private readonly HashSet<Type> before = new HashSet<Type>(Registered.Keys);
+        private readonly HashSet<Type> hostTypes = new HashSet<Type>();
+        private bool running;
+
+        public AdapterHost(Dictionary<Type, object> services = null)
+        {
+            Add(typeof(IHelpDesk), HostObject.Of<IHelpDesk>());
+            Add(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
+            Add(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>());
+            Add(typeof(IVaVariableAccessManager), Variables);
+            Add(typeof(IGlobalNotifyCCPoint), GlobalState);
+            Add(typeof(IGlobalStateCCPoint), GlobalState);
+            foreach (var service in services ?? new Dictionary<Type, object>())
+            {
+                Add(service.Key, service.Value);
+            }
+
+            MessageHandlerFactory.Handler = Messages;
+            Manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
+            Manager.InitializationCompleted();
+            running = true;
+        }
+
+        public AdaptersManager Manager { get; } = new AdaptersManager();
+
+        public RecordingMessageHandler Messages { get; } = new RecordingMessageHandler(71, 510, "Bus Navigator");
+
+        public VaVariableAccessManager Variables { get; } = new VaVariableAccessManager();
+
+        public GlobalStateManager GlobalState { get; } = new GlobalStateManager();
+
+        /// <summary>Registers a host service, or replaces one.</summary>
+        public void Add(Type type, object service)
+        {
+            new HostServices().AddService(type, service);
+            hostTypes.Add(type);
+        }
+
+        public void DeInitialize()
+        {
+            Manager.DeInitialize();
+            running = false;
+        }
 
         public void Dispose()
         {
+            if (running)
+            {
+                DeInitialize();
+            }
+
+            foreach (var type in hostTypes)
+            {
+                new HostServices().RemoveService(type);
+            }
+
+            MessageHandlerFactory.Handler = null;
+            AutomationFlag.IsAutomated = false;
             lock (Registered)
             {
                 foreach (var type in Registered.Keys.Where(t => !before.Contains(t)).ToList())

@@ -1,86 +1,69 @@
 using System;
+using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Data;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ProgressbarService;
 using torneTec.ControlDesk.ProgressBar;
 using Xunit;
 using HostProgressWindowFactory = torneTec.ControlDesk.ProgressBar.ProgressWindowFactory;
-using IProgressWindowFactory = torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ProgressbarService.IProgressWindowFactory;
+using IProgressWindowFactory = torneTec.ControlDesk.ProgressBar.IProgressWindowFactory;
 using MessageType = torneTec.BusNavigator.BusNavigatorCommonTypes.Services.ResourceService.MessageType;
-using ResourceService = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ResourceService.ResourceService;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
     [Collection("Host")]
-    public class HostServicesTests
+    public class HostServicesTests : IDisposable
     {
-        private static readonly BusNavigatorServiceProvider Services = new BusNavigatorServiceProvider();
+        private readonly HostProgressWindowFactory hostFactory = new HostProgressWindowFactory();
+        private readonly AdapterHost host;
 
-        /// <summary>
-        /// Runs the progress bar service over the host's progress windows, registered as Adapter.Init does.
-        /// </summary>
-        private static void WithProgressBarService(Action<ProgressBarService, HostProgressWindowFactory> action)
+        public HostServicesTests()
         {
-            var hostFactory = new HostProgressWindowFactory();
-            Services.TryRemoveService(typeof(IProgressWindowFactory));
-            Services.TryAddService(new torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ProgressbarService.ProgressWindowFactory(hostFactory), typeof(IProgressWindowFactory));
-            try
-            {
-                action(new ProgressBarService(), hostFactory);
-            }
-            finally
-            {
-                Services.TryRemoveService(typeof(IProgressWindowFactory));
-                Services.TryRemoveService(typeof(IProgressBarService));
-            }
+            host = new AdapterHost(new Dictionary<Type, object> { [typeof(IProgressWindowFactory)] = hostFactory });
         }
+
+        private static IProgressBarService service => BusNavigatorServiceProvider.GetService<IProgressBarService>();
+
+        public void Dispose() => host.Dispose();
 
         [Fact]
         public void ProgressStartedAdvancedAndStoppedReachesTheHostWindowInOrder()
         {
-            WithProgressBarService((service, hostFactory) =>
-            {
-                IProgress progress = service.Start(4, "Loading bus configuration");
-                progress.Step(25);
-                service.Stop(progress);
+            IProgress progress = service.Start(4, "Loading bus configuration");
+            progress.Step(25);
+            service.Stop(progress);
 
-                var log = Assert.Single(hostFactory.Windows).Log;
-                int shown = log.IndexOf("Shown");
-                int title = log.IndexOf("Title=Loading bus configuration");
-                int step = log.IndexOf("ValueText=25 %");
-                int full = log.IndexOf("ValueText=100 %");
-                int closed = log.IndexOf("Closed");
-                Assert.True(shown < title && title < step && step < full && full < closed, string.Join(" | ", log));
-            });
+            var log = Assert.Single(hostFactory.Windows).Log;
+            int shown = log.IndexOf("Shown");
+            int title = log.IndexOf("Title=Loading bus configuration");
+            int step = log.IndexOf("ValueText=25 %");
+            int full = log.IndexOf("ValueText=100 %");
+            int closed = log.IndexOf("Closed");
+            Assert.True(shown < title && title < step && step < full && full < closed, string.Join(" | ", log));
         }
 
         [Fact]
         public void BorrowedProgressContextShowsStatusAndIsRestoredOnStop()
         {
-            WithProgressBarService((service, hostFactory) =>
-            {
-                var context = new ProgressContext { Title = "Loading experiment", Minimum = 0, Maximum = 100, Value = 10 };
-                service.ProgressContext = context;
+            var context = new ProgressContext { Title = "Loading experiment", Minimum = 0, Maximum = 100, Value = 10 };
+            service.ProgressContext = context;
 
-                IProgress progress = service.Start(4, "Bus configuration");
-                Assert.Equal("Bus configuration", context.Status);
-                Assert.Equal("Loading experiment", context.Title);
-                service.Stop(progress);
+            IProgress progress = service.Start(4, "Bus configuration");
+            Assert.Equal("Bus configuration", context.Status);
+            Assert.Equal("Loading experiment", context.Title);
+            service.Stop(progress);
 
-                Assert.Empty(hostFactory.Windows);
-                Assert.Null(context.Status);
-                Assert.Equal(10, context.Value);
-            });
+            Assert.Empty(hostFactory.Windows);
+            Assert.Null(context.Status);
+            Assert.Equal(10, context.Value);
         }
 
         [Fact]
         public void IconNamesAreBuiltForEachKindOfObjectAndStateAndRefusedForOtherBuses()
         {
-            var service = new ResourceService();
-            Services.TryRemoveService(typeof(IResourceService));
+            var service = BusNavigatorServiceProvider.GetService<IResourceService>();
 
             Assert.Equal("CANMultiplexedStaticTXFrameInstance", service.GetMessageIconName(new MessageIconParams
             {

@@ -2,19 +2,15 @@ using System;
 using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.FeatureInfoService;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.BusNavigator.Data.Model.UserObjects;
-using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.Common.FeatureManager;
-using torneTec.Common.Help;
 using torneTec.Common.MessageHandler;
-using torneTec.Common.ServiceProvider;
 using torneTec.InterfaceDefinitions.PlatformManagement;
+using BusNavigatorConfigurationAdapter.Tests;
 using Xunit;
 
 namespace Tests
@@ -26,36 +22,25 @@ namespace Tests
         private const int LicenseNotValid = 5;
         private const int BusTypeNotValidForPlatform = 2024;
 
-        private readonly RecordingMessageHandler handler = new RecordingMessageHandler(71, 510, "Bus Navigator");
         private readonly DSFeatureManager featureManager = new DSFeatureManager();
+        private readonly AdapterHost host;
+        private readonly IBusNavigatorFeatureAvailability availability;
+        private readonly IOperationRequestService requests;
 
         public LicenceCheckTests()
         {
-            Unregister();
-            new ServiceProvider().AddService(typeof(IDSFeatureManager), featureManager);
-            new ErrorMessageService(handler, new HelpDesk(), () => false);
+            host = new AdapterHost(new Dictionary<Type, object> { [typeof(IDSFeatureManager)] = featureManager });
+            availability = BusNavigatorServiceProvider.GetService<IBusNavigatorFeatureAvailability>();
+            requests = BusNavigatorServiceProvider.GetService<IOperationRequestService>();
         }
 
-        public void Dispose()
-        {
-            Unregister();
-        }
+        private RecordingMessageHandler handler => host.Messages;
 
-        private static void Unregister()
-        {
-            new ServiceProvider().RemoveService(typeof(IDSFeatureManager));
-            var provider = new BusNavigatorServiceProvider();
-            provider.TryRemoveService(typeof(IErrorMessageService));
-            provider.TryRemoveService(typeof(IBusNavigatorFeatureAvailability));
-            provider.TryRemoveService(typeof(IOperationRequestService));
-        }
+        public void Dispose() => host.Dispose();
 
         [Fact]
         public void CanLayoutOnAPlatformIsRefusedAndReportedOnce()
         {
-            new FeatureInfoService();
-            var availability = BusNavigatorServiceProvider.GetService<IBusNavigatorFeatureAvailability>();
-
             Assert.False(availability.CheckFeaturePlatformLayout(new Platform(PfmPlatformType.AutoBox), BusType.CAN));
 
             Assert.Equal(new[] { "BusNavigator.Platform.CAN.CreateLayout" }, featureManager.Asked);
@@ -67,14 +52,13 @@ namespace Tests
         [Fact]
         public void RefusalsWithinACheckPassAreReportedOnceAtItsEnd()
         {
-            var service = new FeatureInfoService();
             bool supported = false, license = true;
 
-            service.CheckFeatureStart(true);
-            service.CheckFeaturePlatformLayout(new Platform(PfmPlatformType.PCBusInterface), BusType.CAN);
-            service.CheckFeaturePlatformLayout(new Platform(PfmPlatformType.MicroAutoBox3), BusType.LIN);
+            availability.CheckFeatureStart(true);
+            availability.CheckFeaturePlatformLayout(new Platform(PfmPlatformType.PCBusInterface), BusType.CAN);
+            availability.CheckFeaturePlatformLayout(new Platform(PfmPlatformType.MicroAutoBox3), BusType.LIN);
             Assert.Empty(handler.Submitted);
-            service.CheckFeatureEnd(false, false, ref supported, ref license);
+            availability.CheckFeatureEnd(false, false, ref supported, ref license);
 
             Assert.Equal(new[] { "BusNavigator.PCBusInterface.CAN.CreateLayout", "BusNavigator.Platform.LIN.CreateLayout" }, featureManager.Asked);
             Assert.Equal(LicenseNotValid, Assert.Single(handler.Submitted).MessageCode);
@@ -85,8 +69,6 @@ namespace Tests
         [Fact]
         public void OperationAllowedByThePlatformTablesStopsAtTheLicence()
         {
-            new OperationRequestService();
-            var requests = BusNavigatorServiceProvider.GetService<IOperationRequestService>();
             var monitor = new Node(new BusConfiguration(PfmPlatformType.AutoBox));
 
             Assert.False(requests.RequestOperation(monitor, Feature.Monitoring, BusType.CAN, UserObjectOperation.Add));
@@ -98,7 +80,6 @@ namespace Tests
         [Fact]
         public void OperationRefusedByThePlatformTablesNamesTheBusType()
         {
-            var requests = new OperationRequestService();
             var monitor = new Node(new BusConfiguration(PfmPlatformType.PCBusInterface));
 
             Assert.False(requests.RequestOperation(monitor, Feature.Monitoring, BusType.LIN, UserObjectOperation.Add, suppressErrors: true));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.Services.ErrorService;
 using torneTec.BusNavigator.Services.LocalExperimentSettingsService;
 using torneTec.Common.BasicVarDesc;
@@ -14,9 +15,7 @@ using torneTec.ControlDeskSequenceController;
 using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
-using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 using SerializationV4 = torneTec.BusNavigator.BusConfigurationManager.SerializationV4;
 
 namespace BusNavigatorConfigurationAdapter.Tests
@@ -30,37 +29,24 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly SequenceController controller = new SequenceController();
         private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
         private readonly SettingsStream stream = new SettingsStream();
-        private readonly EventSourceBase source = new EventSourceBase();
         private readonly ProjectManager projectManager = new ProjectManager();
-        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly Experiment experiment = new Experiment { DisplayName = "Exp1", Type = 2 };
+        private readonly AdapterHost host;
 
         public LifecycleEventTests()
         {
-            var host = new HostServices();
-            host.AddService(typeof(ISequenceController), controller);
-            host.AddService(typeof(IExperimentPlatformAccess), platformAccess);
-            host.AddService(typeof(IDSLocalExperimentSettings), new LocalSettings { Stream = stream });
-            host.AddService(typeof(IDSProjectManager), projectManager);
-            host.AddService(typeof(IGlobalNotifyCCPoint), globalStateManager);
-            host.AddService(typeof(IGlobalStateCCPoint), globalStateManager);
             projectManager.ActiveProject = new Project { ActiveExperiment = experiment };
             projectManager.ActiveProject.Experiments.Add(experiment);
-            source.Connect();
+            host = new AdapterHost(new Dictionary<Type, object>
+            {
+                [typeof(ISequenceController)] = controller, [typeof(IExperimentPlatformAccess)] = platformAccess,
+                [typeof(IDSLocalExperimentSettings)] = new LocalSettings { Stream = stream }, [typeof(IDSProjectManager)] = projectManager,
+            });
         }
 
-        public void Dispose()
-        {
-            source.Disconnect();
-            var host = new HostServices();
-            host.RemoveService(typeof(ISequenceController));
-            host.RemoveService(typeof(IExperimentPlatformAccess));
-            host.RemoveService(typeof(IDSLocalExperimentSettings));
-            host.RemoveService(typeof(IDSProjectManager));
-            host.RemoveService(typeof(IGlobalNotifyCCPoint));
-            host.RemoveService(typeof(IGlobalStateCCPoint));
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILocalExperimentSettingsService));
-        }
+        private static EventSourceBase source => Adapter.Instance.EventSourceBase;
+
+        public void Dispose() => host.Dispose();
 
         [Fact]
         public void OnlyLocalPlatformsOfThePlatformAccessReachTheExperiment()

@@ -9,7 +9,6 @@ using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Interfaces;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
 using torneTec.BusNavigator.Data.Model.Base.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
@@ -21,25 +20,19 @@ using torneTec.BusNavigator.DataFlow.Data.Common;
 using torneTec.BusNavigator.DataFlow.Data.LIN;
 using torneTec.BusNavigator.DataFlow.PlatformManagement;
 using torneTec.BusNavigator.Internal;
-using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.MonitoringControl;
 using torneTec.BusNavigator.MonitoringControl.Logger;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.BusNavigator.Services.ErrorService;
-using torneTec.Common.FrameComponent;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.BasicVarDesc;
-using torneTec.Common.Help;
 using torneTec.Common.MessageHandler;
-using torneTec.Common.VariableAccessLib;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.PlatformManagement.Automation;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
-using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 using ModelBus = torneTec.BusNavigator.Data.Model.Bus.Enums.BusType;
 using ModelDirection = torneTec.BusNavigator.Data.Model.Bus.Enums.Direction;
 using ModelFormat = torneTec.BusNavigator.Data.Model.Bus.Enums.MessageFormat;
@@ -56,46 +49,27 @@ namespace BusNavigatorConfigurationAdapter.Tests
     {
         private const string EnablePath = "MABX()//Model Root/Monitoring_Enable";
         private const string TimeStampPath = "MABX()//Model Root/TimeStamp_Enable";
-        private readonly AdapterServices adapterServices;
-        private readonly HostServices host = new HostServices();
-        private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
         private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
-        private readonly AdaptersManager manager = new AdaptersManager();
+        private readonly AdapterHost host;
+        private readonly AdaptersManager manager;
         private readonly ILoggerMonitorReplayService service;
-        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
         private readonly RecordingMessageHandler handler;
 
         public MonitorAccessTests()
         {
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(IErrorMessageService));
-            adapterServices = new AdapterServices();
-            host.AddService(typeof(IHelpDesk), HostObject.Of<IHelpDesk>());
-            host.AddService(typeof(IApplication), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }));
-            host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>());
-            host.AddService(typeof(IVaVariableAccessManager), variables);
-            host.AddService(typeof(IGlobalNotifyCCPoint), globalStateManager);
-            host.AddService(typeof(IGlobalStateCCPoint), globalStateManager);
-            host.AddService(typeof(IExperimentPlatformAccess), HostObject.Of<IExperimentPlatformAccess>(new { GetPlatform = (Func<string, IPlatformObject>)(name => platforms[name]) }));
-            variables.AddVariable("MABX", "Model Root/Monitoring_Enable", 0);
-            variables.AddVariable("MABX", "Model Root/TimeStamp_Enable", 0);
-            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
+            host = new AdapterHost(new Dictionary<Type, object>
+            {
+                [typeof(IExperimentPlatformAccess)] = HostObject.Of<IExperimentPlatformAccess>(new { GetPlatform = (Func<string, IPlatformObject>)(name => platforms[name]) }),
+            });
+            host.Variables.AddVariable("MABX", "Model Root/Monitoring_Enable", 0);
+            host.Variables.AddVariable("MABX", "Model Root/TimeStamp_Enable", 0);
+            manager = host.Manager;
             manager.EnableTimeSyncMonitoring = true;
             service = BusNavigatorServiceProvider.GetService<ILoggerMonitorReplayService>();
-            handler = (RecordingMessageHandler)((ErrorMessageService)BusNavigatorServiceProvider.GetService<IErrorMessageService>()).MessageHandler;
+            handler = host.Messages;
         }
 
-        public void Dispose()
-        {
-            manager.InitializationCompleted();
-            manager.DeInitialize();
-            foreach (var type in new[] { typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement), typeof(IVaVariableAccessManager), typeof(IExperimentPlatformAccess), typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint), typeof(IDSProjectManager) })
-            {
-                host.RemoveService(type);
-            }
-
-            adapterServices.Dispose();
-        }
+        public void Dispose() => host.Dispose();
 
         [Fact]
         public void MonitorIsOpenedStartedWithItsFilterStoppedAndClosedThroughTheManager()
@@ -217,9 +191,9 @@ namespace BusNavigatorConfigurationAdapter.Tests
             // A window handle that no monitor owns closes nothing and counts as closed.
             Assert.True(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));
 
-            // Without the service the close fails instead of throwing.
-            new BusNavigatorServiceProvider().TryRemoveService(typeof(ILoggerMonitorReplayService));
-            Assert.False(manager.MonitoringWindowClosed("MABX", new IntPtr(-5)));
+            // Before the adapter starts there is no service: the close fails instead of throwing.
+            host.Dispose();
+            Assert.False(new AdaptersManager().MonitoringWindowClosed("MABX", new IntPtr(-5)));
         }
 
         // ---- the host's data model, as multi-interface fakes ----
@@ -253,10 +227,10 @@ namespace BusNavigatorConfigurationAdapter.Tests
             }
 
             var experiment = HostObject.Of<IVmExperiment>(new { GetActiveLegacyVariableDescriptionOfPlatform = (Func<string, IVDVariableDescription>)(id => description), GetPlatformIdOfVariableDescription = (Func<IVDVariableDescription, string>)(d => platformName) });
-            host.AddService(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>(new { ActiveExperiment = experiment }));
+            host.Add(typeof(IVariablesManagement), HostObject.Of<IVariablesManagement>(new { ActiveExperiment = experiment }));
             var projects = new ProjectManager { ActiveProject = new Project { ActiveExperiment = new Experiment() } };
             projects.ActiveProject.ActiveExperiment.Add(new NavigatorItem { Type = 7, DisplayName = description.Information.Name, Name = description.Information.Name, StoragePath = "exp" });
-            host.AddService(typeof(IDSProjectManager), projects);
+            host.Add(typeof(IDSProjectManager), projects);
             var group = HostObject.MembersOf(((IMonitoringConfigurationProvider)monitor).MonitoringConfig.MonitoringConfigs.Single());
             (group["IdDescriptor"], group["ServiceDescriptor"], group["PayloadDescriptors"]) = (platformName + "()://Id", platformName + "()://Service", new string[0]);
             HostObject.MembersOf(platforms[platformName])["PoInternalInterfaces"] = HostObject.Of<_Device>(new { VariableDescription = description });
@@ -274,7 +248,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 typeof(IMonitoringConfigurationProvider), typeof(IBnUniqueIdentifier), internalType);
         }
 
-        private int Value(string path) => Convert.ToInt32(variables.GetValue(path));
+        private int Value(string path) => Convert.ToInt32(host.Variables.GetValue(path));
 
         private static DeltaTimedFrame Frame(long controller, uint id)
         {

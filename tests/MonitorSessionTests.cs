@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.MonitorService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ErrorMessageService;
+using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Access;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.MonitorService.Validators;
@@ -15,7 +15,6 @@ using torneTec.BusNavigator.Data.Model.Bus.Enums;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Internal;
 using torneTec.BusNavigator.Services.ErrorService;
-using torneTec.Common.Help;
 using torneTec.Common.MessageHandler;
 using BusNavigatorConfigurationAdapter.Tests;
 using Xunit;
@@ -26,81 +25,72 @@ namespace Tests
     [Collection("Host")]
     public class MonitorSessionTests : IDisposable
     {
-        private readonly Values values = new Values();
-        private readonly RecordingMessageHandler handler = (RecordingMessageHandler)MessageHandlerFactory.CreateMessageHandler(71, 510, "Bus Navigator");
-        private readonly BusNavigatorServiceProvider provider = new BusNavigatorServiceProvider();
+        private readonly AdapterHost host = new AdapterHost();
+        private readonly List<string> writes = new List<string>();
 
-        public MonitorSessionTests()
-        {
-            provider.TryRemoveService(typeof(IValueAccess));
-            provider.TryRemoveService(typeof(IErrorMessageService));
-            provider.TryAddService(values, typeof(IValueAccess));
-            // The adapter's own error service, created as Adapter.Init does.
-            new ErrorMessageService(handler, new HelpDesk(), () => false);
-        }
+        private RecordingMessageHandler handler => host.Messages;
 
-        public void Dispose()
+        private IValueAccess values => BusNavigatorServiceProvider.GetService<IValueAccess>();
+
+        public void Dispose() => host.Dispose();
+
+        /// <summary>The host's variables of device "Dev", each watched through the adapter's value access.</summary>
+        private void Declare(params (string Name, int Value)[] variables)
         {
-            provider.TryRemoveService(typeof(IValueAccess));
-            provider.TryRemoveService(typeof(IErrorMessageService));
+            foreach (var (name, value) in variables)
+            {
+                host.Variables.AddVariable("Dev", name, value);
+                values.AddVariableWatcher(HostObject.Of<IValueChangedReceiver>(new { OnValueChanged = (Action<object, string>)((v, path) => writes.Add($"{path}={v}")) }), "Dev()://" + name);
+            }
         }
 
         [Fact]
         public void TimeStampSwitchIsWrittenOnFirstAdviseAndResetOnLastUnadvise()
         {
-            var sync = new TimeSynchronizationProvider { EnableTimeSyncMonitoring = true };
+            var sync = Adapter.Instance.TimeSynchronizationProvider;
+            host.Manager.EnableTimeSyncMonitoring = true;
+            Declare(("Ts", 0));
             var first = new Session("Dev()://Ts");
             var second = new Session("Dev()://Ts");
 
             sync.AdviseTimeSynchronization(first);
             sync.AdviseTimeSynchronization(second);
             sync.UnadviseTimeSynchronization(first);
-            Assert.Equal(new[] { "Dev()://Ts=1" }, values.Writes);
+            Assert.Equal(new[] { "Dev()://Ts=1" }, writes);
 
             sync.UnadviseTimeSynchronization(second);
             sync.UnadviseTimeSynchronization(second);
-            Assert.Equal(new[] { "Dev()://Ts=1", "Dev()://Ts=0" }, values.Writes);
+            Assert.Equal(new[] { "Dev()://Ts=1", "Dev()://Ts=0" }, writes);
         }
 
         [Fact]
         public void EnableCountersCountUpAndNeverBelowZero()
         {
             var session = new Session(null, ("Dev()://En1", true), ("Dev()://Off", false), ("Dev()://En2", true));
-            values.Stored["Dev()://En1"] = 2;
-            values.Stored["Dev()://En2"] = 0;
+            Declare(("En1", 2), ("Off", 0), ("En2", 0));
 
             Assert.True(MonitoringVariableHelper.IncrementEnableVariables(session));
-            Assert.Equal(new[] { "Dev()://En1=3", "Dev()://En2=1" }, values.Writes);
+            Assert.Equal(new[] { "Dev()://En1=3", "Dev()://En2=1" }, writes);
 
-            values.Writes.Clear();
-            values.Stored["Dev()://En2"] = 0;
+            values.WriteValue(0, "Dev()://En2");
+            writes.Clear();
             MonitoringVariableHelper.DecrementEnableVariables(session);
-            Assert.Equal(new[] { "Dev()://En1=2" }, values.Writes);
+            Assert.Equal(new[] { "Dev()://En1=2" }, writes);
         }
 
         [Fact]
         public void UnreadableEnableCounterIsReportedAndTheOthersStillCount()
         {
             var session = new Session(null, ("Dev()://Missing", true), ("Dev()://En", true));
-            values.Stored["Dev()://En"] = 0;
+            Declare(("En", 0));
 
             Assert.False(MonitoringVariableHelper.IncrementEnableVariables(session));
 
-            Assert.Equal(new[] { "Dev()://En=1" }, values.Writes);
+            Assert.Equal(new[] { "Dev()://En=1" }, writes);
             var message = Assert.Single(handler.Submitted);
             Assert.Equal((int)CommonError.FunctionFailed, message.MessageCode);
             Assert.Contains("Dev()://Missing", string.Join(" ", message.Parameters));
             Assert.Same(message, Assert.Single(handler.Displayed));
-        }
-
-        private class Values : IValueAccess
-        {
-            public Dictionary<string, object> Stored { get; } = new Dictionary<string, object>();
-            public List<string> Writes { get; } = new List<string>();
-            public bool ReadValue(out object value, string path) => Stored.TryGetValue(path, out value);
-            public bool WriteValue(object value, string path) { Writes.Add($"{path}={value}"); Stored[path] = value; return true; }
-            public void AddVariableWatcher(IValueChangedReceiver receiver, string path) => throw new NotSupportedException();
-            public void RemoveVariableWatcher(IValueChangedReceiver receiver, string path) => throw new NotSupportedException();
         }
 
         private class ControllerInfo : IMonitoringControllerInfo

@@ -6,7 +6,6 @@ using System.Reflection;
 using torneTec.BusNavigator.Accessor;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.InternalConfigurationService;
 using torneTec.BusNavigator.BusNavigatorScriptEngine.ReplayScriptEngine;
@@ -15,10 +14,8 @@ using torneTec.BusNavigator.Data.Model.Bus.Interfaces;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Internal;
-using torneTec.BusNavigator.Internal.Options;
 using torneTec.BusNavigator.Services.ConfigurationService;
 using torneTec.Common.BasicVarDesc;
-using torneTec.Common.FrameComponent;
 using torneTec.Common.Help;
 using torneTec.Common.PlatformServices;
 using torneTec.Common.InterfaceDefinitions;
@@ -31,11 +28,9 @@ using torneTec.ControlDeskSequenceController.Enums;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Internal;
 using torneTec.ProjectExperimentInternalLib5;
-using torneTec.GlobalStateManagerInternalLib5;
 using Xunit;
 using BusConfigurationManager = torneTec.BusNavigator.BusConfigurationManager.BusConfigurationManager;
 using BusModel = Tests.BusModel;
-using HostServices = torneTec.Common.ServiceProvider.ServiceProvider;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
@@ -45,15 +40,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
     [Collection("Host")]
     public class PlatformConfigurationTests : IDisposable
     {
-        private readonly GlobalStateManager globalStateManager = new GlobalStateManager();
-
-        private static readonly Type[] HostTypes =
-        {
-            typeof(ISequenceController), typeof(IExperimentPlatformAccess), typeof(IDSLocalExperimentSettings), typeof(IDSProjectManager),
-            typeof(IPlatformNameProvider), typeof(IHelpDesk), typeof(IApplication), typeof(IVariablesManagement),
-            typeof(IGlobalNotifyCCPoint), typeof(IGlobalStateCCPoint),
-        };
-
         private readonly string dir = Path.Combine(Path.GetTempPath(), "bn-platform-" + Guid.NewGuid());
         private readonly SequenceController controller = new SequenceController();
         private readonly ExperimentPlatformAccess platformAccess = new ExperimentPlatformAccess();
@@ -62,8 +48,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         private readonly Dictionary<string, IPlatformObject> platforms = new Dictionary<string, IPlatformObject>();
         private readonly IPlatformNameProvider names = HostObject.Of<IPlatformNameProvider>(
             new { GetPlatformDisplayName = (Func<object[], object>)(a => a[0]) }, typeof(IPlatformNameProviderEvents));
-        private readonly AdaptersManager manager = new AdaptersManager();
-        private readonly AdapterServices adapterServices;
+        private readonly AdapterHost host;
 
         public PlatformConfigurationTests()
         {
@@ -76,35 +61,19 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 Platforms = vmPlatforms,
                 GetActiveLegacyVariableDescriptionOfPlatform = (Func<string, IVDVariableDescription>)(id => null),
             });
-            object[] services =
+            host = new AdapterHost(new Dictionary<Type, object>
             {
-                controller, platformAccess, HostObject.Of<IDSLocalExperimentSettings>(), projectManager, names,
-                HostObject.Of<IHelpDesk>(), HostObject.Of<IApplication>(new { Name = "Tool", Version = "2.1" }),
-                HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
-                globalStateManager, globalStateManager,
-            };
-            for (int i = 0; i < HostTypes.Length; i++)
-            {
-                new HostServices().AddService(HostTypes[i], services[i]);
-            }
-
-            adapterServices = new AdapterServices();
-            manager.Initialize(HostObject.Of<IBusNavigatorOptionsUpdater>());
+                [typeof(ISequenceController)] = controller, [typeof(IExperimentPlatformAccess)] = platformAccess,
+                [typeof(IDSLocalExperimentSettings)] = HostObject.Of<IDSLocalExperimentSettings>(), [typeof(IDSProjectManager)] = projectManager,
+                [typeof(IPlatformNameProvider)] = names, [typeof(IVariablesManagement)] = HostObject.Of<IVariablesManagement>(new { ActiveExperiment = vmExperiment }),
+            });
             controller.RaiseStep(SequenceTypes.LoadProject, "PreLoadProject", new CSCContext());
             controller.RaiseStep(SequenceTypes.LoadExperiment, "LoadExperimentPreparation", new CSCContext());
         }
 
         public void Dispose()
         {
-            manager.InitializationCompleted();
-            manager.DeInitialize();
-            foreach (var type in HostTypes)
-            {
-                new HostServices().RemoveService(type);
-            }
-
-            adapterServices.Dispose();
-
+            host.Dispose();
             Directory.Delete(dir, true);
         }
 

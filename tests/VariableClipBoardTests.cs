@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Tests.BusModel;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.BusNavigator.BusNavigatorCommonTypes.Services.VariableClipBoardService;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableClipBoardService;
 using torneTec.BusNavigator.Data.Model.Bus.Interfaces.BusManager;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.Common.VariableAccessLib;
@@ -24,8 +23,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
         {
             var signal = m.AddSignal(new BmSignal { Name = "Sig2" });
             var selection = new Dictionary<IBmPhysicalSignal, List<IVariable>> { { signal, names.Select(Variable).ToList() } };
-            var service = (VariableClipBoardService)BusNavigatorServiceProvider.GetService<IVariableClipBoardService>();
-            return service.FillClipBoardWithSignals(selection);
+            return BusNavigatorServiceProvider.GetService<IVariableClipBoardService>().FillClipBoardWithSignals(selection);
         }
 
         [Fact]

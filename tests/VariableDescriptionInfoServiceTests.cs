@@ -4,11 +4,9 @@ using System.IO;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService;
 using torneTec.BusNavigator.BusConfigurationManager.Interfaces.FlexRayVariableDescriptionInfoService.Enums;
 using torneTec.BusNavigator.BusNavigatorCommonTypes;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableDescriptionInfoService;
 using torneTec.BusNavigator.Data.Model.Configuration.Interfaces;
 using torneTec.BusNavigator.Data.Model.Features.Interfaces;
 using torneTec.Common.BasicVarDesc;
-using torneTec.Common.ServiceProvider;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
 using torneTec.ControlDesk.VariablesManagementInterfaces;
 using torneTec.InterfaceDefinitions.PlatformManagement;
@@ -54,12 +52,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var configuration = HostObject.Of<IBusConfiguration>(new { Platform = HostObject.Of<IPlatformObject>(new { PoExperimentName = "Platform1" }) });
             var processor = HostObject.Of<IProcessor>(new { Parent = configuration });
 
-            var registered = BusNavigatorServiceProvider.GetService<IFlexRayVariableDescriptionInfoService>() != null;
-            new ServiceProvider().AddService(typeof(IVariablesManagement), variablesManagement);
-            try
+            using (new AdapterHost(new Dictionary<Type, object> { [typeof(IVariablesManagement)] = variablesManagement }))
             {
-                // As in Adapter.Init: the service registers itself; the host takes it from the provider.
-                _ = new VariableDescriptionInfoService();
                 var system = BusNavigatorServiceProvider.GetService<IFlexRayVariableDescriptionInfoService>()
                     .GetFlexRayVariableDescriptionInfo(processor).System;
 
@@ -67,14 +61,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 var fxCluster = Assert.Single(system.FxClusters);
                 Assert.Equal(("clu1", "CAN_Cluster", "clu1", FxBusClusterTypeConstants.CAN),
                              (fxCluster.Key, fxCluster.Value.Name, fxCluster.Value.ID, fxCluster.Value.ClusterType));
-            }
-            finally
-            {
-                new ServiceProvider().RemoveService(typeof(IVariablesManagement));
-                if (!registered)
-                {
-                    new BusNavigatorServiceProvider().TryRemoveService(typeof(IFlexRayVariableDescriptionInfoService));
-                }
             }
         }
     }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using torneTec.BusNavigator.BusConfigurationManager.Helper;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper;
-using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueAccessService;
 using torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.VariableInfoService;
 using torneTec.BusNavigator.Internal;
-using torneTec.Common.ServiceProvider;
-using torneTec.Common.VariableAccessLib;
+using torneTec.BusNavigator.BusNavigatorCommonTypes;
 using torneTec.Common.VariableFramework.VariableDescriptionModel;
 using torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Ethernet;
 using torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Ethernet.SomeIp;
@@ -20,21 +18,15 @@ namespace BusNavigatorConfigurationAdapter.Tests
     public class VariableValueTests : IDisposable
     {
         private const string Path = "Platform1()//Model Root/Speed";
-        private readonly VaVariableAccessManager variables = new VaVariableAccessManager();
-        private readonly ValueAccessService service;
+        private readonly AdapterHost host = new AdapterHost();
+        private readonly IValueAccess service = BusNavigatorServiceProvider.GetService<IValueAccess>();
 
         public VariableValueTests()
         {
-            variables.AddVariable("Platform1", "Model Root/Speed", 0.0);
-            new ServiceProvider().AddService(typeof(IVaVariableAccessManager), variables);
-            service = new ValueAccessService();
+            host.Variables.AddVariable("Platform1", "Model Root/Speed", 0.0);
         }
 
-        public void Dispose()
-        {
-            new ServiceProvider().RemoveService(typeof(IVaVariableAccessManager));
-            new torneTec.BusNavigator.BusNavigatorCommonTypes.BusNavigatorServiceProvider().TryRemoveService(typeof(IValueAccess));
-        }
+        public void Dispose() => host.Dispose();
 
         private class Receiver : IValueChangedReceiver
         {
