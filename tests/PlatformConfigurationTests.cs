@@ -245,7 +245,8 @@ namespace BusNavigatorConfigurationAdapter.Tests
             ((BusModel.Processors)configuration.Processors).Items.Add(processor);
             BusNavigatorServiceProvider.GetService<IConfigurationService>().AddBusConfiguration(configuration);
 
-            Assert.Same(processor, BusNavigatorServiceProvider.GetService<IBusAccessManager>().GetAccessor(processor).Item);
+            var access = BusNavigatorServiceProvider.GetService<IBusAccessManager>();
+            Assert.Same(processor, access.GetItem(access.GetSerializationInfo(processor)));
         }
 
         // J9: a CAN replay goes to the script engine, a FlexRay replay under a bus-manager controller to the interface replay manager.
