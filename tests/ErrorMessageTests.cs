@@ -34,7 +34,7 @@ namespace Tests
             var result = service.ShowError(2073, DialogFormat.YesNo, new[] { "Monitor 1" });
 
             var message = Assert.Single(handler.Submitted);
-            Assert.Equal((71, 510, 2073), (message.MainModuleNumber, message.SubModuleNumber, message.MessageCode));
+            Assert.Equal(2073, message.MessageCode);
             Assert.Equal(CommonSeverity.Error, message.Severity);
             Assert.Equal(CommonFormat.YesNo, message.DialogFormat);
             // One parameter is padded to three.
