@@ -43,12 +43,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
         }
 
         /// <summary>
-        /// Only serializationInfo is hashed, so accessors that are equal only through their
-        /// resolved items may hash differently.
+        /// Equality may hold only through the resolved items, which can change at any time, so
+        /// every accessor returns the same hash code to stay consistent with Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return serializationInfo.GetHashCode();
+            return 0;
         }
 
         public string SerializationString
