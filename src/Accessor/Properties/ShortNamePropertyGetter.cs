@@ -98,9 +98,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor.Proper
 
         public IComparable Visit(IHostMonitoringOptions o)
         {
-            // Host monitoring options have no short name; asking for one throws
-            // NotSupportedException rather than returning an empty value.
-            throw new NotSupportedException();
+            // Host monitoring options have no short name; an empty value is returned.
+            return string.Empty;
         }
 
         public IComparable Visit(ILogging l)
@@ -115,9 +114,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor.Proper
 
         public IComparable Visit(IHostLoggingOptions o)
         {
-            // As with monitoring options, host logging options throw NotSupportedException instead
-            // of yielding a name.
-            throw new NotSupportedException();
+            // As with monitoring options, host logging options return an empty value instead
+            // of a name.
+            return string.Empty;
         }
 
         public IComparable Visit(IReplay r)
