@@ -431,7 +431,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.EventHandlers
             if (property == "LinkedItem")
             {
                 UnadviseFromEvents(idsnavigatorItem7);
-                AdviseAtEvents(idsnavigatorItem7?.LinkedItem as IDSNavigatorItem7);
+                if (idsnavigatorItem7?.LinkedItem is IDSNavigatorItem7 linkedItem7)
+                {
+                    AdviseAtEvents(linkedItem7);
+                }
             }
             
             if (property == "DisplayName")
