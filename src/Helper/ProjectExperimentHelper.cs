@@ -79,9 +79,25 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
                             if (folder != null)
                             {
                                 string newPath = Path.Combine(experimentPath, ComponentName, newName);
-                                // Navigator names and child storage paths are updated before the
-                                // disk move, so the tree points at the new path even if the move
-                                // fails.
+                                // A failed move skips this folder so its navigator items keep the
+                                // old name, while the remaining items are still processed.
+                                try
+                                {
+                                    if (Directory.Exists(oldPath))
+                                    {
+                                        Directory.Move(oldPath, newPath);
+                                    }
+                                }
+                                catch (IOException)
+                                {
+                                    continue;
+                                }
+                                catch (UnauthorizedAccessException)
+                                {
+                                    continue;
+                                }
+                                // Navigator names and child storage paths are updated only after
+                                // the disk move, so the tree matches the folder on disk.
                                 folder.Name = newName;
                                 folder.DisplayName = newName;
                                 foreach (IDSNavigatorItem7 child in (IDSNavigatorItems)folder.GetChildren())
@@ -92,21 +108,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper
                                     {
                                         child.StoragePath = newPath;
                                     }
-                                }
-                                // A failed move is swallowed so the rename of the remaining items
-                                // still completes.
-                                try
-                                {
-                                    if (Directory.Exists(oldPath))
-                                    {
-                                        Directory.Move(oldPath, newPath);
-                                    }
-                                }
-                                catch (IOException)
-                                {
-                                }
-                                catch (UnauthorizedAccessException)
-                                {
                                 }
                             }
                         }
