@@ -32,6 +32,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             // string.
             var msgStartData = StringToByteArray(((IBnCANMessage)_message).MsgStartValue);
 
+            _wrappedVariables.Clear();
+
             // The raw switch variable name is built here rather than taken from
             // TXFreeRawInstruments, so it has to match the literal checked in OnValueChanged.
             var messageRawSwitch = new WrappedVariable("VP_RawSwitch", _trcRootPath, ((IBnCANMessage)_message).MessageRawSwitch);
@@ -103,8 +105,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         }
 
         /// <summary>
-        /// The handler is detached before disconnecting, and the list is kept, so Activate and a
-        /// later Connect still reach the same variables.
+        /// The handler is detached before disconnecting, and the list is kept, so Activate still
+        /// reaches the same variables; a later Connect builds the list anew.
         /// </summary>
         public bool Disconnect()
         {
