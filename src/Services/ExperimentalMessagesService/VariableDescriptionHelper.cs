@@ -921,6 +921,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             //check which entry of the free rt messages is used
             IVDBlockGroup blockGrp = GetUsedFreeRawMessageGroup(message);
             IVDBlockGroup groupMsg = GetMessageBlockGroup(message);
+            if (blockGrp == null)
+            {
+                return true;
+            }
             //Sort Namne List by Order of occurenct
             List<string> add = ExperimentalMessagesServiceEnums.GetNamesSortByAssignOrder(message, groupMsg.PathName, blockGrp.PathName);
 
