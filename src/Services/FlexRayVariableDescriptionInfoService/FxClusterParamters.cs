@@ -39,9 +39,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.FlexRa
       StaticSlot = busCluster.GetIfDataItem<ushort>("STATIC-SLOT");
       NumberOfStaticSlots = busCluster.GetIfDataItem<ushort>("NUMBER-OF-STATIC-SLOTS");
       Cycle = busCluster.GetIfDataItem<ushort>("CYCLE");
-      // This reads the "MACROTICK" item, the same key used for MacroTick, but converts it to a
-      // byte.
-      PayloadLengthStatic = busCluster.GetIfDataItem<byte>("MACROTICK");
+      // This reads the "PAYLOAD-LENGTH-STATIC" item as a byte.
+      PayloadLengthStatic = busCluster.GetIfDataItem<byte>("PAYLOAD-LENGTH-STATIC");
       IsHighLowBitOrder = busCluster.GetIfDataItem<bool>("IS-HIGH-LOW-BIT-ORDER");
       int bitCounting = busCluster.GetIfDataItem<Int32>("BIT-COUNTING-POLICY");
       // The integer is parsed through its string form. A value with no matching named member still
