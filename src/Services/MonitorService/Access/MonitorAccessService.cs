@@ -204,8 +204,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
                 IMonitoringFilter monitoringFilter = monitor.GetParent<IMonitoringFilter>();
 
                 // Only Ethernet filters supply a capture expression, and only their first
-                // condition is used. An Ethernet filter with no conditions leaves the previous
-                // capture filter unchanged, while any other case clears it with an empty string.
+                // condition is used. An Ethernet filter with no conditions, like any other case,
+                // clears the capture filter with an empty string.
                 if (monitoringFilter != null && monitoringFilter.ProtocolType == ProtocolType.Ethernet)
                 {
                     IEthernetFilterCondition condition = monitoringFilter.EthernetFilterConditions.FirstOrDefault();
@@ -213,6 +213,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
                     if (condition != null)
                     {
                         DataAquisitionService.GetInstance().SetCaptureFilter(monitorDict[monitor].Item2, condition.Expression);
+                    }
+                    else
+                    {
+                        DataAquisitionService.GetInstance().SetCaptureFilter(monitorDict[monitor].Item2, string.Empty);
                     }
                 }
                 else
