@@ -48,9 +48,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
             var validCharsForFolderName = PathUtility.GetInvalidFileNameChars().Aggregate(controllerPath,
                 (current, c) => current.Replace(c, '_'));
             // Falls back to display name plus service id when the sanitised name is empty, longer
-            // than 200 characters, or when the raw path matches the pattern.
+            // than 200 characters, or when the raw path does not match the pattern.
             if (validCharsForFolderName.Equals(string.Empty) || validCharsForFolderName.Length > 200 ||
-                Regex.IsMatch(controllerPath,@"^(?!^(PRN|AUX|CLOCK\$|NUL|CON|COM\d|LPT\d|\..*)(\..+)?$)[^\x00-\x1f\\?*:\"";|/]+$", RegexOptions.CultureInvariant))
+                !Regex.IsMatch(controllerPath,@"^(?!^(PRN|AUX|CLOCK\$|NUL|CON|COM\d|LPT\d|\..*)(\..+)?$)[^\x00-\x1f\\?*:\"";|/]+$", RegexOptions.CultureInvariant))
             {
                 validCharsForFolderName = $"{platform.PoDisplayName}_{serviceId}";
             }
