@@ -108,7 +108,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.TimeCu
         /// </summary>
         private void RaiseTimeCursorPositionChangedEvent(double newPos)
         {          
-            instrumentToolState.SyncCursorPosition = newPos;
+            if (instrumentToolState != null)
+            {
+                instrumentToolState.SyncCursorPosition = newPos;
+            }
         }
     }
 }
