@@ -37,7 +37,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
 
         private string GetFileName()
         {
-            var descriptionFile = variableDescriptionContainerPart.Container.FormatSpecificData.BusData.VariableDescriptionFile;
+            var descriptionFile = variableDescriptionContainerPart?.Container.FormatSpecificData.BusData.VariableDescriptionFile;
             // Only the file name is kept, so "C:\data\bus.xml" becomes "bus.xml".
             return global::System.IO.Path.GetFileName(descriptionFile);
         }
@@ -45,10 +45,14 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
         private Dictionary<string, IFxCluster> GetClusters()
         {
             var result = new Dictionary<string, IFxCluster>();
+            if (variableDescriptionContainerPart == null)
+            {
+                return result;
+            }
 
             var rootGroup = variableDescriptionContainerPart.RootGroup;
-            // Single() throws unless the root group holds exactly one bus model reference, so the
-            // result always has one cluster.
+            // Single() throws unless the root group holds exactly one bus model reference, so a
+            // present container always yields one cluster.
             var busModelReference = rootGroup.FormatSpecificData.BusData.BusData.BusModelReferences.Single().Reference;
             // The cluster is a root object, so it has no parent.
             var fxCluster = new FxCluster(null, rootGroup, rootGroup.GetBusModelReferenceByType<IBusCluster>());
