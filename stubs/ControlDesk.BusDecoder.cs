@@ -39,6 +39,7 @@ namespace torneTec.ControlDesk.BusDecoder.BusModel.Interfaces.Identifier.Etherne
     public enum MessageType
     {
         Request,
+        RequestNoReturn,
         Notification,
     }
 

@@ -611,9 +611,9 @@ public class VariableFrameworkAccess : IVariableFrameworkAccessDescriptionPart
 
     private Func<IBusStaticSocketConnection, IEthernetFrameIdentifier, bool>? GetFuncForSocketIdentification(MessageType messageType)
     {
-        // Requests are matched on the destination address, every other message type on the source
-        // address.
-        return messageType == MessageType.Request
+        // Requests, with or without a response, are matched on the destination address, every
+        // other message type on the source address.
+        return messageType == MessageType.Request || messageType == MessageType.RequestNoReturn
                    ? this.LocalAddressMatchesDestination
                    : this.LocalAddressMatchesSource;
     }
