@@ -116,8 +116,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.MP
             ProjectExperimentHelper.GetBackupFilePath(displayName, out storagedFileNameAndPath);
             //Init package storagepath for backup
             ProjectExperimentHelper.GetBackupStoragePath(displayName, out storagePath);
-            // Empty for a generic description. Reading Configuration on a generic instance
-            // therefore opens a StreamReader on an empty path.
+            // Empty for a generic description. Configuration on a generic instance
+            // therefore builds the generic document instead of reading a file.
             variableDescriptionFilePath = "";
             type = VDVariableDescriptionTypeConstants.VD_DEVICE_DESCRIPTION;            
         }
@@ -131,6 +131,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.MP
             // constructor runs outside the try, so a missing or empty path throws to the caller.
             get
             {
+                if (isGeneric)
+                {
+                    return BuildXMLForGeneric();
+                }
                 //Get stream to original sdf
                 using (StreamReader fileHandle = new StreamReader(variableDescriptionFilePath))
                 {
