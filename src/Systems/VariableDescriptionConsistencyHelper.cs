@@ -176,10 +176,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
 		{
 			string backupFile = null;
 			string matrixPath = null;
-			// Only the first matching backup file is restored per call.
-			if (GetBackupFile(parentPlatformName, platformName, variableDescription.Information.Name, out backupFile, out matrixPath, operation))
+			HashSet<string> triedFiles = new HashSet<string>();
+			// Every matching backup file is restored, each one at most once per call.
+			while (GetBackupFile(parentPlatformName, platformName, variableDescription.Information.Name, triedFiles, out backupFile, out matrixPath, operation))
 			{
 				string target = backupFile;
+				triedFiles.Add(target);
 
 				// The backup is inserted only when its matrix path still exists in the new
 				// description; otherwise the file stays until CleanUpRestoreFiles removes it.
@@ -232,7 +234,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
 			}
 		}
 
-		private static bool GetBackupFile(string parentPlatformName, string platformName, string variableDescriptionName, out string fileName, out string matrixPath, VariableDescriptionOperation operation)
+		private static bool GetBackupFile(string parentPlatformName, string platformName, string variableDescriptionName, ICollection<string> skipFiles, out string fileName, out string matrixPath, VariableDescriptionOperation operation)
 		{
 			string[] filesInTemp = null;
 			switch (operation)
@@ -250,6 +252,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems
             {
 				foreach (var eachFile in filesInTemp)
 				{
+					if (skipFiles.Contains(eachFile))
+						continue;
+
 					var backupFileNameWithoutExt = System.IO.Path.GetFileNameWithoutExtension(eachFile);
 
 					if (backupFileNameWithoutExt != null)
