@@ -227,15 +227,18 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
             try
             {
                 var monitoringFilter = logging.GetParent<IMonitoringFilter>();
-                // For Ethernet, only the first filter condition is used, and when there is none
-                // the earlier filter is left untouched; every other protocol clears the filter
-                // with an empty expression.
+                // For Ethernet, only the first filter condition is used; when there is none, as
+                // for every other protocol, the filter is cleared with an empty expression.
                 if (monitoringFilter != null && monitoringFilter.ProtocolType == Data.Model.Bus.Enums.ProtocolType.Ethernet)
                 {
                     var ethernetFilter = monitoringFilter.EthernetFilterConditions.FirstOrDefault();
                     if (ethernetFilter != null)
                     {
                         DataAquisitionService.GetInstance().SetCaptureFilter(this.loggerDict[logging].Item2, ethernetFilter.Expression);
+                    }
+                    else
+                    {
+                        DataAquisitionService.GetInstance().SetCaptureFilter(this.loggerDict[logging].Item2, string.Empty);
                     }
                 }
                 else
