@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using BusNavigatorConfigurationAdapter.Tests;
 using Tests.BusModel;
+using torneTec.BusNavigator.Data.Model.Features.Interfaces;
+using torneTec.BusNavigator.Data.Model.UserObjects.Interfaces;
 using torneTec.BusNavigator.Accessor;
 using Xunit;
 
@@ -102,6 +105,9 @@ namespace Tests
                 m.Message.MessageFormat = torneTec.BusNavigator.Data.Model.Bus.Enums.MessageFormat.CAN29;
                 Assert.Equal("0x{0:X8}", m.Manager.GetPropertyGetter(Property.CanMessageFormat)(m.Message));
                 Assert.Equal("Body [body.dbc]", m.Manager.GetPropertyGetter(Property.ShortName)(m.Matrix));
+                // The host's monitoring and logging options have no name of their own: empty, so a sorted column still works.
+                Assert.Equal(string.Empty, m.Manager.GetPropertyGetter(Property.ShortName)(HostObject.Of<IHostMonitoringOptions>()));
+                Assert.Equal(string.Empty, m.Manager.GetPropertyGetter(Property.ShortName)(HostObject.Of<IHostLoggingOptions>()));
             }
         }
 

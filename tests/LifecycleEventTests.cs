@@ -140,12 +140,19 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { "DS1" }, added);
         }
 
-        [Fact]
-        public void AnImportedExperimentGetsRenamedConfigurationFoldersAndNewMonitorIds()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnImportedExperimentGetsRenamedConfigurationFoldersAndNewMonitorIds(bool targetFolderTaken)
         {
             string experimentPath = Path.Combine(Path.GetTempPath(), "bn-import-" + Guid.NewGuid());
             string oldFolder = Path.Combine(experimentPath, "BusNavigator", "VD_old");
+            string newFolder = Path.Combine(experimentPath, "BusNavigator", "VD_new");
             Directory.CreateDirectory(oldFolder);
+            if (targetFolderTaken)
+            {
+                Directory.CreateDirectory(newFolder);
+            }
             var serializer = new System.Xml.Serialization.XmlSerializer(typeof(SerializationV4.BNVSerialization));
             using (var writer = new StreamWriter(Path.Combine(oldFolder, "BusConfiguration.xml")))
             {
@@ -164,11 +171,12 @@ namespace BusNavigatorConfigurationAdapter.Tests
             variableDescription.Raise<IDSNavigatorItemEvents>(sink => sink.ItemChanged(variableDescription, "DisplayName"));
             controller.RaiseStep(SequenceTypes.ImportExperiment, "PostImportExperiment", new CSCContext { Experiment = experiment });
 
-            string newFolder = Path.Combine(experimentPath, "BusNavigator", "VD_new");
-            Assert.False(Directory.Exists(oldFolder));
-            Assert.Equal(new[] { "VD_new", "VD_new", newFolder }, new[] { folder.Name, folder.DisplayName, file.StoragePath });
+            // A folder that cannot be moved keeps its name in the tree, which then still matches the disk.
+            string expected = targetFolderTaken ? oldFolder : newFolder;
+            Assert.Equal(targetFolderTaken, Directory.Exists(oldFolder));
+            Assert.Equal(new[] { Path.GetFileName(expected), Path.GetFileName(expected), expected }, new[] { folder.Name, folder.DisplayName, file.StoragePath });
             Assert.Equal(0, variableDescription.SinkCount<IDSNavigatorItemEvents>());
-            using (var reader = new StreamReader(Path.Combine(newFolder, "BusConfiguration.xml")))
+            using (var reader = new StreamReader(Path.Combine(expected, "BusConfiguration.xml")))
             {
                 string id = ((SerializationV4.BNVSerialization)serializer.Deserialize(reader)).Monitor.Single().UniqueObjectIdentifier;
                 Assert.True(Guid.TryParse(id, out _), id);

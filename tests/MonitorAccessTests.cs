@@ -158,6 +158,35 @@ namespace BusNavigatorConfigurationAdapter.Tests
         }
 
         [Fact]
+        public void AnEthernetFilterLeftWithoutConditionsClearsTheCaptureFilterOnTheNextStart()
+        {
+            var conditions = new List<IEthernetFilterCondition> { HostObject.Of<IEthernetFilterCondition>(new { Expression = "udp port 30490" }) };
+            var filter = HostObject.Of<IMonitoringFilter>(new { Parent = BusConfiguration("MABX", PfmPlatformType.MicroAutoBox), ProtocolType = ModelProtocol.Ethernet, EthernetFilterConditions = conditions });
+            var monitor = ModelObject<IMonitor>("Monitor 3", filter, typeof(IMonitorInternal));
+            var logging = ModelObject<ILogging>("Logger 3", filter, typeof(IBnObject), HostObject.Of<IHostLoggingOptions>(new { LogFileFullPath = @"C:\logs\eth.asc" }));
+            var acquisition = DataAquisitionService.GetInstance();
+            service.UserObjectAdded(monitor, UserObject.Monitor);
+            service.UserObjectAdded(logging, UserObject.Logger);
+            Assert.True(service.LoggerAccessService.LoggerActivated(logging));
+            var monitorClient = acquisition.Clients.Keys.OfType<MonitoringClient>().Single(c => c.Monitor == monitor);
+            var loggingClient = acquisition.Clients.Keys.OfType<LoggingClient>().Single(c => c.Logging == logging);
+
+            foreach (var expected in new[] { "udp port 30490", string.Empty })
+            {
+                Assert.True(service.MonitorAccessService.MonitorStarted(monitor));
+                Assert.True(service.LoggerAccessService.LoggerStarted(logging));
+                Assert.Equal((expected, expected), (acquisition.CaptureFilters[monitorClient], acquisition.CaptureFilters[loggingClient]));
+                Assert.True(service.MonitorAccessService.MonitorStopped(monitor));
+                Assert.True(service.LoggerAccessService.LoggerStopped(logging));
+                conditions.Clear();
+            }
+
+            Assert.True(service.LoggerAccessService.LoggerDeactivated(logging));
+            service.UserObjectRemoved(monitor, UserObject.Monitor);
+            Assert.Empty(handler.Submitted);
+        }
+
+        [Fact]
         public void DeviceMonitorLeavesEnableVariablesAndAReplayIsOnlyPassedOn()
         {
             var monitor = ModelObject<IMonitor>("Monitor 2", BusConfiguration("Device", PfmPlatformType.PlugInUnit), typeof(IMonitorInternal));

@@ -61,6 +61,12 @@ namespace BusNavigatorConfigurationAdapter.Tests
                 var fxCluster = Assert.Single(system.FxClusters);
                 Assert.Equal(("clu1", "CAN_Cluster", "clu1", FxBusClusterTypeConstants.CAN),
                              (fxCluster.Key, fxCluster.Value.Name, fxCluster.Value.ID, fxCluster.Value.ClusterType));
+
+                // A processor whose bus configuration has no platform has no description: no file and no cluster.
+                var none = BusNavigatorServiceProvider.GetService<IFlexRayVariableDescriptionInfoService>()
+                    .GetFlexRayVariableDescriptionInfo(HostObject.Of<IProcessor>(new { Parent = HostObject.Of<IBusConfiguration>() })).System;
+                Assert.Null(none.FileName);
+                Assert.Empty(none.FxClusters);
             }
         }
     }

@@ -123,12 +123,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
             return new VariableFrameworkAccess(HostObject.Of<IVariableDescriptionContainerPart>(new { RootGroup = root }));
         }
 
-        private static IEthernetFrameIdentifier Frame(string sourceIp, TransportLayer transportLayer)
+        private static IEthernetFrameIdentifier Frame(string sourceIp, TransportLayer transportLayer, MessageType messageType = MessageType.Notification, string destinationIp = "192.168.0.99")
         {
             return HostObject.Of<IEthernetFrameIdentifier>(new
             {
-                SomeIpIdentifier = HostObject.Of<ISomeIpIdentifier>(new { ServiceId = (ushort)0x1234, SomeIpMessageType = MessageType.Notification }),
+                SomeIpIdentifier = HostObject.Of<ISomeIpIdentifier>(new { ServiceId = (ushort)0x1234, SomeIpMessageType = messageType }),
                 SourceIpAddress = new IpAddress(sourceIp),
+                DestinationIpAddress = new IpAddress(destinationIp),
                 TransportLayer = transportLayer,
             });
         }
@@ -137,6 +138,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
         public void KnownSomeIpServiceResolvesToItsName()
         {
             Assert.Equal("SpeedService", SomeIpDescription().GetSomeIpServiceName(0x1234, Frame("192.168.0.10", TransportLayer.Udp)));
+            // Requests, with or without a response, go from a client to the service's own address.
+            foreach (var request in new[] { MessageType.Request, MessageType.RequestNoReturn })
+            {
+                Assert.Equal("SpeedService", SomeIpDescription().GetSomeIpServiceName(0x1234, Frame("192.168.0.20", TransportLayer.Udp, request, "192.168.0.10")));
+            }
         }
 
         [Fact]
