@@ -71,7 +71,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             host.Dispose();
         }
 
-        // J1
         [Fact]
         public void InitializeRegistersTheServicesAndDeInitializeStopsFollowingTheHostsSequences()
         {
@@ -94,7 +93,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Same(project, Adapter.Instance.Project);
         }
 
-        // J2: the layout options are read back through the interface the layout generator reads.
+        // The layout options are read back through the interface the layout generator reads.
         [Fact]
         public void EachOptionSetterReachesItsService()
         {
@@ -130,7 +129,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.False(Adapter.Instance.LoadBNVConfigurations);
         }
 
-        // J3
         [Fact]
         public void DefaultMonitoringSettingsSetFromXmlAreReadBackPerBusTypeWithMissingSignalColumnsAddedOnce()
         {
@@ -162,7 +160,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(2, manager.GetMonitoringViewSettingsForBusType(ControlDeskNG.BusType.CAN).ColumnSet.Count);
         }
 
-        // J5
         [Fact]
         public void AutomationFacadeOfACanMessageAndOfASignalIsOfTheirKind()
         {
@@ -181,7 +178,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Null(manager.CreateAutomationFacade(signal));
         }
 
-        // J6
         [Fact]
         public void ProjectAndExperimentAreCreatedOnLoadAndDroppedBeforeClose()
         {
@@ -232,7 +228,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { 8, 8, 0, 0 }, new[] { backup.ExtendedFlags, folder.ExtendedFlags, other.ExtendedFlags, busNavigator.ExtendedFlags });
         }
 
-        // J9
         [Fact]
         public void MeasurementStartAndStopReachThePlatformTheBusManagerListensTo()
         {
@@ -252,7 +247,6 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { "started", "stopped" }, seen);
         }
 
-        // J10
         [Fact]
         public void GlobalStateNotificationsReachTheHandlerOncePerStep()
         {
@@ -272,7 +266,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(new[] { "created CAN1", "adding CAN1", "created CAN1" }, seen);
         }
 
-        // J16: the lines of a routing file that map no MAC to an IP are the warnings of the last read, ten at most.
+        // The lines of a routing file that map no MAC to an IP are the warnings of the last read, ten at most.
         [Fact]
         public void NameResolutionMapsARoutingFileAndKeepsTheFirstTenWarningsOfTheLastRead()
         {

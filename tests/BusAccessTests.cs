@@ -12,7 +12,7 @@ namespace Tests
     [Collection("Host")]
     public class BusAccessTests
     {
-        // J18: a reference to a signal (under message, matrix and configuration) is written as a
+        // A reference to a signal (under message, matrix and configuration) is written as a
         // path from the root and resolves back to the same object.
         [Fact]
         public void SerialisedSignalReferenceResolvesToTheSameSignal()
@@ -111,7 +111,7 @@ namespace Tests
             }
         }
 
-        // J17: an accessor searches again on every read, so it follows a replacement under the same key.
+        // An accessor searches again on every read, so it follows a replacement under the same key.
         [Fact]
         public void AccessorReadsTheReplacementUnderTheSameKey()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
-    /// <summary>J14: the configuration registry and the unique object identifiers that Adapter.Init creates.</summary>
+    /// <summary>The configuration registry and the unique object identifiers that Adapter.Init creates.</summary>
     [Collection("Host")]
     public class ConfigurationRegistryTests
     {

@@ -15,7 +15,7 @@ using CommonSeverity = torneTec.Common.MessageHandler.Severity;
 
 namespace Tests
 {
-    /// <summary>J11: error reporting through ErrorMessageService to the host's message handler.</summary>
+    /// <summary>Error reporting through ErrorMessageService to the host's message handler.</summary>
     [Collection("Host")]
     public class ErrorMessageTests : IDisposable
     {

@@ -20,7 +20,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// J21: experimental messages, driven through ExperimentalMessagesService on an in-memory
+    /// Experimental messages, driven through ExperimentalMessagesService on an in-memory
     /// variable description laid out as the host lays out a CAN platform with free raw slots.
     /// </summary>
     [Collection("Host")]

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J12: licence and operation checks; the host's feature manager refuses every feature.</summary>
+    /// <summary>Licence and operation checks; the host's feature manager refuses every feature.</summary>
     [Collection("Host")]
     public class LicenceCheckTests : IDisposable
     {

@@ -184,7 +184,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Directory.Delete(experimentPath, true);
         }
 
-        // J9: at the end of an SDF import the bus configuration files beside each .trc become related files of the description.
+        // At the end of an SDF import the bus configuration files beside each .trc become related files of the description.
         [Fact]
         public void TheEndOfAnSdfImportAddsTheBusConfigurationFilesBesideTheTrcAsRelatedFiles()
         {

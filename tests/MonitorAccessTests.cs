@@ -41,7 +41,7 @@ using ModelProtocol = torneTec.BusNavigator.Data.Model.Bus.Enums.ProtocolType;
 namespace BusNavigatorConfigurationAdapter.Tests
 {
     /// <summary>
-    /// J15 and J4: monitor, logger and replay sessions through the service Adapter.Init creates,
+    /// Monitor, logger and replay sessions through the service Adapter.Init creates,
     /// and the monitor-window events of AdaptersManager.
     /// </summary>
     [Collection("Host")]

@@ -41,7 +41,7 @@ namespace Tests
     [Collection("Host")]
     public class MonitorServiceTests
     {
-        // ---- filters built from the monitoring filters (J15) ----
+        // ---- filters built from the monitoring filters ----
 
         [Fact]
         public void MonitorFilterPassesOnlyFramesOfItsPassRulesAndNotBlocked()
@@ -169,7 +169,7 @@ namespace Tests
             Assert.Equal(EthernetApiFrameType.None, validator.GetAdapterCapabilities(true).SupportedFrameTypes);
         }
 
-        // ---- logger (J15) ----
+        // ---- logger ----
 
         // Path, duration and overwrite go through the service (MonitorAccessTests); here the continuous branch,
         // the absolute time axis and the logger's end.
@@ -186,7 +186,7 @@ namespace Tests
             Assert.False(logging.IsLoggingRunning);
         }
 
-        // ---- time synchronisation (J15) ----
+        // ---- time synchronisation ----
 
         [Fact]
         public void TimeStampsAreRescaledToTheConverterFrequencyAndUnadvisedOnce()

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Time synchronisation, enable counters and user-object routing of monitor/logger/replay sessions (J15).</summary>
+    /// <summary>Time synchronisation, enable counters and user-object routing of monitor/logger/replay sessions.</summary>
     [Collection("Host")]
     public class MonitorSessionTests : IDisposable
     {

@@ -35,7 +35,7 @@ using BusModel = Tests.BusModel;
 namespace BusNavigatorConfigurationAdapter.Tests
 {
     /// <summary>
-    /// J7/J8: a platform joins the loaded experiment and its bus configuration follows its variable descriptions.
+    /// A platform joins the loaded experiment and its bus configuration follows its variable descriptions.
     /// </summary>
     [Collection("Host")]
     public class PlatformConfigurationTests : IDisposable
@@ -234,7 +234,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.True(Directory.Exists(backup));
         }
 
-        // J18: an accessor's path reference into a host configuration resolves while the configuration the adapter made
+        // An accessor's path reference into a host configuration resolves while the configuration the adapter made
         // for a platform is in the root before it.
         [Fact]
         public void APathReferenceResolvesWithAnAdapterMadeConfigurationInTheRoot()
@@ -249,7 +249,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Same(processor, access.GetItem(access.GetSerializationInfo(processor)));
         }
 
-        // J9: a CAN replay goes to the script engine, a FlexRay replay under a bus-manager controller to the interface replay manager.
+        // A CAN replay goes to the script engine, a FlexRay replay under a bus-manager controller to the interface replay manager.
         [Fact]
         public void TheBusManagersReplaysAreRoutedByBusAndController()
         {

@@ -44,7 +44,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(string.Empty, offline.CanConfigurationFile);
         }
 
-        // J24: a FIBEX file needs exactly one FIBEX root in its namespace; a FlexRay configuration maps each bus to its FIBEX file.
+        // A FIBEX file needs exactly one FIBEX root in its namespace; a FlexRay configuration maps each bus to its FIBEX file.
         [Fact]
         public void FibexAndFlexRayConfigurationFilesAreRecognised()
         {

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace BusNavigatorConfigurationAdapter.Tests
 {
-    /// <summary>J22 through the service: the host asks the registered service for the description info of a processor.</summary>
+    /// <summary>The host asks the registered service for the description info of a processor.</summary>
     [Collection("Host")]
     public class VariableDescriptionInfoServiceTests
     {

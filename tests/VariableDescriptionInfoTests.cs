@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J22: the variable-description info tree (FxCluster and below) and the scaling conversion.</summary>
+    /// <summary>The variable-description info tree (FxCluster and below) and the scaling conversion.</summary>
     public class VariableDescriptionInfoTests
     {
         [Fact]
