@@ -163,9 +163,13 @@ namespace BusNavigatorConfigurationAdapter.Tests
             var file = folder.Add(new NavigatorItem { Type = 4, ComponentName = "BusNavigator", Name = "BusConfiguration.xml", StoragePath = oldFolder });
             var exportRoot = new NavigatorItem();
             var variableDescription = exportRoot.Add(new NavigatorItem { Type = 7, ComponentName = "VariablesManagement", Targets = "a:b:c", DisplayName = "VD_old" });
+            var unlinked = exportRoot.Add(new NavigatorItem { Type = 7, ComponentName = "VariablesManagement", Targets = "a:b:c", DisplayName = "VD_other" });
 
             // The host reads the export, then the user renames the variable description before the import finishes.
             projectManager.Raise<IDSExportImportEvents>(sink => sink.ReadExportInformation(exportRoot, null));
+            // Another description loses its link: it is no longer watched.
+            unlinked.Raise<IDSNavigatorItemEvents>(sink => sink.ItemChanged(unlinked, "LinkedItem"));
+            Assert.Equal(0, unlinked.SinkCount<IDSNavigatorItemEvents>());
             variableDescription.Raise<IDSNavigatorItemEvents>(sink => ((IDSNavigatorItemEvents3)sink).ItemChanging(variableDescription, "DisplayName"));
             variableDescription.DisplayName = "VD_new";
             variableDescription.Raise<IDSNavigatorItemEvents>(sink => sink.ItemChanged(variableDescription, "DisplayName"));
