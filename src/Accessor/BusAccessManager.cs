@@ -821,7 +821,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 		{
 			if (property == Property.IconName)
 			{
-				return ((IconNamePropertyGetter)new IconNamePropertyGetter(this)).GetIconName;
+				return new IconNamePropertyGetter(this).GetIconName;
 			}
 			IBnVisitor<IComparable> pg = propertyGetters[property];
 			Func<object, IComparable> func = (object o) => pg.Visit((dynamic)o);
