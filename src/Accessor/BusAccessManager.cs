@@ -824,8 +824,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 				return new IconNamePropertyGetter(this).GetIconName;
 			}
 			IBnVisitor<IComparable> pg = propertyGetters[property];
-			Func<object, IComparable> func = (object o) => pg.Visit((dynamic)o);
-			return func;
+			return (object o) => pg.Visit((dynamic)o);
 		}
 	}
 }
