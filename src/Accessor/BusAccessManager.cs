@@ -359,8 +359,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 			// messages on that node's channels are candidates.
 			if (!map.ContainsKey(MappingKey.NetworkNodeName))
 			{
-				IEnumerable<IMessage> messages = new EnumeratorEnumerable<IMessage>(((IEnumerable<IMessage>)communicationMatrix.BusMessages).GetEnumerator());
-				candidateMessages = messages;
+				candidateMessages = new EnumeratorEnumerable<IMessage>(((IEnumerable<IMessage>)communicationMatrix.BusMessages).GetEnumerator());
 			}
 			else
 			{
@@ -371,10 +370,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 					from m2 in (IEnumerable<IMessage>)new EnumeratorEnumerable<IMessage>(((IEnumerable<IMessage>)c.BusMessages).GetEnumerator())
 					select m2);
 			}
-			IEnumerable<IMessage> allMessages = candidateMessages;
 			// All fields are compared as strings against the stored values. The first match wins
 			// when several are equal.
-			IEnumerable<IMessage> matchingMessages = allMessages.Where(delegate (IMessage m)
+			IEnumerable<IMessage> matchingMessages = candidateMessages.Where(delegate (IMessage m)
 			{
 				if (m.ID.ToString() == map[MappingKey.MessageID] && ((IBnNamedObject)m).Name.ToString() == map[MappingKey.MessageName] && m.Direction.ToString() == map[MappingKey.Direction])
 				{
