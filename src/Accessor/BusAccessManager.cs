@@ -182,8 +182,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 			eventSupport = new ObjectModelEventSupport();
 			IConfigurationService configurationService = BusNavigatorServiceProvider.GetService<IConfigurationService>();
 			IUniqueObjectIdentifierService identifierService = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
-			configurationService.Root.Configurations.ConfigurationAdded += s_ConfigurationAdded;
-			configurationService.Root.Configurations.ConfigurationRemoved += s_ConfigurationRemoved;
+			configurationService.Root.Configurations.ConfigurationAdded += OnConfigurationAdded;
+			configurationService.Root.Configurations.ConfigurationRemoved += OnConfigurationRemoved;
 			identifierService.UniqueObjectIdentifierAdvised += s2_UniqueObjectIdentifierAdvised;
 			identifierService.UniqueObjectIdentifierUnadvised += s2_UniqueObjectIdentifierUnadvised;
 		}
@@ -211,7 +211,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 		/// while the accessor is known. The indexer throws for a configuration that was never
 		/// added.
 		/// </summary>
-		private void s_ConfigurationRemoved(object sender, ConfigurationEventHandlerArgs args)
+		private void OnConfigurationRemoved(object sender, ConfigurationEventHandlerArgs args)
 		{
 			IBusConfiguration configuration = args.Configuration;
 			foreach (ItemAccessor value in configurationMap[configuration].Values)
@@ -229,7 +229,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 		/// Each configuration gets its own empty accessor map. Its object-model events are
 		/// forwarded into the shared event support until the configuration is removed again.
 		/// </summary>
-		private void s_ConfigurationAdded(object sender, ConfigurationEventHandlerArgs args)
+		private void OnConfigurationAdded(object sender, ConfigurationEventHandlerArgs args)
 		{
 			configurationMap.Add(args.Configuration, new Dictionary<SerialInfo, ItemAccessor>());
 			((IBusConfigurationInternal)(object)args.Configuration).ObjectModelEvents.ObjectAdded += eventSupport.OnObjectAdded;
