@@ -184,8 +184,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 			IUniqueObjectIdentifierService identifierService = BusNavigatorServiceProvider.GetService<IUniqueObjectIdentifierService>();
 			configurationService.Root.Configurations.ConfigurationAdded += OnConfigurationAdded;
 			configurationService.Root.Configurations.ConfigurationRemoved += OnConfigurationRemoved;
-			identifierService.UniqueObjectIdentifierAdvised += s2_UniqueObjectIdentifierAdvised;
-			identifierService.UniqueObjectIdentifierUnadvised += s2_UniqueObjectIdentifierUnadvised;
+			identifierService.UniqueObjectIdentifierAdvised += OnUniqueObjectIdentifierAdvised;
+			identifierService.UniqueObjectIdentifierUnadvised += OnUniqueObjectIdentifierUnadvised;
 		}
 
 		public IObjectModelEventSupport EventSupport => eventSupport;
@@ -194,13 +194,13 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 		/// The key is recomputed from the object, so it must serialize to the same global
 		/// identifier it had when it was advised, or the entry stays behind.
 		/// </summary>
-		private void s2_UniqueObjectIdentifierUnadvised(object sender, UniqueObjectIdentifierEventHandlerArgs args)
+		private void OnUniqueObjectIdentifierUnadvised(object sender, UniqueObjectIdentifierEventHandlerArgs args)
 		{
 			SerialInfo serializationInfoInternal = ((IBusAccessManagerInternal)this).GetSerializationInfoInternal(args.AffectedObject);
 			globalIdentifiedObjects.Remove(serializationInfoInternal);
 		}
 
-		private void s2_UniqueObjectIdentifierAdvised(object sender, UniqueObjectIdentifierEventHandlerArgs args)
+		private void OnUniqueObjectIdentifierAdvised(object sender, UniqueObjectIdentifierEventHandlerArgs args)
 		{
 			SerialInfo serializationInfoInternal = ((IBusAccessManagerInternal)this).GetSerializationInfoInternal(args.AffectedObject);
 			globalIdentifiedObjects[serializationInfoInternal] = args.AffectedObject;
