@@ -51,9 +51,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
 		#region public properties
 		public BnExperiment Item(int index)
 		{
-			BnExperiment result = null;
-			result = (BnExperiment)(this[index]);
-			return result;
+			return (BnExperiment)(this[index]);
 		}
 
 		/// <summary>
