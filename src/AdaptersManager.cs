@@ -438,8 +438,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter
         {
             // This is null when no handler is subscribed. With several handlers, only the value
             // from the last one invoked is returned.
-            string positionString = OnSaveMonitorPosition?.Invoke(new MonitoringViewEventArgs(deviceName, handle, string.Empty, string.Empty));
-            return positionString;
+            return OnSaveMonitorPosition?.Invoke(new MonitoringViewEventArgs(deviceName, handle, string.Empty, string.Empty));
         }
 
         /// <inheritdoc/>
