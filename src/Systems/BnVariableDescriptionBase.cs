@@ -412,8 +412,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
 
     protected void SetProcessorProperties(Processor processor)
     {
-        string processorPlatformDisplayName = PlatformManagementHelper.GetPlatformDisplayName(processor.PlatformName);
-        processor.PlatformDisplayName = processorPlatformDisplayName;
+        processor.PlatformDisplayName = PlatformManagementHelper.GetPlatformDisplayName(processor.PlatformName);
         processor.ServiceId = PlatformManagementHelper.GetServiceId(processor.PlatformName);
 
         // The platform is looked up by its name (id), which a rename leaves as it is.
@@ -532,8 +531,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
             return null;
         }
 
-        var experimentPart = container.VariableDescriptions.FirstOrDefault(c => c.Name == vardescName);
-        return experimentPart;
+        return container.VariableDescriptions.FirstOrDefault(c => c.Name == vardescName);
     }
 
     private bool TryFindBusSystemsGroup(IVariableDescriptionContainerPart containerPart, out IGroup busSystemsGroup)
