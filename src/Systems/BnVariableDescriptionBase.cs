@@ -346,7 +346,7 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
             {
                 // Only slaves that have at least one bus file are added; the others are left out
                 // of the XML.
-                var mapX = new Processor
+                var processor = new Processor
                 {
                     PlatformName = GetSubPlatformForProcessor(slave),
                     ID = slave.Name,
@@ -354,9 +354,9 @@ public abstract class BnVariableDescriptionBase : INameable, ISaveable, IInterna
                     Configuration = new ConfigurationCollection()
                 };
 
-                SetProcessorProperties(mapX);
-                this.BuildXmlForProcessor(path, slave, mapX);
-                general.Processor.Add(mapX);
+                SetProcessorProperties(processor);
+                this.BuildXmlForProcessor(path, slave, processor);
+                general.Processor.Add(processor);
             }
         }
 
