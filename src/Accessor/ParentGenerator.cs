@@ -311,12 +311,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
         /// </summary>
         public object Visit(IPdu m, int version)
         {
-            var th = new BnNode(m.Parent, manager);
+            var parentNode = new BnNode(m.Parent, manager);
             // if we get the child "PDUs" call from a Frame we have to get the "Messages" node instead
             if (m.Parent is IFlexRayFrame || m.Parent is IFlexRayMessage || m.Parent is IFrame)
-                return th.Children.Single((x) => (x.ObjectType == ObjectType.Messages)).Object;
+                return parentNode.Children.Single((x) => (x.ObjectType == ObjectType.Messages)).Object;
             else
-                return th.Children.Single((x) => (x.ObjectType == ObjectType.FlexRayFramePdu)).Object;
+                return parentNode.Children.Single((x) => (x.ObjectType == ObjectType.FlexRayFramePdu)).Object;
         }
 
         public object Visit(IFlexRayFrames flexRayFrames, int version)
