@@ -214,12 +214,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
         /// </summary>
         public object Visit(IBmMessage message, int parameters = 0)
         {
-            var pa = new BnNode(message.Parent, manager);
+            var parentNode = new BnNode(message.Parent, manager);
 
-            if (pa.ObjectType == ObjectType.BmProcessingUnit)
-                return pa.Children.Single((x) => (x.ObjectType == ObjectType.BmMessages)).Object;
+            if (parentNode.ObjectType == ObjectType.BmProcessingUnit)
+                return parentNode.Children.Single((x) => (x.ObjectType == ObjectType.BmMessages)).Object;
             else
-                return pa.Children.Single((x) => (x.ObjectType == ObjectType.Messages)).Object;
+                return parentNode.Children.Single((x) => (x.ObjectType == ObjectType.Messages)).Object;
         }
 
         public object Visit(IBmGeneralPurposeMessage generalPurposeMessage, int parameters = 0)
