@@ -202,9 +202,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 
             var parentNode = new BnNode(m.Parent, manager);
             var signalsNode = parentNode.Children.SelectMany((a) => a.Children, (a, b) => new { a = a, b = b });
-            var th = signalsNode.Where((a) => (a.b.Key == thisNode.Key));
+            var matches = signalsNode.Where((a) => (a.b.Key == thisNode.Key));
 
-            return th.Select((a) => (a.a)).Single().Object;
+            return matches.Select((a) => (a.a)).Single().Object;
         }
 
 
