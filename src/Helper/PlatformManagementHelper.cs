@@ -78,7 +78,7 @@ internal static class PlatformManagementHelper
             // skipped.
             if (platform is not IPlatformGroup platformGroup) continue;
             // in case one of the children has the unique id
-            if ((platformGroup as IPlatformGroup)!.GetChildren()!.Any(child =>
+            if (platformGroup.GetChildren()!.Any(child =>
                     child.PoExperimentName.Equals(
                         platformUniqueId, StringComparison.CurrentCultureIgnoreCase)))
             {
