@@ -24,7 +24,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Systems.DBC
             obj = Item(Name);
             if (obj != null)
             {
-                base.Remove((object)obj);
+                base.Remove(obj);
                 obj.Delete();
             }
             return obj;
