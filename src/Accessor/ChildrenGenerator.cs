@@ -405,10 +405,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Accessor
 
         public IEnumerable<object> Visit(IFrames ms, int version)
         {
-            // Elements of IFrames are named pdu but are the frames held in the collection.
-            foreach (var pdu in ms)
+            // Elements of IFrames are the frames held in the collection.
+            foreach (var frame in ms)
             {
-                yield return pdu;
+                yield return frame;
             }
         }
 
