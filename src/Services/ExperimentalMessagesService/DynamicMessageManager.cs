@@ -398,7 +398,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         /// </summary>
         public void DeActivateLayout(IBnMessage message, string trcBasePath)
         {
-            string instrumentPath = String.Empty; ;
+            string instrumentPath = String.Empty;
 
             instrumentPath = GetFreeRawMessagePath(Direction.TX);
 

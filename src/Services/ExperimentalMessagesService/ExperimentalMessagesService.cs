@@ -87,7 +87,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     wrapper.Disconnect();
                     _messageWrappers.Remove(message);
                 }
-                bRet = true; ;
+                bRet = true;
             }
             catch (Exception)
             {
