@@ -914,9 +914,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         public static bool AddVariablesToMeasurementSignalList(IBnMessage message)
         {
 
-            System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
-            s.Reset();
-            s.Start();
             string platformName = ConfigurationHelper.GetParent<IBnProcessor>(message).PlatformName;
             //check which entry of the free rt messages is used
             IVDBlockGroup blockGrp = GetUsedFreeRawMessageGroup(message);
@@ -937,7 +934,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                 // returned object is not used.
                 AddVariableToMeasurementSignalList(msa,platformName, v);
             }
-            s.Stop();
             
             return true;
         }
