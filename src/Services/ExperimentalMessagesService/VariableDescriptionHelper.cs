@@ -940,9 +940,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
 
         private static void AddVariableToMeasurementSignalList(torneTec.Common.MeasurementConfiguration.IMeasurementSignalAccess access, string platformName, string variableName)
         {
-            System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
-            s.Reset();
-            s.Start();
 
              // Failures are swallowed per name, so one bad name does not stop the rest from being
              // added.
@@ -955,7 +952,6 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             {
             }
 
-            s.Stop();
         }
 
         /// <summary>
