@@ -945,7 +945,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
              // added.
              try
             {
-                torneTec.Common.MeasurementConfiguration.ISignal getSignal = access.GetSignal(platformName, string.Empty, variableName);
+                access.GetSignal(platformName, string.Empty, variableName);
 
             }
             catch (Exception)
