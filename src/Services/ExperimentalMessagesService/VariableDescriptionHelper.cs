@@ -981,10 +981,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                 byte1 = (IVDVariable)((IVDDependentSignal)((IVDVirtualVariable)first).OutputSignals[0]).Value;
             }
 
-            IVDBlockGroup xv = null;
+            IVDBlockGroup usedBlockGroup = null;
             // Returns null when the byte is not bound inside a slot.
-            CheckIfInsideRTBlockgroup(byte1, ref xv);
-            return xv;
+            CheckIfInsideRTBlockgroup(byte1, ref usedBlockGroup);
+            return usedBlockGroup;
         }
 
         /// <summary>
