@@ -216,11 +216,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
         /// </summary>
         private void SetModifiedFlag()
         {
-            IBusConfigurationBase jc = this.monitor.GetParent<IBusConfigurationBase>();
+            IBusConfigurationBase busConfiguration = this.monitor.GetParent<IBusConfigurationBase>();
 
-            if (jc != null)
+            if (busConfiguration != null)
             {
-                jc.Modified = true;
+                busConfiguration.Modified = true;
             }
         }
 
