@@ -49,20 +49,20 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
                     (BusConfigurationManager.SerializationV2.MonitoringViewDefaultSetting)monitoringViewSettingsSerializer.Deserialize(sr);
 
                 // If a protocol appears more than once, the last entry wins.
-                foreach (var msewsettings in monitoringViewSetting.MonitoringViewSettings)
+                foreach (var monitoringViewSettings in monitoringViewSetting.MonitoringViewSettings)
                 {
-                    switch (msewsettings.ProtocolType)
+                    switch (monitoringViewSettings.ProtocolType)
                     {
                         case BusConfigurationManager.SerializationV2.ProtocolType.LIN:
-                            _linMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(msewsettings);
+                            _linMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(monitoringViewSettings);
                             break;
 
                         case BusConfigurationManager.SerializationV2.ProtocolType.CAN:
-                            _canMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(msewsettings);
+                            _canMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(monitoringViewSettings);
                             break;
 
                         case BusConfigurationManager.SerializationV2.ProtocolType.FLEXRAY:
-                            _flexRayMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(msewsettings);
+                            _flexRayMonitoringDefaultSetting = ConvertToMonitoringViewDefaultSetting(monitoringViewSettings);
                             break;
                     }
                 }
