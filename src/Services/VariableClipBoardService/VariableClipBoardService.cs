@@ -59,10 +59,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
             var newVarInfos = (IVaVariableInfos)variableAccessManager.CreateInstance(typeof(IVaVariableInfos).GUID);
             foreach (var variable in variables)
             {
-                var change = GetVariableInfo(variable);
-                if (change != null)
+                var variableInfo = GetVariableInfo(variable);
+                if (variableInfo != null)
                 {
-                    newVarInfos.Add(change);
+                    newVarInfos.Add(variableInfo);
                 }
             }
 
