@@ -102,8 +102,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueA
             /// </summary>
             public void Init()
             {
-                var sessionManager = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper.ServiceProviderHelper.GetService<IVaVariableAccessManager>();
-                if (sessionManager != null)
+                var variableAccessManager = torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Helper.ServiceProviderHelper.GetService<IVaVariableAccessManager>();
+                if (variableAccessManager != null)
                 {
                     // The variable name is the text after the last "//". For example, "Dev()//Sig"
                     // gives "Sig", and a path without "//" gives the whole path.
@@ -116,7 +116,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueA
 
                     // The cast throws if the manager lacks device-based creation. The lookup runs
                     // before the empty-name check below.
-                    var varInfo = ((IVaDeviceVariableInfoCreation) sessionManager).GetVariableInfoForDeviceName(poolName, variableName, string.Empty, string.Empty);
+                    var varInfo = ((IVaDeviceVariableInfoCreation) variableAccessManager).GetVariableInfoForDeviceName(poolName, variableName, string.Empty, string.Empty);
                     if (string.IsNullOrEmpty(variableName))
                     {
                         return;
@@ -124,7 +124,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.ValueA
 
                     if (varInfo != null)
                     {
-                        var getVarAccessor = sessionManager.GetVariableAccessor(varInfo, VaVariableAccessType.VA_READ_WRITE_ACCESS);
+                        var getVarAccessor = variableAccessManager.GetVariableAccessor(varInfo, VaVariableAccessType.VA_READ_WRITE_ACCESS);
                         if (getVarAccessor != null)
                         {
                             variableAccessor = getVarAccessor;
