@@ -122,21 +122,21 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Variab
 
             // Only PDU and e-signal configuration groups are considered here. The entity type then
             // filters them further.
-            foreach (var ints in this.group.SubGroups.Where(a => FxHelper.GetGroupSemantic(a) == GroupSemantic.PduConfiguration || FxHelper.GetGroupSemantic(a) == GroupSemantic.ESigConfiguration))
+            foreach (var subGroup in this.group.SubGroups.Where(a => FxHelper.GetGroupSemantic(a) == GroupSemantic.PduConfiguration || FxHelper.GetGroupSemantic(a) == GroupSemantic.ESigConfiguration))
             {
                 IFxIPdu pdu = null;
 
                 // Entity types other than the two PDU kinds are skipped silently and leave pdu
                 // null.
-                switch (ints.FormatSpecificData.BusData.BusData.EntityType)
+                switch (subGroup.FormatSpecificData.BusData.BusData.EntityType)
                 {
                     case EEntityType.ELEM_TYPE_IPDU_MUX:
                         // The reference may be null when the group has no IPDU instance reference.
                         // The lookup throws when there is more than one.
-                        pdu = new FxMultiplexedIPdu(this, ints, ints.GetBusModelReferenceByType<IBusIPDUInstance>());
+                        pdu = new FxMultiplexedIPdu(this, subGroup, subGroup.GetBusModelReferenceByType<IBusIPDUInstance>());
                         break;
                     case EEntityType.ELEM_TYPE_IPDU:
-                        pdu = new FxIPdu(this, ints, ints.GetBusModelReferenceByType<IBusIPDUInstance>());
+                        pdu = new FxIPdu(this, subGroup, subGroup.GetBusModelReferenceByType<IBusIPDUInstance>());
                         break;
                 }
 
