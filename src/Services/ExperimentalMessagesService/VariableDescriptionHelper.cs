@@ -99,8 +99,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
             IVDBlockGroup rtBGCan = GetRTDBMatrixBlockGroup(variableDescription, matrix);
             if (rtBGCan != null)
             {
-                IVDBlockGroup rtBGMatrix = rtBGCan.SubGroups[matrix.Name];
-                return rtBGMatrix;
+                return rtBGCan.SubGroups[matrix.Name];
             }
 
             return null;
