@@ -507,8 +507,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         public static IVDBlockGroup GetMessageBlockGroup(IBnMessage message)
         {
             IVDBlockGroup matrixBG = GetUUDBMatrixBlockGroup(message);
-            IVDBlockGroup messageNameBG = matrixBG.SubGroups[message.Name];
-            return messageNameBG;
+            return matrixBG.SubGroups[message.Name];
         }
 
         public static IVDBlockGroup GetRXMessageBlockGroup(IBnMessage message)
