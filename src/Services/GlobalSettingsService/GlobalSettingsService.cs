@@ -423,8 +423,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Global
                 exportContainer.ColumnSets.Add(columnSet);
             }
 
-            var xml = SerializationHelper.GetXml(exportContainer);
-            return xml;
+            return SerializationHelper.GetXml(exportContainer);
         }
 
         /// <summary>
