@@ -127,8 +127,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Resour
                 resourceObject = Resources.ResourceManager.GetObject(resourceName);
             }
 
-            System.Drawing.Image icon = resourceObject as System.Drawing.Image;
-            return icon;
+            return resourceObject as System.Drawing.Image;
         }
 
         public System.Drawing.Image GetMessageIcon(MessageIconParams messageIconParams)
