@@ -42,7 +42,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         /// <returns>Min Value</returns>
         internal static double GetMinForSignalByDataType(IBnPhysicalSignal signal)
         {
-            IBnCANPhysicalSignal canSignal = (IBnCANPhysicalSignal)(object)signal;
+            IBnCANPhysicalSignal canSignal = (IBnCANPhysicalSignal)signal;
             // Any DataType outside 0 to 3 leaves this value at 0.
             double val = 0.0f;
             switch (canSignal.DataType)
@@ -81,7 +81,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         /// <returns>Max Value</returns>
         internal static double GetMaxForSignalByDataType(IBnPhysicalSignal signal)
         {
-            IBnCANPhysicalSignal canSignal = (IBnCANPhysicalSignal)(object)signal;
+            IBnCANPhysicalSignal canSignal = (IBnCANPhysicalSignal)signal;
             double val = 0.0f;
             switch (canSignal.DataType)
             {
@@ -121,11 +121,11 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         {
             // ByteLayout 0 maps to little endian and 2 to Motorola; every other value is reported
             // as undefined.
-            if (((IBnCANPhysicalSignal)(object)signal).ByteLayout == 0)
+            if (((IBnCANPhysicalSignal)signal).ByteLayout == 0)
             {
                 return VDByteOrderConstants.vdByteOrderLittleEndian;
             }
-            else if (((IBnCANPhysicalSignal)(object)signal).ByteLayout == 2)
+            else if (((IBnCANPhysicalSignal)signal).ByteLayout == 2)
             {
                 return VDByteOrderConstants.vdByteOrderMotorola;
             }
