@@ -66,7 +66,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                 LinearScalingClass sc = new LinearScalingClass();
                 sc.Name = scalingName;
                 sc.Description = "source_to_converted";
-                sc.Factor = ((IBnCANPhysicalSignal)(object)signal).Factor;
+                sc.Factor = ((IBnCANPhysicalSignal)signal).Factor;
                 sc.Offset = signal.Offset;
                 sc.Unit = signal.Unit;
                 sc.Format = "%g";
