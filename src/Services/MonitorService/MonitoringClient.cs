@@ -230,7 +230,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Monito
         /// </summary>
         private void OnHostMonitoringOptionsChanged(object sender, EventArgs e)
         {
-            string fieldChanged = ((System.ComponentModel.PropertyChangedEventArgs) (object)e).PropertyName;
+            string fieldChanged = ((System.ComponentModel.PropertyChangedEventArgs) e).PropertyName;
 
             // Name changes are handled by OnMonitorNameChanged, and parent sync needs no view
             // update.
