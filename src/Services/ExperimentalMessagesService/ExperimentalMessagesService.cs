@@ -269,8 +269,8 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     DynamicMessageManager.instance.Initialize(message, GetTrcBasePath(message));
 
                     var wrapper = new MessageWrapper(GetTrcPath(message), message);
-                    wrapper.Connect();
                     _messageWrappers.Add(message, wrapper);
+                    wrapper.Connect();
                 }
             }
             catch (System.Exception)
