@@ -159,6 +159,12 @@ namespace Tests
 
             values.SetValue(idPath, 0x321);
             Assert.Equal(0x321, msg1.ID);
+
+            // A failed second add leaves no live wrapper once the message is removed.
+            Assert.False(service.AddMessage(msg1));
+            Assert.True(service.RemoveMessage(msg1));
+            values.SetValue(idPath, 0x111);
+            Assert.Equal(0x321, msg1.ID);
         }
 
         [Fact]
@@ -182,6 +188,20 @@ namespace Tests
 
             Assert.True(service.AddMessage(msg));
             Assert.Equal(5, Evaluate(vd.Variables[Path("Msg4", "TX/CV_Merged")], new Dictionary<string, double> { [Path("Msg4", "TX/VP_M")] = 5 }));
+        }
+
+        [Fact]
+        public void ModeDependentMotorolaSignalIsDecodedInItsMode()
+        {
+            service.AddUDBB(uddb);
+            var mode = new FakeSignal { Name = "M", Length = 4, IsModeManager = true };
+            var msg = Message("Msg5", mode, new FakeSignal { Name = "S2", SignalStartBit = 24, Length = 12, ByteLayout = 2, ModeDependent = true, ModeIndex = 1 });
+            msg.ModeSignal = mode;
+
+            Assert.True(service.AddMessage(msg));
+            byte[] payload = { 0x01, 0x00, 0x0B, 0xCD, 0, 0, 0, 0 };
+            var raw = Enumerable.Range(0, 8).ToDictionary(i => Db + "/UDDB/RT_PlaceHolder/RX/RAW_Byte_" + (i + 1), i => (double)payload[i]);
+            Assert.Equal(0xBCD, Evaluate(vd.Variables[Path("Msg5", "RX/CV_S2")], raw));
         }
 
         /// <summary>
@@ -267,8 +287,8 @@ namespace Tests
             public int ByteLayout { get; set; }
             public double Factor => 1;
             public bool IsModeManager { get; set; }
-            public bool ModeDependent => false;
-            public int ModeIndex => 0;
+            public bool ModeDependent { get; set; }
+            public int ModeIndex { get; set; }
             public double IniVal { get; set; }
             public SignalInfo SignalRx { get; } = new SignalInfo();
             public SignalInfo SignalTx { get; } = new SignalInfo();

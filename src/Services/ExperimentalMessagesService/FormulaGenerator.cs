@@ -137,6 +137,13 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
         /// <returns></returns>
         public static Formula GetRxModeDependentFormula(Int32 dataType, IVDBlockGroup blockgroup, IVDVirtualVariable virtualVariable,  int signalStartBit, int length, int modeindex, int byteLayout)
         {
+            string DataSourceName = "data";
+            if (byteLayout == 2) // Motorola Format
+            {
+                signalStartBit = GetMotorolaFLSBStartbitConvertedToIntel(signalStartBit);
+                DataSourceName = "(LEBytesToUInt64(BEUInt64ToBytes(data)) [0])"; //Convert data to intel format for calculation
+            }
+
             string formulaName = "BNV_Formula__" + blockgroup.PathName + "/" + virtualVariable.Name;
             formulaName = formulaName.Replace("/", "__");
 
@@ -170,7 +177,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     case 0: // Numeric
                         // Outside the selected mode the result is NaN, so only one mode's value is
                         // reported for the signal.
-                        formula.Formula = "long(long((long(data) >> " + signalStartBit +
+                        formula.Formula = "long(long((long(" + DataSourceName + ") >> " + signalStartBit +
                                         ")) & ((1 << long(" + length + ")) - 1))" +
                                         " if (mode == " + modeindex + ") else NaN";
                         break;
@@ -178,9 +185,9 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     case 1: // Signed
                         // Sign-extends the field. The low length-1 bits minus 2^(length-1) times
                         // the top bit gives, for an 8-bit field of 0xFF, 127 - 128 = -1.
-                        formula.Formula = "long((((long(data) >> " + signalStartBit +
+                        formula.Formula = "long((((long(" + DataSourceName + ") >> " + signalStartBit +
                                         ") & ((1 << " + length + ") - 1)) & ((1 << (" + length +
-                                        " - 1)) - 1)) - ((1 << (" + length + " - 1)) * (((long(data) >> " + signalStartBit +
+                                        " - 1)) - 1)) - ((1 << (" + length + " - 1)) * (((long(" + DataSourceName + ") >> " + signalStartBit +
                                         ") & ((1 << " + length + ") - 1)) >> (" + length + " - 1))))" +
                                         " if (mode == " + modeindex + ") else NaN";
                         break;
@@ -188,12 +195,12 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                     case 2: // Floating point (32 bit)
                         // The 32-bit mask keeps exactly the raw bits of a single-precision float
                         // before they are reinterpreted as one.
-                        formula.Formula = "BytesToFP32(UInt32ToBytes(((long(data) >> " + signalStartBit +
+                        formula.Formula = "BytesToFP32(UInt32ToBytes(((long(" + DataSourceName + ") >> " + signalStartBit +
                                         ") & 4294967295)))[0]" + " if (mode == " + modeindex + ") else NaN";
                         break;
 
                     case 3:// Floating point (64 bit)
-                        formula.Formula = "BytesToFP64(UInt64ToBytes(((long(data) >> " + signalStartBit +
+                        formula.Formula = "BytesToFP64(UInt64ToBytes(((long(" + DataSourceName + ") >> " + signalStartBit +
                                         ") & 18446744073709551615)))[0]" + " if (mode == " + modeindex + ") else NaN";
                         break;
                 }
@@ -335,7 +342,7 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.Services.Experi
                         formula.Formula = formula.Formula + " (long((long(" + sourceMerged.Name + ") >> " + (8 * i) + "" + ")) & ((1 << " + "8) - 1))";   // Formula defines how to calculate signal value from RAW RX byte data
                     }
                     else
-                        formula.Formula = formula.Formula + "long(0)";
+                        formula.Formula = formula.Formula + " long(0)";
                 }
                 formula = variableDescription.Formulas.Add(formula);
                 
