@@ -10,10 +10,11 @@ namespace BusNavigatorConfigurationAdapter.Tests
     {
         private const string Sdf =
             "[SystemDescription]\nVersion=2.1\nStatus=OK\nSystemType=MultiProcessorSystem\n" +
-            "RTP0=slaveB\nRTP1=masterA\nRTP2=slaveC\n" +
+            "RTP0=slaveB\nRTP1=masterA\nRTP2=slaveC\nRTP3=slaveD\n" +
             "[masterA]\nType=DS1202\nState=Enabled\nServiceID=1\nBoardName=ds1202\nFile=app.x86\n" +
             "[slaveB]\nType=DS2510\nState=Disabled\nServiceID=2\nFile=io.x86\n" +
-            "[slaveC]\nType=OFFLINE\nState=Enabled\nServiceID=3\nFile=model.sdf\n";
+            "[slaveC]\nType=OFFLINE\nState=Enabled\nServiceID=3\nFile=model.sdf\n" +
+            "[slaveD]\nType=DS1103\nState=Enabled\nServiceID=4\nFile=old.x86\n";
 
         [Fact]
         public void SdfGivesMasterSlavesTypesAndDerivedFileNames()
@@ -29,7 +30,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal("app_RTILINMM.lincfg", system.Master.LinConfigurationFile);
             Assert.Equal("app_FRCT.flxcfg", system.Master.FlxConfigurationFile);
 
-            Assert.Equal(2, system.Slaves.Count);
+            Assert.Equal(3, system.Slaves.Count);
             var io = system.Slaves.Item(0);
             Assert.Equal("slaveB", io.Name);
             Assert.Equal(ProcessorType.DS2510, io.ProcessorType);
@@ -42,6 +43,7 @@ namespace BusNavigatorConfigurationAdapter.Tests
             Assert.Equal(ProcessorType.OFFLINE, offline.ProcessorType);
             Assert.Equal("model.expswcfg", offline.ExpSwConfigurationFile);
             Assert.Equal(string.Empty, offline.CanConfigurationFile);
+            Assert.Equal(ProcessorType.DS1103, system.Slaves.Item(2).ProcessorType);
         }
 
         // A FIBEX file needs exactly one FIBEX root in its namespace; a FlexRay configuration maps each bus to its FIBEX file.

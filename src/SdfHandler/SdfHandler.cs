@@ -42,6 +42,10 @@ namespace torneTec.BusNavigator.BusNavigatorConfigurationAdapter.SdfHandler
                     {
                         this.processorTypeInternal = ProcessorType.DS1401;
                     }
+                    else if (val.Equals(ProcessorType.DS1103.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        this.processorTypeInternal = ProcessorType.DS1103;
+                    }
                     else if (val.Equals(ProcessorType.DS2510.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         this.processorTypeInternal = ProcessorType.DS2510;
